@@ -1,0 +1,20 @@
+using UnityEngine;
+using ClockStone;
+using System.Runtime.CompilerServices;
+
+public class AudioAnimationEvent : MonoBehaviour
+{
+	public bool dummy;
+
+	public const string ID_FOOTSTEP = "MECH_FOOTSTEP";
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void OnFootstep()
+	{
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void PlaySound(string sfxID)
+	{
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BreakGlass : MonoBehaviour
+{
+    public BreakablePlatform platform;
+}

@@ -1,0 +1,68 @@
+using System.Collections;
+using UnityEngine;
+
+public class BreakableGreen : Breakable
+{
+    public const string barkOnDie = "BARK_GREEN_AGAIN_SHEOL";
+    public const string soundOnDie = "GREEN_VANISH";
+    public ParticleSystem teleportParticles;
+    public SkinnedMeshRenderer greenMesh;
+    public GameObject hideBeforeTeleport;
+    public float m_killTimer;
+    public bool m_killedByTouch;
+    public Coroutine _spawnRoutine;
+
+    public override void OnHitBomb(Vector3 direction, int damage)
+    {
+        if (CharacterTracker.Instance?.Leader is CharacterBase character)
+        {
+            character.Damage.Telefrag(this);
+            m_killedByTouch = true;
+            m_killTimer = character.CharacterUpdate.actorTeleportTime;
+            EndTeleport();
+            base.OnHit(transform.position, 40);
+        }
+    }
+
+    public override void DieFX()
+    {
+        //Override hard shatter
+    }
+
+    public override void DieSFX()
+    {
+        //Override hard shatter
+    }
+
+    public override void Setup()
+    {
+        base.Setup();
+        _spawnRoutine = StartCoroutine(SpawnRoutine());
+    }
+
+    public override void OnUpdate(float deltaTime)
+    {
+        if (m_killTimer > 0f) m_killTimer -= deltaTime;
+    }
+
+    public void Spawn()
+    {
+    }
+
+    public IEnumerator SpawnRoutine()
+    {
+        yield break;
+    }
+
+
+    public override void Die(DamageSource damageSource = DamageSource.Unknown)
+    {
+        _health = 0;
+        if (m_killedByTouch == false) ReflectionManager.Instance.NotifyOfDeath(this);
+        if (telefragged == false) DieFX();
+
+        DieSFX();
+        ManagedColliderEnable(enable: false);
+        StartCoroutine(DestructionRoutine());
+    }
+}

@@ -1,0 +1,92 @@
+using UnityEngine;
+
+public class EnemyAnimationController : MonoBehaviour, IManagedUpdateBehaviour
+{
+	public Animation enemyAnimation;
+
+	public AnimationClip idleClip;
+	public AnimationClip attackClip;
+	public AnimationClip hitClip;
+
+	public string idle = "Idle";
+	public string attack = "Attack";
+	public string hit = "Hit";
+
+	public float idleToAttackBlend = 0.1f;
+    public float idleToHitBlend = 0.1f;
+
+	public float attackToIdleStartNormalized = 0.5f;
+	public float attackToIdleBlendNormalized = 0.1f;
+	public float attackToIdleTime = 1f;
+
+	public float hitToIdleStartNormalized = 0.5f;
+	public float hitToIdleBlendNormalized = 0.1f;
+	public float hitToIdleTime = 1f;
+
+	public float idleSpeed = 1.0f;
+	public float attackSpeed = 1.0f;
+	public float hitSpeed = 1.0f;
+
+	public float idleQueueTime = 0.0f;
+	public float idleBlendTime = 0.2f;
+
+	public AnimationState currAnim;
+
+    public void OnEnable()
+    {
+        this.StartManagedUpdate();
+    }
+
+    public void OnDisable()
+    {
+        this.StopManagedUpdate();
+    }
+
+    public void OnUpdate(float deltaTime)
+	{
+		if (idleQueueTime >= 0)
+		{
+			idleQueueTime -= deltaTime;
+			if (idleQueueTime < 0)
+			{
+				idleQueueTime = 0;
+				enemyAnimation[idle].enabled = true;
+				enemyAnimation.Blend(idle, 1.0f, idleBlendTime);
+			}
+		}
+
+		if (enemyAnimation[attack].enabled && enemyAnimation[attack].normalizedTime > attackToIdleStartNormalized)
+		{
+			attackToIdleStartNormalized *= 2.0f;
+			enemyAnimation[idle].enabled = true;
+			enemyAnimation.Blend(idle, 1.0f, attackToIdleBlendNormalized);
+		}
+		if (enemyAnimation[hit].enabled && enemyAnimation[hit].normalizedTime > hitToIdleStartNormalized)
+		{
+			hitToIdleStartNormalized *= 2.0f;
+			enemyAnimation[idle].enabled = true;
+			enemyAnimation.Blend(idle, 1.0f, hitToIdleBlendNormalized);
+		}
+	}
+
+	public void Attack()
+	{
+		enemyAnimation[idle].enabled = false;
+		enemyAnimation[attack].enabled = true;
+
+		enemyAnimation[idle].weight = 0;
+		currAnim = enemyAnimation[attack];
+
+		enemyAnimation.Blend(attack, 1.0f, idleToAttackBlend);
+		enemyAnimation[attack].speed = attackSpeed;
+    }
+
+	public void Hit()
+	{
+		enemyAnimation[idle].enabled = false;
+		enemyAnimation[hit].enabled = true;
+
+		enemyAnimation.Blend(hit, 1.0f, idleToHitBlend);
+		enemyAnimation[hit].speed = hitSpeed;
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class EnemyCriticalArea : MonoBehaviour
+{
+	public void Start() {
+		return;
+	}
+}

@@ -1,0 +1,229 @@
+using UnityEngine;
+
+public class EnemyUFO : Enemy, IManagedFixedUpdateBehaviour
+{
+	[Header("UFO")]
+	public Rigidbody _rigidbody;
+
+	public Vector3 _initialOrientation;
+
+	public float UFOMoveSpeed;
+
+	public float UFOLifetime;
+
+	public float lifetimeCounter;
+
+	public EnemyTripwire[] tripwires;
+
+	public override void EnemyStart()
+	{
+		tripwires = GetComponentsInChildren<EnemyTripwire>();
+		EnemyTripwire[] array = tripwires;
+		foreach (EnemyTripwire enemyTripwire in array)
+		{
+			enemyTripwire.EnemyStart();
+		}
+		_rigidbody = GetComponentInChildren<Rigidbody>();
+		_initialOrientation = new Vector3(0f, base.transform.localEulerAngles.y, 0f);
+	}
+
+	public override void OnEnable()
+	{
+		base.OnEnable();
+		EnemyTripwire[] array = tripwires;
+		foreach (EnemyTripwire enemyTripwire in array)
+		{
+			enemyTripwire.OnEnable();
+		}
+	}
+
+	public override void OnDisable()
+	{
+		base.OnDisable();
+		EnemyTripwire[] array = tripwires;
+		foreach (EnemyTripwire enemyTripwire in array)
+		{
+			enemyTripwire.OnDisable();
+		}
+	}
+
+	public void OnFixedUpdate(float fixedDeltaTime)
+	{
+		if (HealthState != HealthState.Dead)
+		{
+			UpdateUFOMove();
+		}
+	}
+
+	public void UpdateUFOMove()
+	{
+		StatusChange alert = StatusChangeRecords.GetAlert(base.WorldObject);
+		if (alert != null && HealthState != HealthState.Dead)
+		{
+			if (alert.damage != null)
+			{
+				float num = Mathf.Clamp01((float)alert.damage.value / 8f);
+				base.transform.position -= FixedSpeedCache.Timescale * alert.damage.position * num;
+			}
+			else if (alert.telefrag != null)
+			{
+				base.transform.position -= alert.telefrag.position / 4f;
+			}
+		}
+		StatusChange alert2 = StatusChangeRecords.GetAlert(base.WorldObject);
+		bool flag = alert2 != null && HealthState != HealthState.Dead;
+		bool num2 = HealthState == HealthState.Dead || !flag;
+		Vector3 zero = Vector3.zero;
+		zero.y = 1.5f * FixedSpeedCache.Timescale;
+		if (!num2)
+		{
+			zero = MathUtil.Lerp(alert2.damage.position, Vector3.zero, 0.5f) * UFOMoveSpeed * FixedSpeedCache.Timescale;
+		}
+		zero.y += -0.6f;
+		_rigidbody.MovePosition(_rigidbody.position + zero);
+		Vector3 vector = Quaternion.Euler(0f, 0f, zero.x * 800f) * Vector3.up;
+		Vector3 vector2 = Quaternion.Euler(zero.z * 800f, 0f, 0f) * Vector3.up;
+		Vector3 vector3 = Vector3.Lerp(vector + vector2, Vector3.up, 0.8f);
+		_rigidbody.rotation = Quaternion.LookRotation(vector3, Quaternion.Euler(_initialOrientation.x, _initialOrientation.y, _initialOrientation.z) * Vector3.up);
+	}
+
+	public override void OnUpdate(float deltaTime)
+	{
+		base.OnUpdate(deltaTime);
+		GetComponentInChildren<Renderer>().enabled = waveManager != null && waveManager.IsWaveActive();
+		if (HealthState == HealthState.Dead)
+		{
+			lifetimeCounter += deltaTime;
+			if (lifetimeCounter > UFOLifetime)
+			{
+				Destroy(base.gameObject);
+			}
+		}
+	}
+
+	public override bool OnHit(Vector3 hitPosition, int damage, DamageSource damageSource = DamageSource.Unknown)
+	{
+		bool result = base.OnHit(hitPosition, damage, damageSource);
+		EnemyTripwire[] array = tripwires;
+		foreach (EnemyTripwire enemyTripwire in array)
+		{
+			enemyTripwire.primeColor = Color.clear;
+			enemyTripwire.bossColor = Color.red;
+		}
+		FMODAudioManager.PlayOneShotAt(VOEvents.ENEMY_UFO_DAMAGED, base.transform.position);
+		return result;
+	}
+
+	public override void OnSetIdle()
+	{
+		base.OnSetIdle();
+	}
+
+	public override void OnSetAlerted()
+	{
+		base.OnSetAlerted();
+		EnemyTripwire[] array = tripwires;
+		foreach (EnemyTripwire enemyTripwire in array)
+		{
+			enemyTripwire.primeColor = Color.red;
+			enemyTripwire.bossColor = Color.clear;
+		}
+	}
+
+	public override void OnSetStunned()
+	{
+		base.OnSetStunned();
+	}
+
+	public override void OnSetAttacking()
+	{
+		base.OnSetAttacking();
+		EnemyTripwire[] array = tripwires;
+		foreach (EnemyTripwire enemyTripwire in array)
+		{
+			enemyTripwire.primeColor = Color.red;
+			enemyTripwire.bossColor = Color.red;
+		}
+	}
+
+	public override void OnSetReloading()
+	{
+		base.OnSetReloading();
+	}
+
+	public override void EnemyUpdate()
+	{
+		base.EnemyUpdate();
+	}
+
+	public override void Die(DamageSource damageSource = DamageSource.Unknown)
+	{
+		GetComponent<EnemyDetector>().enabled = false;
+		MonoBehaviour[] components = GetComponents<MonoBehaviour>();
+		foreach (MonoBehaviour monoBehaviour in components)
+		{
+			if (!(monoBehaviour.GetType() == typeof(WorldObject)) && monoBehaviour.GetType() != typeof(EnemyUFO) && monoBehaviour.GetType() != typeof(EnemyUFOOLD))
+			{
+				monoBehaviour.enabled = false;
+			}
+		}
+		DieFX();
+		DieSFX();
+		if (damageSource != DamageSource.TelefragWeapon)
+		{
+			EnemyTripwire[] array = tripwires;
+			foreach (EnemyTripwire enemyTripwire in array)
+			{
+				enemyTripwire.primeColor = Color.gray;
+				enemyTripwire.bossColor = Color.gray;
+			}
+		}
+	}
+
+	public override void OnTelefragStart()
+	{
+		base.OnTelefragStart();
+		Die(DamageSource.TelefragWeapon);
+	}
+
+	public void OnDrawGizmos()
+	{
+	}
+
+	public override void DieFX()
+	{
+		PlayUFOExplosion();
+		base.DieFX();
+		Renderer[] componentsInChildren = GetComponentsInChildren<Renderer>();
+		foreach (Renderer renderer in componentsInChildren)
+		{
+			if (!(renderer.tag != "Ignore"))
+			{
+				continue;
+			}
+			Rigidbody rigidbody = renderer.gameObject.GetComponent<Rigidbody>();
+			if (rigidbody == null)
+			{
+				rigidbody = renderer.gameObject.AddComponent<Rigidbody>() as Rigidbody;
+			}
+			rigidbody.AddForce(base.transform.forward * UnityEngine.Random.Range(-10f, 10f), ForceMode.Impulse);
+			rigidbody.AddForce(base.transform.up * UnityEngine.Random.Range(1f, 10f), ForceMode.Impulse);
+			rigidbody.AddTorque(new Vector3(UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f), UnityEngine.Random.Range(-1f, 1f)) * 10f, ForceMode.Impulse);
+			MeshCollider meshCollider = renderer.gameObject.GetComponent<Collider>() as MeshCollider;
+			if (meshCollider == null)
+			{
+				meshCollider = renderer.gameObject.AddComponent<MeshCollider>() as MeshCollider;
+			}
+			meshCollider.convex = true;
+		}
+	}
+
+	public override void DieSFX()
+	{
+		base.DieSFX();
+	}
+
+	public void OnDrawGizmosSelected()
+	{
+	}
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class ForcefieldProjectileTrigger : MonoBehaviour
+{
+	public LayerMask mask;
+	public Collider c;
+	public BaseDamageable playerProjectilesDamageable;
+
+	public void OnTriggerExit(Collider other)
+	{
+		if (!(PlayerProjectilesController.instance == null))
+		{
+			PlayerProjectile component = other.GetComponent<PlayerProjectile>();
+			if (component != null && component.isActiveAndEnabled && component.children.Length == 0)
+			{
+				Vector3 position = component.transform.position;
+				RaycastHit raycastHit;
+				bool flag = Physics.Raycast(position, component.GetWorldDirection(), out raycastHit, 10f, mask);
+				component.OnForcefieldHit(raycastHit.point, base.transform.position, playerProjectilesDamageable);
+			}
+		}
+	}
+}

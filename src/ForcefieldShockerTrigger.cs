@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ForcefieldShockerTrigger : MonoBehaviour
+{
+	public GameObject shockerMask;
+
+	public void OnTriggerEnter(Collider other)
+	{
+		other.GetComponent<Enemy>();
+	}
+}

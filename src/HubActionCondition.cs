@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public struct HubActionCondition
+{
+	public string variableID;
+
+	public int value;
+}

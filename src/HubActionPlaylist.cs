@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public struct HubActionPlaylist
+{
+	public HubAction[] actionPlaylist;
+
+	public Action onComplete;
+}

@@ -1,0 +1,3 @@
+public interface IManagedUpdateBehaviour {
+    void OnUpdate(float deltaTime);
+}

@@ -1,0 +1,83 @@
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+public class InsightBallFX : MonoBehaviour
+{
+	public ActorData debugActor;
+	
+	public ActorData _currentActor;
+
+	// "SpriteRenderer" in this case is for legacy purposes
+	public Renderer[] renderers;
+
+	public MaterialPropertyBlock _propBlock;
+	
+	public int _matColorID;
+	
+	public int _matNoiseMultID;
+	public int _matSphereColorMultID;
+
+	public enum BallMode
+	{
+		Normal,
+		Empty
+	}
+	public BallMode ballMode = BallMode.Normal;
+	
+	[ColorUsage(false, true)]
+	public Color emptyColor;
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void Start()
+	{
+		if (debugActor)
+		{
+			ActorData newActor = ActorData.GetActorData(debugActor._rememberLinkID);
+			
+			if (newActor.GetActorType() == ActorType.Insight && newActor.IsInsightDataValid())
+				SetActor(newActor);
+		}
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void SetActor(ActorData actor)
+	{
+		_currentActor = actor;
+
+		List<Vector3Int> colors = actor.GetInsightVector3IntColors();
+		
+		// Set particle SpriteRenderer color (it's a sprite atlas and SpriteRenderer for this isn't needed, since it's just used to hold data)
+		foreach (SpriteRenderer render in renderers)
+		{
+			if (render)
+			{
+				// Create property block if none exists
+				if (_propBlock == null)
+					_propBlock = new MaterialPropertyBlock();
+
+				// Set Color
+				_matColorID = Shader.PropertyToID("_TintColor");
+				Material mat = render.sharedMaterial;
+
+				if (mat)
+				{
+					Color colorDefault = commonTypes.ColorVector3IntToHDR(colors[0]);
+					_propBlock.SetColor(_matColorID, colorDefault);
+
+					_propBlock.SetColor("_NubsColor", colorDefault);
+					_propBlock.SetColor("_NubsColor2", commonTypes.ColorVector3IntToHDR(colors[1]));
+					_propBlock.SetColor("_NubsColor3", commonTypes.ColorVector3IntToHDR(colors[2]));
+					
+					_matNoiseMultID = Shader.PropertyToID("_DistortColor");
+					_propBlock.SetColor(_matNoiseMultID, commonTypes.ColorVector3IntToHDR(colors[3]));
+					
+					_matSphereColorMultID = Shader.PropertyToID("_SphereColor");
+					_propBlock.SetColor(_matSphereColorMultID, commonTypes.ColorVector3IntToHDR(colors[4]));
+
+					render.SetPropertyBlock(_propBlock);
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class Interactable : MonoBehaviour
+{
+	public void Start()
+	{
+	}
+
+	public void Update()
+	{
+	}
+}

@@ -1,0 +1,48 @@
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class MenuScreenDialogueShownItem : MonoBehaviour
+{
+    public Animator shownItemAnimator;
+
+    public ItemData _currentItem;
+
+    public Image shownItemImage;
+    public const string ANIMATOR_BOOL_SHOWN = "SHOWN";
+    public const string ANIMATOR_STATE_SHOWN = "SHOWN";
+    public const string ANIMATOR_STATE_HIDDEN = "HIDDEN";
+    public const float ANIMATION_SHOW_DURATION = 0.4f;
+    public const float ANIMATION_HIDE_DURATION = 0.1666f;
+
+    public void Start()
+    {
+        
+    }
+
+    public void ShowItem(ItemData item, bool animate)
+    {
+        _currentItem = item;
+        shownItemImage.sprite = item._sprite;
+        shownItemImage.SetNativeSize();
+
+        shownItemAnimator.SetBool(ANIMATOR_BOOL_SHOWN, true);
+
+        if (!animate)
+        {
+            shownItemAnimator.Play(ANIMATOR_STATE_SHOWN);
+            shownItemAnimator.Update(1);
+        }
+    }
+
+    public void HideItem(bool animate)
+    {
+        shownItemAnimator.SetBool(ANIMATOR_BOOL_SHOWN, false);
+
+        if (!animate)
+        {
+            shownItemAnimator.Play(ANIMATOR_STATE_HIDDEN);
+            shownItemAnimator.Update(1);
+        }
+    }
+}

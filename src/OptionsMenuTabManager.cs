@@ -1,0 +1,274 @@
+using System;
+using System.Collections.Generic;
+using TMPro;
+using UnityEngine;
+using UnityEngine.InputSystem;
+
+public class OptionsMenuTabManager : MenuScreen
+{
+	[Serializable]
+	public struct OptionsMenuPanel
+	{
+		public TorvaBexLocalizedText panelTitle;
+
+		public MenuScreenOptionsPanel panel;
+
+		public bool switchOnly;
+
+		public bool pcOnly;
+	}
+
+	[SerializeField]
+	private TextMeshProUGUI _leftArrowText;
+
+	[SerializeField]
+	private TextMeshProUGUI _rightArrowText;
+
+	[SerializeField]
+	private List<OptionsMenuPanel> _panels;
+
+	[SerializeField]
+	private MenuButtonHolder _revertToDefaultsButton;
+
+	private int _selectedPanelIndex;
+
+	private float _inputTimer;
+
+	private bool _visible;
+
+	private MainMenu.State _lastScreen;
+
+	public MainMenu.State LastScreen
+	{
+		get
+		{
+			return _lastScreen;
+		}
+		set
+		{
+			_lastScreen = value;
+		}
+	}
+
+	public void Awake()
+	{
+		OptionsMenuPanel[] array = _panels.ToArray();
+		foreach (OptionsMenuPanel optionsMenuPanel in array)
+		{
+			bool enabled = true;
+			if (UpdateManager.Platform == UpdateManager.PlatformType.Switch && optionsMenuPanel.pcOnly)
+			{
+				enabled = false;
+			}
+			else if (UpdateManager.Platform != UpdateManager.PlatformType.Switch && optionsMenuPanel.switchOnly)
+			{
+				enabled = false;
+			}
+			optionsMenuPanel.panel.Initialise(enabled);
+		}
+	}
+
+	public void Start()
+	{
+		AudioController.instance.DisableCRTEffect();
+		for (int num = _panels.Count - 1; num >= 0; num--)
+		{
+			if (num != _selectedPanelIndex)
+			{
+				_panels[num].panel.TryDeselect();
+			}
+		}
+		UpdateButtonsPrompt();
+	}
+
+	public void Update()
+	{
+		if (!_visible)
+		{
+			return;
+		}
+		if (InputManagerHelpers.PlayerInput.actions["UIRight"].triggered)
+		{
+			OnRightTabButton();
+			return;
+		}
+		if (InputManagerHelpers.PlayerInput.actions["UILeft"].triggered)
+		{
+			OnLeftTabButton();
+			return;
+		}
+		if (InputManagerHelpers.PlayerInput.actions["Pause"].triggered || InputManagerHelpers.PlayerInput.actions["Start"].triggered)
+		{
+			_revertToDefaultsButton.OnButtonSelected();
+		}
+	}
+
+	public void OnInputDeviceChanged(InputDevice inputDevice)
+	{
+		UpdateButtonsPrompt();
+	}
+
+	public override void OnSetVisible(bool animate)
+	{
+		_visible = true;
+		if (AudioController.instance != null)
+		{
+			AudioController.instance.EnableCRTEffect();
+		}
+		UpdateButtonsPrompt();
+	}
+
+	public void UpdateButtonsPrompt()
+	{
+		_leftArrowText.text = "<sprite name=\"" + InputManagerHelpers.GetActionIconName(InputManagerHelpers.PlayerInput.actions["UILeft"], Input.GetJoystickNames().Length > 0) + "\">";
+		_rightArrowText.text = "<sprite name=\"" + InputManagerHelpers.GetActionIconName(InputManagerHelpers.PlayerInput.actions["UIRight"], Input.GetJoystickNames().Length > 0) + "\">";
+	}
+
+	public override void OnSetInvisible(bool animate)
+	{
+		_visible = false;
+		_panels[_selectedPanelIndex].panel.TryDeselect();
+		if (AudioController.instance != null)
+		{
+			AudioController.instance.DisableCRTEffect();
+		}
+	}
+
+	public void OnApplyChanges()
+	{
+		for (int num = _panels.Count - 1; num >= 0; num--)
+		{
+			if (!_panels[num].panel.IsDisabled)
+			{
+				_panels[num].panel.ApplyChanges();
+			}
+		}
+	}
+
+	public void RefreshPanels()
+	{
+		for (int num = _panels.Count - 1; num >= 0; num--)
+		{
+			_panels[num].panel.Refresh();
+		}
+	}
+
+	public void OnSelectPanel(int panelIndex)
+	{
+		TryChangeTabs(delegate
+		{
+			for (int num = _panels.Count - 1; num >= 0; num--)
+			{
+				if (num != panelIndex)
+				{
+					_panels[num].panel.TryDeselect();
+				}
+			}
+			SelectPanel(panelIndex);
+		});
+	}
+
+	public void TryChangeTabs(System.Action swapTabCallback)
+	{
+		swapTabCallback?.Invoke();
+	}
+
+	public void SelectPanel(int panelIndex)
+	{
+		_selectedPanelIndex = panelIndex;
+		_panels[_selectedPanelIndex].panel.Select();
+		_panels[_selectedPanelIndex].panel.Refresh();
+	}
+
+	public void OnRightTabButton()
+	{
+		TryChangeTabs(delegate
+		{
+			OnRightTab();
+		});
+	}
+
+	public void OnRightTab()
+	{
+		for (int num = _panels.Count - 1; num >= 0; num--)
+		{
+			if (num != _selectedPanelIndex)
+			{
+				_panels[num].panel.TryDeselect();
+			}
+		}
+		_selectedPanelIndex++;
+		if (_selectedPanelIndex >= _panels.Count)
+		{
+			_selectedPanelIndex = 0;
+		}
+		if (_panels[_selectedPanelIndex].panel.IsDisabled)
+		{
+			OnRightTab();
+		}
+		else
+		{
+			SelectPanel(_selectedPanelIndex);
+		}
+	}
+
+	public void OnLeftTabButton()
+	{
+		TryChangeTabs(delegate
+		{
+			OnLeftTab();
+		});
+	}
+
+	public void OnLeftTab()
+	{
+		for (int num = _panels.Count - 1; num >= 0; num--)
+		{
+			if (num != _selectedPanelIndex)
+			{
+				_panels[num].panel.TryDeselect();
+			}
+		}
+		_selectedPanelIndex--;
+		if (_selectedPanelIndex < 0)
+		{
+			_selectedPanelIndex = _panels.Count - 1;
+		}
+		if (_panels[_selectedPanelIndex].panel.IsDisabled)
+		{
+			OnLeftTab();
+		}
+		else
+		{
+			SelectPanel(_selectedPanelIndex);
+		}
+	}
+
+	public bool GetIsDirty()
+	{
+		for (int num = _panels.Count - 1; num >= 0; num--)
+		{
+			if (!_panels[num].panel.IsDisabled && _panels[num].panel.IsDirty())
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
+	public void ApplyCRTEffect(bool enabled)
+	{
+		if (enabled)
+		{
+			AudioController.instance.EnableCRTEffect();
+		}
+		else
+		{
+			AudioController.instance.DisableCRTEffect();
+		}
+	}
+
+	public void UpdateTabButtonNavigation()
+	{
+	}
+}

@@ -1,0 +1,107 @@
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+/// <summary>
+/// This exists because we want to use a particle system when we want to, and use it
+/// in a cached way. We can lifetime hop this in script if we want, or set it to infinite.
+/// </summary>
+public class ParticlePoolable : MonoBehaviour
+{
+	public ParticleSystem _particles;
+
+	[SerializeField]
+	[HideInInspector]
+	public ParticleSystem[] _childParticles;
+	
+	public bool _spawned;
+	
+	public float _lifetimeTimer;
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void SetLoop(bool loop)
+	{
+		if (_particles)
+		{
+			ParticleSystem.MainModule main = _particles.main;
+			main.loop = loop;
+		}
+
+		if (loop.Equals(true))
+		{
+			if (_particles)
+			{
+				_particles.Play();
+			}
+		}
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void OnSpawn(float lifetime = Mathf.Infinity)
+	{
+		gameObject.SetActive(true);
+		
+		if (_particles)
+		{
+			ParticleSystem.MainModule main = _particles.main;
+			
+			ParticleSystem.MinMaxCurve moduleStartLifetime = main.startLifetime;
+			moduleStartLifetime.mode = ParticleSystemCurveMode.TwoConstants;
+
+			if (lifetime == Mathf.Infinity)
+				main.loop = true;
+			
+			moduleStartLifetime.constantMin = _lifetimeTimer;
+			moduleStartLifetime.constantMax = _lifetimeTimer;
+
+			main.startLifetime = moduleStartLifetime;
+		}
+
+		_lifetimeTimer = lifetime;
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void SetLifetime(float newLifetime)
+	{
+		if (newLifetime.Equals(Mathf.Infinity))
+		{
+			SetLoop(true);
+		}
+		else
+		{
+			SetLoop(false);
+			_lifetimeTimer = newLifetime;
+		}
+	}
+	
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void Update()
+	{
+		if (_spawned && _lifetimeTimer != Mathf.Infinity)
+		{
+			_lifetimeTimer -= Time.deltaTime;
+			
+			if (_lifetimeTimer <= 0)
+			{
+				gameObject.SetActive(false);
+			}
+		}
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void Reset()
+	{
+
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void OnValidate()
+	{
+		_particles = GetComponent<ParticleSystem>();
+
+		if (_childParticles == null || _childParticles.Length == 0)
+		{
+			if (_particles)
+				_childParticles = _particles.GetComponentsInChildren<ParticleSystem>();
+		}
+	}
+}

@@ -1,0 +1,6 @@
+public enum Platform {
+    NONE,
+    DEBUG,
+    STEAM,
+    SWITCH,
+}

@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class PortraitData {
+    public Emotion emotionRef;
+    public Sprite portraitSprite;
+    public Sprite portraitSpriteFlipped;
+}

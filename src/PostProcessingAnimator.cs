@@ -1,0 +1,106 @@
+using System;
+using System.Runtime.CompilerServices;
+using ClockStone;
+using eToile;
+using UnityEngine;
+using UnityEngine.Rendering;
+
+/// <summary>
+/// This is used to animate PP SO settings.
+/// </summary>
+public class PostProcessingAnimator : MonoBehaviour
+{
+	public Type _type;
+	
+	public enum Type
+	{
+		Map = 10,
+		Location = 20
+	}
+
+	public Volume _volume;
+
+	public SpringFloat _weightSpring;
+	public SpringFloat _enterLocationSpring;
+	
+	public Volume _locationVolume;
+
+	public bool _paused;
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void Update()
+	{
+		if (_paused)
+		{
+			if (_volume)
+			{
+				_volume.weight = 0;
+			}
+			
+			if (_locationVolume)
+			{
+				_locationVolume.weight = 0;
+			}
+		}
+		else if (_type.Equals(Type.Map))
+		{
+			if (_volume && LocationController.i)
+			{
+				if (_volume.weight.Equals(_weightSpring.val) == false)
+				{
+					_weightSpring.Update();
+					_volume.weight = _weightSpring.val;
+				}
+				
+				_locationVolume.weight = Mathf.Clamp(TimeManager.i.realDeltaTime * 20, 0, 1);
+			}
+		}
+
+		if (_weightSpring.val.Equals(0) && _volume.weight.Equals(0))
+			_volume.enabled = false;
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void SetWeight(float weight, bool animate)
+	{
+		_weightSpring.goal = weight;
+
+		if (animate == false)
+		{
+			_weightSpring.val = weight;
+			Update();
+		}
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void SetWeightEnterLocation(float weight, bool animate)
+	{
+		_enterLocationSpring.goal = weight;
+
+		if (animate == false)
+		{
+			_enterLocationSpring.val = weight;
+			Update();
+		}
+	}
+	
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void AnimateWeightIn()
+	{
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void AnimateWeightOut()
+	{
+	}
+	
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void AnimateLocationWeightIn()
+	{
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void AnimateLocationWeightOut()
+	{
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+using UnityEngine.Playables;
+
+public class RedDestruction : MonoBehaviour
+{
+}

@@ -1,0 +1,8 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class SaveFile {
+    public string fileName;
+    public PlayerSaveData data;
+}

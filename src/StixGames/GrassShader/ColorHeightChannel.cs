@@ -1,0 +1,7 @@
+namespace StixGames.GrassShader
+{
+    public enum ColorHeightChannel
+    {
+        Color, Height, Both
+    }
+}

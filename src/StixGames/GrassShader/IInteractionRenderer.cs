@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace StixGames.GrassShader
+{
+    public interface IInteractionRenderer
+    {
+        Renderer GetRenderer();
+    }
+}

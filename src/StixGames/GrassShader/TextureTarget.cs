@@ -1,0 +1,7 @@
+namespace StixGames.GrassShader
+{
+    public enum TextureTarget
+    {
+        ColorHeight, Density
+    }
+}

@@ -1,0 +1,11 @@
+namespace StixGames.NatureCore.Utility
+{
+    public interface ISampler 
+    {
+        float NextFloat();
+
+        void Skip(int amount = 1);
+
+        void Reset();
+    }
+}

@@ -1,0 +1,7 @@
+public enum StoryStatus {
+    None,
+    NoMission,
+    MissionInProgress,
+    MissionComplete,
+    CampaignComplete,
+}

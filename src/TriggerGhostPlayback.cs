@@ -1,0 +1,9 @@
+/*
+ * A component holding one serialized GhostPlayback reference and nothing else.
+ */
+using UnityEngine;
+
+public class TriggerGhostPlayback : MonoBehaviour
+{
+	public GhostPlayback ghostPlayback;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TurnOffObject : MonoBehaviour
+{
+    public GameObject[] gameObjectsToTurnOff;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace UI
+{
+    public class ItemSelectScroller : MonoBehaviour
+    {
+        public OnSelectEvent OnSelectEvent;
+    }
+}

@@ -1,0 +1,73 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+public class UIAnimatorHelper : MonoBehaviour
+{
+	public Animator _animator;
+
+	public const string ANIMATOR_TRIGGER = "PLAY";
+
+	public List<Action> _animationEvents = new List<Action>();
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void Start()
+	{
+		if (this._animator == null)
+		{
+			this._animator = base.GetComponent<Animator>();
+			if (this._animator == null)
+			{
+				this._animator = base.GetComponentInChildren<Animator>();
+			}
+		}
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void Play()
+	{
+		if (this._animator != null)
+		{
+			this._animator.SetTrigger("PLAY");
+		}
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void SetAnimationEvents(List<Action> animEvents)
+	{
+		this._animationEvents = animEvents;
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void ResetAnimation()
+	{
+		if (this._animator != null)
+		{
+			this._animator.StopPlayback();
+			this._animator.playbackTime = 0f;
+		}
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void OnAnimationEvent(int index)
+	{
+		if (index >= 0 && index < this._animationEvents.Count && this._animationEvents[index] != null)
+		{
+			this._animationEvents[index]();
+		}
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void OnValidate()
+	{
+		if (this._animator == null)
+		{
+			this._animator = base.GetComponent<Animator>();
+			if (this._animator == null)
+			{
+				this._animator = base.GetComponentInChildren<Animator>();
+			}
+		}
+	}
+}
