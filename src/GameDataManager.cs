@@ -3,7 +3,6 @@ using System.IO;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using UnityEngine.SceneManagement;
-using UnityEngine.Networking;
 using UnityEngine.Rendering;
 using System.Linq;
 using eToile;

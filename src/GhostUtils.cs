@@ -3,7 +3,6 @@
  */
 using System;
 using System.Globalization;
-using Mosframe;
 using Newtonsoft.Json;
 using UnityEngine;
 

@@ -5,7 +5,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using TMPro;
 using System;
-using GameplayIngredients;
 
 public class MenuButtonHolder : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using Framework.Framework.Scripts;
-using GameplayIngredients;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

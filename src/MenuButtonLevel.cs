@@ -1,4 +1,3 @@
-using GameplayIngredients;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

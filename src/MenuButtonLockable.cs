@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GameplayIngredients;
 using Hub;
 using UnityEngine;
 using UnityEngine.EventSystems;

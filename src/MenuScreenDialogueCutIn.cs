@@ -1,4 +1,3 @@
-using Ink.Parsed;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

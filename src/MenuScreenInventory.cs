@@ -1,4 +1,3 @@
-using Ink.Parsed;
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;

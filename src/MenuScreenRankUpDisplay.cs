@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using TMPro;
-using SimpleJSON;
 using DarkTonic.MasterAudio;
 
 public class MenuScreenRankUpDisplay : MenuScreen

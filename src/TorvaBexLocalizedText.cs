@@ -10,7 +10,6 @@ using System;
 using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
-using UnityEngine.Accessibility;
 using UnityEngine.UI;
 
 public class TorvaBexLocalizedText:MonoBehaviour, TorvaBexLocalizedTextObject_Interface
