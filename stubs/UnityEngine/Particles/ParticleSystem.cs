@@ -99,8 +99,7 @@ namespace UnityEngine
         private IEnumerable<ParticleSystem> Systems(bool withChildren) =>
             withChildren && gameObject != null ? GetComponentsInChildren<ParticleSystem>(true) : new[] { this };
 
-        public void Play() => Play(true);
-        public void Play(bool withChildren)
+        public void Play(bool withChildren = true)
         {
             foreach (var ps in Systems(withChildren))
             {
@@ -112,9 +111,7 @@ namespace UnityEngine
             }
         }
 
-        public void Stop() => Stop(true, ParticleSystemStopBehavior.StopEmitting);
-        public void Stop(bool withChildren) => Stop(withChildren, ParticleSystemStopBehavior.StopEmitting);
-        public void Stop(bool withChildren, ParticleSystemStopBehavior stopBehavior)
+        public void Stop(bool withChildren = true, ParticleSystemStopBehavior stopBehavior = ParticleSystemStopBehavior.StopEmitting)
         {
             foreach (var ps in Systems(withChildren))
             {
@@ -127,8 +124,7 @@ namespace UnityEngine
             }
         }
 
-        public void Pause() => Pause(true);
-        public void Pause(bool withChildren)
+        public void Pause(bool withChildren = true)
         {
             foreach (var ps in Systems(withChildren))
             {
@@ -137,8 +133,7 @@ namespace UnityEngine
             }
         }
 
-        public void Clear() => Clear(true);
-        public void Clear(bool withChildren)
+        public void Clear(bool withChildren = true)
         {
             foreach (var ps in Systems(withChildren)) ps.m_Count = 0;
         }
@@ -149,10 +144,8 @@ namespace UnityEngine
             m_Count = Mathf.Clamp(m_Count + count, 0, m_Settings.maxParticles);
         }
 
-        public void Simulate(float t) => Simulate(t, true, true, true);
-        public void Simulate(float t, bool withChildren) => Simulate(t, withChildren, true, true);
-        public void Simulate(float t, bool withChildren, bool restart) => Simulate(t, withChildren, restart, true);
-        public void Simulate(float t, bool withChildren, bool restart, bool fixedTimeStep)
+        /// <summary>Jumps to time t (or on by t) and pauses there, as the engine's Simulate does.</summary>
+        public void Simulate(float t, bool withChildren = true, bool restart = true, bool fixedTimeStep = true)
         {
             foreach (var ps in Systems(withChildren))
             {
@@ -223,7 +216,6 @@ namespace UnityEngine
             public Burst GetBurst(int index) => index >= 0 && index < S.bursts.Count ? S.bursts[index] : new Burst(0f, 0);
             public void SetBurst(int index, Burst burst) { if (index >= S.bursts.Count) burstCount = index + 1; S.bursts[index] = burst; }
             public void SetBursts(Burst[] bursts) { S.bursts.Clear(); if (bursts != null) S.bursts.AddRange(bursts); }
-            public void SetBursts(Burst[] bursts, int size) { S.bursts.Clear(); for (int i = 0; i < size && bursts != null && i < bursts.Length; i++) S.bursts.Add(bursts[i]); }
         }
 
         public struct ShapeModule
@@ -251,7 +243,6 @@ namespace UnityEngine
             public ParticleSystemColliderQueryMode colliderQueryMode { get => S.colliderQueryMode; set => S.colliderQueryMode = value; }
             public ParticleSystemOverlapAction inside { get => S.inside; set => S.inside = value; }
             public ParticleSystemOverlapAction outside { get => S.outside; set => S.outside = value; }
-            public int colliderCount => S.triggerColliders.Count;
             public void SetCollider(int index, Component collider)
             {
                 while (S.triggerColliders.Count <= index) S.triggerColliders.Add(null);
