@@ -871,6 +871,16 @@ public static class Achievements
         return false;
     }
 
+    public static bool CAN_UNLOCK_ACHIEVEMENTS()
+    {
+        return !CheatDetection.CheatsEnabled();
+    }
+
+    public static bool CAN_USE_VENDING_MACHINE_ACHIEVEMENTS()
+    {
+        return CAN_UNLOCK_ACHIEVEMENTS();
+    }
+
     public static void SetStat(string statID, int statValue)
     {
         CharacterStat stat = CharacterStats.GetStat(statID);

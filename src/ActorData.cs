@@ -117,4 +117,219 @@ public class ActorData : ScriptableObject
         }
     }
 
+    // Insight: actors of the insight kind colour the insight effects; _rememberLinkID names the actor
+    // whose insight a debug actor stands for.
+    public ActorType actorType;
+    public string _rememberLinkID;
+    public InsightParticleData particleDataSO;
+
+    // The relationship side the actor belongs to: 0 red, 1 yellow, 2 violet.
+    public int selectionType;
+
+    public const string QUEST_VARIABLE_PREFIX = "QUESTS_";
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public ActorType GetActorType() => actorType;
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public bool IsInsightDataValid() => insightBallColor != Color.clear || insightCrystalColor != Color.clear;
+
+    // The insight colours (portal noise, portal cubemap, ball, crystal, the actor's own, ball) as 0-255 RGB.
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public List<Vector3Int> GetInsightVector3IntColors()
+    {
+        var colors = new List<Vector3Int>();
+        foreach (Color c in new[] { portalNoiseColor, portalCubemapColor, insightBallColor, insightCrystalColor, displayNameColor, insightBallColor })
+            colors.Add(new Vector3Int(Mathf.RoundToInt(c.r * 255f), Mathf.RoundToInt(c.g * 255f), Mathf.RoundToInt(c.b * 255f)));
+        return colors;
+    }
+
+    // The loaded actor asset of that ID.
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public static ActorData GetActorData(string id)
+    {
+        foreach (ActorData a in Resources.FindObjectsOfTypeAll<ActorData>()) if (a.ID == id) return a;
+        return null;
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public int GetSelectionType() => selectionType;
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public void AssignActorThumbnail(UnityEngine.UI.Image image) => image.sprite = actorCardThumbnail;
+
+    // The player has met the actor once the save keeps a relationship with them.
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public bool HasMetActor() => GameDataManager.saveData != null && GameDataManager.saveData.relationships != null && GameDataManager.saveData.relationships.keys != null && GameDataManager.saveData.relationships.keys.Contains(ID);
+
+    // The actor's completed quests, one bit each, as the hub variables keep them.
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public int GetActorQuestData()
+    {
+        return GameDataManager.hubVariables != null && GameDataManager.hubVariables.TryGetValue(QUEST_VARIABLE_PREFIX + ID, out int bits) ? bits : 0;
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public int GetNumCompletedQuests()
+    {
+        int count = 0;
+        for (int bits = GetActorQuestData(); bits != 0; bits &= bits - 1) count++;
+        return count;
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public int GetCompletedQuestCount() => GetNumCompletedQuests();
+
+    // The actor the player favours, and the relationship level reached with an actor: the level its
+    // XP in the save's relationships gives.
+    public ActorData _favouriteActor;
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public int RelationshipWith(ActorData actor) => actor == null ? 0 : RelationshipData.GetLevelForXP(GetRelationshipXP(actor.ID), actor.ID);
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public static int GetRelationshipXP(string id)
+    {
+        var rel = GameDataManager.saveData?.relationships;
+        int i = rel == null || rel.keys == null ? -1 : rel.keys.IndexOf(id);
+        return i >= 0 && i < rel.values.Count && rel.values[i] != null ? rel.values[i].relationshipXP : 0;
+    }
+
+    // The same actor under the names the menus use.
+    public string actorID { get => ID; set => ID = value; }
+    public string _characterID => ID;
+    public string actorName => ID;
+    public string characterName => ID;
+    public string displayName_loc => displayName;
+    public string GetName() => displayName;
+    public string title_key => displayName;
+    public string description_loc => characterDescription;
+    public Color backgroundColor => displayNameColor;
+    public bool isPlayableActor;
+    public MenuScreenDialogueCutInMask _dialogueMask => cutInMaskGraphics;
+    public RelationshipData GetRelationship() => relationshipData;
+
+    // The loaded actor asset of that ID.
+    public static ActorData ByName(string id) => GetActorData(id);
+
+    // Dialogue stage: portraits by emotion, the portrait per reaction, the cut-in anchor, the
+    // portrait's origin, its side variant ("Left", "Right") and its standing and mouth sprite assets.
+    public Sprite[] _sprites = new Sprite[0];
+
+    [System.Serializable]
+    public class ActorReaction
+    {
+        public string _reaction = "";
+        public Sprite _portraitSprite;
+
+        public static readonly ActorReaction Normal = new ActorReaction { _reaction = "Normal" };
+        public static readonly ActorReaction Flipped = new ActorReaction { _reaction = "Flipped" };
+
+        public static bool operator ==(ActorReaction a, ActorReaction b) => ReferenceEquals(a, b) || (!ReferenceEquals(a, null) && !ReferenceEquals(b, null) && a._reaction == b._reaction);
+        public static bool operator !=(ActorReaction a, ActorReaction b) => !(a == b);
+        public override bool Equals(object o) => o is ActorReaction r && this == r;
+        public override int GetHashCode() => _reaction.GetHashCode();
+    }
+
+    public List<ActorReaction> _actorReactions = new List<ActorReaction>();
+    public Transform _cutInPosition;
+    public float _originX;
+    public float _originY;
+    public string variant = "";
+
+    [System.Serializable]
+    public class SpriteAssetRef
+    {
+        public string spriteAsset = "";
+    }
+
+    public SpriteAssetRef standingSprite = new SpriteAssetRef();
+    public SpriteAssetRef mouthSprite = new SpriteAssetRef();
+
+    // Map and relationship menus: whether only one expression shows, that expression's name, the
+    // actor's sprites, the gift in hand, and the relationship level reached with the actor.
+    public bool overrideSpriteExpressionOnly;
+    public string spriteExpressionName = "";
+    public TorvaBexIndexDatabase<Sprite> characterSprites = new TorvaBexIndexDatabase<Sprite>();
+    public string relationshipGift_Current = "";
+
+    public TorvaBexIndexDatabase<Sprite> GetCurrentCharacterSpriteDatabase() => characterSprites;
+
+    // The renderer that draws the actor's face: the sprite renderer of its live object in the hub.
+    public SpriteRenderer GetPreviewCharacterFaceRenderer() => actorInstance != null ? actorInstance.GetComponentInChildren<SpriteRenderer>() : null;
+
+    // The portrait of the named emotion, else the default portrait.
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public Sprite GetPreviewCharacterFace(string expression = "")
+    {
+        if (!string.IsNullOrEmpty(expression) && emotionalPortraits != null)
+            foreach (PortraitData p in emotionalPortraits)
+                if (p != null && p.emotionRef.ToString().ToLower() == expression) return p.portraitSprite;
+        return portrait;
+    }
+
+    [System.Serializable]
+    public class RelationshipInfo
+    {
+        public int level;
+    }
+
+    public RelationshipInfo _relationshipInfo => new RelationshipInfo { level = RelationshipData.GetLevelForXP(GetRelationshipXP(ID), ID) };
+
+    // XP that completes the given relationship level.
+    public int GetMaxXP(int level) => RelationshipData.RELATIONSHIP_LEVELS[Mathf.Clamp(level + 1, 0, RelationshipData.RELATIONSHIP_LEVELS.Length - 1)];
+
+    // The unlocks of every level reached so far.
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public List<RelationshipUnlock> GetGainedUnlocks()
+    {
+        var unlocks = new List<RelationshipUnlock>();
+        if (relationshipData == null || relationshipData.relationshipRewards == null) return unlocks;
+        int level = _relationshipInfo.level;
+        for (int i = 0; i < level && i < relationshipData.relationshipRewards.Count; i++)
+            unlocks.Add(new RelationshipUnlock { relationshipRewards = new[] { relationshipData.relationshipRewards[i] } });
+        return unlocks;
+    }
+
+    // Hub actions the actor brings to map areas, made on first use.
+    [System.Serializable]
+    public class ExtraHubData
+    {
+        public List<HubAction> hubActions = new List<HubAction>();
+    }
+
+    public ExtraHubData _extraHubData;
+
+    public void CheckHubExtraData(object gameData)
+    {
+        if (_extraHubData == null) _extraHubData = new ExtraHubData();
+    }
+
+    // Map thumbnail: the default sprite and one per alert moment; the actor's live object in the
+    // hub and whether it is showing an alert.
+    [System.Serializable]
+    public class Thumbnail
+    {
+        [System.Serializable]
+        public class ExpressionsSprite
+        {
+            public Sprite sprite;
+        }
+
+        public Sprite sprite;
+        public ExpressionsSprite[] _sprites = new ExpressionsSprite[0];
+
+        public Sprite GetSprite() => sprite;
+    }
+
+    public Thumbnail thumbnail = new Thumbnail();
+    [System.NonSerialized]
+    public GameObject actorInstance;
+    [System.NonSerialized]
+    public bool isAlerting;
+
+    // Portal look: hidden once its portal is used, and its second material.
+    [System.NonSerialized]
+    public bool disabled;
+    public Material material2;
 }

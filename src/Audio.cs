@@ -15,7 +15,7 @@ public class Audio : Singleton<Audio>
 
 	public event Action<float, bool> OnChangeVoiceoverVolume;
 
-	public AudioController _masterAudioController;
+	public ClockStone.AudioController _masterAudioController;
 
 	public AudioControllerData _globalVoiceoverAudioController;
 
@@ -29,7 +29,7 @@ public class Audio : Singleton<Audio>
 
 	public AudioObject _lastPlayedMusicObject;
 
-	public AudioController MasterAudioController
+	public ClockStone.AudioController MasterAudioController
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		get
@@ -54,17 +54,17 @@ public class Audio : Singleton<Audio>
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	public void InitializeMissionAudioControllerData(AudioController[] controllers)
+	public void InitializeMissionAudioControllerData(ClockStone.AudioController[] controllers)
 	{
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	public void InitializeGlobalVoiceoverAudioController(AudioController[] controllers)
+	public void InitializeGlobalVoiceoverAudioController(ClockStone.AudioController[] controllers)
 	{
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	public void InitializeHubVoiceoverAudioController(AudioController[] controllers)
+	public void InitializeHubVoiceoverAudioController(ClockStone.AudioController[] controllers)
 	{
 	}
 
@@ -75,13 +75,13 @@ public class Audio : Singleton<Audio>
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	public AudioController FindAudioController(AudioController[] controllers, string resourceID, bool persistent)
+	public ClockStone.AudioController FindAudioController(ClockStone.AudioController[] controllers, string resourceID, bool persistent)
 	{
 		return null;
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	public void DestroyAudioController(AudioController ac)
+	public void DestroyAudioController(ClockStone.AudioController ac)
 	{
 	}
 
@@ -95,6 +95,13 @@ public class Audio : Singleton<Audio>
 	public AudioObject PlayMusic(string musicID, float volume = 1f, float delay = 0f, AudioMusicPlaybackMode audioMusicPlaybackMode = AudioMusicPlaybackMode.PlayFromStart)
 	{
 		return null;
+	}
+
+	// Plays a sound that follows the given object.
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public static AudioObject PlayClipAttached(string audioID, GameObject attachTo)
+	{
+		return ClockStone.AudioController.Play(audioID, attachTo.transform);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]

@@ -7,12 +7,12 @@ public class AudioControllerData
 
 	public string resourceID;
 
-	public AudioController audioControllerRef;
+	public ClockStone.AudioController audioControllerRef;
 
 	public bool isLoaded;
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
-	public void Load(AudioController[] controllers, bool isPersistent)
+	public void Load(ClockStone.AudioController[] controllers, bool isPersistent)
 	{
 	}
 

@@ -11,13 +11,12 @@ using UnityEngine.Events;
 using eTouch;
 using System.Collections;
 using DarkMatter;
-using DarkMatter.CardSystem;
 
 /*************************************************************/
 /* This script handles all Damageable in combat.  */
 /*************************************************************/
 
-public class BaseDamageable : MonoBehaviour, IManagedUpdateBehaviour
+public partial class BaseDamageable : MonoBehaviour, IManagedUpdateBehaviour
 {
     public enum DamageableType
     {
@@ -35,6 +34,14 @@ public class BaseDamageable : MonoBehaviour, IManagedUpdateBehaviour
         Barricade = 100,
         EnvironmentPortal = 110,
         Forcefield = 120,
+        BREAKABLE = 130,
+        Sevenster = 140,
+        WoodenAd1m = 150,
+        MugAd1m = 160,
+        DeadAd1m = 170,
+        PlantAd1m = 180,
+        TeleporterAd1m = 190,
+        SignPostAd1m = 200,
     }
     /// <summary>
     /// Set per object. FindBreakablePlatform only accepts a hit whose type is Platform.
@@ -45,6 +52,15 @@ public class BaseDamageable : MonoBehaviour, IManagedUpdateBehaviour
     {
         Unknown,
         Dash,
+        Bomb,
+        Trigger,
+        Damageable,
+        Pilebunker,
+        Explosion,
+        Internal,
+        Projectile,
+        Respawn,
+        TelefragWeapon,
     }
 
     /// <summary>
@@ -496,7 +512,7 @@ public class BaseDamageable : MonoBehaviour, IManagedUpdateBehaviour
         _isDead = true;
         DropCard();
 
-        if (GetComponent<BaseProjectile>() != null)
+        if (GetComponent<ProjectileBase>() != null)
         {
             gameObject.SetActive(false);
         }
@@ -515,7 +531,7 @@ public class BaseDamageable : MonoBehaviour, IManagedUpdateBehaviour
     {
         if (dropsCard != null)
         {
-            LogHelper.Log("Drop card " + dropsCard.useId);
+            LogHelper.Log("Drop card " + dropsCard.cardID);
             if (_droppedCard != null)
             {
                 Destroy(_droppedCard.gameObject);
@@ -524,7 +540,7 @@ public class BaseDamageable : MonoBehaviour, IManagedUpdateBehaviour
             var dropSFX = "sfx_card_drop_main_4";
             AudioManager.PlayAudio(dropSFX, false);
             _droppedCard = GameplayManagers.SpawnCardPickup(dropsCard, _collider.bounds.center, false);
-            _droppedCard.processOnPickup = dropsCardCollectAction;
+            _droppedCard._onPickupCollected = dropsCardCollectAction;
             _droppedCard.autoPickup = autoPickup;
             SpawnCardAction?.Invoke(_droppedCard);
         }

@@ -61,6 +61,17 @@ public class BeamWeapon : EnemyWeapon
 
 	public float _dangerLevel;
 
+	public enum Status
+	{
+		INACTIVE,
+		TRACKING,
+		FIRING,
+	}
+
+	public eBeamAIMode AImode;
+
+	public Status status;
+
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 

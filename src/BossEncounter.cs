@@ -4,7 +4,7 @@ using UnityEngine;
 
 
 
-public class BossEncounter : MonoBehaviour
+public partial class BossEncounter : MonoBehaviour
 
 {
 

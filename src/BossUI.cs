@@ -34,6 +34,14 @@ public class BossUI : MonoBehaviour
 	public const int CRYSTALS_MAX = 8;
 
 	public bool isActive;
+	public PlayerUI _playerUI;
+
+	// Joins the player's UI, hidden until a boss is set.
+	public void Setup(PlayerUI playerUI)
+	{
+		_playerUI = playerUI;
+		SetActive(false, false);
+	}
     public void Start()
     {
 		//remove old scrambled template

@@ -71,9 +71,9 @@ public partial class Breakable : BaseDamageable
             _fractureFX.transform.parent = null;
         }
 
-        if (_ambientSFX != null && AudioManager.Instance?.SoundPlayerMisc != null)
+        if (_ambientSFX != null && AudioManager.Main?.SoundPlayerMisc != null)
         {
-            AudioManager.Instance.SoundPlayerMisc.Play(_ambientSFX, _collider.GetModifiedBounds().Center(), true, this);
+            AudioManager.Main.SoundPlayerMisc.Play(_ambientSFX, _collider.GetModifiedBounds().Center(), true, this);
         }
     }
 
@@ -125,7 +125,7 @@ public partial class Breakable : BaseDamageable
         if (!soundPlayer || sound_to_play == null || !soundPlayer.TryPlayWithID(sound_to_play))
         {
             if (this is not BreakablePlatform || !SoundPlayer.DoesIDAlreadyExist(sound_to_play))
-                AudioManager.Instance.PlayGlobal(sound_to_play);
+                AudioManager.Main.PlayGlobal(sound_to_play);
         }
 
         ParticleManager.Instance.PlayParticle(ParticleManager.ParticleID.Break, base.transform, _collider.GetBounds().Center(), Vector3.one);
@@ -147,13 +147,13 @@ public partial class Breakable : BaseDamageable
 
     public override void DieSFX()
     {
-        if (DataManager.Instance?.PlayerHasItem(Items.Boots) ?? false)
+        if (DataManager.instance?.PlayerHasItem(Items.Boots) ?? false)
         {
-            AudioManager.Instance.PlayEventGlobal(AudioSFXAsset.GetEventName(AudioSFXAsset.GetCharacterAudioType("BreakableBoots")), 1);
+            AudioManager.Main.PlayEventGlobal(AudioSFXAsset.GetEventName(AudioSFXAsset.GetCharacterAudioType("BreakableBoots")), 1);
         }
         else
         {
-            AudioManager.Instance.PlayEventGlobal(AudioSFXAsset.GetEventName(AudioSFXAsset.GetHoverShipAudioType("BreakableBoots")), 1);
+            AudioManager.Main.PlayEventGlobal(AudioSFXAsset.GetEventName(AudioSFXAsset.GetHoverShipAudioType("BreakableBoots")), 1);
         }
         if (this is BreakablePlatform)
         {

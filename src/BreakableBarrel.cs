@@ -19,6 +19,15 @@ public class BreakableBarrel : Breakable
     public Collider barrelSecondCollider;
     public Transform _explosionPositionOverride;
     public Collider[] _colliderHits;
+    public BarrelType barrelType;
+
+    // A spawned barrel takes the size of its type and sets itself up.
+    public void OnSpawn()
+    {
+        SetBarrelType(barrelType);
+        Setup();
+    }
+
     public void SetBarrelType(BarrelType bType)
     {
         onBreakSFXType = BreakSFXCategory.ExplosiveBarrel;

@@ -78,7 +78,7 @@ public partial class BreakableFractureFX : MonoBehaviour, IManagedUpdateBehaviou
     {
         if (ManagerRefs.Instance != null && ManagerRefs.Instance.UpdateBehaviour != null)
         {
-            ManagerRefs.Instance.UpdateBehaviour.RegisterUpdateBehaviour(this);
+            ManagerRefs.Instance.UpdateBehaviour.SubscribeToUpdate_Internal(this);
         }
     }
 
@@ -86,7 +86,7 @@ public partial class BreakableFractureFX : MonoBehaviour, IManagedUpdateBehaviou
     {
         if (ManagerRefs.Instance != null && ManagerRefs.Instance.UpdateBehaviour != null)
         {
-            ManagerRefs.Instance.UpdateBehaviour.RemoveUpdateBehaviour(this);
+            ManagerRefs.Instance.UpdateBehaviour.UnsubscribeFromUpdate_Internal(this);
         }
     }
 

@@ -54,6 +54,13 @@ public class BreakableGreen : Breakable
         yield break;
     }
 
+    // The teleport that killed this one is over: its particles stop and the hidden parts show.
+    public void EndTeleport()
+    {
+        if (teleportParticles != null) teleportParticles.Stop();
+        if (hideBeforeTeleport != null) hideBeforeTeleport.SetActive(true);
+    }
+
 
     public override void Die(DamageSource damageSource = DamageSource.Unknown)
     {

@@ -31,7 +31,7 @@ public class CRTEffectController : MonoBehaviour
     // FUNCTIONS
     public void UpdateCRTEffect (MainMenu.State newState)
     {
-        // Starts false, so OnDuringMenu with a change not matched below, such as one non-PLAYING
+        // Starts false, so OnDuringMenu with a change not matched below, such as one non-None (menu)
         // state to another, turns the effect off.
         bool CRTOn = false;
 
@@ -49,7 +49,7 @@ public class CRTEffectController : MonoBehaviour
 
         // If we're on during the menu and we transitioned from the menu to playing,
         // set CRT off
-        if(behaviorType == BehaviorType.OnDuringMenu && _lastMenuState != MainMenu.State.PLAYING && newState == MainMenu.State.PLAYING)
+        if(behaviorType == BehaviorType.OnDuringMenu && _lastMenuState != MainMenu.State.None && newState == MainMenu.State.None)
         {
             CRTOn = false;
         }
@@ -57,12 +57,12 @@ public class CRTEffectController : MonoBehaviour
         // If once during the menu & transition from last frame
         // +     playing to ~playing => CRT ON
         // +     playing to playing => CRT OFF
-        if (behaviorType == BehaviorType.OnDuringMenu && _lastMenuState == MainMenu.State.PLAYING && newState != MainMenu.State.PLAYING)
+        if (behaviorType == BehaviorType.OnDuringMenu && _lastMenuState == MainMenu.State.None && newState != MainMenu.State.None)
         {
-            // Leaving PLAYING for any menu state is the only OnDuringMenu change that turns the
+            // Leaving None (playing) for any menu state is the only OnDuringMenu change that turns the
             // effect on.
             CRTOn = true;
-        } else if (behaviorType == BehaviorType.OnDuringMenu && _lastMenuState == MainMenu.State.PLAYING && newState == MainMenu.State.PLAYING)
+        } else if (behaviorType == BehaviorType.OnDuringMenu && _lastMenuState == MainMenu.State.None && newState == MainMenu.State.None)
         {
             CRTOn = false;
         }
@@ -70,6 +70,7 @@ public class CRTEffectController : MonoBehaviour
 
 
         SetCRT(CRTOn);
+        _lastMenuState = newState;
 
         
     }

@@ -25,7 +25,7 @@ public class CameraFOVManager : MonoBehaviour
         _FOVFXSpring = new SpringFloat(0.1f);
         // Start writes the base FOV to the GameManager camera, while Update writes to _cam, which
         // must be assigned in the inspector.
-        GameManager.s_Instance.p_CameraTransform.GetComponent<Camera>().fieldOfView = _FOVBase;
+        GameManager.Instance.p_CameraTransform.GetComponent<Camera>().fieldOfView = _FOVBase;
 
         velocityFXScript = GetComponent<VelocityFX>();
 

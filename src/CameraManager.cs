@@ -23,6 +23,20 @@ public static class CameraManager
 
     public static List<CameraPriority> Cameras = new List<CameraPriority>();
 
+    /// <summary>
+    /// Where the base camera (the highest-priority camera allowed to be base) is, or the main
+    /// camera when none is registered.
+    /// </summary>
+    public static Vector3 Position
+    {
+        get
+        {
+            var index = Cameras.FindLastIndex(x => x.Camera != null && x.CanPromoteToBase);
+            var camera = index >= 0 ? Cameras[index].Camera : Camera.main;
+            return camera != null ? camera.transform.position : Vector3.zero;
+        }
+    }
+
     public static void RegisterCamera(Camera camera, int priority, bool canPromoteToBase)
     {
         

@@ -3,7 +3,7 @@ using UnityEngine;
 using System.Runtime.CompilerServices;
 
 [CreateAssetMenu(fileName = "campaigndata.asset", menuName = "Alice/Campaign Data")]
-public class CampaignData : ScriptableObject
+public class CampaignData : ScriptableObject, MissionSelector.IContentProvider
 {
     public string campaignID;
     public string campaignDisplayName;
@@ -17,6 +17,50 @@ public class CampaignData : ScriptableObject
         Sidequest = 20
     }
     public CampaignType campaignType;
+
+    public CharacterData[] characters = new CharacterData[0];
+
+    // Campaign button art, and its height and tilt on the campaign screen while the progression
+    // system shows it active or inactive.
+    public Sprite campaignSprite;
+    public bool progressionSystemActive;
+    public float progressionActiveCampaignHeight;
+    public float progressionActiveCampaignRotation;
+    public float progressionInactiveCampaignHeight;
+    public float progressionInactiveCampaignRotation;
+
+    public string ID => campaignID;
+
+    // The campaign being played (PlayerPrefs CAMPAIGN), else the first.
+    public static CampaignData instance
+    {
+        get
+        {
+            GameData d = GameData.instance;
+            if (d == null || d.campaigns.Count == 0) return null;
+            int i = PlayerPrefs.GetInt("CAMPAIGN", 0);
+            return d.campaigns[i >= 0 && i < d.campaigns.Count ? i : 0];
+        }
+    }
+
+    public MissionData GetMission(string missionID) => missionData.Find(m => m.ID == missionID);
+
+    // Missions whose medal requirement the player's medals meet.
+    public List<MissionData> unlockedMissions = new List<MissionData>();
+
+    // Power charges (power user prefs) waive the medal requirement.
+    public void UpdateLockStateWithCooldownTimers()
+    {
+        int medals = GameData.instance != null ? GameData.instance.GetNumLevelsCompeleted() : 0;
+        bool charged = GameDataManager.powerPrefs != null && GameDataManager.powerPrefs.PowerCharges > 0;
+        unlockedMissions = missionData.FindAll(m => charged || medals >= m.requiredMedals);
+    }
+
+    public MissionData[] missions => missionData.ToArray();
+
+    public CharacterData GetCharacter(string characterID) => System.Array.Find(characters, c => c.ID == characterID);
+
+    public CharacterData GetCharacter(CharacterData.CharacterID characterID) => GetCharacter(characterID.ToString());
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public MissionData GetMissionData(string id)

@@ -13,6 +13,14 @@ public class CampaignStats
     public string _overrideObjectiveString = "";
     public int _farthestMission = 0;
 
+    public string name;
+    public string campaignID;
+    public bool active;
+    public MissionStats[] missions;
+
+    [JsonIgnore]
+    public CampaignData campaignData => GameData.instance != null ? GameData.instance.GetCampaign(campaignID) : null;
+
     ////////////////////////////////////////////////////////////
     /// IsCampaignUnlocked()
     [MethodImpl(MethodImplOptions.NoInlining)]

@@ -31,4 +31,30 @@ public class CardPickup : MonoBehaviour
     public bool _cardRespondsToAfterglow;
 
     public bool _initialized;
+
+    public bool autoPickup;
+
+    public Rigidbody rb
+    {
+        get { return _rigidbody; }
+        set { _rigidbody = value; }
+    }
+
+    /// <summary>
+    /// Creates a pickup holding the card at the position under the parent; physical pickups get a
+    /// Rigidbody.
+    /// </summary>
+    public static CardPickup Spawn(Vector3 position, PlayerCardData card, bool physical, Transform parent = null)
+    {
+        CardPickup pickup = DarkMatter.GameplayManagers.SpawnCardPickup(card, position, physical);
+        if (parent != null)
+            pickup.transform.SetParent(parent, true);
+        return pickup;
+    }
+
+    /// <summary>Removes the pickup from the world.</summary>
+    public void Destroy()
+    {
+        Destroy(gameObject);
+    }
 }

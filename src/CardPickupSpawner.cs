@@ -65,4 +65,29 @@ public class CardPickupSpawner : MonoBehaviour
     public bool _cardHasBeenCollected;
 
     public Action<CardPickup> OnSpawnCard;
+
+    public string spawnID;
+
+    public void Start()
+    {
+        if (spawnOnStart)
+            Spawn();
+    }
+
+    /// <summary>
+    /// Spawns this spawner's card pickup at its position, raised off the ground when asked, with
+    /// its initial velocity when physics based.
+    /// </summary>
+    public CardPickup Spawn()
+    {
+        Vector3 position = transform.position + (offsetHeightFromGround ? Vector3.up * GROUND_OFFSET_HEIGHT : Vector3.zero);
+        CardPickup pickup = CardPickup.Spawn(position, card, cardIsPhysicsBased, followTransformOnSpawn);
+        if (cardIsPhysicsBased && pickup.rb != null)
+            pickup.rb.velocity = physicsBasedInitialVelocity;
+        _spawnedObject = pickup.gameObject;
+        _hasSpawnedCard = true;
+        if (OnSpawnCard != null)
+            OnSpawnCard(pickup);
+        return pickup;
+    }
 }

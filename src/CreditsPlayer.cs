@@ -20,6 +20,48 @@ public class CreditsPlayer : MonoBehaviour
     public float scrollSpeed;
     public float scrollSpeedFastForward;
     public string musicID;
+    public SingleCreditObject creditPrefab;
+    public PrismLight patronLight;
+    public List<SingleCreditObject> _creditPool = new List<SingleCreditObject>();
+
+    // One role of the roll ("Role/") with the names listed under it.
+    public class CreditsEntry
+    {
+        public string name;
+        public List<CreditsEntry> creditsList = new List<CreditsEntry>();
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public List<CreditsEntry> GetCreditItems()
+    {
+        // Each Role item opens a group; the Name items after it are listed in that group.
+        List<CreditsEntry> items = new List<CreditsEntry>();
+        foreach (CreditsItem item in creditsMover.GetComponentsInChildren<CreditsItem>(true))
+        {
+            if (item.itemType == CreditsItem.CreditsItemType.Role)
+                items.Add(new CreditsEntry { name = item.tmp.text + "/" });
+            else if (item.itemType == CreditsItem.CreditsItemType.Name && items.Count > 0)
+                items[items.Count - 1].creditsList.Add(new CreditsEntry { name = item.tmp.text });
+        }
+        return items;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public SingleCreditObject GetPooledObject()
+    {
+        foreach (SingleCreditObject pooled in _creditPool)
+        {
+            if (pooled != null && !pooled.gameObject.activeSelf)
+            {
+                pooled.gameObject.SetActive(true);
+                return pooled;
+            }
+        }
+        SingleCreditObject credit = Instantiate(creditPrefab, creditPrefab.transform.parent);
+        credit.gameObject.SetActive(true);
+        _creditPool.Add(credit);
+        return credit;
+    }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void ResetCredits() {

@@ -24,5 +24,10 @@ public class DFlattener : MonoBehaviour
 
 	public class HeightSorter : IComparer
 	{
+		// Orders floors from the lowest up.
+		public int Compare(object x, object y)
+		{
+			return ((Component)x).transform.position.y.CompareTo(((Component)y).transform.position.y);
+		}
 	}
 }

@@ -104,4 +104,11 @@ public class DialogueData : ScriptableObject
     {
         throw null;
     }
+
+    // The dialogue of that ID, as a node a dialogue push plays.
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public DialogueNode GetDialogue(string id)
+    {
+        return new DialogueNode { id = id };
+    }
 }

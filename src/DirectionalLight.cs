@@ -80,7 +80,7 @@ public class DirectionalLight : MonoBehaviour
             _Light.shadows = LightShadows.None;
             _Light.intensity = 1.5f;
 
-            if (GameManager.s_Instance != null)
+            if (GameManager.Instance != null)
             {
                 if (this._Light != null)
                 {

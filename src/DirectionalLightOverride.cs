@@ -7,6 +7,15 @@ using UnityEngine;
 [ExecuteInEditMode]
 public class DirectionalLightOverride : MonoBehaviour
 {
+	// The kind of light the override asks the sun light to be.
+	public enum LightType
+	{
+		Directional,
+		Point
+	}
+
+	public LightType p_lightType = LightType.Directional;
+
 	public DirectionalLight _sunlight;
 		
 	[Tooltip("Check this if you don't want to override the light direction using this component.")]

@@ -44,4 +44,9 @@ public enum Emotion : int
     SERIOUS,
     HOLY_LIGHT,
     DEMON,
+    // Emote shapes of the dialogue stage; Default is no expression.
+    Circle,
+    Square,
+    Triangle,
+    Default = NONE,
 }

@@ -3,14 +3,14 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class Enemy : BaseDamageable, GameplayAudioManager.IGameplayAudioInstance
+public partial class Enemy : BaseDamageable, GameplayAudioManager.IGameplayAudioInstance
 {
     //This is the enemy type
-    public enum Type { jock, jumper, roller, frog, guardian, barnacle, balloon, ringer, boxer, bossBasic, mimic, shocker, tripwire, forcefield, shockerAndForcefield, demonBall, ufo }
+    public enum Type { Jock, Jumper, RollerBall, Frog, Guardian, Barnacle, Balloon, Ringer, Boxer, BossBasic, Mimic, Shocker, Tripwire, Forcefield, ShockerAndForcefield, DemonBall, UFO, Angel, NONE }
     public Type _enemyType;
 
     //This is the state the enemy is currently in the FSM
-    public enum State { Idle, Alerted, Stunned, Attacking, Reloading, Frozen, Flying, Hidden }
+    public enum State { Idle, Alerted, Stunned, Attacking, Reloading, Frozen, Flying, Hidden, Die }
 
     //This is the list of weapons the enemy has access to it
     public List<EnemyWeapon> weapons;
@@ -320,6 +320,8 @@ public class Enemy : BaseDamageable, GameplayAudioManager.IGameplayAudioInstance
 		_weaponNotAttacking = _currentWeapon && _currentWeapon.GetState() != EnemyWeapon.State.Attacking;
 
         if (attackTarget != null && (Vector3.Distance(transform.position, attackTarget.position) > loseTargetDist || attackTarget.position.y - Physics.gravity.y * Time.deltaTime <= -.1f)) attackTarget = null;
+
+		EnemyUpdate();
 	}
 
 	//set current weapon from weaponcycle
@@ -687,7 +689,7 @@ public class Enemy : BaseDamageable, GameplayAudioManager.IGameplayAudioInstance
 		if (_enemyWave)
 		{
 			EnemyManager.AddWaveDependency(_enemyWave);
-			_enemyWave.AddSpawnList(this);
+			_enemyWave.RegisterEnemy(this);
 		}
 	}
 
@@ -785,7 +787,7 @@ public class Enemy : BaseDamageable, GameplayAudioManager.IGameplayAudioInstance
 							if (_attackTargetPrevious != null)
 							{
 								//login for knit space stuff
-								KnitSpaceTrackedObject targetKSTO = KnitSpace.instance.GetTrackedObjectFromTransform(_attackTargetPrevious);
+								KnitSpaceTrackedObject targetKSTO = KnitSpace.Instance.GetTrackedObjectFromTransform(_attackTargetPrevious);
 								if (targetKSTO != null)
 								{
 									targetKSTO.Untarget(this);
@@ -1007,7 +1009,7 @@ public class Enemy : BaseDamageable, GameplayAudioManager.IGameplayAudioInstance
 	public void OnHitFreeze(Vector3 hitPosition, int damage)
 	{
         //disable ourselves
-        if (_enemyType == Type.barnacle) transform.position = new Vector3(transform.position.x, transform.position.y - 30, transform.position.z);
+        if (_enemyType == Type.Barnacle) transform.position = new Vector3(transform.position.x, transform.position.y - 30, transform.position.z);
 
         transform.position += Vector3.up * 3;
 
@@ -1069,7 +1071,7 @@ public class Enemy : BaseDamageable, GameplayAudioManager.IGameplayAudioInstance
 		{
 			//call this here soon as we die, so waves get set
 			if (countInEnemyTotal && EnemyManager.instance) EnemyManager.instance.OnEnemyDie(this);
-			if (_enemyWave) _enemyWave.OnEnemyDie(this);
+			if (_enemyWave) _enemyWave.OnEnemyDead(this);
 		}
 	}
 
@@ -1082,7 +1084,7 @@ public class Enemy : BaseDamageable, GameplayAudioManager.IGameplayAudioInstance
 
 		//set wave conditions if passed
 		if (countInEnemyTotal && EnemyManager.instance) EnemyManager.instance.OnEnemyDie(this);
-		if (_enemyWave) _enemyWave.OnEnemyDie(this);
+		if (_enemyWave) _enemyWave.OnEnemyDead(this);
 	}
 
 	public override IEnumerator DieAnimation()

@@ -34,12 +34,12 @@ public class EnemyAnimationController : MonoBehaviour, IManagedUpdateBehaviour
 
     public void OnEnable()
     {
-        this.StartManagedUpdate();
+        UpdateManager.SubscribeToUpdate(this);
     }
 
     public void OnDisable()
     {
-        this.StopManagedUpdate();
+        UpdateManager.UnsubscribeFromUpdate(this);
     }
 
     public void OnUpdate(float deltaTime)

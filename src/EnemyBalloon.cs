@@ -22,6 +22,10 @@ public class EnemyBalloon : Enemy
 
 	public float _seed;
 
+	public EnemyWeapon _deathGadget;
+	public float timerFreezeLength;
+	public GameObject graphics;
+
 	public override void EnemyStart()
 	{
 		base.EnemyStart();

@@ -4,7 +4,7 @@ using UnityEngine;
 
 // The big bad big boss of the game.
 
-public class EnemyBoss : Enemy
+public partial class EnemyBoss : Enemy
 {
 	//Inherits things like aggro, class semantics from Enemy.
 
@@ -118,7 +118,7 @@ public class EnemyBoss : Enemy
 			}
 		}
 
-		propMechanicalHalo.transform.localPosition = Vector3.LerpUnclamped(new Vector3(0, 4.4f, 0), new Vector3(0, 11.4f, 0), health / maxHealth);
+		propMechanicalHalo.transform.localPosition = Vector3.LerpUnclamped(new Vector3(0, 4.4f, 0), new Vector3(0, 11.4f, 0), (float)currentHealth / maxHealth);
 	}
 
 	public void ClearTrail()
@@ -274,7 +274,7 @@ public class EnemyBoss : Enemy
 
 	public override void OnSetIdle()
 	{
-		healthBar.gameObject.SetActive(true);
+		HealthBar.gameObject.SetActive(true);
 
 		bossAnimator.PlayAnimation(EnemyBossAnimator.Animation.IDLE);
 	}
@@ -358,7 +358,7 @@ public class EnemyBoss : Enemy
 			DamagePack.PushRigidbodies(rb, explosionPoint, ExplosionPushForce, DIEANIMATION_EXPLOSION_SPHERE_RADIUS, ExplosionPushUpFactor);
 		}
 
-		StartCoroutine(Coroutines.WaitThenExecute(DIEANIMATION_EXPLOSION_TIME, () =>
+		StartCoroutine(UtilityCoroutines.WaitThenExecute(DIEANIMATION_EXPLOSION_TIME, () =>
 		{
 			sound.Play("BossExplode");
 

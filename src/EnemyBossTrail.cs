@@ -6,6 +6,11 @@ public class EnemyBossTrail
 	public TrailRenderer _trail; // Optional
 	public ParticleSystem _particles; // Optional
 
+	public TrailRenderer trail => _trail;
+
+	// The transform of whichever part the trail has.
+	public Transform transform => _trail != null ? _trail.transform : _particles != null ? _particles.transform : null;
+
 	public void Clear()
 	{
 		if (_trail != null)

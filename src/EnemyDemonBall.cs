@@ -75,20 +75,20 @@ public class EnemyDemonBall : Enemy
 	{
 		switch (_brains.state)
 		{
-			case State.ALERTED:
+			case State.Alerted:
 				transform.localRotation = Quaternion.identity;
 
 				break;
 
-			case State.ATTACKING:
+			case State.Attacking:
 				break;
 
-			case State.IDLE:
+			case State.Idle:
 				_r.velocity = _r.velocity.ScaleXZ(.9f);
 
 				break;
 
-			case State.STUNNED:
+			case State.Stunned:
 				break;
 		}
 
@@ -134,14 +134,14 @@ public class EnemyDemonBall : Enemy
 
 	public override void OnUpdate(float deltaTime)
 	{
-		if (_brains.state != State.STUNNED)
+		if (_brains.state != State.Stunned)
 		{
 			_canDamagePlayer = false;
 		}
 
-		if (canMove && _brains.state != State.STUNNED)
+		if (canMove && _brains.state != State.Stunned)
 		{
-			if (_brains.state == State.ATTACKING && !_disabled)
+			if (_brains.state == State.Attacking && !_disabled)
 			{
 				UpdateAttack();
 			}
@@ -243,7 +243,7 @@ public class EnemyDemonBall : Enemy
 			explosionUpwardsModifier: barrelExplosionPushUpFactor
 		);
 
-		DealDamage(Player.instance.collider);
+		DealDamage(global::Player.instance.collider);
 
 		Die(DamageSource.Explosion);
 	}

@@ -146,7 +146,7 @@ public partial class EnemyEncounter : MonoBehaviour
 		{
 			EnemySpawner enemySpawner = wav.enemies[enemyIndex];
 
-			Enemy obj = enemySpawner.Spawn();
+			Enemy obj = enemySpawner.Spawn()?.GetComponentInChildren<Enemy>();
 			if (obj == null)
 			{
 				throw new System.Exception("Spawn failed!");
@@ -274,7 +274,7 @@ public partial class EnemyEncounter : MonoBehaviour
 			yield return null;
 		}
 
-		if (boss.BossEncounter.currentPhase == 0 && boss.health < boss.maxHealth * 0.5f)
+		if (boss.BossEncounter.currentPhase == 0 && boss.currentHealth < boss.maxHealth * 0.5f)
 		{
 			boss.BossEncounter.AdvancePhase();
 		}
@@ -290,7 +290,7 @@ public partial class EnemyEncounter : MonoBehaviour
 		EnemyBoss boss = bossEncounter.AddPhase();
 		StartCoroutine(BossStatusCheck(boss));
 
-		while (!boss.dead)
+		while (!boss._isDead)
 		{
 			yield return null;
 		}

@@ -8,6 +8,7 @@ public class EnemyEyeAnimator : MonoBehaviour
 	public float _eyeDriftSeed;
 
 	public bool trackPlayer;
+	public bool Active;
 
 	//Animations
 	public Vector3 startForward, startRotation;

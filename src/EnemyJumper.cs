@@ -136,7 +136,7 @@ public class EnemyJumper : Enemy
 				}
 				break;
 			}
-			if (!enemyWaypoint2.IsOccupied() && enemyWaypoint2 != currentWaypoint && num2 < num)
+			if (!enemyWaypoint2.HasOccupant() && enemyWaypoint2 != currentWaypoint && num2 < num)
 			{
 				enemyWaypoint = enemyWaypoint2;
 				num = num2;
@@ -167,7 +167,7 @@ public class EnemyJumper : Enemy
 						while (num2 < enemyWaypointGraph.GetLength(1))
 						{
 							EnemyWaypoint enemyWaypoint2 = enemyWaypointGraph[num, num2];
-							if (enemyWaypoint2 != null && !enemyWaypoint2.IsOccupied())
+							if (enemyWaypoint2 != null && !enemyWaypoint2.HasOccupant())
 							{
 								list.Add(enemyWaypoint2);
 							}
@@ -178,7 +178,7 @@ public class EnemyJumper : Enemy
 					enemyWaypoint = list[Random.Range(0, list.Count)];
 				}
 			}
-			while (enemyWaypoint == null || enemyWaypoint.IsOccupied());
+			while (enemyWaypoint == null || enemyWaypoint.HasOccupant());
 		}
 		else
 		{
@@ -186,7 +186,7 @@ public class EnemyJumper : Enemy
 		}
 		if (enemyWaypoint != null)
 		{
-			currentWaypoint.Leave();
+			currentWaypoint.LeaveNode();
 			StartCoroutine(JumpRoutine(enemyWaypoint.transform.position));
 			currentWaypoint = enemyWaypoint;
 			GetComponentInChildren<Rigidbody>().gameObject.transform.localPosition = Vector3.zero;

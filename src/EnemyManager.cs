@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class EnemyManager : MonoBehaviour
+public partial class EnemyManager : MonoBehaviour
 {
 	public GameObject rollerBall;
 

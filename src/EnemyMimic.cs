@@ -34,7 +34,7 @@ public class EnemyMimic : Enemy
 	public void Attack()
 	{
 		GameObject obj = Instantiate(mimicAirstrikePrefab, base.transform.position, Quaternion.identity);
-		obj.GetComponent<EnemyAirstrikeUFO>().Init(Enemy.Type.Mimic, Player.Singleton.GetMoveDirection());
+		obj.GetComponent<EnemyAirstrikeUFO>().Init(Enemy.Type.Mimic, global::Player.instance.GetMoveDirection());
 		obj.GetComponent<EnemyAirstrikeUFO>().enabled = true;
 		EnemyWeapon.StartAttackCD(0.5f);
 		Manager.DespawnEnemy(this);
@@ -42,7 +42,7 @@ public class EnemyMimic : Enemy
 
 	public void Discard()
 	{
-		Player singleton = Player.Singleton;
+		Player singleton = global::Player.instance;
 		Vector3 forward = singleton.transform.position - base.transform.position;
 		forward.y = 0f;
 		Quaternion rotation = Quaternion.LookRotation(forward, Vector3.up);
@@ -55,8 +55,8 @@ public class EnemyMimic : Enemy
 			}, true);
 			enemyProjectile.gameObject.SetActive(true);
 		}
-		base.enemyWeapons = new List<EnemyWeapon>();
-		base.enemyWeapons.Add(weapon2);
+		base.weapons = new List<EnemyWeapon>();
+		base.weapons.Add(weapon2);
 		EnemyWeapon.StartAttackCD(1.5f);
 		Manager.DespawnEnemy(this);
 	}

@@ -5,6 +5,12 @@ public class EnemyRollerball : Enemy
 {
 	public Rigidbody _r;
 
+	// The roller winds up in the manager's windup effect before it charges.
+	public void PlayRollerballWindupFX()
+	{
+		if (EnemyManager.instance) EnemyManager.instance.SpawnParticleEffect("RollerballWindup", base.transform.position, true, this);
+	}
+
 	public Collider _c;
 
 	[Header("Rollerball")]

@@ -127,7 +127,7 @@ public partial class EnemySpawner : MonoBehaviour
 		if (!string.IsNullOrEmpty(waypointSetID) && waypointDict.ContainsKey(waypointSetID))
 		{
 			EnemyWaypointSet enemyWaypointSet = waypointDict[waypointSetID];
-			EnemyWaypoint[] array = new EnemyWaypoint[enemyWaypointSet.waypoints.Length];
+			EnemyWaypoint[] array = new EnemyWaypoint[enemyWaypointSet.waypoints.Count];
 			for (int i = 0; i < array.Length; i++)
 			{
 				array[i] = enemyWaypointSet.waypoints[i];
@@ -244,7 +244,7 @@ public partial class EnemySpawner : MonoBehaviour
 			array[2] = 2;
 			break;
 		}
-		if (!flag || (flag && componentInChildren.enemyType == Enemy.Type.Jumper))
+		if (!flag || (flag && componentInChildren._enemyType == Enemy.Type.Jumper))
 		{
 			Gizmos.color = Color.green;
 			for (int i = 0; i < array.Length; i++)

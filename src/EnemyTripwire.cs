@@ -2,6 +2,8 @@ using UnityEngine;
 
 public class EnemyTripwire : Enemy
 {
+	public TripwireWeapon Weapon => GetComponentInChildren<TripwireWeapon>();
+
 	public enum TripwireType
 	{
 		Standard = 0,
@@ -122,7 +124,7 @@ public class EnemyTripwire : Enemy
 
 	public void SetLodTransitions(LODGroup tripWireOverrideLodGroup)
 	{
-		if (GameFlowManager.Singleton.Platform == PlatformType.Switch && tripWireOverrideLodGroup != null)
+		if (GameFlowManager.Singleton.Platform == UpdateManager.PlatformType.Switch && tripWireOverrideLodGroup != null)
 		{
 			GetComponent<LODGroup>().RecalculateBounds();
 			LODGroup[] lodGroups = new LODGroup[1] { GetComponent<LODGroup>() };

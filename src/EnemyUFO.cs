@@ -14,6 +14,13 @@ public class EnemyUFO : Enemy, IManagedFixedUpdateBehaviour
 	public float lifetimeCounter;
 
 	public EnemyTripwire[] tripwires;
+	public EnemyWave waveManager;
+
+	// The UFO bursts in the manager's explosion effect.
+	public void PlayUFOExplosion()
+	{
+		if (EnemyManager.instance) EnemyManager.instance.SpawnParticleEffect("UFOExplosion", base.transform.position, false, this);
+	}
 
 	public override void EnemyStart()
 	{

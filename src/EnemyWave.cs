@@ -44,7 +44,7 @@ public partial class EnemyWave : MonoBehaviour
     public void SpawnWave(Dictionary<string, EnemyWaypointSet> waypointDict, float delay)
     {
         if (_enemySpawner != null) for (int i = 0; i < _enemySpawner.Count; i++) _enemySpawner[i].SpawnEnemy(this, waypointDict, delay);
-        if (_objectSpawner != null) for (int i = 0; i < _objectSpawner.Count; i++) _objectSpawner[i].SpawnObject(delay);
+        if (_objectSpawner != null) for (int i = 0; i < _objectSpawner.Count; i++) _objectSpawner[i].Spawn(delay);
 
         if (_waveSpecificObjects != null) for (int i = 0; i < _waveSpecificObjects.Count; i++) _waveSpecificObjects[i].Spawn(delay);
     }

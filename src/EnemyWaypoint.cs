@@ -3,6 +3,39 @@ using UnityEngine;
 
 public class EnemyWaypoint : MonoBehaviour
 {
+    [System.Serializable]
+    public class WaypointData
+    {
+        public float waitTime;
+        public Vector3 position;
+        public float speedMultiplier = 1f;
+    }
+
+    public WaypointData data;
+    public float HideOffset;
+    public bool selected;
+
+    public Vector3 waypointPosition
+    {
+        get { return transform.position; }
+    }
+
+    /// <summary>The path an enemy arriving here flies on: the first exit path.</summary>
+    public EnemyWaypointPath path
+    {
+        get { return exitPaths != null && exitPaths.Count > 0 ? exitPaths[0] : null; }
+    }
+
+    public void Awake()
+    {
+        data.position = transform.position;
+    }
+
+    public AxKEasing.EaseType GetEaseType()
+    {
+        return path != null ? path.easeTypeOverride : AxKEasing.EaseType.EaseInOutQuad;
+    }
+
     public List<EnemyWaypointPath> exitPaths;
     public Enemy occupant;
 

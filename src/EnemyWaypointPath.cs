@@ -26,4 +26,30 @@ public class EnemyWaypointPath
     {
         return false;
     }
+
+    public float flyingSpeedMultiplier = 1f;
+    public int _currentID = -1;
+
+    /// <summary>Number of waypoints the path leads through (its destination).</summary>
+    public int _count
+    {
+        get { return destination != null ? 1 : 0; }
+    }
+
+    public static implicit operator bool(EnemyWaypointPath path)
+    {
+        return path != null && path.destination != null;
+    }
+
+    public void ResetParent()
+    {
+        _currentID = -1;
+    }
+
+    /// <summary>The waypoint at that place on the path; a negative ID means the first.</summary>
+    public EnemyWaypoint GetPositionAtID(int id)
+    {
+        _currentID = Mathf.Clamp(id, 0, _count - 1);
+        return destination;
+    }
 }

@@ -7,6 +7,7 @@ public class EnemyWaypointSet : MonoBehaviour
     [HideInInspector]
     public List<EnemyWaypoint> waypoints;
     public Color editorSetColor;
+    public bool waypointSetInactive;
 
     public void Init()
     {

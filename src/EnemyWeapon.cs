@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
 
-public class EnemyWeapon : MonoBehaviour, IManagedFixedUpdateBehaviour
+public partial class EnemyWeapon : MonoBehaviour, IManagedFixedUpdateBehaviour
 {
 	public enum LineOfSight
 	{
@@ -153,11 +153,11 @@ public class EnemyWeapon : MonoBehaviour, IManagedFixedUpdateBehaviour
 
 		if (visible == true)
 		{
-			IManagedFixedUpdateBehaviour.Add( this );
+			UpdateManager.SubscribeToFixedUpdate( this );
 		}
 		else
 		{
-			IManagedFixedUpdateBehaviour.Remove( this );
+			UpdateManager.UnsubscribeFromFixedUpdate( this );
 		}
     }
 

@@ -16,6 +16,7 @@ public class EnvironmentFX : MonoBehaviour
 	
 	public bool _cancelCoroutineTrigger;
 	public Coroutine _playEventRoutine;
+	[System.NonSerialized] public System.Action _onPauseGame, _onUnpauseGame;
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void Start()
@@ -46,15 +47,12 @@ public class EnvironmentFX : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public IEnumerator PlayEventRoutine(EnvironmentFXEvent newEvent)
 	{
-		if (_playEventRoutine != null)
-			StopCoroutine(_playEventRoutine);
-		
 		if (newEvent.directionalLightAnimation != null && newEvent.directionalLightAnimationDuration > 0)
 		{
 			if (!string.IsNullOrEmpty(newEvent.audioID))
 			{
 				SFX.EmitterGame emitter = new SFX.EmitterGame();
-				emitter.AttachToTransform(Player.i.transform);
+				emitter.AttachToTransform(Player.instance.transform);
 				emitter.PlayOneShot(newEvent.audioID);
 			}
 			
@@ -66,7 +64,7 @@ public class EnvironmentFX : MonoBehaviour
 				t += Time.deltaTime;
 
 				if (directionalLight)
-					directionalLight.intensity = directionalLightStartingIntensity * newEvent.GetIntensityAtValue(t / newEvent.directionalLightAnimationDuration, directionalLightStartingIntensity);
+					directionalLight.intensity = newEvent.GetIntensityAtValue(t / newEvent.directionalLightAnimationDuration, directionalLightStartingIntensity);
 				
 				yield return null;
 			}
@@ -90,7 +88,7 @@ public class EnvironmentFX : MonoBehaviour
 		yield return null;
 
 		const float noVarianceMultiplier = .2f;
-		float delay = (Random.value + noVarianceMultiplier) * Random.Range(newSchedule.timeBetweenEventRange.x, newSchedule.timeBetweenEventRange.y) * TimeManager.i.GetTimeScale();
+		float delay = (Random.value + noVarianceMultiplier) * Random.Range(newSchedule.timeBetweenEventRange.x, newSchedule.timeBetweenEventRange.y) * TimeManager.i.GetCurrentTimeScale();
 
 		while (true)
 		{
@@ -103,19 +101,19 @@ public class EnvironmentFX : MonoBehaviour
 			}
 
 			PlayEvent(newSchedule.GetNextEvent());
-			delay = (Random.value + noVarianceMultiplier) * Random.Range(newSchedule.timeBetweenEventRange.x, newSchedule.timeBetweenEventRange.y) * TimeManager.i.GetTimeScale();
+			delay = (Random.value + noVarianceMultiplier) * Random.Range(newSchedule.timeBetweenEventRange.x, newSchedule.timeBetweenEventRange.y) * TimeManager.i.GetCurrentTimeScale();
 		}
 	}
 	
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void OnEnable()
 	{
-		PauseGame.OnPauseGame += delegate
+		PauseGame.OnPauseGame += _onPauseGame = delegate
 		{
 			if (_playEventRoutine != null)
 				StopCoroutine(_playEventRoutine);
 		};
-		PauseGame.OnUnpauseGame += delegate
+		PauseGame.OnUnpauseGame += _onUnpauseGame = delegate
 		{
 			_playEventRoutine = StartCoroutine(PlayEventScheduleRoutine(eventSchedules[Random.Range(0, eventSchedules.Length)]));
 		};
@@ -125,13 +123,7 @@ public class EnvironmentFX : MonoBehaviour
 	public void OnDisable()
 	{
 		// Unsubscribe to avoid duplicates
-		PauseGame.OnPauseGame -= delegate
-		{
-			Debug.Log("EnvironmentFX:OnPauseGame");
-		};
-		PauseGame.OnUnpauseGame -= delegate
-		{
-			Debug.Log("EnvironmentFX:OnUnpauseGame");
-		};
+		PauseGame.OnPauseGame -= _onPauseGame;
+		PauseGame.OnUnpauseGame -= _onUnpauseGame;
 	}
 }

@@ -20,7 +20,7 @@ public class EnvironmentManager : Singleton<EnvironmentManager>
         //If we already have an environment in this scene, delete it.
         if (_environmentDict.ContainsKey(sceneName))
         {
-            Destroy(_environmentDict[sceneName]);
+            Destroy(_environmentDict[sceneName].gameObject);
             _environmentDict.Remove(sceneName);
         }
 

@@ -20,7 +20,7 @@ public class EnvironmentPortal : BaseDamageable
 	{
 		if (this.data.pType == EnvironmentPortalData.PortalType.DifferentLevelEnvironment)
 		{
-			this.insightPortalFX.SetState(playerInside: false, Player.instance.HasCurse(Player.CurseType.Reaper) ? InsightPortalFX.FXType.EvilExit : InsightPortalFX.FXType.Exit);
+			this.insightPortalFX.SetState(playerInside: false, global::Player.instance.HasCurse(global::Player.CurseType.Reaper) ? InsightPortalFX.FXType.EvilExit : InsightPortalFX.FXType.Exit);
 		}
 		PlayerCharacter.OnPlayerConnect += OnPlayerConnect;
 	}
@@ -33,6 +33,18 @@ public class EnvironmentPortal : BaseDamageable
 		{
 			MeshRendererHelper.UpdateMaterials(renderers[i], data.portalActor.material2);
 		}
+	}
+
+	// A disabled portal actor hides the portal: its renderers, collider and effect.
+	public void UpdateVisibilityState()
+	{
+		bool visible = !this.data.portalActor.disabled;
+		foreach (Renderer r in GetRenderers())
+		{
+			r.enabled = visible;
+		}
+		if (_c) _c.enabled = visible;
+		if (portalFX) portalFX.gameObject.SetActive(visible);
 	}
 
 	public void OnPlayerConnect()

@@ -33,7 +33,7 @@ public class EnvironmentPortalTrigger : MonoBehaviour
 		{
 			yield return null;
 		}
-		GameController.instance.TeleportPlayerToTeleportTrigger(data.environmentIndex, Vector3.zero, data.teleportID);
+		GameController.Instance.TeleportPlayerToTeleportTrigger(data.environmentIndex, Vector3.zero, data.teleportID);
 		CameraFadeManager.instance.StartFadingToClear(screenFadeDurationOut);
 		if (data.curseOnTeleport)
 		{

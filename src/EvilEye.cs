@@ -231,4 +231,11 @@ public class EvilEye : MonoBehaviour
     {
         gameObject.SetActive(false);
     }
+
+    // Shows or hides the eye.
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void Change(bool active)
+    {
+        gameObject.SetActive(active);
+    }
 }

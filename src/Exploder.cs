@@ -178,7 +178,7 @@ public class Exploder : MonoBehaviour
 	{
 		ParticlePoolable particlePoolable = SpawnParticlePoolable(spawnIntroParticles.gameObject, pos);
 		particlePoolable.RetainScaleInWorldSpace();
-		particlePoolable.lifetime = lifetime;
+		particlePoolable.SetLifetime(lifetime);
 	}
 
 	public void Spawn(Vector3 pos)
@@ -193,7 +193,7 @@ public class Exploder : MonoBehaviour
 		{
 			return;
 		}
-		ParticleSystem particleSystem = ((state == Enemy.State.Alert) ? alertParticles : ((state == Enemy.State.Attack) ? attackParticles : ((state == Enemy.State.Stun) ? stunParticles : idleParticles)));
+		ParticleSystem particleSystem = ((state == Enemy.State.Alerted) ? alertParticles : ((state == Enemy.State.Attacking) ? attackParticles : ((state == Enemy.State.Stunned) ? stunParticles : idleParticles)));
 		if (particleSystem == null)
 		{
 			return;

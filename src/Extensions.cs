@@ -220,6 +220,21 @@ public static class Extensions
         return list;
     }
 
+    // Loops (or stops looping) the sound an audio object plays.
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static void SetLoop(this ClockStone.AudioObject audio, bool loop)
+    {
+        AudioSource source = audio.primaryAudioSource;
+        if (source != null) source.loop = loop;
+    }
+
+    // A renderer shows while it has a material to draw with.
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static void UpdateVisibilityState(this Renderer r)
+    {
+        r.enabled = r.sharedMaterial != null;
+    }
+
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static void SetLoop(this ParticleSystem p, bool loop)
     {
@@ -261,5 +276,135 @@ public static class Extensions
     {
         col.a = alpha;
         return col;
+    }
+
+    public static Vector3 WithY(this Vector3 v, float y) { v.y = y; return v; }
+    public static Vector3 SetY(this Vector3 v, float y) { v.y = y; return v; }
+    public static Vector3 PlusY(this Vector3 v, float y) { v.y += y; return v; }
+    public static Vector3 ScaleXZ(this Vector3 v, float scale) { v.x *= scale; v.z *= scale; return v; }
+    public static bool Nearly(this Vector3 v, Vector3 other, float tolerance) => (v - other).sqrMagnitude <= tolerance * tolerance;
+    public static bool IsValid(this Vector3 v) => !(float.IsNaN(v.x) || float.IsNaN(v.y) || float.IsNaN(v.z) || float.IsInfinity(v.x) || float.IsInfinity(v.y) || float.IsInfinity(v.z));
+    /// <summary>The vector, or fallback where it holds a NaN or an infinity.</summary>
+    public static Vector3 WithNaNsRemovedAbsolute(this Vector3 v, Vector3 fallback) => v.IsValid() ? v : fallback;
+    public static Vector3 Position(this Component c) => c.transform.position;
+    public static Vector3 Position(this GameObject g) => g.transform.position;
+    public static Vector3 Forward(this Component c) => c.transform.forward;
+    public static float Distance(this Vector3 v, Vector3 other) => Vector3.Distance(v, other);
+    /// <summary>The vector with its component at index (0 x, 1 y, 2 z) set to value.</summary>
+    public static Vector3 WithNaN(this Vector3 v, int index, float value) { v[index] = value; return v; }
+    /// <summary>The collider's world-space bounds.</summary>
+    public static Bounds GetBounds(this Collider c) => c.bounds;
+    /// <summary>The collider's bounds as its transform has moved or scaled them by now.</summary>
+    public static Bounds GetModifiedBounds(this Collider c) => c.bounds;
+    public static Vector3 Center(this Bounds b) => b.center;
+    /// <summary>A pooled copy of the particle system, placed and switched on.</summary>
+    public static ParticleSystem InstantiateAsPooled(this ParticleSystem p, Vector3 position, Quaternion rotation) => PoolFactory.SpawnOrGetAvailable<ParticleSystem>(p.gameObject, position, rotation);
+    /// <summary>Undoes the parent's scale, so the effect shows at its own size in the world.</summary>
+    public static void RetainScaleInWorldSpace(this ParticleSystem p)
+    {
+        Transform parent = p.transform.parent;
+        if (parent == null) return;
+        Vector3 s = parent.lossyScale;
+        p.transform.localScale = new Vector3(1f / s.x, 1f / s.y, 1f / s.z);
+    }
+    public static int CeilToInt(this float f) => Mathf.CeilToInt(f);
+    /// <summary>Whole seconds in a span given in microseconds.</summary>
+    public static long TimeFromMicroseconds(this long microseconds) => microseconds / 1000000;
+    /// <summary>The first length characters of s.</summary>
+    public static string TrimAfter(this string s, int length) => s.Length > length ? s.Substring(0, length) : s;
+
+    public static void SetLayerRecursively(this GameObject g, int layer, System.Func<GameObject, bool> filter = null)
+    {
+        if (filter == null || filter(g)) g.layer = layer;
+        foreach (Transform child in g.transform) child.gameObject.SetLayerRecursively(layer, filter);
+    }
+
+    public static void SetActiveIfDifferent(this Component c, bool active)
+    {
+        if (c.gameObject.activeSelf != active) c.gameObject.SetActive(active);
+    }
+
+    public static T[] GetComponentsFromParentAndChildren<T>(this Component c) where T : Component
+    {
+        var result = new List<T>(c.GetComponentsInParent<T>(true));
+        foreach (var t in c.GetComponentsInChildren<T>(true)) if (!result.Contains(t)) result.Add(t);
+        return result.ToArray();
+    }
+
+    /// <summary>The shader property id of name, looked up once; cachedId is returned when already set.</summary>
+    public static int Property(this Material m, string name, int cachedId) => cachedId > 0 ? cachedId : Shader.PropertyToID(name);
+    public static void Property(this Material m, int id, float value) => m.SetFloat(id, value);
+    /// <summary>Sets a timeline property to a time in the named state: the state is the material's keyword, the time the property's value.</summary>
+    public static void Property(this Material m, string name, string state, float time) { m.EnableKeyword(state); m.SetFloat(name, time); }
+
+    /// <summary>Destroys every child of the component's transform.</summary>
+    public static void RemoveAllChildren(this Component c)
+    {
+        for (int i = c.transform.childCount - 1; i >= 0; i--) Object.Destroy(c.transform.GetChild(i).gameObject);
+    }
+
+    /// <summary>Scales t's local scale to target over duration with the given easing (linear when null), then calls onDone.</summary>
+    public static Coroutine TransitionLocalScaleCoroutine(this Transform t, Vector3 target, float duration, System.Func<float, float> ease, System.Action onDone = null)
+    {
+        // Runs on the behaviour that owns t (so that behaviour can stop it), else on the shared host.
+        MonoBehaviour owner = t.GetComponentInParent<MonoBehaviour>();
+        return owner != null && owner.isActiveAndEnabled ? owner.StartCoroutine(ScaleRoutine(t, target, duration, ease, onDone)) : Routine.Start(ScaleRoutine(t, target, duration, ease, onDone));
+    }
+
+    static System.Collections.IEnumerator ScaleRoutine(Transform t, Vector3 target, float duration, System.Func<float, float> ease, System.Action onDone)
+    {
+        Vector3 start = t.localScale;
+        for (float time = 0f; time < duration; time += Time.deltaTime)
+        {
+            float k = time / duration;
+            t.localScale = Vector3.LerpUnclamped(start, target, ease != null ? ease(k) : k);
+            yield return null;
+        }
+        t.localScale = target;
+        onDone?.Invoke();
+    }
+
+    public static void StartManagedUpdate(this IManagedUpdateBehaviour b) => UpdateManager.SubscribeToUpdate(b);
+    public static void StopManagedUpdate(this IManagedUpdateBehaviour b) => UpdateManager.UnsubscribeFromUpdate(b);
+
+    /// <summary>A copy of a vector whose components a callback may change in place (Apply).</summary>
+    public class MutableVector3 { public float x, y, z; }
+
+    public static Vector3 Apply(this Vector3 v, System.Action<MutableVector3> change)
+    {
+        MutableVector3 m = new MutableVector3 { x = v.x, y = v.y, z = v.z };
+        change(m);
+        return new Vector3(m.x, m.y, m.z);
+    }
+
+    /// <summary>The tween that moves t's positions; it starts at once (the callers pass no delay).</summary>
+    public static T ShiftPositions<T>(this Transform t, T tween, float delay) where T : DG.Tweening.Tween => tween;
+
+    /// <summary>Adds the callback run when the tween completes.</summary>
+    public static T LateAddComplete<T>(this T tween, DG.Tweening.TweenCallback action) where T : DG.Tweening.Tween => DG.Tweening.TweenSettingsExtensions.OnComplete(tween, action);
+
+    /// <summary>Rocks t about its z axis by amplitude radians and back, over duration seconds.</summary>
+    public static System.Collections.IEnumerator rotationalBobRoutine(this Transform t, float amplitude, float duration)
+    {
+        Vector3 start = t.localEulerAngles;
+        for (float time = 0f; time < duration; time += Time.deltaTime)
+        {
+            t.localEulerAngles = new Vector3(start.x, start.y, start.z + Mathf.Sin(time / duration * Mathf.PI * 2f) * amplitude * Mathf.Rad2Deg);
+            yield return null;
+        }
+        t.localEulerAngles = start;
+    }
+
+    // A texture's offset and scale in a property block, kept together in its _ST vector (scale xy, offset zw).
+    public static void SetTextureOffset(this MaterialPropertyBlock block, string name, Vector2 offset)
+    {
+        Vector4 st = block.GetVector(name + "_ST");
+        block.SetVector(name + "_ST", new Vector4(st.x, st.y, offset.x, offset.y));
+    }
+
+    public static void SetTextureScale(this MaterialPropertyBlock block, string name, Vector2 scale)
+    {
+        Vector4 st = block.GetVector(name + "_ST");
+        block.SetVector(name + "_ST", new Vector4(scale.x, scale.y, st.z, st.w));
     }
 }

@@ -49,7 +49,7 @@ public class FailStateDetector : MonoBehaviour
 
 	public void OnPlayerEnterFailState()
 	{
-		PlayerUIAlertManager.instance.SetState(alertType);
+		PlayerUIAlertManager.instance.SetAlert(alertType);
 	}
 
 	public void OnValidate()
@@ -86,7 +86,7 @@ public class FailStateDetector : MonoBehaviour
 			FailStateCondition failStateCondition = conditions[i];
 			if (failStateCondition.conditionType == FailStateCondition.ConditionType.PlayerBelowHeight)
 			{
-				Gizmos.color = Color.red.SetAlpha(0.25f);
+				Gizmos.color = Color.red.Alpha(0.25f);
 				Vector3 p = base.transform.position;
 				Gizmos.DrawWireCube(p.SetY(failStateCondition.belowHeightCheckY), new Vector3(0.5f, 0.25f, 0.5f));
 			}
@@ -131,7 +131,7 @@ public class FailStateDetector : MonoBehaviour
 
 		public bool TypeIsObjectIsDead()
 		{
-			return objectSpawner.transform.childCount <= 0 && objectSpawner.spawnComplete;
+			return objectSpawner.transform.childCount <= 0 && objectSpawner.HasSpawnedObject;
 		}
 
 		public bool TypeIsDamageableIsDead()

@@ -2,7 +2,8 @@
  * Makes this object trail another transform through a SpringVector3, optionally matching its
  * rotation. While the spring is not moving, it is kept at this object's own position and forward.
  * Once it moves, LateUpdate feeds it the target each frame and copies the spring's pose back,
- * after other scripts have moved the target.
+ * after other scripts have moved the target. An ObjectCoaster uses it the other way round: the
+ * object is an anchor on the coaster's path and FixedUpdate draws the followed transform to it.
  */
 using UnityEngine;
 using System.Runtime.CompilerServices;
@@ -44,12 +45,37 @@ public class FollowSpring : MonoBehaviour
         // object in place for the frame.
         if (!spring.Update(transformToFollow.position, maxDistance, followRotation ? transformToFollow.forward : (Vector3?)null)) { return; }
 
-        transform.position = spring.transform.position;
+        transform.position = spring.CurrentPos;
 
         if (followRotation)
         {
-            transform.rotation = spring.transform.rotation;
+            transform.rotation = spring.rotation;
         }
+    }
+
+    // Coaster use: each fixed step (the coaster steps it too, right after placing this anchor on its
+    // path) the followed transform is drawn to this anchor by followSharpness (1 snaps; 0, the
+    // default, leaves it to the spring above), its height kept unless floatY.
+    public float followSharpness;
+    public bool floatY;
+    public bool revertRotationOnEnable = true;
+    Quaternion? _enableRotation;
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void FixedUpdate()
+    {
+        if (followSharpness <= 0f || transformToFollow == null || transformToFollow == transform) { return; }
+        Vector3 pos = Vector3.Lerp(transformToFollow.position, transform.position, followSharpness);
+        if (!floatY) { pos.y = transformToFollow.position.y; }
+        transformToFollow.position = pos;
+    }
+
+    // The rotation of the first enable comes back on each later one.
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void OnEnable()
+    {
+        if (_enableRotation == null) { _enableRotation = transform.rotation; }
+        else if (revertRotationOnEnable) { transform.rotation = _enableRotation.Value; }
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

@@ -3,6 +3,17 @@ using UnityEngine;
 public class Forcefield : BaseDamageable
 {
 	public Renderer[] overrideRenderers;
+	public Collider c;
+	public MaterialPropertyBlock materialBlock = new MaterialPropertyBlock();
+
+	// Applies the property block to every renderer of the forcefield.
+	public void UpdateVisibilityState()
+	{
+		foreach (var r in GetRenderers())
+		{
+			r.SetPropertyBlock(materialBlock);
+		}
+	}
 
 	public override Renderer[] GetRenderers()
 	{

@@ -30,6 +30,12 @@ public class FullscreenImageData : ScriptableObject
         public Vector2 endPosition;
         public float startScale;
         public float endScale;
+
+        // The layer at rest: its start placement, turn, and the asset whose sprite it shows.
+        public Vector2 position => startPosition;
+        public Vector2 scale => new Vector2(startScale, startScale);
+        public float baseRotationZ;
+        public string fullscreenImageAssetName = "";
     }
 
     public enum OverlayType

@@ -368,13 +368,13 @@ public static class GS
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static void SetHud(bool show)
     {
-        UIManager.instance.GetTopCanvas().enabled = show;
+        UIManager.Instance.GetTopCanvas().enabled = show;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static void ListDialogues()
     {
-        if (GameController.instance != null)
+        if (GameController.Instance != null)
         {
             if (StoryManager.instance != null)
             {
@@ -391,7 +391,7 @@ public static class GS
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static void PlayDebugDialogue(string id)
     {
-        if (GameController.instance != null)
+        if (GameController.Instance != null)
         {
             if (StoryManager.instance != null)
             {
@@ -400,7 +400,7 @@ public static class GS
                 {
                     if(dialogue.id == id)
                     {
-                        DialogueLibrary dl = GameController.instance.dialogueLibrary;
+                        DialogueLibrary dl = GameController.Instance.dialogueLibrary;
                         HubDialogue previousDialogue = dialogue;
                         HubDialogue dialogueToPlay = dialogue;
                         if (previousDialogue != null && previousDialogue.nextDialogue != null && previousDialogue.nextDialogue is HubDialogue)
@@ -659,7 +659,7 @@ public static class GS
         SaveManager.instance.UpdateGameData(newData);
         StoryWorldSubsystem.instance.OnSaveNode();
 
-        GameController.instance.ChangeState(GameController.InternalState.TitleScreen);
+        GameController.Instance.ChangeState(GameController.InternalState.TitleScreen);
     }
 
 
@@ -722,7 +722,7 @@ public static class GS
     public static void Level(string levelID)
     {
         // For playing missions/levels from the archive.
-        GameController.instance.LoadLevel(levelID);
+        GameController.Instance.LoadLevel(levelID);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

@@ -188,7 +188,7 @@ public partial class Game : Singleton<Game>
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void PlayNextArchiveLevel()
     {
-        int nextID = Game.Instance.GetCurrentLevel().internalID + 1;
+        int nextID = Game.Instance.GetCurrentLevel().levelIntegerID + 1;
         string nextIDStr = GameData.IDToLevelID(nextID);
 
         Action load = () =>
@@ -206,7 +206,7 @@ public partial class Game : Singleton<Game>
     [MethodImpl(MethodImplOptions.NoInlining)]
     public bool GetIsNextArchiveLevelUnlocked()
     {
-        int nextLevelID = Game.Instance.GetCurrentLevel().internalID + 1;
+        int nextLevelID = Game.Instance.GetCurrentLevel().levelIntegerID + 1;
         if(GameData.TryGetLevelData(nextLevelID) == null) { return false; }
         // Do a crude check to see if any point indices up to the current one are out of bounds for our campaign progress...
         if(GameData.HasCampaign(GameData.TryGetLevelIndex(GetCurrentLevel()) + 2)) { return false; }
@@ -281,7 +281,7 @@ public partial class Game : Singleton<Game>
 
                     Global.Hub.PlayDialoguePlaylistThenAction(mission.externalPlaylist, () =>
                     {
-                        Global.Hub.MENU_ACTIVE_STATE = MainMenu.State.Dialog;
+                        Global.Hub.MENU_ACTIVE_STATE = MainMenu.State.Dialogue;
                         Hub.UIController.SetWhiteboardText("");
                         Hub._handSlideController.whiteboard.MoveWhiteboard(false);
 
@@ -351,7 +351,7 @@ public partial class Game : Singleton<Game>
             yield break;
         }
 
-        Global.Hub.MENU_ACTIVE_STATE = MainMenu.State.Action;
+        Global.Hub.MENU_ACTIVE_STATE = MainMenu.State.None;
         yield return new WaitForSeconds(0.5f);
         actionCompleted = false;
         Global.Hub.actionCamera.PlayActionCameraIteration(playlist.actionCameraPathID);
@@ -398,7 +398,7 @@ public partial class Game : Singleton<Game>
         _gameConsole.SetVisible(false);
         _levelSetup = false;
         // Fast-track save the game!
-        SaveData.GameData.SetLastLevelID(newLevel.id);
+        SaveData.GameData.SetLastLevelID(newLevel.levelID);
         // Set the current level
         _currentLevel = newLevel;
         Debug.Log("Game :: LevelSetupRoutine - ENTER");
@@ -428,12 +428,12 @@ public partial class Game : Singleton<Game>
 
                 MissionData md_mother = mData_mother as MissionData;
                 // if the current mission's unlocker is also a standalone, a flag may have been set sending us towards the campaign as a proxy
-                string unlocker_flag = _gameData.GetGameVariable(b => b.variableName == "special_dialogue_from_level_" + md_mother.id);
+                string unlocker_flag = _gameData.GetGameVariable(b => b.variableName == "special_dialogue_from_level_" + md_mother.levelID);
 
                 // Stop playback
                 playlist._dp_asPlayed = null;
 
-                if(newLevel != null && (newLevel.id.Contains(GameData.HUBCUTSCENE_LEVEL_ID) || newLevel.id.Contains(GameData.HUB_LOC_ID)))
+                if(newLevel != null && (newLevel.levelID.Contains(GameData.HUBCUTSCENE_LEVEL_ID) || newLevel.levelID.Contains(GameData.HUB_LOC_ID)))
                 {
                     if(string.IsNullOrEmpty(unlocker_flag)) { yield break; }
                     else if(!bool.Parse(unlocker_flag)) { yield break; }
@@ -449,7 +449,7 @@ public partial class Game : Singleton<Game>
                         yield break;
                     }
                     // Play as normal and turn off any stored playlist
-                    if (newLevel != null && !newLevel.id.ToLower().Equals(GameData.HUBCUTSCENE_LEVEL_ID))
+                    if (newLevel != null && !newLevel.levelID.ToLower().Equals(GameData.HUBCUTSCENE_LEVEL_ID))
                     {
                         dlg2.dialogueChannel = DIALOGUE_CHANNELS_FULL.Director;
                         Global.Hub.storedPlaylist = null;
@@ -458,7 +458,7 @@ public partial class Game : Singleton<Game>
                         dlg2
                         }));
                     }
-                    SaveData.GameData.SetGameVariable("fbtest_unlock_" + newLevel.id.ToLower(), "true");
+                    SaveData.GameData.SetGameVariable("fbtest_unlock_" + newLevel.levelID.ToLower(), "true");
                     SaveData.GameData.SaveGameVariables();
                 }
                 // if we have a special response to this mission's mother being new standalone spawned, set our cached playlist to it
@@ -482,7 +482,7 @@ public partial class Game : Singleton<Game>
                         dlg2.dialogueChannel = DIALOGUE_CHANNELS_FULL.Tutorial;
                         p.data.Insert(0, dlg2);
 
-                        _gameData.SetGameVariable("special_dialogue_from_level_" + md_mother.id, "");
+                        _gameData.SetGameVariable("special_dialogue_from_level_" + md_mother.levelID, "");
                         _gameData.SetGameVariable("spawned_from_campaign_level", "");
                         _gameData.SaveGameVariables();
                     }
@@ -508,10 +508,10 @@ public partial class Game : Singleton<Game>
             // First, check if the current scene is loaded - and if it is, unload it!
             if(Game.Instance._currentLevel != null)
             {
-                SceneManager.UnloadSceneAsync(Game.Instance._currentLevel.scenePath);
+                SceneManager.UnloadSceneAsync(Game.Instance._currentLevel.levelScene);
             }
             // Then, load the level scene
-            AsyncOperation levelOp = SceneManager.LoadSceneAsync(newLevel.scenePath, LoadSceneMode.Additive);
+            AsyncOperation levelOp = SceneManager.LoadSceneAsync(newLevel.levelScene, LoadSceneMode.Additive);
             while(!levelOp.isDone)
             {
                 yield return null;
@@ -533,7 +533,7 @@ public partial class Game : Singleton<Game>
             SceneManager.SetActiveScene(SceneManager.GetSceneAt(1));
         }
 
-        bool isFirstLevel = _currentLevel.id == "LVL_level_1";
+        bool isFirstLevel = _currentLevel.levelID == "LVL_level_1";
 
         // Check init conditions and validity of the playlists + campaign criteria of level!
         if(newLevel.HasPlaylistContent() && newLevel.json.Trim().Length != 0)
@@ -676,7 +676,7 @@ public partial class Game : Singleton<Game>
     [MethodImpl(MethodImplOptions.NoInlining)]
     public LevelData.LevelType GetCurrentLevelType()
     {
-        return GetCurrentLevel() == null ? LevelData.LevelType.NONE : GetCurrentLevel().type;
+        return GetCurrentLevel() == null ? LevelData.LevelType.None : GetCurrentLevel().type;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -684,7 +684,7 @@ public partial class Game : Singleton<Game>
     {
         for(int i = 0; i < SceneManager.sceneCount; i++)
         {
-            Scene s = SceneManager.GetSceneAt(i);
+            UnityEngine.SceneManagement.Scene s = SceneManager.GetSceneAt(i);
             if(s.name == scene)
             {
                 return true;
@@ -915,17 +915,17 @@ public partial class Game : Singleton<Game>
                 {
                     uiController.backToTitle = true;
                     Global.Hub._handSlideController.whiteboard.MoveWhiteboard(false);
-                    if(targetState != MainMenu.State.Controls)
+                    if(targetState != MainMenu.State.OptionsRebind)
                     {
                         uiController.LoadTitle(true, true);
                         UpdateCursorTextures(0);
                         RuntimeManager.PlayOneShot("event:/EXODUSTEST", Vector3.zero);
                     }
-                    if(uiController.State == MainMenu.State.Credits)
+                    if(uiController.GetCurrentState() == MainMenu.State.Credits)
                     {
-                        uiController.GetCredits().Close();
+                        uiController._screenCredits.Close();
                     }
-                    uiController.NavigateToState(targetState);
+                    uiController.SetState(targetState);
                     uiController.UpdatePlatformRichPresence(count++);
                 }));
             });
@@ -978,6 +978,6 @@ public partial class Game : Singleton<Game>
     [MethodImpl(MethodImplOptions.NoInlining)]
     public bool GetIsCurrentLevelStandalone()
     {
-        return _currentLevel != null && _currentLevel.id.Contains("mis");
+        return _currentLevel != null && _currentLevel.levelID.Contains("mis");
     }
 }

@@ -84,7 +84,7 @@ public partial class GameData : ScriptableObject
             return 0;
         }
 
-        return loreUnlockInfo[GameDataManager.saveData.currLoreUnlockIndex + 1].requiredLoreMoneyForUnlock;
+        return loreUnlockInfo[GameDataManager.saveData.currLoreUnlockIndex + 1].requiredLoreMoney;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -99,7 +99,7 @@ public partial class GameData : ScriptableObject
             return "";
         }
 
-        return loreUnlockInfo[GameDataManager.saveData.currLoreUnlockIndex + 1].loreUnlock;
+        return loreUnlockInfo[GameDataManager.saveData.currLoreUnlockIndex + 1].LORE_ID;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -112,7 +112,7 @@ public partial class GameData : ScriptableObject
             return "";
         }
 
-        return loreUnlockInfo[unlockIndex + 1].loreUnlockString;
+        return loreUnlockInfo[unlockIndex + 1].LORE_ACTION_ID;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -128,7 +128,7 @@ public partial class GameData : ScriptableObject
             return null;
         }
 
-        card = randomCards.Find((PlayerCardData c) => { return c.name == loreUnlockInfo[GameDataManager.saveData.currLoreUnlockIndex + 2].loreUnlock; });
+        card = randomCards.Find((PlayerCardData c) => { return c.name == loreUnlockInfo[GameDataManager.saveData.currLoreUnlockIndex + 2].LORE_ID; });
         return card;
     }
 
@@ -175,7 +175,7 @@ public partial class GameData : ScriptableObject
             }
         }
 
-        bool partOfSidequestMission = levelData.sidequest && GameDataManager.saveData.archiveMission == currentMission;
+        bool partOfSidequestMission = levelData.isSidequest && GameDataManager.saveData.archiveMission == currentMission;
         return partOfMission || partOfSidequestMission;
     }
 
@@ -322,7 +322,7 @@ public partial class GameData : ScriptableObject
         {
           bool allowed = false;
           LevelData ld = campaigns[i].missions[j].sidequests[k];
-          if (ld.type == LevelData.Type.RELATIONSHIP)
+          if (ld.type == LevelData.LevelType.RELATIONSHIP)
           {
             allowed = includeRelationshipQuests;
           }

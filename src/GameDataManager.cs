@@ -116,7 +116,7 @@ public partial class GameDataManager
       if (found) break;
     }
 
-    LevelStats stats = Singleton<GameData>.Instance.GetCampaign(Singleton<GameData>.Instance.campaigns[campaignIndex].ID).GetMission(saveData.level[campaignIndex].missions[missionIndex].missionID).GetLevel(levelID).stats[levelIndex];
+    LevelStats stats = Singleton<GameData>.Instance.GetCampaign(Singleton<GameData>.Instance.campaigns[campaignIndex].ID).GetMission(saveData.level[campaignIndex].missions[missionIndex].missionID).GetLevel(levelID).MakeLevelStat(campaignIndex, missionIndex, levelIndex);
     return GetLevelInformations(stats);
   }
 
@@ -134,8 +134,8 @@ public partial class GameDataManager
       case VAR_MISSION_IN_PROGRESS: return GetMissionInProgress() ? 1 : 0;
       case VAR_BAR_UNLOCKED: return GameDataManager.saveData.level[0].missions[0].Length > 0 ? 1 : 0;
       case VAR_MEMORIES_UNLOCKED: return GetHasUnlockedAllMemories() ? 1 : 0;
-      case VAR_HAS_BOUGHT_A_SIDEQUEST: return GameDataManager.saveData.purchasedSidequest ? 1 : 0;
-      case VAR_HAS_TOP_PERFORMER_TICKETS: return GameDataManager.saveData.obtainedCandyTickets;
+      case VAR_HAS_BOUGHT_A_SIDEQUEST: return GameDataManager.saveData._hasBoughtSidequest ? 1 : 0;
+      case VAR_HAS_TOP_PERFORMER_TICKETS: return GameDataManager.saveData._topPerformerTickets;
       case VAR_TOP_PERFORMER_INDEX: return GameDataManager.saveData.topPerformerUnlockIndex;
       case VAR_HAS_GIFT_MIKEY: return Singleton<GameData>.Instance.campaigns[0].GetCharacter(CharacterData.CharacterID.Mikey).giftAvailable ? 1 : 0;
       case VAR_HAS_GIFT_RAZ: return Singleton<GameData>.Instance.campaigns[0].GetCharacter(CharacterData.CharacterID.Raz).giftAvailable ? 1 : 0;
@@ -162,7 +162,7 @@ public partial class GameDataManager
         if (GameDataManager.saveData.level[campaignIndex].missions.Count <= GameDataManager.saveData.mission[campaignIndex]) return Singleton<GameData>.Instance.campaigns[campaignIndex].missions[GameDataManager.saveData.mission[campaignIndex]].requiredMedals;
 
         MissionData mission = Singleton<GameData>.Instance.GetMission(GameDataManager.saveData.level[campaignIndex].missions[GameDataManager.saveData.mission[campaignIndex]].missionID);
-        if (mission.type != MissionData.Type.DEFAULT) return mission.requiredMedals;
+        if (mission.missionType != MissionData.MissionType.MainQuest) return mission.requiredMedals;
 
         MissionData currentMission = Singleton<GameData>.Instance.GetMission(Singleton<GameData>.Instance.campaigns[campaignIndex].missions[GameDataManager.saveData.mission[campaignIndex]].ID);
         return currentMission.requiredMedals;
@@ -587,7 +587,7 @@ public partial class GameDataManager
         bool originalFile = prefs == null; // If there is no data this is likely the first time they've played
         prefs = data;
 
-        prefs.x_shadowQuality = prefs.b_originalVersion == false && originalFile == false ? Mathf.Max(0, prefs.x_shadowQuality) : 2;
+        prefs.shadowQuality = prefs.b_originalVersion == false && originalFile == false ? Mathf.Max(0, prefs.shadowQuality) : 2;
         prefs.b_originalVersion = true;
 
         callback();
@@ -622,7 +622,7 @@ public partial class GameDataManager
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static void ApplyShadowPrefs()
     {
-        switch (GameDataManager.prefs.x_shadowQuality)
+        switch (GameDataManager.prefs.shadowQuality)
         {
             default:
             case 0:
@@ -750,7 +750,7 @@ public partial class GameDataManager
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static void EditorDumpHubVariableAction(HubAction action, HubContentData data)
     {
-        PlayerCardData ad = Singleton<GameData>.Instance.cards.Find((PlayerCardData card) => { return card.ID == action.actionName; });
+        PlayerCardData ad = Singleton<GameData>.Instance.cards.Find((PlayerCardData card) => { return card.cardID == action.ID; });
         if (ad == null) return;
 
         if (action.randomizeCardUnlock && !data.isMainLevelScript)
@@ -762,11 +762,11 @@ public partial class GameDataManager
             // First match
             if (!action.forceRandomOverride)
             {
-                if (hubVariables.ContainsKey(ad.ID))
+                if (hubVariables.ContainsKey(ad.cardID))
                 {
-                    hubVariables[ad.ID] = 1;
+                    hubVariables[ad.cardID] = 1;
                 }
-                else hubVariables.Add(ad.ID, 1);
+                else hubVariables.Add(ad.cardID, 1);
             }
             // Second match
             else
@@ -780,11 +780,11 @@ public partial class GameDataManager
         }
         else
         {
-            if (hubVariables.ContainsKey(ad.ID))
+            if (hubVariables.ContainsKey(ad.cardID))
             {
-                hubVariables[ad.ID] =  (action.actionState == true ? 1 : 0);
+                hubVariables[ad.cardID] =  (action.defaultState == HubAction.ActionState.Enabled ? 1 : 0);
             }
-            else hubVariables.Add(ad.ID, action.actionState == true ? 1 : 0);
+            else hubVariables.Add(ad.cardID, action.defaultState == HubAction.ActionState.Enabled ? 1 : 0);
 
             // Always clear this out just in case
             hubVariables[ad.randomSlot.ToString()] = 0;

@@ -20,6 +20,16 @@ public static class GameplayAudioManager
 
 	public static bool s_muted;
 
+	// The burst group of intense gameplay sounds, whose copies per frame are capped together.
+	public const string SFX_Group_Intense = "SFX_Group_Intense";
+
+	// What a gameplay sound's volume is multiplied by: nothing while gameplay audio is muted.
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public static float GetVolumeMultiplier(IGameplayAudioInstance instance)
+	{
+		return s_muted ? 0f : 1f;
+	}
+
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public static void RegisterGameplayAudioInstance(IGameplayAudioInstance instance)
 	{

@@ -26,7 +26,7 @@ public class GrassGod : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Update()
     {
-        Vector3 pos = Player.i != null ? Player.i._renderer.transform.position : Vector3.zero;
+        Vector3 pos = Player.instance != null ? Player.instance._renderer.transform.position : Vector3.zero;
         pos -= Vector3.up; // Correction for feet offset
         Shader.SetGlobalVector(m_id, pos);
     }

@@ -7,13 +7,13 @@ public class HellvatorFloor : MonoBehaviour
 
 	public void Start()
 	{
-		if (SingletonBehaviour<GameController>.instance.environmentIndex == SingletonBehaviour<GameController>.instance.environments.Length - 1)
+		if (Singleton<GameController>.Instance.environmentIndex == Singleton<GameController>.Instance.environments.Length - 1)
 		{
 			text.text = "FLOOR " + (53 + StatsManager.instance.GetStatInt(Stat.NumHellRandomLevelsBeat));
 		}
 		else
 		{
-			text.text = "FLOOR " + (SingletonBehaviour<GameController>.instance.environmentIndex + 1).ToString();
+			text.text = "FLOOR " + (Singleton<GameController>.Instance.environmentIndex + 1).ToString();
 		}
 	}
 }

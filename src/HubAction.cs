@@ -99,5 +99,48 @@ public class HubAction
 
 	public string playLevelID;
 
+	// A card unlock the level script may swap for a random card of the same slot; forceRandomOverride
+	// always swaps it.
+	public bool randomizeCardUnlock;
+
+	public bool forceRandomOverride;
+
+	// Menu state of the action's button: its art, whether it is new or holds gifts, and a
+	// notice when its state changes.
+	public UnityEngine.Sprite thumbnailSprite;
+
+	public bool _isNewContent;
+
+	public bool _hasGifts;
+
+	// Shown as a large button.
+	public bool IsBig;
+
+	public event Action OnActionsChanged;
+
+	public bool IsAvailable() => defaultState == ActionState.Enabled;
+
+	public bool IsLocked() => defaultState == ActionState.Disabled;
+
+	public string GetDisplayName() => !string.IsNullOrEmpty(customActionText) ? customActionText : ID;
+
 	public Action onCompleteCallback;
+
+	// Map use: the area the action stands in, the actor it shows (by ID), the interactable that
+	// offers it, and what runs when it is chosen.
+	public string _area = "";
+	public string _actor => conversationDisplayActor != null ? conversationDisplayActor.ID : "";
+	public Interactable interactable;
+	public Action onChosen;
+
+	// The first condition of the action that the hub variables meet, or null.
+	public HubActionCondition CheckAnyCondition()
+	{
+		if (conditions == null) return null;
+		foreach (HubActionConditions group in conditions)
+			if (group != null && group.conditions != null)
+				foreach (HubActionCondition c in group.conditions)
+					if (c != null && GameDataManager.hubVariables != null && GameDataManager.hubVariables.TryGetValue(c.variableID, out int v) && v == c.value) return c;
+		return null;
+	}
 }

@@ -19,4 +19,10 @@ public class HubContentData : ScriptableObject
     public Dictionary<string, HubContentLocationData> _locationDict;
 
 	public ActorData[] relationshipConversations;
+
+	// Values of the script's own variables, CUSTOM_0 to CUSTOM_2.
+	public int[] customVariables = new int[0];
+
+	// Set on the hub script of the main level, which knows what the level can give.
+	public bool isMainLevelScript;
 }

@@ -24,7 +24,7 @@ public class HubGate : MonoBehaviour
 
 	public void Refresh()
 	{
-		int levelIndex = SingletonBehaviour<GameController>.instance.FindClosestLevelIndex(base.transform.position);
+		int levelIndex = Singleton<GameController>.Instance.FindClosestLevelIndex(base.transform.position);
 		SetUnlocked(levelIndex == 0 || StatsManager.instance.levelStats[levelIndex].beaten || StatsManager.instance.levelStats[levelIndex - 1].beaten);
 	}
 
@@ -47,7 +47,7 @@ public class HubGate : MonoBehaviour
 		if (other.CompareTag("Player") && StatsManager.instance.NumLevelsBeat() < 1 && !_playerWon)
 		{
 			_playerWon = true;
-			Routine.RunSimple(SingletonBehaviour<Configuration>.instance.fadeDuration, OnWin);
+			Routine.RunSimple(Singleton<Configuration>.Instance.fadeDuration, OnWin);
 		}
 	}
 

@@ -13,6 +13,8 @@ public class IceBlock : Breakable
 	public Transform iceModelHolder;
 	public Transform iceModelTransform;
 	public Collider _collider;
+	public Collider _c;
+	public Transform TextNode;
 	public float _blockSize;
 	public System.Action _onBreakAction;
 	public System.Action _onMeltAction;
@@ -93,7 +95,7 @@ public class IceBlock : Breakable
 				if (!_c.enabled)
 				{
 					AudioController.instance.PlaySound2D(AudioLibrarySO.instance.Get("IceBlockBreak"), MusicMixerType.Fx, new AudioSettings(0.75f));
-					ScreenShake.instance.Impulse(base.transform.position, 0.25f);
+					ScreenShake.instance.SetImpulseAtPosition(base.transform.position, 0.25f);
 					_collider.enabled = false;
 				}
 				_onBreakAction?.Invoke();
@@ -135,10 +137,10 @@ public class IceBlock : Breakable
 	public override void Die(DamageSource damageSource = DamageSource.Unknown)
 	{
 		SetState(IceBlockState.Broken, force: false);
-		if (damageSource != DamageSource.Respawn || Player.instance.IsDead())
+		if (damageSource != DamageSource.Respawn || global::Player.instance.IsDead())
 		{
 			AudioController.instance.PlaySound2D(AudioLibrarySO.instance.Get("IceBlockBreak"), MusicMixerType.Fx, new AudioSettings(0.75f));
-			ScreenShake.instance.Impulse(base.transform.position, 0.25f);
+			ScreenShake.instance.SetImpulseAtPosition(base.transform.position, 0.25f);
 		}
 	}
 }

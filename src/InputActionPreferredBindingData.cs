@@ -21,8 +21,8 @@ public class PreferredBindingEntry
 
     public bool IsBindingTypeCompositable()
     {
-        // Only the two axis composite types count, whatever the stored composite flag says.
-        return _bindingType == PreferredBindingType.Axis2DComposite || _bindingType == PreferredBindingType.AxisComposite;
+        // Only the two axis types count, whatever the stored composite flag says.
+        return _bindingType == PreferredBindingType.Axis2D || _bindingType == PreferredBindingType.Axis1D;
     }
 }
 

@@ -23,6 +23,36 @@ public class InsightBallFX : MonoBehaviour
 		Normal,
 		Empty
 	}
+
+	// Showcase display: which ball this is, the dots marking the focused side, and the glow fade.
+	public int ballIndex;
+	public bool _locked;
+	public int focusIndex;
+	public int focusCount = 2;
+	public Renderer frontDot;
+	public Renderer bottomDot;
+	public UnityEngine.UI.Image glowFadeImage;
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void EnableDots(bool enable)
+	{
+		if (frontDot) frontDot.enabled = enable;
+		if (bottomDot) bottomDot.enabled = enable;
+	}
+
+	// Picks a new side to focus on, unless the ball is locked.
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void ShuffleFocus()
+	{
+		if (!_locked)
+			focusIndex = Random.Range(0, focusCount);
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public int GetOppositeFocusIndex()
+	{
+		return (focusIndex + focusCount / 2) % focusCount;
+	}
 	public BallMode ballMode = BallMode.Normal;
 	
 	[ColorUsage(false, true)]

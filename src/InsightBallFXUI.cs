@@ -30,7 +30,7 @@ public class InsightBallFXUI : MonoBehaviour
 	{
 		if (debugActor)
 		{
-			ActorData newActor = ActorDataDatabase.i.GetActorData(debugActor._rememberLinkID);
+			ActorData newActor = ActorData.GetActorData(debugActor._rememberLinkID);
 			
 			if (newActor.GetActorType() == ActorType.Insight && newActor.IsInsightDataValid())
 				SetActor(newActor, BallMode.Normal);

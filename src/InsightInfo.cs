@@ -32,7 +32,7 @@ public class InsightInfo : MonoBehaviour
             levelData.insightEnabled = v;
             ExpeditionsOverlay.Instance.UpdateExpeditionStatus(levelData);
 
-            SaveUtil.SaveGameData();
+            GameDataManager.SaveGame();
 
 
             if (v)
@@ -49,7 +49,7 @@ public class InsightInfo : MonoBehaviour
         {
             levelData.personalGhostEnabled = v;
 
-            SaveUtil.SaveGameData();
+            GameDataManager.SaveGame();
 
             if (v)
                 ghostText_Localized.SetKey("ui.personal_ghost_enable");

@@ -28,6 +28,22 @@ public class InsightPortalFX : MonoBehaviour
 		NextActor = null;
 	}
 
+	public enum FXType
+	{
+		Exit,
+		EvilExit
+	}
+
+	public FXType fxType;
+
+	// An exit portal stands open until the player is inside it.
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void SetState(bool playerInside, FXType type)
+	{
+		fxType = type;
+		SetOpen(!playerInside);
+	}
+
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void SetOpen(bool open)
 	{

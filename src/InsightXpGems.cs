@@ -105,6 +105,27 @@ public class InsightXpGems : MonoBehaviour
 
     public bool m_skip = false;
 
+    public string m_actorID;
+    public int m_actorLevel;
+
+    // Sets the xp the gems award for an actor's insight: none until the actor has been met.
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void SetGemAmountForInsight(string actorID, bool hasMetActor, int xp, int level)
+    {
+        m_actorID = actorID;
+        m_actorLevel = level;
+        m_targetXpValue = hasMetActor ? xp : 0;
+        m_stateTime = m_targetXpValue;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void ForceGemStatesOff()
+    {
+        m_skip = false;
+        m_state = InsightGemsManageState.Finished;
+        gameObject.SetActive(false);
+    }
+
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Skip()
     {

@@ -129,4 +129,11 @@ public class IntroCard : MonoBehaviour
         m_state = newState;
     }
 
+    // The card's video has played to its end: the card fades out.
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void DelegateVideoEnd(UnityEngine.Video.VideoPlayer source)
+    {
+        SetState(State.FadingOut);
+    }
+
 }

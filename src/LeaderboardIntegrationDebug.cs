@@ -28,7 +28,7 @@ public static class LeaderboardIntegrationDebug
 
         foreach (var data in scoreDatas)
         {
-            if (data.m_nGlobalRank == globalRank)
+            if (data._ranking == globalRank)
             {
                 scoreData = data;
             }
@@ -82,9 +82,9 @@ public static class LeaderboardIntegrationDebug
     {
 
         ScoreData data = new ScoreData();
-        data.m_nGlobalRank = ranking;
+        data._ranking = ranking;
         data._userScore = userScore;
-        data.m_nScore = (int)(1000000 / ranking);
+        data.score = (int)(1000000 / ranking);
 
         return data;
     }
@@ -113,9 +113,9 @@ public static class LeaderboardIntegrationDebug
             {
                 if (data._userScore != true) continue;
 
-                if (bestRank == 0 || data.m_nGlobalRank < bestRank)
+                if (bestRank == 0 || data._ranking < bestRank)
                 {
-                    bestRank = data.m_nGlobalRank;
+                    bestRank = data._ranking;
                 }
             }
         }

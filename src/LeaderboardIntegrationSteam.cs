@@ -4,7 +4,7 @@ using Steamworks;
 
 #pragma warning disable 0162
 
-public static partial class LeaderboardIntegrationSteam
+public partial class LeaderboardIntegrationSteam
 {
     //
     // Delegates
@@ -95,7 +95,7 @@ public static partial class LeaderboardIntegrationSteam
             }
 
             leaderboardEntry.m_nGlobalRank = -1;
-            scoreData.displayText = SteamFriends.GetFriendPersonaName(leaderboardEntry.m_steamIDUser);
+            scoreData._username = SteamFriends.GetFriendPersonaName(leaderboardEntry.m_steamIDUser);
         }
         else
         {
@@ -111,7 +111,7 @@ public static partial class LeaderboardIntegrationSteam
 
             string displayText = SteamFriends.GetFriendPersonaName(leaderboardEntry.m_steamIDUser);
 
-            scoreData.displayText = displayText;
+            scoreData._username = displayText;
         }
 
         int score = leaderboardEntry.m_nScore;
@@ -121,20 +121,20 @@ public static partial class LeaderboardIntegrationSteam
         if (globalNeonRanking)
         {
             LeaderboardScoreCalculation.GetGlobalNeonScoreData(score, scores[0], out var time);
-            scoreData.timeScore = time;
+            scoreData._scoreValueMilliseconds = time;
         }
         else
         {
             if (m_levelRushType > LevelRush.LevelRushType.None)
             {
                 LeaderboardScoreCalculation.GetLevelRushScoreData(score, scores[0], out var time);
-                scoreData.timeScore = time;
+                scoreData._scoreValueMilliseconds = time;
             }
             else
             {
                 LeaderboardScoreCalculation.GetLevelScoreData(score, currentLevelData, out var time, out var medalAchieved);
-                scoreData.timeScore = time;
-                scoreData.medalAchieved = medalAchieved;
+                scoreData._scoreValueMilliseconds = time;
+                scoreData._medalValue = medalAchieved;
             }
         }
 
@@ -260,7 +260,7 @@ public static partial class LeaderboardIntegrationSteam
         lastRequestTime = 0f;
         previousUserRanking = -1;
 
-        string boardName = GetLevelLeaderboard(currentLevelData.title);
+        string boardName = Leaderboards.GetLeaderboardNameForLevelData(currentLevelData);
 
 
         foundLevelLeaderboardForInitalLevelSetupResult = Networking.Leaderboard_findLeaderboard(boardName, out currentLeaderboard, OnFoundLevelLeaderboardForInitalLevelSetup);
@@ -500,14 +500,14 @@ public static partial class LeaderboardIntegrationSteam
             m_levelRushType = currentLevelRush.type;
         }
 
-        string boardName = GetLevelLeaderboard(currentLevelData.title);
+        string boardName = Leaderboards.GetLeaderboardNameForLevelData(currentLevelData);
 
         // only upload the player's first completion of a level rush level (i.e., the first completion of the level when not attempting to complete the entire run)
         if (m_levelRushType > LevelRush.LevelRushType.None)
         {
-            if (runManager.CompletedLevels.Contains(newData.title))
+            if (runManager.CompletedLevels.Contains(newData.levelDisplayName))
             {
-                Debug.Log("Score already submitted for LRk level '" + newData.title + "'");
+                Debug.Log("Score already submitted for LRk level '" + newData.levelDisplayName + "'");
 
                 newCallback?.Invoke(false);
                 return;

@@ -3,7 +3,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 
-public struct ScoreData
+public class ScoreData
 {
     public int _ranking;
     public int _oldRanking;
@@ -16,6 +16,20 @@ public struct ScoreData
     public int _numLevelsCompleted;
 
     public bool _init;
+
+    // The raw leaderboard score, before it is turned into a time (_scoreValueMilliseconds).
+    public int score;
+
+    public ScoreData()
+    {
+    }
+
+    // Readies the entry for display and hands it on.
+    public ScoreData Setup()
+    {
+        _init = true;
+        return this;
+    }
 
     public ScoreData(int ranking, int oldRanking, Texture2D profilePicture, string username, long scoreValueInMilliseconds, int medalValue, bool userScore, int numLevelsCompleted = -1, bool found = true)
     {
@@ -67,6 +81,20 @@ public class LeaderboardScore : MonoBehaviour
         _scoreValue.text = ScoreRenderer.RenderScore(newData._scoreValueMilliseconds);
         _scoreValue.color = newBestScoreColor;
         _medal.sprite = GameManager.Instance.MedalSprites[newData._medalValue];
+    }
+
+    // Shows an entry: the player's own entry, when it is a new best, in the new best colours.
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void Setup(ScoreData newData, int highestRanking, int userRanking, bool levelRush, bool newScore = false, bool displayConversion = false, bool skipNewScoreInitalDelay = false)
+    {
+        if (newScore && newData._userScore && newData._ranking == userRanking && userRanking >= highestRanking)
+        {
+            SetNewBestScore(newData);
+        }
+        else
+        {
+            SetScore(newData);
+        }
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

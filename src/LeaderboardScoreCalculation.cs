@@ -83,8 +83,8 @@ public static class LeaderboardScoreCalculation
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static void GetLevelScoreUploadData(LevelData levelData, out int score)
     {
-        int loops = StatBasedPerformanceTuner.GetStatLoops(levelData.GetLevelID());
-        int currentHP = StatBasedPerformanceTuner.GetStatPlayerHP(levelData.GetLevelID());
+        int loops = StatBasedPerformanceTuner.GetStatLoops(levelData.levelID);
+        int currentHP = StatBasedPerformanceTuner.GetStatPlayerHP(levelData.levelID);
 
         int multiplier = 1;
         if (currentHP > levelData.hp)
@@ -97,7 +97,7 @@ public static class LeaderboardScoreCalculation
         }
 
         var runManager = RunManager.Instance;
-        var time = runManager.speedrunLevelTimer + ((loops + (currentHP > 3 ? 2.0f : 0.0f)) * (int)levelData.GetDifficulty() * 5);
+        var time = runManager.speedrunLevelTimer + ((loops + (currentHP > 3 ? 2.0f : 0.0f)) * (int)levelData.difficultyRating * 5);
 
         if (runManager.usedUndo)
         {

@@ -508,7 +508,7 @@ public partial class Leaderboards : MonoBehaviour {
 
                 var scoreData = item.Setup();
 
-                ScoreDataUI scoreDataUI = newScore.GetComponent<ScoreDataUI>();
+                LeaderboardScore scoreDataUI = newScore.GetComponent<LeaderboardScore>();
                 if (friendsFilter == true)
                 {
                     scoreDataUI.Setup(scoreData, highestRanking, userRanking, m_levelRushType != LevelRush.LevelRushType.NONE, newScore:true, displayConversion: m_levelRushIsHeavenRush, skipNewScoreInitalDelay:lastSetLevelJustRequestingScores);
@@ -594,7 +594,7 @@ public partial class Leaderboards : MonoBehaviour {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static string GetLeaderboardNameForLevelData(LevelData dataRef)
     {
-        string levelNameFiltered = dataRef.Name.ToLower();
+        string levelNameFiltered = dataRef.levelDisplayName.ToLower();
 
         levelNameFiltered = levelNameFiltered.Replace(" ", "");
         levelNameFiltered = levelNameFiltered.Replace("-", "");
@@ -647,7 +647,7 @@ public partial class Leaderboards : MonoBehaviour {
     [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
     public void OnLeftArrowPressed()
     {
-        int targetRank = (int)LeaderboardIntegrationSteam.Instance.scoreEntries[0].m_nGlobalRank;
+        int targetRank = (int)LeaderboardIntegrationSteam.Instance.scoreEntries[0]._ranking;
         if (targetRank <= 1)
         {
             return;
@@ -666,7 +666,7 @@ public partial class Leaderboards : MonoBehaviour {
     [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
     public void OnRightArrowPressed()
     {
-        int targetRank = (int)LeaderboardIntegrationSteam.Instance.scoreEntries[0].m_nGlobalRank;
+        int targetRank = (int)LeaderboardIntegrationSteam.Instance.scoreEntries[0]._ranking;
         var ranking = scoreCountGlobal;
         if (friendsFilter == true)
             ranking = scoreCountFriends;
@@ -757,7 +757,7 @@ public partial class Leaderboards : MonoBehaviour {
         {
             foreach(var item in searching)
             {
-                if(item.m_nGlobalRank == ranking)
+                if(item._ranking == ranking)
                 {
                     return item;
                 }

@@ -27,4 +27,18 @@ public class LeaderboardsAndLevelInfo : MonoBehaviour
         leaderboardsRef.SetLevel(level, justRequestingScores);
 
     }
+
+    // The panel slides in once it has a level or a level rush to show.
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public bool GetInBoundState()
+    {
+        return leaderboardsRef != null && (leaderboardsRef.currentLevelData != null || leaderboardsRef.m_levelRushType != LevelRush.LevelRushType.None);
+    }
+
+    // The screen holding the panel was selected: fetch the shown board's scores afresh.
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void OnScreenSelected()
+    {
+        leaderboardsRef.Refresh();
+    }
 }

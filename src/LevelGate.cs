@@ -82,7 +82,7 @@ public class LevelGate : MonoBehaviour {
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void OnTriggerStay(Collider other) {
         if (Unlocked) {
-            PlayerParty player = other.GetComponent<PlayerParty>();
+            Player player = other.GetComponent<Player>();
             if (player != null) {
                 OnWin();
             }

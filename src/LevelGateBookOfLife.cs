@@ -13,7 +13,7 @@ public class LevelGateBookOfLife : MonoBehaviour {
   [MethodImpl(MethodImplOptions.NoInlining)]
   public void OnTriggerStay(Collider other) {
     if (Door._combatComplete) {
-      PlayerParty player = other.GetComponent<PlayerParty>();
+      Player player = other.GetComponent<Player>();
       if (player != null) {
         OnWin();
       }

@@ -108,9 +108,9 @@ public partial class LevelInfo : MonoBehaviour, TorvaBexLocalizedTextObject_Inte
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void ChangeFont()
     {
-        LocalisationLanguage language = TorvaBexLocalizationManager.Instance.CurrentLanguage;
+        string language = TorvaBexLocalizedTextLord.i.currentLanguage;
         Debug.LogWarning(language.ToString());
-        TMP_FontAsset fontAsset = FontDictionary.Instance.GetFontForLanguage(TorvaBexLocalizationManager.Instance.CurrentLanguage, m_fontIndex);
+        TMP_FontAsset fontAsset = TorvaBexLocalizedTextLord.i.langIndex == -1 || TorvaBexLocalizedTextLord.i.fontLib == null ? _levelNameText.font : TorvaBexLocalizedTextLord.i.fontLib.fontAssets[TorvaBexLocalizedTextLord.i.langIndex];
         _levelNameText.font = fontAsset;
         _levelBestTime.font = fontAsset;
         _levelBestTimeDescription.font = fontAsset;
@@ -178,7 +178,7 @@ public partial class LevelInfo : MonoBehaviour, TorvaBexLocalizedTextObject_Inte
             }
 
 
-            if (_currentLevel.Name == level.Name)
+            if (_currentLevel.levelDisplayName == level.levelDisplayName)
             {    
                 _currentLevel = level;
                 if (isNewScore == false)
@@ -196,7 +196,7 @@ public partial class LevelInfo : MonoBehaviour, TorvaBexLocalizedTextObject_Inte
 
         _currentLevel = level;
 
-        if(_currentLevel.sidequestLevel == true)
+        if(_currentLevel.isSidequest == true)
         {
             _panelLevelNormal.SetActive(false);
             _panelLevelSidequest.SetActive(true);
@@ -209,8 +209,8 @@ public partial class LevelInfo : MonoBehaviour, TorvaBexLocalizedTextObject_Inte
         
 
         // 2k preview for all environments 
-        _levelPreviewImage.sprite = EnvDictionary.GetPreviewFullSpriteByType(_currentLevel.levelInfo.environmentType);
-        _levelNameText.text = _currentLevel.Name;
+        _levelPreviewImage.sprite = _currentLevel.previewImage;
+        _levelNameText.text = _currentLevel.levelDisplayName;
         _levelEnvironmentNameText.text = _currentLevel.levelInfo.environmentName;
         
         string timeMedalString = TimeUtil.TimeToString(_currentLevel.levelCompletion.currentMedalTime);
@@ -255,7 +255,7 @@ public partial class LevelInfo : MonoBehaviour, TorvaBexLocalizedTextObject_Inte
         {
             noMedal = _currentLevel.levelCompletion.IsNoMedalEarned(_currentLevel.levelCompletion.currentNoMedalTimeAchieved);
             _levelMedal.gameObject.SetActive(true);
-            _levelMedal.sprite = SaveState.GetMedalSpriteNoCheatCheck(_currentLevel.levelCompletion.currentMedalTime, noMedal);
+            _levelMedal.sprite = SaveState.GetMedalSpriteNoCheatCheck(_currentLevel.levelCompletion.currentMedalLevel, noMedal);
             _bestTimeHolder.SetActive(true);
             _bestTimeEmptyHolder.SetActive(false);
         }
@@ -263,7 +263,7 @@ public partial class LevelInfo : MonoBehaviour, TorvaBexLocalizedTextObject_Inte
         {
             noMedal = true;
             _levelMedal.gameObject.SetActive(true);
-            _levelMedal.sprite = SaveState.GetMedalSpriteNoCheatCheck(_currentLevel.levelCompletion.currentMedalTime, noMedal);
+            _levelMedal.sprite = SaveState.GetMedalSpriteNoCheatCheck(_currentLevel.levelCompletion.currentMedalLevel, noMedal);
 
             _bestTimeHolder.SetActive(false);
             _bestTimeEmptyHolder.SetActive(true);
@@ -333,7 +333,7 @@ public partial class LevelInfo : MonoBehaviour, TorvaBexLocalizedTextObject_Inte
 
         if (fromStore == false)
         {
-            if(_currentLevel.sidequestLevel == true)
+            if(_currentLevel.isSidequest == true)
             {
                 _crystalHolder.SetActive(false);
             }
@@ -398,7 +398,7 @@ public partial class LevelInfo : MonoBehaviour, TorvaBexLocalizedTextObject_Inte
         _panelLevelSidequest.SetActive(false);
         
         if (_levelPreviewImage != null)
-            _levelPreviewImage.sprite = EnvDictionary.Instance.sprEnvDummy;
+            _levelPreviewImage.sprite = null;
 
         _levelNameText.text = "";
         _levelBestTime.text = "";

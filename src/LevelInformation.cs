@@ -10,6 +10,17 @@ public class LevelInformation {
     public string missionID;
     public string levelID;
 
+    // The level and its recorded results.
+    public LevelData levelData;
+    public bool candyBag;
+    public bool control;
+    public bool glitch;
+    public int deaths;
+    public int visitors;
+    public Distraction distractions;
+    public int time;
+    public int medal;
+
     public Order order;
     public enum Order {
         None,

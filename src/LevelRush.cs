@@ -3,7 +3,7 @@ using System;
 using System.Runtime.CompilerServices;
 
 
-public static class LevelRush
+public partial class LevelRush
 {
     public static LevelRushStats m_currentLevelRush;
     public static LevelRushStats m_completedLevelRushStats;
@@ -16,7 +16,19 @@ public static class LevelRush
         VioletRush,
         YellowRush,
         MikeyRush,
-        Count
+        Count,
+        NONE = None,
+        All = WhiteRush,
+        AllRed = RedRush,
+        AllViolet = VioletRush,
+        AllYellow = YellowRush,
+        OffTheRails = MikeyRush,
+        // leaderboard boards, in the order of LeaderboardIntegrationSteam.levelRushLeaderboardNames
+        Lkg15_Levels = WhiteRush,
+        Lkg30_Levels = RedRush,
+        Lkg45_Levels = VioletRush,
+        Lkg60_Levels = YellowRush,
+        Lkg75_Levels = MikeyRush
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -167,7 +179,7 @@ public static class LevelRush
         // unlock next level rush
         if(m_completedLevelRushStats.heavenRush)
         {
-            data.heavenRushUnlocked = true;
+            data.unlockedHellRush = true;
             DebugService.Log(DebugLogChannel.LevelRush, "LevelRush.OnLevelRushComplete() - unlocking hell rush: " + currentType);
         }
 
@@ -180,13 +192,13 @@ public static class LevelRush
             positionData.position = filePosition.position;
             positionData.rotation = filePosition.rotation;
 
-            MissionData missionData = GameController.instance.levelData.missionData;
+            MissionData missionData = GameController.Instance.levelData.missionData;
 
             if(missionData == null)
             {
                 DebugService.Log(DebugLogChannel.LevelRush, "LevelRush.OnLevelRushComplete() - Saving backlogFilePosition to default archive level");
                 data.backlogFilePosition.missionData = null;
-                data.backlogFilePosition.alternateLevelName = LevelData.instance.internalInfo.levelID;
+                data.backlogFilePosition.alternateLevelName = GameController.Instance.levelData.levelID;
             }
             else
             {
@@ -199,6 +211,7 @@ public static class LevelRush
             data.filePosition = positionData;
 
             data.levelRushCompleytedTime = m_completedLevelRushStats.GetLevelRushScoreMicroseconds();
+            data.levelRushComplete = true;
 
             SaveManager.SaveGame();
         }
@@ -448,10 +461,10 @@ public static class LevelRush
 
         LevelRushData levelRushData = GetLevelRushDataByType(levelRushToUnlock);
 
-        levelRushData.levelRushUnlocked = true;
+        levelRushData.unlocked = true;
         if(levelRushToUnlock == LevelRushType.RedRush)
         {
-            levelRushData.heavenRushUnlocked = true;
+            levelRushData.unlockedHellRush = true;
         }
 
         StoryMemoryManager.OnLevelRushUnlocked((int)levelRushToUnlock);
@@ -464,7 +477,7 @@ public static class LevelRush
     {
         LevelRushData levelRushData = GetLevelRushDataByType(levelRushToCheck);
 
-        return levelRushData != null && levelRushData.levelRushUnlocked;
+        return levelRushData != null && levelRushData.unlocked;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -481,7 +494,7 @@ public static class LevelRush
     public static void PlayCurrentLevelRushMission()
     {
         LevelData levelData = GetCurrentLevelRushLevelData();
-        GameController.instance.LoadLevel(levelData);
+        GameController.Instance.LoadLevel(levelData);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -495,7 +508,7 @@ public static class LevelRush
     {
         LevelRushData levelRushData = GetLevelRushDataByType(levelRush);
 
-        return levelRushData != null && levelRushData.heavenRushUnlocked;
+        return levelRushData != null && levelRushData.unlockedHellRush;
     }
 
 }

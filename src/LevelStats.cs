@@ -29,4 +29,11 @@ public class LevelStats
 	public static int TRYS_PERLEVEL;
 
 	public static int MAX_INSIGHT_LEVEL;
+
+	// Collectibles and run details by slot: 2 candy bag, 3 control, 4 glitch, 5 deaths, 6 visitors,
+	// 7 distraction (-1 for none).
+	public int[] extra = new int[] { 0, 0, 0, 0, 0, 0, 0, -1 };
+
+	// 0 best time, 1 medal.
+	public int[] medals = new int[2];
 }

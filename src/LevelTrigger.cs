@@ -14,7 +14,7 @@ public class LevelTrigger : MonoBehaviour {
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void OnTriggerEnter(Collider other) {
         if (!_triggered) {
-            PlayerParty party = other.GetComponent<PlayerParty>();
+            Player party = other.GetComponent<Player>();
             if (party) {
                 OnTriggered();
             }

@@ -126,6 +126,7 @@ public class LocationCutscene : MonoBehaviour
         }
 
         Time.timeScale = timeScaleOg;
+        cutsceneData.hasPlayed = true;
     }
     
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

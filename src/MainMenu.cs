@@ -43,7 +43,7 @@ public class MainMenu : MonoBehaviour
     public TextMeshProUGUI countdownText;
     public TorvaBexLocalizedText countdownText_Localized;
     public MenuScreen _screenPause;
-    public MenuScreen _screenStaging;
+    public MenuScreenStaging _screenStaging;
     public MenuScreen _screenResults;
     public MenuScreen _screenCustomization;
     public MenuScreenLocation _screenLocation;
@@ -157,6 +157,15 @@ public class MainMenu : MonoBehaviour
     public LocationData _currentLocation;
     public Callback<GameOverlayActivated_t> overlayIsOn;
     public Vector2Control _lastMousePos;
+    // The states the app starts through; a scene that asks for the first one starts the app.
+    public State[] sequence = { State.Title };
+
+    // Starts the app: runs the menu's startup (screens reset, loading, title) again.
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void StartupApp()
+    {
+        StartCoroutine(Setup());
+    }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
 	public static MainMenu Instance()
@@ -775,13 +784,13 @@ public class MainMenu : MonoBehaviour
             return;
         }
 
-        backButtonLocalized.textStringID = "Back";
+        backButtonLocalized.localizationKey = "Back";
 
         switch(_backButtonState)
         {
             case State.Pause:
             {
-                backButtonLocalized.textStringID = "Cancel";
+                backButtonLocalized.localizationKey = "Cancel";
                 break;
             }
 
@@ -789,12 +798,12 @@ public class MainMenu : MonoBehaviour
             case State.RelationshipStatus:
             case State.Credits:
                 {
-                    backButtonLocalized.textStringID = "Back";
+                    backButtonLocalized.localizationKey = "Back";
                     break;
                 }
             case State.OptionsRebind:
                 {
-                    backButtonLocalized.textStringID = "Options";
+                    backButtonLocalized.localizationKey = "Options";
                     break;
                 }
             case State.Campaign:
@@ -805,7 +814,7 @@ public class MainMenu : MonoBehaviour
                     break;
                 }
 
-                backButtonLocalized.textStringID = "Continue";
+                backButtonLocalized.localizationKey = "Continue";
                 break;
             }
 
@@ -817,7 +826,7 @@ public class MainMenu : MonoBehaviour
                     _reloadButtonsOnBack = false;
                 }
 
-                backButtonLocalized.textStringID = "Missions";
+                backButtonLocalized.localizationKey = "Missions";
                 break;
             }
 
@@ -829,12 +838,12 @@ public class MainMenu : MonoBehaviour
                     _reloadButtonsOnBack = false;
                 }
 
-                backButtonLocalized.textStringID = "Sidequests";
+                backButtonLocalized.localizationKey = "Sidequests";
                 break;
             }
         }
 
-        backButtonLocalized.Refresh();
+        backButtonLocalized.Localize();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -901,7 +910,7 @@ public class MainMenu : MonoBehaviour
         cs.level = levelData;
 
         // First confirm that our level data is a level rush. Then confirm next-gen mode
-        if (levelData.isLevelRush && !LevelRush.Instance().EnableML4) 
+        if (levelData.levelRushType != LevelRush.LevelRushType.None && !LevelRush.Instance.EnableML4) 
         {
             // Force Gen4 mode
             if (!CCVersionManager.IsNextGenMode())
@@ -911,7 +920,7 @@ public class MainMenu : MonoBehaviour
             }
         }
         // Next gen mode just in case we were not already in it
-        else if (LevelRush.Instance().EnableML4is) 
+        else if (LevelRush.Instance.EnableML4is) 
         {
             if (!CCVersionManager.IsNextGenMode())
             {
@@ -931,7 +940,7 @@ public class MainMenu : MonoBehaviour
         {
             tvs[i].RevertState();
 
-            if(levelData.isSideQuest == true)
+            if(levelData.isSidequest == true)
             {
                 string[] sideQuestTVID = StringUtil.EnumerateStringList(levelData.sideQuestTVID);
                                                         
@@ -1232,7 +1241,7 @@ public class MainMenu : MonoBehaviour
     public void OnPressButtonRestartLevelRush()
     {
         // reset level so our level-rush score is remembered
-        LevelRush.Instance().UpdateLevelRushRank();
+        LevelRush.Instance.UpdateLevelRushRank();
         LevelRushResults results = LevelRushResults.Instance();
         if (results == null) {
             PauseGame(false);
@@ -1352,7 +1361,7 @@ public class MainMenu : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void OnCompleteSidequest(LevelData sidequestLevelData)
     {
-        LocationData actorLocation = GetHubActorLocation(sidequestLevelData.actorData);
+        LocationData actorLocation = GetHubActorLocation(sidequestLevelData.sidequestGiver);
 
         // Directly return to hub because there is no dialogue for us to listen for end of
         if(actorLocation == null)
@@ -1364,9 +1373,9 @@ public class MainMenu : MonoBehaviour
 
         // We got the location near the end, since we are in a cutscene we can't directly return to hub
         PlayDialogue("Pause", () => {
-            actorLocation = GetHubActorLocation(sidequestLevelData.actorData);
+            actorLocation = GetHubActorLocation(sidequestLevelData.sidequestGiver);
             // Clear the event board alert if the actor is herself
-            if(sidequestLevelData.actorID == "A_Cohen_Player")
+            if(sidequestLevelData.sidequestGiver.ID == "A_Cohen_Player")
             {
                 _screenLocation.sidequestShopButton.SetAlerted(false);
             }
@@ -1375,14 +1384,14 @@ public class MainMenu : MonoBehaviour
             {
                 EnterLocation(actorLocation);
 
-                MapLocation entity = MathUtil.GetEntityFromLocationID<MapLocation>(actorLocation.id);
+                MapLocation entity = MathUtil.GetEntityFromLocationID<MapLocation>(actorLocation.locationID);
                 entity.OnPressedButton();
 
                 UnityEngine.Object? dialogueObject = Resources.Load("Dialogue/" + "DIA_SIDEQUEST_COMPLETED");
                 LevelDirector ld = GameSystems.Instance().GetLevelDirector();
                 ld.UnloadDialogueObject();
                 ld.SetDefaultInitialMenuState(MainMenu.State.Map);
-                ld.SetDefaultInitialMenuActor(sidequestLevelData.actorData);
+                ld.SetDefaultInitialMenuActor(sidequestLevelData.sidequestGiver);
                 ld.LoadDialogueObject(dialogueObject);
             }
             else
@@ -1479,7 +1488,7 @@ public class MainMenu : MonoBehaviour
         ld.SetDefaultInitialMenuState(MainMenu.State.None);
         ld.SetDefaultInitialMenuActor(null);
 
-        if (_currentState != State.Results && LevelRush.Instance().IsLevel() == false) 
+        if (_currentState != State.Results && LevelRush.Instance.IsLevel() == false) 
         {
             ld.SetGameState(GameState.InGame);
             ld.GetModeMelee().QuitModes();
@@ -1518,7 +1527,7 @@ public class MainMenu : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void OnShowRelationshipStatus(ActorData actor, bool forceNoAnimation = false)
     {
-        _screenRelationship.SetActorData(actor);
+        _screenRelationship.SetupRelationshipStatus(actor);
 
         if (forceNoAnimation == true)
         {
@@ -1548,7 +1557,7 @@ public class MainMenu : MonoBehaviour
             
             if(data != null)
             {
-                switch(data.id)
+                switch(data.locationID)
                 {
                     case "HUB_SHOP":
                     {
@@ -1572,7 +1581,7 @@ public class MainMenu : MonoBehaviour
                     {
                         if (data.GetActorAtLocation() == null)
                         {
-                            Debug.LogWarning("Null actor at MapLocation " + data.id + " will not set location state");
+                            Debug.LogWarning("Null actor at MapLocation " + data.locationID + " will not set location state");
                             break;
                         }
 
@@ -1590,7 +1599,7 @@ public class MainMenu : MonoBehaviour
                     return;
                 }
 
-                switch (currentLocation.id)
+                switch (currentLocation.locationID)
                 {
                     case "HUB_SHOP":
                     {
@@ -1662,7 +1671,7 @@ public class MainMenu : MonoBehaviour
 
         ItemData itemData = cardData.item;
         PlayerCard primaryCard = ItemPrimaryCard.instance._template;
-        ItemData originalItem = primaryCard.cardData.item;
+        ItemData originalItem = primaryCard.data.item;
         primaryCard._cardObject.SetCardDataInstance(cardData);
 
         SetItemShowcaseData(itemData, () => {
@@ -1682,7 +1691,7 @@ public class MainMenu : MonoBehaviour
         FreeRoamCameraTarget target = GameSystems.Instance().GetPlayerCharacter().GetFreeRoamCameraTarget();
         target.SetModuleFreeze(true);
 
-        _screenItemShowcase.SetupItem(itemData, callback);
+        _screenItemShowcase.ShowcaseItem(itemData, callback);
 
         GameSystems.Instance().GetInputSystem().enablePause = false;
     }
@@ -1738,5 +1747,38 @@ public class MainMenu : MonoBehaviour
     public void SetMenuIcon(Sprite s)
     {
         _menuIcon.sprite = s;
+    }
+
+    // Set by the game when it leaves to the title: whether the player came from the in-game menu,
+    // and that the title was reached by going back.
+    public bool navigatedToInGameMenu;
+    public bool backToTitle;
+
+    // Shows the title screen again (after a scene load has put the menu back to the title state).
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void LoadTitle(bool clearScreens, bool animate)
+    {
+        SelectCampaign(MAINQUEST_CAMPAIGN_ID, false);
+        SetState(State.Title, clearScreens, animate);
+        _screenTitle.Enable();
+    }
+
+    // Shows or hides the menu's heads-up elements: the resources display, the menu icon and the back button.
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void ToggleHud(bool visible)
+    {
+        if (_resourcesDisplay != null)
+            _resourcesDisplay.gameObject.SetActive(visible);
+        if (_menuIcon != null)
+            _menuIcon.gameObject.SetActive(visible);
+        if (_backButton != null)
+            _backButton.SetActive(visible);
+    }
+
+    // Tells the platform (Steam rich presence) which menu the player is in.
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void UpdatePlatformRichPresence(int updateCount)
+    {
+        SteamFriends.SetRichPresence("steam_display", "#Menu_" + _currentState);
     }
 }

@@ -257,7 +257,7 @@ public class MechController : MonoBehaviour
 
             int amount = 0;
             if (data) {
-                amount = data.ammo;
+                amount = data.clipSize;
             }
             PlayerCard card = new PlayerCard(data, amount, true);
             
@@ -272,9 +272,9 @@ public class MechController : MonoBehaviour
                 PlayerCard card;
                 PlayerCardData cardData = StartingDeck.i.cardDatasToGive[i];
                 if (cardData != null) {
-                    card = new PlayerCard(cardData, cardData.ammo, false);
+                    card = new PlayerCard(cardData, cardData.clipSize, false);
                 } else {
-                    card = new PlayerCard(StartingDeck.i.defaultCardData, StartingDeck.i.defaultCardData.ammo, false);
+                    card = new PlayerCard(StartingDeck.i.defaultCardData, StartingDeck.i.defaultCardData.clipSize, false);
                 }
                 
                 this.deck.discardPile.Add(card);
@@ -453,7 +453,7 @@ public class MechController : MonoBehaviour
 
     public void OnCurseDeck(bool discardKatana = false)
     {
-        this.deck.Curse(discardKatana);
+        this.deck.DiscardAllCards(discardKatana);
         
         CombatNotifications.i.NotifyCurse();
     }
@@ -464,7 +464,7 @@ public class MechController : MonoBehaviour
 
     public bool GetCanPickupAmmo() {
 
-        if (AMMO_RESPECTS_CLIP_SIZE && this.deck.GetEquippedCard().ammo == this.deck.clipSize) {
+        if (AMMO_RESPECTS_CLIP_SIZE && this.deck.GetEquippedCard().currentAmmo == this.deck.clipSize) {
             return false;
         }
 
@@ -517,7 +517,7 @@ public class MechController : MonoBehaviour
 
                 if (restartImmediately) {
 
-                    GameplayController.i.RestartCurrentScene(true, playRestartSound);
+                    GameplayController.instance.RestartCurrentScene(true, playRestartSound);
 
                     return;
                 }
@@ -533,7 +533,7 @@ public class MechController : MonoBehaviour
                                 delegate
                                 {
                                     Debug.Log("Should be restart" + transform.position.ToString(), this);
-                                    GameplayController.i.RestartCurrentScene();
+                                    GameplayController.instance.RestartCurrentScene();
                                 }
                             )
                         );
@@ -547,7 +547,7 @@ public class MechController : MonoBehaviour
                     GameSceneDirection.i.OnPlayerDied();
                 }
 
-                GameplayController.i.RestartCurrentScene();
+                GameplayController.instance.RestartCurrentScene();
 
                 return;
             }
@@ -725,7 +725,7 @@ public class MechController : MonoBehaviour
 
     public bool UseDiscardAbility(int cardInhHandIndex) {
         
-        return UseDiscardAbility(this.deck.pile[cardInhHandIndex].data, cardInhHandIndex, playerCamera.GetCurrentCamera().heavyAttackButton.wasReleasedThisFrame);
+        return UseDiscardAbility(this.deck.currentHand[cardInhHandIndex].data, cardInhHandIndex, playerCamera.GetCurrentCamera().heavyAttackButton.wasReleasedThisFrame);
     }
 
     public bool UseDiscardAbility(PlayerCardData data, int cardInHandIndex, bool discardOnSuccess = true, bool useSpecialAbility = false) {
@@ -733,7 +733,7 @@ public class MechController : MonoBehaviour
         PlayerCard pCard = null;
         try
         {
-            pCard = this.deck.pile[cardInHandIndex];
+            pCard = this.deck.currentHand[cardInHandIndex];
         }
         catch (ArgumentOutOfRangeException e)
         {
@@ -750,7 +750,7 @@ public class MechController : MonoBehaviour
             {
                 
                 if (discardOnSuccess) {
-                    this.deck.pile.Remove(pCard);
+                    this.deck.currentHand.Remove(pCard);
                     SetPlayerCards();
                 }
             };
@@ -760,7 +760,7 @@ public class MechController : MonoBehaviour
             returnF = true;
 
             if (discardOnSuccess) { // Only use last ability is this is set to normal usage
-                m_lastDiscardAbility = PlayerCardData.DiscardAbility.NONE;
+                m_lastDiscardAbility = PlayerCardData.DiscardAbility.None;
             }
 
             return returnF;
@@ -772,7 +772,7 @@ public class MechController : MonoBehaviour
     public void ChangeSidearm(string newSidearm, bool saveGame = true) {
         PlayerCard newSide = new PlayerCard(StartingDeck.i.GetSidearmData(newSidearm), 0, true);
         StartingDeck.i.UpdateSidearm(newSidearm, saveGame);
-        deck.pile[0] = newSide;
+        deck.currentHand[0] = newSide;
         deck.discardPile[0] = newSide;
     }
 
@@ -783,10 +783,10 @@ public class MechController : MonoBehaviour
     public void DoDiscardAbility(PlayerCardData.DiscardAbility ability) {
         switch (ability)
         {
-            case PlayerCardData.DiscardAbility.KICKBACK:
+            case PlayerCardData.DiscardAbility.Kickback:
                 DoKickbackAbility();
                 break;
-            case PlayerCardData.DiscardAbility.FIREBALL:
+            case PlayerCardData.DiscardAbility.Fireball:
                 DoFireballAbility();
                 break;
         }
@@ -833,7 +833,7 @@ public class MechController : MonoBehaviour
 
             unpausedUI = true;
 
-            GameplayController.i.PauseMenuSetPause(false);
+            GameplayController.instance.PauseMenuSetPause(false);
         }
 
         if (this.playerCamera is FirstPersonPlayerCamera) {
@@ -925,7 +925,7 @@ public class MechController : MonoBehaviour
         VFXOverlayHelper.i.raptureAmount = 0;
 
         if (unpausedUI) {
-            GameplayController.i.PauseMenuSetPause(true);
+            GameplayController.instance.PauseMenuSetPause(true);
         }
 
         this.isDoingRaptureRoutine = false;
@@ -1091,7 +1091,7 @@ public class MechController : MonoBehaviour
     {
         switch (consumableType)
         {
-            case PlayerCardData.ConsumableType.PHOTON_ENERGY:
+            case PlayerCardData.ConsumableType.HealthUp:
                 if (this.currentMode == PlayerMode.HUMAN_GROUNDED ||
                     this.currentMode == PlayerMode.HUMAN_AIRBORNE)
                 {
@@ -1113,10 +1113,10 @@ public class MechController : MonoBehaviour
                         SetHealth(currentHealth + 1);
                 }
                 break;
-            case PlayerCardData.ConsumableType.ULTRAVIOLET:
+            case PlayerCardData.ConsumableType.BoostUp:
                 currentBoost += maxBoost * 0.25f;
                 break;
-            case PlayerCardData.ConsumableType.MULTIFRUIT:
+            case PlayerCardData.ConsumableType.Multifruit:
                 regenTimer = delayBeforeRegen;
                 currentBoost = maxBoost;
                 SetHealth(maxHealth);
@@ -1149,13 +1149,13 @@ public class MechController : MonoBehaviour
             CPDebugWindow.Log("On Collect Ammo Error " + card.GetData());
         }
 
-        card.ammo += add;
+        card.currentAmmo += add;
 
         
 
         if (AMMO_RESPECTS_CLIP_SIZE) {
-            if (card.ammo >= this.deck.clipSize) {
-                card.ammo = this.deck.clipSize;
+            if (card.currentAmmo >= this.deck.clipSize) {
+                card.currentAmmo = this.deck.clipSize;
             }
         }
 
@@ -1323,8 +1323,8 @@ public class MechController : MonoBehaviour
          
         PlayerCardData.DiscardAbility ability = this.GetLastDiscardAbility();
 
-        if (ability == PlayerCardData.DiscardAbility.NONE) 
-            ability = PlayerCardData.DiscardAbility.NORMAL;
+        if (ability == PlayerCardData.DiscardAbility.None) 
+            ability = PlayerCardData.DiscardAbility.Normal;
 
         if (this.UseDiscardAbility(this.deck.GetEquippedCardData(), -1, true, true)) {
 
@@ -1367,8 +1367,8 @@ public class MechController : MonoBehaviour
 
         // For Fist mode, point towards nearest target
         // HACK: Hardcoded Fist mode
-        if ( this.playerCamera.GetType() == typeof(FirstPersonPlayerCamera) && cardData.muzzleFlashType == MuzzleFlashController.FlashType.Fist && m_targetAssist.targetDamageable)
-            playerCamera.transform.LookAt(m_targetAssist.targetDamageable.transform);
+        if ( this.playerCamera.GetType() == typeof(FirstPersonPlayerCamera) && cardData.muzzleFlashType == MuzzleFlashController.FlashType.Fist && m_targetAssist.m_damageTarget)
+            playerCamera.transform.LookAt(m_targetAssist.m_damageTarget.transform);
 
         
 
@@ -1505,12 +1505,12 @@ public class MechController : MonoBehaviour
                         } else if (_damageables[k].ignoreAgro)
                             continue;
 
-                        if ((_damageables[k].type == BaseDamageable.DamageableType.WoodenAd1m // If you hit a WOODEN Ad1m
-                                                || _damageables[k].type == BaseDamageable.DamageableType.MugAd1m // or a MUG Ad1m
-                                                || _damageables[k].type == BaseDamageable.DamageableType.DeadAd1m // or a DEAD Ad1m
-                                                || _damageables[k].type == BaseDamageable.DamageableType.PlantAd1m // or a PLANT Ad1m
-                                                || _damageables[k].type == BaseDamageable.DamageableType.TeleporterAd1m
-                                                || _damageables[k].type == BaseDamageable.DamageableType.SignPostAd1m) // and you don't have the fist card
+                        if ((_damageables[k].damageableType == BaseDamageable.DamageableType.WoodenAd1m // If you hit a WOODEN Ad1m
+                                                || _damageables[k].damageableType == BaseDamageable.DamageableType.MugAd1m // or a MUG Ad1m
+                                                || _damageables[k].damageableType == BaseDamageable.DamageableType.DeadAd1m // or a DEAD Ad1m
+                                                || _damageables[k].damageableType == BaseDamageable.DamageableType.PlantAd1m // or a PLANT Ad1m
+                                                || _damageables[k].damageableType == BaseDamageable.DamageableType.TeleporterAd1m
+                                                || _damageables[k].damageableType == BaseDamageable.DamageableType.SignPostAd1m) // and you don't have the fist card
                                                 && cardData.muzzleFlashType != MuzzleFlashController.FlashType.Fist)
                         {
                             continue; // take no new cards
@@ -1568,12 +1568,12 @@ public class MechController : MonoBehaviour
                     } else if (_damageables[k].ignoreAgro)
                         continue;
 
-                    if ((_damageables[k].type == BaseDamageable.DamageableType.WoodenAd1m // If you hit a WOODEN Ad1m
-                                            || _damageables[k].type == BaseDamageable.DamageableType.MugAd1m // or a MUG Ad1m
-                                            || _damageables[k].type == BaseDamageable.DamageableType.DeadAd1m // or a DEAD Ad1m
-                                            || _damageables[k].type == BaseDamageable.DamageableType.PlantAd1m // or a PLANT Ad1m
-                                            || _damageables[k].type == BaseDamageable.DamageableType.TeleporterAd1m
-                                            || _damageables[k].type == BaseDamageable.DamageableType.SignPostAd1m) // and you don't have the fist card
+                    if ((_damageables[k].damageableType == BaseDamageable.DamageableType.WoodenAd1m // If you hit a WOODEN Ad1m
+                                            || _damageables[k].damageableType == BaseDamageable.DamageableType.MugAd1m // or a MUG Ad1m
+                                            || _damageables[k].damageableType == BaseDamageable.DamageableType.DeadAd1m // or a DEAD Ad1m
+                                            || _damageables[k].damageableType == BaseDamageable.DamageableType.PlantAd1m // or a PLANT Ad1m
+                                            || _damageables[k].damageableType == BaseDamageable.DamageableType.TeleporterAd1m
+                                            || _damageables[k].damageableType == BaseDamageable.DamageableType.SignPostAd1m) // and you don't have the fist card
                                             && cardData.muzzleFlashType != MuzzleFlashController.FlashType.Fist)
                     {
                         continue; // take no new cards
@@ -1632,8 +1632,8 @@ public class MechController : MonoBehaviour
         
         List<PlayerCard> mergedDeck = new List<PlayerCard>();
 
-        for (int i = 0; i < this.deck.pile.Count; i++) {
-            mergedDeck.Add(this.deck.pile[i]);
+        for (int i = 0; i < this.deck.currentHand.Count; i++) {
+            mergedDeck.Add(this.deck.currentHand[i]);
         }
 
         for (int i = 0; i < this.deck.discardPile.Count; i++) {
@@ -1663,12 +1663,12 @@ public class MechController : MonoBehaviour
 
                 switch (mergedDeck[i].data.discardAbility) {
 
-                    case PlayerCardData.DiscardAbility.STOMP:
-                    case PlayerCardData.DiscardAbility.PIERCE:
-                    case PlayerCardData.DiscardAbility.FIREBALL:
-                    case PlayerCardData.DiscardAbility.KICKBACK:
-                    case PlayerCardData.DiscardAbility.AREA:
-                    case PlayerCardData.DiscardAbility.MOMENTUM_DASH:
+                    case PlayerCardData.DiscardAbility.Stomp:
+                    case PlayerCardData.DiscardAbility.Pierce:
+                    case PlayerCardData.DiscardAbility.Fireball:
+                    case PlayerCardData.DiscardAbility.Kickback:
+                    case PlayerCardData.DiscardAbility.Area:
+                    case PlayerCardData.DiscardAbility.MomentumDash:
                         return true;
                     
                 }
@@ -1680,11 +1680,11 @@ public class MechController : MonoBehaviour
 
 
     public List<PlayerCard> GetCurrentDeck() {
-        return this.deck.pile;
+        return this.deck.currentHand;
     }
 
     public List<PlayerCard> GetCurrentHand() {
-        return this.deck.pile;
+        return this.deck.currentHand;
     }
 
     #endregion

@@ -27,7 +27,7 @@ public class MenuActorDisplay : MonoBehaviour
         if(forceDisplayActor != null)
         {
             SetHubActorData(new MenuButtonLockable.HubActorData() {
-                actorData = forceDisplayActor, defaultMessageCondition = true
+                actor = forceDisplayActor, defaultMessageCondition = true
             });
         }
     }
@@ -41,10 +41,23 @@ public class MenuActorDisplay : MonoBehaviour
     }
     
     [MethodImpl(MethodImplOptions.NoInlining)]
+    public void SetActor(ActorData actor)
+    {
+        SetHubActorData(new MenuButtonLockable.HubActorData() { actor = actor });
+    }
+
+    // Highlights the frame (the gift frame's sprite) or puts the normal one back.
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void SetGlow(bool hasGlow)
+    {
+        frame.sprite = hasGlow ? frameSpriteGift : frameSpriteNormal;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
     public void UpdateActorDisplay(bool hasMetActor = true)
     {
-        conversationImage.enabled = _actorData.alerted == true || _actorData.actorData.isAlerting == true;
-        giftImage.enabled = _actorData.giftHighlighted;
+        conversationImage.enabled = _actorData.alerted == true || _actorData.actor.isAlerting == true;
+        giftImage.enabled = _actorData.hasGiftAvailable;
 
         if(hasMetActor == true)
         {
@@ -81,17 +94,17 @@ public class MenuActorDisplay : MonoBehaviour
 	public void UpdateActorThumbnail()
     {
         // Find what the current "thumbnail" sprite is on the actor
-        Sprite sprite = _actorData.actorData.thumbnail.GetSprite();
+        Sprite sprite = _actorData.actor.thumbnail.GetSprite();
 
         // In case this was run before the actor instance was created
-        if (_actorData.actorData.actorInstance)
+        if (_actorData.actor.actorInstance)
         {
             // Find what the current alert bubble is, then using those find the actual moment we are on in the thumbnail
-            Transform alertTransform = _actorData.actorData.actorInstance.transform.Find("AlertBubble");
+            Transform alertTransform = _actorData.actor.actorInstance.transform.Find("AlertBubble");
             PlatformerAlertBubble alert = alertTransform.GetComponent<PlatformerAlertBubble>();
-            if (alert._bubbleType == PlatformerAlertBubble.AlertBubbleType.Question && alert.subTypeAndIndex < _actorData.actorData.thumbnail._sprites.Length)
+            if (alert._bubbleType == PlatformerAlertBubble.AlertBubbleType.Question && alert.subTypeAndIndex < _actorData.actor.thumbnail._sprites.Length)
             {
-                ActorData.Thumbnail.ExpressionsSprite emotionSprite = _actorData.actorData.thumbnail._sprites[alert.subTypeAndIndex];
+                ActorData.Thumbnail.ExpressionsSprite emotionSprite = _actorData.actor.thumbnail._sprites[alert.subTypeAndIndex];
                 if (emotionSprite.sprite != null)
                 {
                     sprite = emotionSprite.sprite;
@@ -105,7 +118,7 @@ public class MenuActorDisplay : MonoBehaviour
 
         actorImage.sprite = sprite;
 
-        giftImage.sprite = Resources.Load<Sprite>("Dialogue/AlertBubble_" + (_actorData.giftHighlighted ? "Gift" : "Empty"));
+        giftImage.sprite = Resources.Load<Sprite>("Dialogue/AlertBubble_" + (_actorData.hasGiftAvailable ? "Gift" : "Empty"));
     }
 
 }

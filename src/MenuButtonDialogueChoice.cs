@@ -32,5 +32,19 @@ public class MenuButtonDialogueChoice : MenuButtonLockable
         }
     }
 
-    public void OnPressButton() => _stage.OnMakeChoice(_choice);
+    public int _index;
+    public bool _clearDialogue;
+
+    public void Setup(int index, Choice c, bool clearDialogue, MenuDialogueStage stage)
+    {
+        _index = index;
+        _clearDialogue = clearDialogue;
+        SetChoice(stage, c);
+    }
+
+    public void EnableButton() => _button.interactable = true;
+
+    public void DisableButton() => _button.interactable = false;
+
+    public void OnPressButton() => _stage.OnSelectChoice(_choice);
 }

@@ -40,6 +40,85 @@ public class MenuButtonHolder : MonoBehaviour
     [SerializeField] public bool _canBeTriggeredWithController = false; // set to true on the last mission button, so that having the mouse floating over the last mission button doesn't block playing the level on gamepad
     public bool m_queuedAction;
     public float m_delay;
+    public MenuButtonHolder most_recent_selection;
+    // Set when a screen selects this button first; OnSelectAction runs then, and
+    // OverrideFirstNavElements keeps the screen from moving the selection onto it.
+    public bool IsFirstElementOnScreen;
+    public Action OnSelectAction;
+    public bool OverrideFirstNavElements;
+    public bool _delayLoad;
+    // The map location this button shows, when it is a map button.
+    public MenuButtonMap DisplayedLocation => GetComponent<MenuButtonMap>();
+
+    // Level rush button visuals: the glitch that slides the button in and out, the offset of its
+    // details panel (and the one last applied), the time left of its vanish jiggle, and the level
+    // screen's description text.
+    public PerlinGlitch _perlinGlitch;
+    public float _detailsOffset;
+    public float lastDetailsOffset;
+    public float m_vanishJiggleTime;
+    public string _description = "";
+
+    // The in-game menu's buttons this button stands for (the next level rush button).
+    public class GameplayMenuButtons
+    {
+        public MenuButtonHolder _butttonNextLevelRush;
+    }
+
+    public GameplayMenuButtons gameplayMenuButton = new GameplayMenuButtons();
+
+    // The map level this button stands for.
+    public LevelDataHolder LevelDataHolder = new LevelDataHolder();
+
+    // Moves the menu selection to the given object.
+    public static void RequestSwitch(GameObject target)
+    {
+        if (EventSystem.current != null)
+            EventSystem.current.SetSelectedGameObject(target);
+    }
+
+    // Pins the button's rect to the bottom-right corner of its parent, then runs the callback.
+    public void RectToCornersBottomRight(Action onDone)
+    {
+        RectTransform rect = transform as RectTransform;
+        if (rect != null)
+        {
+            rect.anchorMin = rect.anchorMax = rect.pivot = new Vector2(1f, 0f);
+            rect.anchoredPosition = Vector2.zero;
+        }
+        onDone?.Invoke();
+    }
+
+    // Screens set this to false to load the button in, true to hold it unloaded until later.
+    public bool DelayLoad
+    {
+        get => _delayLoad;
+        set
+        {
+            _delayLoad = value;
+            if (value)
+                UnloadButton();
+            else
+                LoadButton(m_delay);
+        }
+    }
+
+    // Shows or hides the button: animated through its load routines, or at once.
+    public void TransVisible(bool visible, bool animate)
+    {
+        if (visible && animate)
+            LoadButton(0f, true);
+        else if (visible)
+            ForceVisible();
+        else if (animate)
+            UnloadButton(0f, true);
+        else
+        {
+            ClearButtonAnimRoutine(true);
+            if (animatorRef)
+                animatorRef.Play(loadOutBool, 0, 100f);
+        }
+    }
 
     public Button ButtonRef
     {
@@ -107,7 +186,7 @@ public class MenuButtonHolder : MonoBehaviour
         StopCoroutine(LoadButtonWithDelay(0f, readyCallback));
         try
         {
-            localizedText.localizedString.key = buttonTextRef.text;
+            localizedText.localizationKey = buttonTextRef.text;
         }
         catch (Exception e)
         {
@@ -176,7 +255,7 @@ public class MenuButtonHolder : MonoBehaviour
             {
                 if (!ButtonHolder2.instance.preloadItemsReady[missionIndex - 1])
                 {
-                    buttonRef.Deselect();
+                    buttonRef.OnDeselect(null);
                     return;
                 }
             }
@@ -277,8 +356,8 @@ public class MenuButtonHolder : MonoBehaviour
         missionRef = GetComponent<MenuButtonMission>();
         missionRef._missionData = d;
         displayIndex++;
-        missionRef._textMissionNumber.text = ("0" + displayIndex).Substring(("0" + displayIndex).Length - 2);
-        missionRef._textMissionName.text = missionRef._missionData._missionName;
+        missionRef._textMissionIndex.text = ("0" + displayIndex).Substring(("0" + displayIndex).Length - 2);
+        missionRef._textMissionName.text = missionRef._missionData.missionDisplayName;
 
         if (d._medalSprite)
         {
@@ -289,6 +368,25 @@ public class MenuButtonHolder : MonoBehaviour
         }
 
         FrameworkUtil.UpdateLocalization(buttonTextRef);
+    }
+
+    // A mission screen's button: shows the mission (numbered by its place among the buttons).
+    public void Setup(MissionData d, MenuScreen screen, bool interactable)
+    {
+        SetMissionData(d, transform.GetSiblingIndex() - 1);
+        ShouldBeInteractable = interactable;
+    }
+
+    // A location screen's button: its hub action button (MenuButtonHubAction) shows the action.
+    public void Setup(HubAction hubAction, MenuScreen screen)
+    {
+        SendMessage("SetAction", hubAction, SendMessageOptions.DontRequireReceiver);
+    }
+
+    // Takes the lock state of the button's hub action again.
+    public void RefreshLockStates()
+    {
+        SendMessage("RefreshState", SendMessageOptions.DontRequireReceiver);
     }
 
     public void SetLevelData(LevelData nd, int displayIndex)
@@ -350,7 +448,7 @@ public class MenuButtonHolder : MonoBehaviour
     public void ResetButton()
     {
         ClearButtonAnimRoutine();
-        localizedText.localizedString.key = "";
+        localizedText.localizationKey = "";
         localizedText.prefix = "";
         buttonTextRef.text = "";
         animatorRef.Play(loadOutBool, 0, 100f);
@@ -439,7 +537,7 @@ public class MenuButtonHolder : MonoBehaviour
         yield return new WaitForSecondsRealtime(delay);
         ClearSelected();
         AudioController.instance.PlaySFX(loadInSFX);
-        localizedText.localizedString.key = buttonTextRef.text;
+        localizedText.localizationKey = buttonTextRef.text;
         buttonTextRef.text = "";
         FindCanvasGroup();
         animatorRef.Play(loadInBool, 0, 0f);

@@ -40,7 +40,7 @@ public class MenuButtonHubAction : MenuButtonLockable
         _CheckNewContent();
         SetLocked(internalHubActionRef.IsLocked());
         _text.text = hubAction.GetDisplayName();
-        localizedText.localizedString.StringReference.SetReference("Localization", _text.text);
+        localizedText.SetKey(_text.text);
         if (hubAction.thumbnailSprite)
             _thumbnail.sprite = hubAction.thumbnailSprite;
 

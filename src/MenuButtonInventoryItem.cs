@@ -1,4 +1,3 @@
-using Framework.Framework.Scripts;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -36,19 +35,34 @@ public class MenuButtonInventoryItem : MenuButtonLockable
     public Color _equippedColor;
     public Color _selectedColor;
     public Color _startColor;
+    public string _title;
+    public string _descrption;
+    public bool isSidequest;
+
+    public void SetIconImage(Sprite sprite)
+    {
+        _cardIcon.texture = sprite != null ? sprite.texture : null;
+        _cardIcon.color = Color.white;
+    }
+
+    // Shows the icon as a dark silhouette (not yet owned).
+    public void SetIconImageShadow()
+    {
+        _cardIcon.color = Color.black;
+    }
 
     public void SetCard(PlayerCardData cardData, MenuScreenInventory.Mode mode)
     {
         _cardData = cardData;
-        _cardIcon.texture = _cardData._cardSprite.texture;
-        _cardNameText.text = _cardData._cardName;
+        _cardIcon.texture = _cardData.cardSprite.texture;
+        _cardNameText.text = _cardData.cardName;
 
         switch (mode)
         {
             case MenuScreenInventory.Mode.Buying:
                 SetMode(Mode.Unavailable);
                 _cardPriceHolder.SetActive(true);
-                _cardPriceText.text = _cardData._cost.ToString();
+                _cardPriceText.text = _cardData.storePrice.ToString();
                 break;
             case MenuScreenInventory.Mode.Selling:
                 SetMode(Mode.Normal);
@@ -68,10 +82,10 @@ public class MenuButtonInventoryItem : MenuButtonLockable
     public void SetSidequest(LevelData sidequestData, MenuScreenInventory.Mode mode)
     {
         _sidequestData = sidequestData;
-        if (_sidequestData._levelPreviewImage)
-            _sidequestPreviewImage.sprite = _sidequestData._levelPreviewImage;
-        _sidequestNameText.text = _sidequestData._levelName;
-        _sidequestDifficultyCounter.sprite = FrameworkUtil.GetSidequestDifficultySprite(_sidequestData.GetDifficulty());
+        if (_sidequestData.previewImage)
+            _sidequestPreviewImage.sprite = _sidequestData.previewImage;
+        _sidequestNameText.text = _sidequestData.levelDisplayName;
+        _sidequestDifficultyCounter.sprite = FrameworkUtil.GetSidequestDifficultySprite(_sidequestData.difficultyRating);
 
         AudioController.instance.PlaySFX(FrameworkUtil.GetSidequestDifficultyJingle(1));
 
@@ -80,12 +94,12 @@ public class MenuButtonInventoryItem : MenuButtonLockable
             case MenuScreenInventory.Mode.Buying:
                 SetMode(Mode.Unavailable);
                 _sidequestPriceHolder.SetActive(true);
-                _sidequestPriceText.text = _sidequestData.GetPrice().ToString();
+                _sidequestPriceText.text = _sidequestData.storePrice.ToString();
                 break;
             case MenuScreenInventory.Mode.Selling:
                 SetMode(Mode.Normal);
                 _sidequestPriceHolder.SetActive(true);
-                _sidequestPriceText.text = _sidequestData.GetPrice().ToString();
+                _sidequestPriceText.text = _sidequestData.storePrice.ToString();
                 break;
             case MenuScreenInventory.Mode.Equipping:
                 _sidequestPriceHolder.SetActive(false);
@@ -157,10 +171,10 @@ public class MenuButtonInventoryItem : MenuButtonLockable
         switch (_buttonInventoryType)
         {
             case Type.Sidearm:
-                GameController.instance.MenuController().MenuInventoryPickCard(transform.parent.GetSiblingIndex());
+                GameController.Instance.MenuController().MenuInventoryPickCard(transform.parent.GetSiblingIndex());
                 break;
             case Type.Sidequest:
-                GameController.instance.MenuController().MenuInventoryPickSidequest(transform.parent.GetSiblingIndex());
+                GameController.Instance.MenuController().MenuInventoryPickSidequest(transform.parent.GetSiblingIndex());
                 break;
         }
     }

@@ -31,7 +31,7 @@ public class MenuButtonLevel : MenuButtonLockable
         get
         {
             if (_gameData == null)
-                _gameData = GameController.instance.gameData;
+                _gameData = GameController.Instance.gameData;
 
             return _gameData;
         }
@@ -40,10 +40,10 @@ public class MenuButtonLevel : MenuButtonLockable
     public void SetLevelData(LevelData ld, int displayIndex)
     {
         _levelData = ld;
-        _textLevelName.text = ld._levelName;
+        _textLevelName.text = ld.levelDisplayName;
 
-        _textLevelName_Localized.localizedString.key = ld._levelName;
-        _textLevelName_Localized.UpdateText();
+        _textLevelName_Localized.localizationKey = ld.levelDisplayName;
+        _textLevelName_Localized.Localize();
         displayIndex++; // Display level 1 when index is 0 thing.
         displayIndex = displayIndex % 100;
         _textLevelIndex.text = ("0" + displayIndex).Substring(("0" + displayIndex).Length - 2);
@@ -51,15 +51,15 @@ public class MenuButtonLevel : MenuButtonLockable
         FrameworkUtil.UpdateLocalization(_textLevelName, _textLevelName_Localized);
 
         _loreHolder.SetActive(false);
-        if (ld._isSidequest || ld._optionalMedalLike)
+        if (ld.isSidequest || ld._optionalMedalLike)
         {
             _loreHolder.SetActive(true);
-            SetHasCollectible(ld.HasBeenCompleted(), ld._isSidequest);
+            SetHasCollectible(ld.HasBeenCompleted(), ld.isSidequest);
         }
 
         _textLevelName.text = FrameworkUtil.AbreviateDisplayName(_textLevelName.text, _levelData._abbreviatedDisplayName);
 
-        GameDataRef.AddSeenLevelName(ld._name);
+        GameDataRef.AddSeenLevelName(ld.levelID);
         UpdateTime();
 
         if (_levelData._medalSprite)
@@ -75,12 +75,12 @@ public class MenuButtonLevel : MenuButtonLockable
     {
         _medalHolder.SetActive(false);
         // show timer info
-        if (GameDataRef.HasCompletedLevel(_levelData._name))
+        if (GameDataRef.HasCompletedLevel(_levelData.levelID))
         {
             if (_levelData._timer)
             {
                 _medalHolder.SetActive(true);
-                BestTime levelBestTime = GameDataRef.GetBestTime(_levelData._name);
+                BestTime levelBestTime = GameDataRef.GetBestTime(_levelData.levelID);
                 _textTimer.text = FrameworkUtil.GetTimerDisplayText(levelBestTime.min, levelBestTime.sec, levelBestTime.hun);
 
                 float levelFraction = FrameworkUtil.GetFilledSliderValue(levelBestTime.min, levelBestTime.sec, levelBestTime.hun, _levelData._silverThreshold, _levelData._bronzeThreshold);
@@ -100,7 +100,7 @@ public class MenuButtonLevel : MenuButtonLockable
         if (_levelData._medalSprite)
         {
             // if has seen the level, make sure it shows the medal
-            if (GameDataRef.HasSeenLevelName(_levelData._name))
+            if (GameDataRef.HasSeenLevelName(_levelData.levelID))
             {
                 _medal.sprite = _levelData._medalSprite;
 
@@ -126,7 +126,7 @@ public class MenuButtonLevel : MenuButtonLockable
         else
         {
             Color c;
-            ColorUtility.TryParseHtmlString(FrameworkUtil.GetSidequestColor(_levelData.GetDifficulty()), out c);
+            ColorUtility.TryParseHtmlString(FrameworkUtil.GetSidequestColor(_levelData.difficultyRating), out c);
             _imageLoreFilled.color = c;
             _imageLoreFilled.enabled = true;
             _imageLoreFilled.sprite = _iconSidequestEmptySprite;
@@ -156,7 +156,7 @@ public class MenuButtonLevel : MenuButtonLockable
 
     public void DoPlayLevel()
     {
-        GameController.instance.startingLevel = _levelData;
-        GameController.instance.StartLevel();
+        GameController.Instance.startingLevel = _levelData;
+        GameController.Instance.StartLevel();
     }
 }

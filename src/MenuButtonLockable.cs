@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Hub;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -15,6 +14,12 @@ public class MenuButtonLockable : MonoBehaviour, IPointerEnterHandler, IPointerE
         public ActorData actor;
         public bool hasNewContent;
         public bool hasGiftAvailable;
+        // How the actor's portrait shows: with an alert, with the default message, with the gift
+        // frame, and its opacity.
+        public bool alerted;
+        public bool defaultMessageCondition;
+        public bool showGiftFrame;
+        public float alpha = 1f;
 
         public void UpdateGiftAvailable()
         {
@@ -27,6 +32,12 @@ public class MenuButtonLockable : MonoBehaviour, IPointerEnterHandler, IPointerE
     public string newContentIconName;
     public GameObject _newContentStatusObject;
     public MenuButtonHolder _menuButtonHolder;
+    // Selection memory of a button group: the button selected last, the last one enabled, the one
+    // to select first, and the screen that last took focus from the group.
+    public MenuButtonHolder most_recent_selection;
+    public MenuButtonHolder lastEnabledButton;
+    public MenuButtonHolder defaultSelectedItem;
+    public MenuScreen mostRecentScreen;
 
     public MenuButtonHolder ButtonHolder
     {
@@ -41,7 +52,7 @@ public class MenuButtonLockable : MonoBehaviour, IPointerEnterHandler, IPointerE
     public virtual void Start()
     {
         if (_lockedStatusImage)
-            AudioController.instance.PlaySFX(GameController.instance.lockedMenuPopupSFX);
+            AudioController.instance.PlaySFX(GameController.Instance.lockedMenuPopupSFX);
     }
 
     public void OnEnable()
@@ -57,6 +68,12 @@ public class MenuButtonLockable : MonoBehaviour, IPointerEnterHandler, IPointerE
         {
             _lockedStatusImage.enabled = locked;
         }
+    }
+
+    // Shows or hides the button's alert (its new-content marker).
+    public void SetAlerted(bool alerted)
+    {
+        if (_newContentStatusObject) _newContentStatusObject.SetActive(alerted);
     }
 
     public bool GetLocked()

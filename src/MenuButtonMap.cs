@@ -36,6 +36,72 @@ public class MenuButtonMap : MenuButtonLockable, TorvaBexLocalizedTextObject_Int
 
 	public ActorData _currentActor;
 
+	// One line of the location's info panel: whether it is shown, its localization key, and the
+	// file whose presence marks it as locked.
+	[Serializable]
+	public class InfoKey
+	{
+		public bool inUse;
+		public string key = "";
+		public string LOCKED_FILENAME;
+	}
+
+	public InfoKey draw_summaryKey = new InfoKey();
+	public InfoKey draw_objective1Key = new InfoKey();
+	public InfoKey draw_objective2Key = new InfoKey();
+	public InfoKey draw_objective3Key = new InfoKey();
+	public InfoKey draw_objective4Key = new InfoKey();
+
+	public bool isUnread;
+
+	public TorvaBexIndexDatabase<Sprite> _mapIcons = new TorvaBexIndexDatabase<Sprite>();
+
+	// The map level this button travels to, and its state on the map.
+	public LevelDataHolder LevelDataHolder = new LevelDataHolder();
+	public bool IsLegendBlockVisible;
+	public bool _isPreviousLocation;
+	public bool _isCurrentLocation;
+	public bool _isOnRoute;
+	public bool _isDestination;
+	public MenuScreenMap _screen;
+
+	// The map around this location: itself, linking the map buttons one navigation step away,
+	// ahead (right/down) and back (left/up), by location name.
+	public MenuButtonMap Map => this;
+	public Dictionary<string, MenuButtonMap> GetNextLocationNavLinks => NavLinks(true);
+	public Dictionary<string, MenuButtonMap> GetPreviousLocationNavLinks => NavLinks(false);
+
+	private Dictionary<string, MenuButtonMap> NavLinks(bool next)
+	{
+		Dictionary<string, MenuButtonMap> links = new Dictionary<string, MenuButtonMap>();
+		Button button = GetComponent<Button>();
+		if (button == null)
+			return links;
+		Navigation nav = button.navigation;
+		foreach (Selectable s in next ? new[] { nav.selectOnRight, nav.selectOnDown } : new[] { nav.selectOnLeft, nav.selectOnUp })
+		{
+			MenuButtonMap map = s != null ? s.GetComponent<MenuButtonMap>() : null;
+			if (map != null)
+				links[map.locationData != null ? map.locationData.locationName : map.name] = map;
+		}
+		return links;
+	}
+
+	public void Setup(MenuScreenMap screen, LocationData location, bool interactable)
+	{
+		_screen = screen;
+		if (location != null)
+			SetLocation(location);
+		SetLocked(!interactable);
+	}
+
+	// Greys the button's picture while it is locked.
+	public void _UpdateImageColor()
+	{
+		if (actorSprite != null)
+			actorSprite.color = _locked ? Color.gray : Color.white;
+	}
+
 	public void Localize()
 	{
 		if (localizedText == null)
@@ -51,7 +117,7 @@ public class MenuButtonMap : MenuButtonLockable, TorvaBexLocalizedTextObject_Int
 			localizedText.Localize();
 			if (LOC_DatabaseManager.instance.GetFontTypeForMenus(LOC_DatabaseManager.instance.GetDBID()) == TorvaBexFontType.FontCategory.SANS)
 			{
-				string key = localizedText.key;
+				string key = localizedText.localizationKey;
 				ChangeFont();
 				localizedText.SetKey(key);
 			}
@@ -69,7 +135,7 @@ public class MenuButtonMap : MenuButtonLockable, TorvaBexLocalizedTextObject_Int
 				TextMeshProUGUI summaryText = Instantiate(infoPanelText.gameObject).GetComponent<TextMeshProUGUI>();
 				summaryText.transform.SetParent(infoPanelText.transform);
 				summaryText.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
-				summaryText.gameObject.AddComponent<TorvaBexLocalizedText>().SetKey(draw_summaryKey.LOCKED_FILENAME != null && isLocked ? "LOCKED" : draw_summaryKey.key);
+				summaryText.gameObject.AddComponent<TorvaBexLocalizedText>().SetKey(draw_summaryKey.LOCKED_FILENAME != null && _locked ? "LOCKED" : draw_summaryKey.key);
 				infoPanelText = summaryText;
 			}
 			if (draw_objective1Key.inUse)
@@ -77,28 +143,28 @@ public class MenuButtonMap : MenuButtonLockable, TorvaBexLocalizedTextObject_Int
 				TextMeshProUGUI objectiveText = Instantiate(infoPanelText.gameObject).GetComponent<TextMeshProUGUI>();
 				objectiveText.transform.SetParent(infoPanelText.transform.parent);
 				objectiveText.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
-				objectiveText.GetComponent<TorvaBexLocalizedText>().SetKey("... " + (draw_objective1Key.LOCKED_FILENAME != null && isLocked ? "LOCKED" : draw_objective1Key.key));
+				objectiveText.GetComponent<TorvaBexLocalizedText>().SetKey("... " + (draw_objective1Key.LOCKED_FILENAME != null && _locked ? "LOCKED" : draw_objective1Key.key));
 			}
 			if (draw_objective2Key.inUse)
 			{
 				TextMeshProUGUI objectiveText = Instantiate(infoPanelText.gameObject).GetComponent<TextMeshProUGUI>();
 				objectiveText.transform.SetParent(infoPanelText.transform.parent);
 				objectiveText.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
-				objectiveText.GetComponent<TorvaBexLocalizedText>().SetKey("... " + (draw_objective2Key.LOCKED_FILENAME != null && isLocked ? "LOCKED" : draw_objective2Key.key));
+				objectiveText.GetComponent<TorvaBexLocalizedText>().SetKey("... " + (draw_objective2Key.LOCKED_FILENAME != null && _locked ? "LOCKED" : draw_objective2Key.key));
 			}
 			if (draw_objective3Key.inUse)
 			{
 				TextMeshProUGUI objectiveText = Instantiate(infoPanelText.gameObject).GetComponent<TextMeshProUGUI>();
 				objectiveText.transform.SetParent(infoPanelText.transform.parent);
 				objectiveText.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
-				objectiveText.GetComponent<TorvaBexLocalizedText>().SetKey("... " + (draw_objective3Key.LOCKED_FILENAME != null && isLocked ? "LOCKED" : draw_objective3Key.key));
+				objectiveText.GetComponent<TorvaBexLocalizedText>().SetKey("... " + (draw_objective3Key.LOCKED_FILENAME != null && _locked ? "LOCKED" : draw_objective3Key.key));
 			}
 			if (draw_objective4Key.inUse)
 			{
 				TextMeshProUGUI objectiveText = Instantiate(infoPanelText.gameObject).GetComponent<TextMeshProUGUI>();
 				objectiveText.transform.SetParent(infoPanelText.transform.parent);
 				objectiveText.GetComponent<RectTransform>().anchoredPosition = Vector2.zero;
-				objectiveText.GetComponent<TorvaBexLocalizedText>().SetKey("... " + (draw_objective4Key.LOCKED_FILENAME != null && isLocked ? "LOCKED" : draw_objective4Key.key));
+				objectiveText.GetComponent<TorvaBexLocalizedText>().SetKey("... " + (draw_objective4Key.LOCKED_FILENAME != null && _locked ? "LOCKED" : draw_objective4Key.key));
 			}
 		}
 	}
@@ -127,7 +193,7 @@ public class MenuButtonMap : MenuButtonLockable, TorvaBexLocalizedTextObject_Int
 		locationData = ld;
 		if (locationData != null)
 		{
-			text.text = ld.name_loc;
+			text.text = ld.locationName;
 			text.GetComponent<TorvaBexLocalizedText>().SetKey(ld.name_loc_key);
 		}
 	}
@@ -178,7 +244,7 @@ public class MenuButtonMap : MenuButtonLockable, TorvaBexLocalizedTextObject_Int
 		{
 			MenuActorDisplay menuActorDisplay = UnityEngine.Object.Instantiate(actorDisplayTemplate);
 			menuActorDisplay.transform.SetParent(actorDisplayTemplate.transform.parent);
-			menuActorDisplay.SetActor(actorEntry.ad);
+			menuActorDisplay.SetActor(actorEntry.actor);
 			menuActorDisplay.gameObject.SetActive(value: true);
 			_actorDisplays.Add(menuActorDisplay);
 			menuActorDisplay.SetGlow(hasGlow: false);
@@ -200,7 +266,7 @@ public class MenuButtonMap : MenuButtonLockable, TorvaBexLocalizedTextObject_Int
 		{
 			ActorData actorData = GameActorRegistry.GetActorData(hubAction._actor);
 			HubActorData hubActorData = new HubActorData();
-			hubActorData.ad = actorData;
+			hubActorData.actor = actorData;
 			hubActorData.alpha = 1f;
 			HubActionCondition hubActionCondition = hubAction.CheckAnyCondition();
 			if (hubActionCondition != null && hubActionCondition._invisibilityVar != null)
@@ -253,7 +319,7 @@ public class MenuButtonMap : MenuButtonLockable, TorvaBexLocalizedTextObject_Int
 	public void SetActor(ActorData actor)
 	{
 		_currentActor = actor;
-		text.text = actor.displayName_loc;
+		text.text = actor.displayName;
 		if (actor.overrideSpriteExpressionOnly)
 		{
 			Sprite previewCharacterFace = actor.GetPreviewCharacterFace(actor.spriteExpressionName.ToLower());
@@ -281,8 +347,8 @@ public class MenuButtonMap : MenuButtonLockable, TorvaBexLocalizedTextObject_Int
 		{
 			titleText = TorvaBexLocalizedStringManager.instance.GetPlayerActorDisplayName();
 		}
-		int actorXp = TorvaBexSaveManager.current.GetActorXp(actor.actorID);
-		return LOC_DatabaseManager.instance.GetText("GUI.LevelDisplay", titleText, "<space=100>" + String.Format("{0:0000}", actorXp) + "/" + String.Format("{0:0000}", actor.GetMaxXP(TorvaBexSaveManager.current.GetActorLevel(actor.actorID))));
+		int actorXp = TorvaBexSaveManager.current.GetActorXp(actor.ID);
+		return LOC_DatabaseManager.instance.GetText("GUI.LevelDisplay", titleText, "<space=100>" + String.Format("{0:0000}", actorXp) + "/" + String.Format("{0:0000}", actor.GetMaxXP(TorvaBexSaveManager.current.GetActorLevel(actor.ID))));
 	}
 
 	public void UpdateActorSprite()
@@ -299,9 +365,9 @@ public class MenuButtonMap : MenuButtonLockable, TorvaBexLocalizedTextObject_Int
 			}
 			if (text != null)
 			{
-				text.text = locationData.name_loc;
+				text.text = locationData.locationName;
 				text.GetComponent<TorvaBexLocalizedText>().SetKey(locationData.name_loc_key);
-				text.GetComponent<TorvaBexLocalizedText>().ApplyTypeface();
+				text.GetComponent<TorvaBexLocalizedText>().ChangeToLocalizedFont();
 			}
 		}
 		else

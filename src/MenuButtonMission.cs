@@ -1,5 +1,7 @@
+using System.Linq;
 using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 
 public class MenuButtonMission : MenuButtonLockable
 {
@@ -11,12 +13,21 @@ public class MenuButtonMission : MenuButtonLockable
 
 	public TextMeshProUGUI _textMissionIndex;
 
+	// Medal image and its backing of the mission's button, and the mission's first level (whose
+	// unlock makes the button interactable).
+	public Image _imageMission;
+
+	public Image _imageMissionBG;
+
+	public LevelData _levelData;
+
 	public void SetMissionData(MissionData d, int displayIndex)
 	{
 		_missionData = d;
-		_textMissionName.text = d.GetMissionName();
+		_levelData = Enumerable.FirstOrDefault(d.levels);
+		_textMissionName.text = d.missionDisplayName;
 		TorvaBexLocalizedText missionNameText = _textMissionName.GetComponent<TorvaBexLocalizedText>();
-		missionNameText.SetKey(d._missionNameKey);
+		missionNameText.SetKey(d.missionDisplayName);
 		missionNameText.Localize();
 		if (_textMissionIndex != null)
 		{
@@ -39,7 +50,7 @@ public class MenuButtonMission : MenuButtonLockable
 	{
 		if (_missionData != null)
 		{
-			NotificationManager.instance.RemoveNotification(new NotificationData(NotificationType.Mission, _missionData._missionName, "", isAvailable: true));
+			NotificationManager.instance.RemoveNotification(new NotificationData(NotificationType.Mission, _missionData.missionDisplayName, "", isAvailable: true));
 		}
 		FeMgr feManager = FeMgr.instance;
 		MissionManager.instance.TryPopulateDataFromSaveFile();

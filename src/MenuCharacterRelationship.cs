@@ -111,8 +111,16 @@ public class MenuCharacterRelationship : MenuScreen
 
 	public const float DURATION_STATUS_FADE_OUT = 0.25f;
 
+	public static MenuCharacterRelationship _instance;
+
+	public static MenuCharacterRelationship Instance()
+	{
+		return _instance;
+	}
+
 	public void Awake()
 	{
+		_instance = this;
 		rewardArchive.gameObject.SetActive(value: false);
 	}
 
@@ -384,6 +392,28 @@ public class MenuCharacterRelationship : MenuScreen
 		insightGems.ForceGemStatesOff();
 		insightBar.RenderAmount(currentXp);
 		FindAnyObjectByType<StatusPauseCanvasMenu>().UpdateRelationshipStatus(actorData, displayedXp, TorvaBexSaveManager.current.GetActorLevel(actorData.actorID));
+	}
+
+	// Fills the XP bar from the XP the screen opened with up to the current actor's XP.
+	public IEnumerator UpdateRelationshipMeterCoroutine()
+	{
+		yield return new WaitForSecondsRealtime(DELAY_XP_BAR);
+		if (_currentActor == null)
+		{
+			yield break;
+		}
+		int targetXp = TorvaBexSaveManager.current.GetActorXp(_currentActor.actorID);
+		for (float t = 0f; t < DELAY_XP_BAR_FILL; t += TorvaBexTime.deltaTimeClamped)
+		{
+			insightBar.RenderAmount(Mathf.RoundToInt(Mathf.Lerp(_initXpAmount, targetXp, t / DELAY_XP_BAR_FILL)));
+			yield return null;
+		}
+		SetupLevelDisplay(targetXp, _currentActor);
+	}
+
+	public void OnHideCharacterRelationship()
+	{
+		StartCoroutine(SetRelationshipVisible(visible: false, animate: true, ScreenMode.Relationship));
 	}
 
 	public void RefreshLevelDisplay(string actorID)

@@ -100,4 +100,14 @@ public class MenuCharacterRelationshipRewardArchive : MonoBehaviour
     {
         gameObject.SetActive(visible);
     }
+
+    /// <summary>
+    /// Show the archive panel for the given relationship level: it opens once a level is reached.
+    /// </summary>
+    /// <param name="level"></param>
+    public void SetRewardPanel(int level)
+    {
+        SetVisible(level > 0, true);
+        animator.SetBool(ANIM_ID_VISIBLE, level > 0);
+    }
 }

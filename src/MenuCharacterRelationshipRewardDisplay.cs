@@ -66,7 +66,7 @@ public class MenuCharacterRelationshipRewardDisplay : MonoBehaviour
                 RelationshipReward reward = unlock.relationshipRewards[j];
 
                 // Don't display portal-related rewards:
-                if (reward.rewardType == RelationshipReward.RewardType.Portal)
+                if (reward.reward == RelationshipReward.RewardType.Portal)
                     continue;
                 allRewards.Add(reward);
             }
@@ -78,7 +78,7 @@ public class MenuCharacterRelationshipRewardDisplay : MonoBehaviour
 
             MenuCharacterRelationshipRewardDisplayCard rewardCard = Instantiate(cardTemplate, cardTemplate.transform.parent.transform);
             rewardCard.gameObject.SetActive(true);
-            rewardCard.SetRewardType(reward.rewardType, actor);
+            rewardCard.SetRewardType(reward.reward, actor);
             rewardCard.SetColor(Color.white);
             _cards.Add(rewardCard);
 

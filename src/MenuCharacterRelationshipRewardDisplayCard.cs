@@ -80,7 +80,7 @@ public class MenuCharacterRelationshipRewardDisplayCard : MonoBehaviour
     /// <param name="force"></param>
     public void SetPositionOffset(Vector3 newOffset, bool force)
     {
-        RectTransform rTransform = offsetSpring.gameObject.GetComponent<RectTransform>();
+        RectTransform rTransform = gameObject.GetComponent<RectTransform>();
         if (force == true)
         {
             if (rTransform.parent != null && rTransform.parent.name == "[All Cards]" &&
@@ -115,7 +115,7 @@ public class MenuCharacterRelationshipRewardDisplayCard : MonoBehaviour
     public void Update()
     {
         Vector3 newValue = offsetSpring.GetNextValue();
-        offsetSpring.gameObject.GetComponent<RectTransform>().localPosition = newValue;
+        gameObject.GetComponent<RectTransform>().localPosition = newValue;
     }
 
     /// <summary>

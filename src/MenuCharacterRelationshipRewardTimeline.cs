@@ -99,7 +99,7 @@ public class MenuCharacterRelationshipRewardTimeline : MonoBehaviour
             RelationshipReward reward = new RelationshipReward();
             reward.refID = RelationshipGift.Workaround.ID;
             reward.xpValue = RelationshipGift.Workaround.XP;
-            reward.rewardType = RelationshipReward.RewardType.GenericGift;
+            reward.reward = RelationshipReward.RewardType.GenericGift;
             timelineElement.SetReward(reward, hasMetActor);
             timelineElement.SetAlpha(1f);
 
@@ -133,7 +133,7 @@ public class MenuCharacterRelationshipRewardTimeline : MonoBehaviour
                     RelationshipReward reward = unlock.relationshipRewards[0];
                     timelineElement.SetReward(reward, hasMetActor);
                     timelineElement.SetAlpha(1f);
-                    if (reward.rewardType != RelationshipReward.RewardType.Portal)
+                    if (reward.reward != RelationshipReward.RewardType.Portal)
                         timelineElement.gameObject.SetActive(true);
                 }
             }
@@ -152,7 +152,7 @@ public class MenuCharacterRelationshipRewardTimeline : MonoBehaviour
                 RelationshipReward reward = unlock.relationshipRewards[0];
                 timelineElement.SetReward(reward, hasMetActor);
 
-                if (reward.rewardType != RelationshipReward.RewardType.Portal)
+                if (reward.reward != RelationshipReward.RewardType.Portal)
                     timelineElement.gameObject.SetActive(true);
             }
         }
@@ -163,6 +163,17 @@ public class MenuCharacterRelationshipRewardTimeline : MonoBehaviour
     /// </summary>
     /// <param name="visible"></param>
     /// <param name="animate"></param>
+    /// <summary>
+    /// Set up the timeline again for the current actor at the given level and XP.
+    /// </summary>
+    /// <param name="level"></param>
+    /// <param name="xp"></param>
+    public void SetupTimeline(int level, int xp)
+    {
+        if (_currentActor != null)
+            SetupDisplay(_currentActor, false, xp > 0);
+    }
+
     public void SetVisible(bool visible, bool animate)
     {
         animator.SetBool("VISIBLE", visible);

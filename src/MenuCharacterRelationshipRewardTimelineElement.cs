@@ -73,7 +73,7 @@ public class MenuCharacterRelationshipRewardTimelineElement : MonoBehaviour
         string unlockName = null;
 
         // String logic for the main caption, which should be overridden by the name of the ID:
-        switch (reward.rewardType)
+        switch (reward.reward)
         {
             case RelationshipReward.RewardType.Dialogue:
                 unlockName = reward.refID;
@@ -150,7 +150,7 @@ public class MenuCharacterRelationshipRewardTimelineElement : MonoBehaviour
     /// <returns></returns>
     public Color GetRewardColor(RelationshipReward reward)
     {
-        switch (reward.rewardType)
+        switch (reward.reward)
         {
             case RelationshipReward.RewardType.Dialogue:
                 return new Color32(255, 255, 255, 255);

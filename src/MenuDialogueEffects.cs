@@ -45,7 +45,7 @@ public class MenuDialogueEffects : MonoBehaviour
     {
         ClearActiveEffect();
         
-        _activeEffect = Instantiate(effectData._prefabUI, effectsHolderTransform);
+        _activeEffect = Instantiate(effectData.effectObject, effectsHolderTransform);
         _activeEffect.transform.localPosition = new Vector3(0f, 0f, 0f);
         _activeEffect.transform.localScale = new Vector3(1f, 1f, 1f);
 

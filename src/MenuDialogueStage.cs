@@ -22,6 +22,8 @@ public partial class MenuDialogueStage : MonoBehaviour
     {
         public Emotion _emotion;
         public bool _isCutin;
+
+        public static EmoteActionData DefaultEmote = new EmoteActionData();
     }
     #endregion Arguments
 
@@ -141,7 +143,7 @@ public partial class MenuDialogueStage : MonoBehaviour
 
     public IEnumerator SetDialogue(string dialogueText, string localizationKey)
     {
-        _screenDialogue.ClearDialogue(5f);
+        _screenDialogue.ClearDialogue(true);
 
         bool isBeatTriggerLine = false;
         bool autoWait = false;
@@ -427,8 +429,8 @@ public partial class MenuDialogueStage : MonoBehaviour
         HideFullscreenImage();
 
         yield return SetActors(activeActorID1, activeActorID2, activeActorID3, activeActorID4,
-            MenuScreenDialogueActor.Mode.Talk, MenuScreenDialogueActor.Mode.Talk, MenuScreenDialogueActor.Mode.Talk, 
-            MenuScreenDialogueActor.Mode.Talk, forceSortBehind, null, actorEmotes);
+            MenuScreenDialogueActor.Mode.Speaker, MenuScreenDialogueActor.Mode.Speaker, MenuScreenDialogueActor.Mode.Speaker, 
+            MenuScreenDialogueActor.Mode.Speaker, forceSortBehind, null, actorEmotes);
 
         index = dialogueText.IndexOf(MenuScreenDialogue.commandCheckDelay);
         if (index > -1)
@@ -543,7 +545,7 @@ public partial class MenuDialogueStage : MonoBehaviour
     public void StartVoiceover(string voiceoverKey)
     {
         _voiceoverObject = AudioControllerEoBa.Instance.CreateAudio(AudioTypes.ChannelPlayback.Additive, voiceoverKey.ToLower() + ".wav", AudioTypes.AudioInstances.BGChannel3.ToString());
-        _voiceoverObject.SetVolume(GeneralSettings.voVol);
+        _voiceoverObject.volume = GeneralSettings.voVol;
         _voiceoverObject.SetLoop(false);
         _voiceoverObject.Play();
     }
@@ -557,7 +559,7 @@ public partial class MenuDialogueStage : MonoBehaviour
 
     public void ShowEffect(DialogueEffectData effectData)
     {
-        dialogueEffects.SetActiveEffect(effectData);
+        dialogueEffects.ShowEffect(effectData);
     }
 
     public void HideEffect()
@@ -577,10 +579,10 @@ public partial class MenuDialogueStage : MonoBehaviour
         Dictionary<string, EmoteActionData> storedActorEmotes = null)
     {
         Dictionary<string, EmoteActionData> actorAndEmotes = storedActorEmotes;
-        actorLeftMode = (actorIDLeft == "none" && actorIDLeft2 == "none") ? MenuScreenDialogueActor.Mode.Hide : actorLeftMode;
-        actorLeft2Mode = (actorIDLeft2 == "none") ? MenuScreenDialogueActor.Mode.Hide : actorLeft2Mode;
-        actorRightMode = (actorIDRight == "none" && actorIDRight2 == "none") ? MenuScreenDialogueActor.Mode.Hide : actorRightMode;
-        actorRight2Mode = (actorIDRight2 == "none") ? MenuScreenDialogueActor.Mode.Hide : actorRight2Mode;
+        actorLeftMode = (actorIDLeft == "none" && actorIDLeft2 == "none") ? MenuScreenDialogueActor.Mode.Hidden : actorLeftMode;
+        actorLeft2Mode = (actorIDLeft2 == "none") ? MenuScreenDialogueActor.Mode.Hidden : actorLeft2Mode;
+        actorRightMode = (actorIDRight == "none" && actorIDRight2 == "none") ? MenuScreenDialogueActor.Mode.Hidden : actorRightMode;
+        actorRight2Mode = (actorIDRight2 == "none") ? MenuScreenDialogueActor.Mode.Hidden : actorRight2Mode;
 
         #region ActorLeft
         if(actorIDLeft == "none" && (actorIDRight != "none" || actorIDRight2 == "none"))
@@ -665,8 +667,8 @@ public partial class MenuDialogueStage : MonoBehaviour
         string actorID = activeActor.standingSprite.spriteAsset;
         bool actorExists = IsActorOnStage(activeActorID);
 
-        print("_actorLeft: " + _actorLeft.gameObject.name + ", isActive: " + _actorLeft.gameObject.activeInHierarchy + ", ID: " + _actorLeft.GetActiveActorID() +
-                ", _actorRight: " + _actorRight.gameObject.name + ", isActive: " + _actorRight.gameObject.activeInHierarchy + ", ID: " + _actorRight.GetActiveActorID());
+        print("_actorLeft: " + _actorLeft.gameObject.name + ", isActive: " + _actorLeft.gameObject.activeInHierarchy + ", ID: " + _actorLeft.GetCurrentActorID() +
+                ", _actorRight: " + _actorRight.gameObject.name + ", isActive: " + _actorRight.gameObject.activeInHierarchy + ", ID: " + _actorRight.GetCurrentActorID());
 
         //Check if actor is not on stage, if false go to what is on base case, and if not use last established action of previous actors.
         if (actorExists == false)
@@ -692,12 +694,12 @@ public partial class MenuDialogueStage : MonoBehaviour
         MenuScreenDialogueActor actorLeft = _actorLeft.gameObject.activeInHierarchy ? _actorLeft : (_actorLeft_Alt.gameObject.activeInHierarchy ? _actorLeft_Alt : null);
         MenuScreenDialogueActor actorRight = _actorRight.gameObject.activeInHierarchy ? _actorRight : (_actorRight_Alt.gameObject.activeInHierarchy ? _actorRight_Alt : null);
 
-        if (actorLeftMode == MenuScreenDialogueActor.Mode.Talk)
+        if (actorLeftMode == MenuScreenDialogueActor.Mode.Speaker)
         {
             if (actorIDLeft != "none")
-                actorLeft.PlayReactionEmote(MenuScreenDialogueActor.Mode.Talk);
+                actorLeft.PlayReactionEmote(MenuScreenDialogueActor.Mode.Speaker);
             if (actorIDLeft2 != "none")
-                actorLeft.PlayReactionEmote(MenuScreenDialogueActor.Mode.Talk);
+                actorLeft.PlayReactionEmote(MenuScreenDialogueActor.Mode.Speaker);
         }
         else if (actorLeftMode == MenuScreenDialogueActor.Mode.Reaction)
         {
@@ -714,12 +716,12 @@ public partial class MenuDialogueStage : MonoBehaviour
                 actorLeft.PlayReactionEmote(MenuScreenDialogueActor.Mode.Thinking);
         }
 
-        if (actorRightMode == MenuScreenDialogueActor.Mode.Talk)
+        if (actorRightMode == MenuScreenDialogueActor.Mode.Speaker)
         {
             if (actorIDRight != "none")
-                actorRight.PlayReactionEmote(MenuScreenDialogueActor.Mode.Talk);
+                actorRight.PlayReactionEmote(MenuScreenDialogueActor.Mode.Speaker);
             if (actorIDRight2 != "none")
-                actorRight.PlayReactionEmote(MenuScreenDialogueActor.Mode.Talk);
+                actorRight.PlayReactionEmote(MenuScreenDialogueActor.Mode.Speaker);
             ClearCutIns(true);
         }
         else if (actorRightMode == MenuScreenDialogueActor.Mode.Reaction)
@@ -785,28 +787,28 @@ public partial class MenuDialogueStage : MonoBehaviour
     //Emote Action
     public void SetEmotion(Emotion newEmotion, string actorID, bool isCutIn)
     {
-        if (_actorLeft.GetActiveActorID() == actorID)
+        if (_actorLeft.GetCurrentActorID() == actorID)
         {
             print("GetActorLeft: " + GetActorByVariant(ActorData.ByName(actorID).variant));
             print("SET EMOTE >> LEFT: " + newEmotion);
             _actorLeft.isCutIn = isCutIn;
             _actorLeft.EmotionSprite(newEmotion);
         }
-        if (_actorRight.GetActiveActorID() == actorID)
+        if (_actorRight.GetCurrentActorID() == actorID)
         {
             print("GetActorRight: " + GetActorByVariant(ActorData.ByName(actorID).variant));
             print("SET EMOTE >> RIGHT: " + newEmotion);
             _actorRight.isCutIn = isCutIn;
             _actorRight.EmotionSprite(newEmotion);
         }
-        if (_actorLeft_Alt.GetActiveActorID() == actorID)
+        if (_actorLeft_Alt.GetCurrentActorID() == actorID)
         {
             print("GetActorLeft_Alt: " + GetActorByVariant(ActorData.ByName(actorID).variant));
             print("SET EMOTE >> LEFT ALT: " + newEmotion);
             _actorLeft_Alt.isCutIn = isCutIn;
             _actorLeft_Alt.EmotionSprite(newEmotion);
         }
-        if (_actorRight_Alt.GetActiveActorID() == actorID)
+        if (_actorRight_Alt.GetCurrentActorID() == actorID)
         {
             print("GetActorRight_Alt: " + GetActorByVariant(ActorData.ByName(actorID).variant));
             print("SET EMOTE >> RIGHT ALT: " + newEmotion);
@@ -819,7 +821,7 @@ public partial class MenuDialogueStage : MonoBehaviour
     {
         MenuScreenDialogueActor actor = GetActorByVariant(ActorData.ByName(actorID).variant);
         if (actor != null)
-            return actor.gameObject.activeInHierarchy && actor.GetActiveActorID() == actorID;
+            return actor.gameObject.activeInHierarchy && actor.GetCurrentActorID() == actorID;
 
         return false;
     }
@@ -862,16 +864,16 @@ public partial class MenuDialogueStage : MonoBehaviour
     {
         if (locked == true)
         {
-            _actorLeft.ActivateLock(locked);
-            _actorRight.ActivateLock(locked);
-            _actorLeft_Alt.ActivateLock(locked);
-            _actorRight_Alt.ActivateLock(locked);
+            _actorLeft.SetModeLocked(locked);
+            _actorRight.SetModeLocked(locked);
+            _actorLeft_Alt.SetModeLocked(locked);
+            _actorRight_Alt.SetModeLocked(locked);
         }
 
         MenuScreenDialogueActor actor = GetActorByVariant(ActorData.ByName(actorID).variant);
         if (actor != null)
         {
-            if (mode == MenuScreenDialogueActor.Mode.Hide)
+            if (mode == MenuScreenDialogueActor.Mode.Hidden)
             {
                 if (actor == _actorLeft || actor == _actorLeft_Alt)
                 {
@@ -930,7 +932,7 @@ public partial class MenuDialogueStage : MonoBehaviour
 
     public string[] GetActorIDs()
     {
-        return new string[] { _actorLeft.GetActiveActorID(), _actorRight.GetActiveActorID(), _actorRight_Alt.GetActiveActorID() };
+        return new string[] { _actorLeft.GetCurrentActorID(), _actorRight.GetCurrentActorID(), _actorRight_Alt.GetCurrentActorID() };
     }
 
     public string GetActiveActorID()
@@ -964,12 +966,12 @@ public partial class MenuDialogueStage : MonoBehaviour
 
         if (activeActor == _actorLeft || activeActor == _actorLeft_Alt)
         {
-            if (_actorRight.GetActiveActorID() == actorID)
+            if (_actorRight.GetCurrentActorID() == actorID)
             {
                 activeUniformData = _actorRight.SwitchedToOtherSide(true, UniformData.ByName(actorID));
                 _actorRight.StartRoutine();
             }
-            else if (_actorRight_Alt.GetActiveActorID() == actorID)
+            else if (_actorRight_Alt.GetCurrentActorID() == actorID)
             {
                 activeUniformData = _actorRight_Alt.SwitchedToOtherSide(true, UniformData.ByName(actorID));
                 _actorRight_Alt.StartRoutine();
@@ -977,24 +979,24 @@ public partial class MenuDialogueStage : MonoBehaviour
         }
         else if (actor.variant == "Right" || activeActor == _actorRight_Alt)
         {
-            if (_actorLeft.GetActiveActorID() == actorID)
+            if (_actorLeft.GetCurrentActorID() == actorID)
             {
                 activeUniformData = _actorLeft.SwitchedToOtherSide(false, UniformData.ByName(actorID));
                 _actorLeft.StartRoutine();
             }
-            else if (_actorLeft_Alt.GetActiveActorID() == actorID)
+            else if (_actorLeft_Alt.GetCurrentActorID() == actorID)
             {
                 activeUniformData = _actorLeft_Alt.SwitchedToOtherSide(false, UniformData.ByName(actorID));
                 _actorLeft_Alt.StartRoutine();
             }
         } else
         {
-            if(_actorRight.GetActiveActorID() == actorID || _actorLeft.GetActiveActorID() == actorID)
+            if(_actorRight.GetCurrentActorID() == actorID || _actorLeft.GetCurrentActorID() == actorID)
             {
                 _actorRight.StopRoutine();
                 _actorLeft.StopRoutine();
             }
-            else if (_actorRight_Alt.GetActiveActorID() == actorID || _actorLeft_Alt.GetActiveActorID() == actorID)
+            else if (_actorRight_Alt.GetCurrentActorID() == actorID || _actorLeft_Alt.GetCurrentActorID() == actorID)
             {
                 _actorRight_Alt.StopRoutine();
                 _actorLeft_Alt.StopRoutine();
@@ -1188,15 +1190,15 @@ public partial class MenuDialogueStage : MonoBehaviour
 
         while (time < fullscreenImageEaseInTime)
         {
-            UpdateFullscreenImageLayer(fullscreenImageLayer1, imageData.fullscreenImageLayer1, time / fullscreenImageEaseInTime);
-            UpdateFullscreenImageLayer(fullscreenImageLayer2, imageData.fullscreenImageLayer2, time / fullscreenImageEaseInTime);
+            UpdateFullscreenImageLayer(fullscreenImageLayer1, imageData.layer1, time / fullscreenImageEaseInTime);
+            UpdateFullscreenImageLayer(fullscreenImageLayer2, imageData.layer2, time / fullscreenImageEaseInTime);
             topLevelFadeGroup.alpha = easeFunc(startAlpha, endAlpha, time / fullscreenImageEaseInTime);
             time += Time.deltaTime;
             yield return new WaitForEndOfFrame();
         }
         Debug.Log("HERE FADE IN");
-        UpdateFullscreenImageLayer(fullscreenImageLayer1, imageData.fullscreenImageLayer1, time / fullscreenImageEaseInTime);
-        UpdateFullscreenImageLayer(fullscreenImageLayer2, imageData.fullscreenImageLayer2, time / fullscreenImageEaseInTime);
+        UpdateFullscreenImageLayer(fullscreenImageLayer1, imageData.layer1, time / fullscreenImageEaseInTime);
+        UpdateFullscreenImageLayer(fullscreenImageLayer2, imageData.layer2, time / fullscreenImageEaseInTime);
         topLevelFadeGroup.alpha = easeFunc(startAlpha, endAlpha, time / fullscreenImageEaseInTime);
     }
 
@@ -1251,8 +1253,8 @@ public partial class MenuDialogueStage : MonoBehaviour
         fullscreenImageVisible = true;
         fullscreenImageLayoutGroup.blocksRaycasts = true;
         fullscreenImageLayoutGroup.alpha = 1f;
-        UpdateFullscreenImageLayer(fullscreenImageLayer1, imageData.fullscreenImageLayer1, 1f);
-        UpdateFullscreenImageLayer(fullscreenImageLayer2, imageData.fullscreenImageLayer2, 1f);
+        UpdateFullscreenImageLayer(fullscreenImageLayer1, imageData.layer1, 1f);
+        UpdateFullscreenImageLayer(fullscreenImageLayer2, imageData.layer2, 1f);
 
         fullscreenImageDialogueFadesLayoutGroup.blocksRaycasts = true;
         fullscreenImageFadeLayoutGroup.blocksRaycasts = true;
@@ -1447,7 +1449,7 @@ public partial class MenuDialogueStage : MonoBehaviour
 
         foreach (MenuDialogueBox limb in dialogueBoxes)
         {
-            if (limb.dialogueBoxLookupID == ID)
+            if (limb.dialogueBoxID == ID)
             {
                 _currentDialogueBox = limb;
                 limb.gameObject.SetActive(true);

@@ -4,8 +4,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
-using static DialogueSentinelLeaderboard;
-using static DialogueSentinelLeaderboard.LeaderboardResponse;
 
 public class MenuNeonRankDisplay : MonoBehaviour
 {
@@ -20,6 +18,20 @@ public class MenuNeonRankDisplay : MonoBehaviour
     public Animator animator;
     public bool _rankUpTextChange;
     public bool _rankUpAnimationComplete;
+    public event Action _eventUpdate_DisplayRankChanged;
+
+    // Shows startRank, then plays the rank-up to endRank and tells listeners once it is shown.
+    public void SetDisplay(int startRank, int endRank)
+    {
+        Refresh(startRank);
+        StartCoroutine(SetDisplayRoutine(startRank, endRank));
+    }
+
+    public IEnumerator SetDisplayRoutine(int startRank, int endRank)
+    {
+        yield return OnRankUp(startRank, endRank, false);
+        _eventUpdate_DisplayRankChanged?.Invoke();
+    }
 
     public void Start()
     {

@@ -5,7 +5,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using static DialogueSentinelLeaderboard;
 
 public class MenuPanelInventoryItem : MenuScreen
 {
@@ -57,7 +56,7 @@ public class MenuPanelInventoryItem : MenuScreen
 
         if (activeLevelButton != null)
         {
-            activeLevelButton.OnInvisible();
+            activeLevelButton.TransVisible(false, false);
             activeLevelButton = null;
         }
 
@@ -87,7 +86,7 @@ public class MenuPanelInventoryItem : MenuScreen
     public void SetLevel(MenuButtonHolder buttonRef, LevelData level, bool justRequestingScores, bool fromStore = false)
     {
         if (activeLevelButton != null)
-            activeLevelButton.OnInvisible();
+            activeLevelButton.TransVisible(false, false);
 
         activeLevelButton = buttonRef;
         _currentLevel = level;

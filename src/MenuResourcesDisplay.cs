@@ -89,7 +89,7 @@ public class MenuResourcesDisplay : MonoBehaviour
         RefreshOptionalObjective();
 
         if (MenuScreenManager.Instance._menuScreenMap != null && MenuScreenManager.Instance._menuScreenMap._isReady)
-            MenuScreenManager.Instance._menuScreenMap.World_RefreshInfo();
+            MenuScreenManager.Instance._menuScreenMap.UpdateLocationData();
     }
 
     public void UpdateMoneyDisplay()

@@ -28,6 +28,46 @@ public class MenuScreen : MonoBehaviour
 
     public float _transTime = 0.4f;
 
+    // Optional full-screen black image the menu fades over this screen.
+    public Image _blackScreen;
+
+    // Shows the screen and starts its selection and button loading.
+    public virtual void Enable()
+    {
+        SetVisible(true, true);
+        OnSetVisible(true);
+    }
+
+    // Hides the screen, unloading its buttons.
+    public virtual void Disable()
+    {
+        OnSetInvisible(true);
+    }
+
+    // Logs an error (with its category) when the condition does not hold, or the value is missing.
+    public void ASSERT(bool condition, string message, string category)
+    {
+        if (!condition)
+            Debug.LogError("[" + category + "] " + message);
+    }
+
+    public void ASSERT(object value, string message, string category)
+    {
+        ASSERT(value != null, message, category);
+    }
+
+    // Metrics event of a finished playthrough: the loop played, whether it was completed, the total
+    // play time in seconds and how many level rush planets were finished.
+    public void metrics_ModalPlaythroughComplete(string pngIndex, bool pbLoopComplete, int pTime, int pLevelAccess)
+    {
+        Debug.Log("Metrics: ModalPlaythroughComplete loop=" + pngIndex + " loopComplete=" + pbLoopComplete + " time=" + pTime + " levelAccess=" + pLevelAccess);
+    }
+
+    // Per-frame work of the active screen, run by the main menu.
+    public virtual void Tick(float deltaTime)
+    {
+    }
+
     // This function sets the state of the UI Elements of this screen.
     public virtual void SetVisible(bool vis, bool animate, bool interactable = true)
     {
@@ -42,6 +82,13 @@ public class MenuScreen : MonoBehaviour
         {
             TryDeselectSelectedElement();
         }
+    }
+
+    // Closes the screen: hides it at once, its routines stopped.
+    public void Close()
+    {
+        StopAllCoroutines();
+        SetVisible(false, false);
     }
 
     public void SetToActiveMenuScreen()
@@ -268,7 +315,7 @@ public class MenuScreen : MonoBehaviour
         {
             MenuButtonHolder buttonHolder = mbl.most_recent_selection ? mbl.most_recent_selection : mbl.defaultSelectedItem;
             if (buttonHolder)
-                return buttonHolder.button;
+                return buttonHolder.ButtonRef;
         }
 
         if (_firstNavElement)
@@ -356,7 +403,7 @@ public class MenuScreen : MonoBehaviour
     {
         if (buttonHolder != null && buttonHolder.gameObject.activeInHierarchy)
         {
-            if (buttonHolder.button.interactable)
+            if (buttonHolder.ButtonRef.interactable)
             {
                 if (currentlySelected == null)
                 {
@@ -367,11 +414,11 @@ public class MenuScreen : MonoBehaviour
                 if (buttonHolder.OverrideFirstNavElements == false)
                 {
                     if (currentlySelected == null || 
-                        (currentlySelected != null && buttonHolder.button.navigation.selectOnDown == null) || 
+                        (currentlySelected != null && buttonHolder.ButtonRef.navigation.selectOnDown == null) || 
                         (currentlySelected != null && TryGetSelectableInParent(buttonHolder.transform, currentlySelected.transform) == null))
                     {
                         moveSelected = true;
-                        buttonHolder.button.Select();
+                        buttonHolder.ButtonRef.Select();
                         return true;
                     }
                 }
@@ -388,7 +435,7 @@ public class MenuScreen : MonoBehaviour
         {
             if (buttonLockable.defaultSelectedItem != null)
             {
-                if (buttonLockable.defaultSelectedItem.button.interactable)
+                if (buttonLockable.defaultSelectedItem.ButtonRef.interactable)
                 {
                     buttonLockable.defaultSelectedItem.IsFirstElementOnScreen = true;
                     buttonLockable.defaultSelectedItem.OnSelectAction?.Invoke();
@@ -500,7 +547,7 @@ public class MenuScreen : MonoBehaviour
 
         if (parent.TryGetComponent<MenuButtonHolder>(out MenuButtonHolder mbh))
         {
-            ele = TryGetSelectableInParent(mbh.button.transform, selectable);
+            ele = TryGetSelectableInParent(mbh.ButtonRef.transform, selectable);
             if (ele != null)
             {
                 return ele;

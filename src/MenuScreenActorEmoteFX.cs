@@ -38,7 +38,12 @@ public class MenuScreenActorEmoteFX : MonoBehaviour
 
         Blush = 250,
         Demon = 260,
-        Holy = 270
+        Holy = 270,
+        // Sizes of the anime vein the dialogue tags ask for; they play the vein particles.
+        Default = 280,
+        Large = 290,
+        Small = 300,
+        LargeLeft = 310
     }
 
     public ParticleSystem P_Devastated;
@@ -279,5 +284,59 @@ public class MenuScreenActorEmoteFX : MonoBehaviour
     public void SetHeadPosition(Vector3 headPosition)
     {
         holder.position = holder.parent.TransformPoint(headPosition);
+    }
+
+    // Dialogue tags naming the anime vein variants (compared in lower case).
+    public const string ANIME_VEIN = "anime_vein";
+    public const string ANIME_VEIN_LARGE = "anime_vein_large";
+    public const string ANIME_VEIN_SMALL = "anime_vein_small";
+    public const string ANIME_VEIN_LARGE_LEFT = "anime_vein_large_left";
+
+    // Scale and position the actor gives the effects; UpdateEmoteFX applies them to the holder.
+    public float localScale = 1f;
+    public Vector3 localPosition;
+    public bool _useSpecificEmoteScale;
+    public EmoteFX _activeFX = EmoteFX.None;
+    public MenuDialogueStage.EmoteActionData _currentEmote;
+
+    public void SetEmoteFX(EmoteFX newFX)
+    {
+        SetEmoteFX(newFX, _isLeftActor);
+    }
+
+    public void SetEmoteFX(EmoteFX newFX, bool isLeftActor)
+    {
+        _activeFX = newFX;
+        PlayEmoteFX(newFX >= EmoteFX.Default ? EmoteFX.Vein : newFX, isLeftActor);
+    }
+
+    public bool IsEmoteFXActive()
+    {
+        return _activeFX != EmoteFX.None;
+    }
+
+    public void StopEmoteFX()
+    {
+        _activeFX = EmoteFX.None;
+        foreach (ParticleSystem p in holder.GetComponentsInChildren<ParticleSystem>())
+        {
+            p.gameObject.SetActive(false);
+        }
+    }
+
+    public void UpdateEmoteFX()
+    {
+        holder.localScale = Vector3.one * localScale;
+        holder.localPosition = localPosition;
+    }
+
+    // Keeps the actor's emote; the effects draw in front of the actor unless sorted behind.
+    public void SetEmote(MenuDialogueStage.EmoteActionData emote, bool isSpeaker, bool forceSortBehind, bool instant)
+    {
+        _currentEmote = emote;
+        if (forceSortBehind)
+            holder.SetAsFirstSibling();
+        else
+            holder.SetAsLastSibling();
     }
 }

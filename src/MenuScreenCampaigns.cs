@@ -9,6 +9,21 @@ public class MenuScreenCampaigns : MenuScreen
 {
     public MenuButtonCampaign _campaignButtonTemplate;
     public List<MenuButtonCampaign> _campaignButtons;
+    public string _selectedCampaignID = "";
+
+    // Selects the given campaign's button; an empty ID leaves the screen in its default setup.
+    public void DefaultSetupSelectCampaign(string campaignID)
+    {
+        _selectedCampaignID = campaignID;
+        MenuButtonCampaign selected = _campaignButtons == null ? null : _campaignButtons.Find(b => b != null && b._campaignData != null && b._campaignData.campaignID == campaignID);
+        if (selected != null && selected.ButtonHolder != null)
+            selected.ButtonHolder.SetSelected();
+    }
+
+    public bool IsDefaultCampaignSetup()
+    {
+        return string.IsNullOrEmpty(_selectedCampaignID);
+    }
 
     public void Setup(CampaignData[] campaigns)
     {
@@ -20,12 +35,12 @@ public class MenuScreenCampaigns : MenuScreen
             {
                 go = Instantiate(_campaignButtonTemplate.gameObject, _campaignButtonTemplate.gameObject.transform.parent);
                 MenuButtonCampaign campaignButton = go.GetComponent<MenuButtonCampaign>();
-                campaignButton.campaignReference = campaigns[i];
+                campaignButton._campaignData = campaigns[i];
 
                 campaignButton.logoText.Localize();
                 campaignButton.startText.Localize();
                 campaignButton.image.sprite = campaigns[i].campaignSprite;
-                buttonsToLoad.Add(campaignButton);
+                buttonsToLoad.Add(campaignButton.ButtonHolder);
                 _campaignButtons.Add(campaignButton);
             }
         }
@@ -38,7 +53,7 @@ public class MenuScreenCampaigns : MenuScreen
     {
         for (int i = 0; i < _campaignButtons.Count; ++i)
         {
-            CampaignData campaign = _campaignButtons[i].campaignReference;
+            CampaignData campaign = _campaignButtons[i]._campaignData;
             {
                 if (campaign != null)
                 {

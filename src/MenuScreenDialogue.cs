@@ -100,6 +100,56 @@ public class MenuScreenDialogue : MenuScreen
     public const string CMD_SHOW_FREETIME_OVERLAY = "SHOW_FREETIME_OVERLAY";
     public const string CMD_SHOW_HEAVENLYDELIGHT_OVERLAY = "SHOW_HEAVENLYDELIGHT_OVERLAY";
     public const string CMD_SHOW_HOLY_OVERLAY = "SHOW_HOLY_OVERLAY";
+
+    // Commands of the stage's "$command,...#" line prefixes (found with Contains, so "cast" for
+    // the cast list comes before "actor" for one actor).
+    public static string commandActive = "active";
+    public static string commandActor = "actor";
+    public static string commandActors = CMD_ACTORS;
+    public static string commandBackground = "background";
+    public static string commandCheckDelay = "delay";
+    public static string commandEmote = CMD_EMOTE;
+    public static string commandFreeTime = CMD_SHOW_FREETIME_OVERLAY;
+    public static string commandHeavenlyDelight = CMD_SHOW_HEAVENLYDELIGHT_OVERLAY;
+    public static string commandHoly = CMD_SHOW_HOLY_OVERLAY;
+    public static string commandItem = CMD_SHOW_ITEM;
+    public static string commandMiniCG = CMD_SHOW_MINICG;
+    public static string commandReaction = CMD_REACTION;
+    public static string commandThinking = "thinking_";
+    public static string commandTriggerBeat = "beat";
+    public static string commandVoiceLine = "voice";
+    public static string commandWait = CMD_WAIT_SECONDS;
+
+    public string _currentLocalizationKey;
+
+    // The stage's dialogue text goes through its current dialogue box.
+    public void ClearDialogue(bool animate = true)
+    {
+        if (_stage.CurrentDialogueBox != null)
+            _stage.CurrentDialogueBox.ClearDialogue();
+    }
+
+    public void AssignKey(string localizationKey)
+    {
+        _currentLocalizationKey = localizationKey;
+        if (_stage.CurrentDialogueBox != null && _stage.CurrentDialogueBox._dialogueText_Localized != null)
+            _stage.CurrentDialogueBox._dialogueText_Localized.localizationKey = localizationKey;
+    }
+
+    public IEnumerator PrintNewText(string dialogueText)
+    {
+        return _stage.CurrentDialogueBox.ReadDialogueRoutine(dialogueText, _stage._voiceoverObject != null);
+    }
+
+    public bool IsWaiting()
+    {
+        return _stage.CurrentDialogueBox != null && _stage.CurrentDialogueBox.IsWaiting;
+    }
+
+    public string GetNameFromActorName(string actorName)
+    {
+        return LOC_DatabaseManager.instance.GetText("NAME." + actorName);
+    }
     public const string CMD_MODIFY_TOP_PERFORMER_TICKETS = "MODIFY_TOP_PERFORMER_TICKETS";
     public const string CMD_CUTSCENE = "CUTSCENE";
     public const string CMD_SET_INSIGHT_PORTAL_ACTOR = "SET_INSIGHT_PORTAL_ACTOR";
@@ -365,7 +415,7 @@ public class MenuScreenDialogue : MenuScreen
                 string playReactionInstantly = "";
                 MenuDialogueStage.EmoteActionData playEmoteInstantly = null;
 
-                List<Emotion> emoteTagSplit = emoteText == "" ? new List<Emotion>() : emoteText.Split('>').Select(s => new Emotion(s.Trim())).ToList();
+                List<Emotion> emoteTagSplit = emoteText == "" ? new List<Emotion>() : emoteText.Split('>').Select(s => System.Enum.TryParse(s.Trim(), true, out Emotion e) ? e : Emotion.Default).ToList();
                 List<string> actorTagSplit = actorText.Split('>').Select(s => s.Trim()).ToList();
                 List<string> actorModeTagSplit = actorModeText == "" ? new List<string>() : actorModeText.Split('>').Select(s => s.Trim()).ToList();
                 

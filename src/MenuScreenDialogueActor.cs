@@ -9,6 +9,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using Global;
 using UnityEngine.UI;
 using DG.Tweening;
 
@@ -47,7 +48,11 @@ public partial class MenuScreenDialogueActor : MonoBehaviour
         Hidden,
         Speaker,
         Listener,
-        Ignored
+        Ignored,
+        Reaction,
+        Thinking,
+        DarkNarrator,
+        Narrator
     }
 
     public delegate void ActorSetCallback();

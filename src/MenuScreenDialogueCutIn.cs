@@ -102,8 +102,8 @@ public class MenuScreenDialogueCutIn : MonoBehaviour
 
     public void UpdateMask(MenuScreenDialogueCutInMask mask)
     {
-        maskFrame.sprite = mask.frameSprite;
-        maskBG.sprite = mask.bgSprite;
+        maskFrame.sprite = mask.cutInMaskFrame;
+        maskBG.sprite = mask.cutInMaskBG;
         maskImageMask.sprite = mask.imageMaskSprite;
         maskShadow.sprite = mask.shadowSprite;
     }

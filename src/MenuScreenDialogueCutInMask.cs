@@ -5,6 +5,8 @@ using UnityEngine;
 public class MenuScreenDialogueCutInMask {
     public Sprite cutInMaskFrame;
     public Sprite cutInMaskBG;
+    public Sprite imageMaskSprite;
+    public Sprite shadowSprite;
 
     public Vector3 cutInOffsetPosition;
     public Vector3 cutInFrameOffsetPosition;

@@ -15,6 +15,20 @@ public class MenuScreenDialogueShownItem : MonoBehaviour
     public const float ANIMATION_SHOW_DURATION = 0.4f;
     public const float ANIMATION_HIDE_DURATION = 0.1666f;
 
+    public float easeInTime = ANIMATION_HIDE_DURATION;
+    public float easeOutTime = ANIMATION_SHOW_DURATION;
+
+    public void Setup(ItemData item)
+    {
+        ShowItem(item, true);
+    }
+
+    // Grows the item's picture in to the given progress (0 to 1).
+    public void UpdateVisuals(float progress)
+    {
+        shownItemImage.transform.localScale = Vector3.one * progress;
+    }
+
     public void Start()
     {
         

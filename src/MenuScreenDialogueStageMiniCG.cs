@@ -16,6 +16,18 @@ public class MenuScreenDialogueStageMiniCG : MonoBehaviour
     public const float ANIMATION_SHOW_DURATION = 1.35f;
     public const float ANIMATION_HIDE_DURATION = 4.0f / 5.0f;
 
+    public CanvasGroup canvasGroup;
+    public float easeInTime = ANIMATION_HIDE_DURATION;
+    public float easeOutTime = ANIMATION_SHOW_DURATION;
+
+    // Shows the mini CG's picture faded in to the given progress (0 to 1).
+    public void UpdateVisuals(MiniCGData miniCG, float progress)
+    {
+        _currentMiniCG = miniCG;
+        miniCGImage.sprite = miniCG.imageSprite;
+        canvasGroup.alpha = progress;
+    }
+
     public void Start()
     {
         
@@ -24,7 +36,7 @@ public class MenuScreenDialogueStageMiniCG : MonoBehaviour
     public void SetMiniCG(MiniCGData miniCG, bool animate)
     {
         _currentMiniCG = miniCG;
-        miniCGImage.sprite = miniCG._sprite;
+        miniCGImage.sprite = miniCG.imageSprite;
 
         miniCGAnimator.SetBool(ANIMATOR_BOOL_SHOWN, true);
 

@@ -70,14 +70,14 @@ public class MenuScreenGlobalNeonScore : MenuScreen
         float maxCompletion = 0;
         foreach (LevelData ld in DataManager.instance._levelData)
         {
-            if (ld.GetUnlocked())
+            if (ld.IsLevelUnlocked())
                 maxCompletion += ((int)values.GetValue(values.Length - 1)) + (ld.GetPercentageForModifierCompletion() * (ld.GetModifiers().Length - 1));
         }
 
         float currentCompletion = 0;
         foreach (LevelData ld in DataManager.instance._levelData)
         {
-            if (ld.GetUnlocked())
+            if (ld.IsLevelUnlocked())
                 currentCompletion += (int)ld._bestMedal + (ld.GetPercentageForModifierCompletion() * ld.GetModifiersCleared());
         }
 

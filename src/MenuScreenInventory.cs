@@ -10,7 +10,10 @@ public class MenuScreenInventory : MenuScreen
     {
         Inventory,
         Store, 
-        SidequestStore 
+        SidequestStore,
+        Buying,
+        Selling,
+        Equipping
     }
 
     public Mode _currentMode;
@@ -19,7 +22,7 @@ public class MenuScreenInventory : MenuScreen
     #region Origin - Menu Button GameObjects
     public MenuButtonInventoryItem _itemButtonTemplate;
     public MenuButtonInventoryItem _itemButtonSidequestTemplate;
-    public List<MenuButtonHolder> _itemButtons;
+    public List<MenuButtonInventoryItem> _itemButtons;
 
     public TextMeshProUGUI _moneyText;
     public TextMeshProUGUI _titleText;
@@ -27,7 +30,16 @@ public class MenuScreenInventory : MenuScreen
     public GameObject _buyButton;
     public GameObject _equipButton;
     public GameObject _soldOutIndicator;
+    public TextMeshProUGUI _equipText;
+    public Transform _menuButtonHolderParent;
+    public MenuButtonInventoryItem _currentButton;
+    public MenuPlayer _player;
     #endregion
+
+    public void SetupButton(MenuButtonInventoryItem button, System.Action onClick)
+    {
+        button._button.onClick.AddListener(() => onClick());
+    }
 
     #region Origin - String Constants
     public const string TITLE_INVENTORY = "Inventory";
@@ -41,7 +53,7 @@ public class MenuScreenInventory : MenuScreen
     /// </summary>
     public void Setup()
     {
-        _itemButtons = new List<MenuButtonHolder>();
+        _itemButtons = new List<MenuButtonInventoryItem>();
 
         #region Inventory
         if (_currentMode == Mode.Inventory)
@@ -63,7 +75,7 @@ public class MenuScreenInventory : MenuScreen
                 if (!xUnlocked && yUnlocked)
                     return 1;
 
-                return string.Compare(x._name, y._name);
+                return string.Compare(x.cardName, y.cardName);
             });
 
             foreach (PlayerCardData playerCard in playerCards)
@@ -72,11 +84,11 @@ public class MenuScreenInventory : MenuScreen
                 {
                     MenuButtonInventoryItem button = Instantiate(_itemButtonTemplate, _menuButtonHolderParent);
                     button.gameObject.SetActive(true);
-                    button._title = playerCard._name;
-                    button._descrption = playerCard._description;
+                    button._title = playerCard.cardName;
+                    button._descrption = playerCard.cardDescription;
                     button.isSidequest = false;
 
-                    button.SetIconImage(playerCard._sprite);
+                    button.SetIconImage(playerCard.cardSprite);
 
                     // Add to list
                     _itemButtons.Add(button);
@@ -198,7 +210,7 @@ public class MenuScreenInventory : MenuScreen
                                     // strip out placeholder text
                                     string rewardWithoutPlaceholder = item._reward.Split(']')[1];
 
-                                    button._descrption = "[" + level._name + "]\n" + rewardWithoutPlaceholder;
+                                    button._descrption = "[" + level.levelDisplayName + "]\n" + rewardWithoutPlaceholder;
 
                                     button.isSidequest = true;
 
@@ -293,7 +305,7 @@ public class MenuScreenInventory : MenuScreen
                     button._descrption = "This is still a mystery!";
                     button.isSidequest = false;
 
-                    button.SetIconImage(playerCard._sprite);
+                    button.SetIconImage(playerCard.cardSprite);
                     button.SetIconImageShadow();
 
                     // Add to list
@@ -392,7 +404,7 @@ public class MenuScreenInventory : MenuScreen
         _currentButton = b;
 
         // Attempt to find player card under name
-        PlayerCardData playerCard = DataManager.instance._playerCards.Find(x => x._name == b._title);
+        PlayerCardData playerCard = DataManager.instance._playerCards.Find(x => x.cardName == b._title);
 
         if (playerCard != null)
         {
@@ -479,10 +491,10 @@ public class MenuScreenInventory : MenuScreen
         // Check if card
         if (_currentButton._title != "?")
         {
-            PlayerCardData playerCard = DataManager.instance._playerCards.Find(x => x._name == _currentButton._title);
+            PlayerCardData playerCard = DataManager.instance._playerCards.Find(x => x.cardName == _currentButton._title);
             if (playerCard != null)
             {
-                GameManager.instance.PlayerEquipCard(playerCard);
+                GameManager.Instance.PlayerEquipCard(playerCard);
             }
             else
             {
@@ -500,19 +512,19 @@ public class MenuScreenInventory : MenuScreen
 
                     if (data._isPlayer)
                     {
-                        GameManager.instance.PlayerUnEquip(data._item);
+                        GameManager.Instance.PlayerUnEquip(data._item);
                     }
                     else
                     {
-                        GameManager.instance.CharacterUnEquip(data._item);
+                        GameManager.Instance.CharacterUnEquip(data._item);
                     }
                 }
 
                 // Equip/unequip item
                 if (!itemData.IsItemEquipped())
-                    GameManager.instance.PlayerEquip(itemData);
+                    GameManager.Instance.PlayerEquip(itemData);
                 else
-                    GameManager.instance.PlayerUnEquip(itemData);
+                    GameManager.Instance.PlayerUnEquip(itemData);
             }
 
             OnClickButton(_currentButton);
@@ -523,7 +535,7 @@ public class MenuScreenInventory : MenuScreen
     public void OnPressBuyButton()
     {
         // Check if card
-        PlayerCardData playerCard = DataManager.instance._playerCards.Find(x => x._name == _currentButton._title);
+        PlayerCardData playerCard = DataManager.instance._playerCards.Find(x => x.cardName == _currentButton._title);
 
         if (playerCard != null)
             return;
@@ -539,7 +551,7 @@ public class MenuScreenInventory : MenuScreen
         {
             if (GameProgress.instance.GetUnlockedSidequest())
             {
-                GameManager.instance.BuyItem(itemData);
+                GameManager.Instance.BuyItem(itemData);
                 MenuManager.instance.ReloadInventory();
             }
             else
@@ -549,7 +561,7 @@ public class MenuScreenInventory : MenuScreen
         }
         else
         {
-            GameManager.instance.BuyItem(itemData);
+            GameManager.Instance.BuyItem(itemData);
             MenuManager.instance.ReloadInventory();
         }
     }
@@ -574,17 +586,17 @@ public class MenuScreenInventory : MenuScreen
         _moneyText.text = _player.GetMoney().ToString();
         if (_currentMode == Mode.Inventory)
         {
-            _title.text = TITLE_INVENTORY;
+            _titleText.text = TITLE_INVENTORY;
             _titleText.text = TITLE_INVENTORY;
         }
         else if (_currentMode == Mode.Store)
         {
-            _title.text = TITLE_STORE;
+            _titleText.text = TITLE_STORE;
             _titleText.text = TITLE_STORE;
         }
         else
         {
-            _title.text = TITLE_SIDEQUEST;
+            _titleText.text = TITLE_SIDEQUEST;
             _titleText.text = TITLE_SIDEQUEST;
         }
     }

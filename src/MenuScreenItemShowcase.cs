@@ -40,6 +40,38 @@ public class MenuScreenItemShowcase : MenuScreen
 
     public System.Action _onCompleteCallback;
     public Coroutine _showcaseRoutine;
+    public MenuPlayer _player;
+
+    // State of the showcase's jiggle: how far the item may swing, and the input that drives it.
+    public float amplifyOffsetMax = 30f;
+    public float amplifyOffsetMaxA = 30f;
+    public float amplifyOffsetMaxB = 30f;
+    public float angulerFadeTransition;
+    public float ampFadeTransition;
+    public float ampEaseAux;
+    public float aJoyMagValue;
+    public float aJoyMagValueCache;
+    public float aJoyMagValueCache2;
+    public float lastCaptureJoyMag;
+    public int aWatchOutCount;
+    public int aWatchOutCountMax = 30;
+    public Vector2 aCaptureJoystickR;
+    public Vector2 aCaptureJoystickL;
+    public Vector2 aCaptureMouseMove;
+    public bool aCaptureMouse;
+    public bool aTouch;
+    public bool _lastMouseInfo;
+    public bool _hasLostFocus;
+
+    // Swings the shown item on its parent by the given amount (0 to 1) of the allowed offsets.
+    public void JigglyBind(float amplify, bool instant)
+    {
+        float t = Time.unscaledTime;
+        itemShowcaseParent.transform.localRotation = Quaternion.Euler(
+            Mathf.Sin(t * 5f) * amplifyOffsetMaxA * amplify,
+            Mathf.Sin(t * 7f) * amplifyOffsetMaxB * amplify,
+            Mathf.Sin(t * 3f) * amplifyOffsetMax * amplify * 0.25f);
+    }
 
     public void Start()
     {
@@ -94,8 +126,8 @@ public class MenuScreenItemShowcase : MenuScreen
         {
             headerText_Localized.ResetTerms();
 
-            headerText_Localized._locTerm = "Gifts/" + newItem.name + "_NAME";
-            headerText_Localized.AddTerm(headerText_Localized._locTerm);
+            headerText_Localized.localizationKey = "Gifts/" + newItem.name + "_NAME";
+            headerText_Localized.AddTerm(headerText_Localized.localizationKey);
 
             headerText_Localized.Setup();
 
@@ -111,7 +143,7 @@ public class MenuScreenItemShowcase : MenuScreen
                 if (SharedData.instance.sharedLevel && ((LevelData)SharedData.instance.sharedLevel)._showcaseItemAfterComplete &&
                     GameProgress.instance.gameStatus.levelCharacters[((LevelData)SharedData.instance.sharedLevel).name] != "<empty string>")
                 {
-                    string item = GameManager.instance.GetFirstItemOwned(newItem);
+                    string item = GameManager.Instance.GetFirstItemOwned(newItem);
 
                     CharacterData characterData = DataManager.instance._characterData.Find(x => x.name == item);
                     ActorData actor = null;
@@ -123,7 +155,7 @@ public class MenuScreenItemShowcase : MenuScreen
 
                     if(actor != null)
                     {
-                        descriptionText_Localized._locTerm = "Gifts/INSIGHT_BALL_DESC_KNOWN";
+                        descriptionText_Localized.localizationKey = "Gifts/INSIGHT_BALL_DESC_KNOWN";
 
                         descriptionText_Localized.SetupWithRefPlaceholderPairs(new Placeholder[]
                         {
@@ -133,7 +165,7 @@ public class MenuScreenItemShowcase : MenuScreen
                     }
                     else
                     {
-                        descriptionText_Localized._locTerm = "Gifts/INSIGHT_BALL_DESC_UNKNOWN";
+                        descriptionText_Localized.localizationKey = "Gifts/INSIGHT_BALL_DESC_UNKNOWN";
 
                         descriptionText_Localized.SetupWithRefPlaceholderPairs(new Placeholder[]
                         {
@@ -143,7 +175,7 @@ public class MenuScreenItemShowcase : MenuScreen
                 }
                 else
                 {
-                    descriptionText_Localized._locTerm = "Gifts/INSIGHT_BALL_DESC_UNKNOWN";
+                    descriptionText_Localized.localizationKey = "Gifts/INSIGHT_BALL_DESC_UNKNOWN";
 
                     descriptionText_Localized.SetupWithRefPlaceholderPairs(new Placeholder[]
                     {
@@ -153,8 +185,8 @@ public class MenuScreenItemShowcase : MenuScreen
             }
             else
             {
-                descriptionText_Localized._locTerm = "Gifts/" + newItem.name + "_DESC";
-                descriptionText_Localized.AddTerm(descriptionText_Localized._locTerm);
+                descriptionText_Localized.localizationKey = "Gifts/" + newItem.name + "_DESC";
+                descriptionText_Localized.AddTerm(descriptionText_Localized.localizationKey);
 
                 descriptionText_Localized.Setup();
             }
@@ -184,21 +216,21 @@ public class MenuScreenItemShowcase : MenuScreen
         cardUI.currentCardIndex = DataManager.instance.GetPlayerCardIndex(data);
         UpdateShowcaseCardRenderTexture(data);
 
-        headerText.text = data._name;
+        headerText.text = data.cardName;
         headerText_Localized.ResetTerms();
 
-        headerText_Localized._locTerm = "Gifts/" + data.name + "_NAME";
-        headerText_Localized.AddTerm(headerText_Localized._locTerm);
+        headerText_Localized.localizationKey = "Gifts/" + data.name + "_NAME";
+        headerText_Localized.AddTerm(headerText_Localized.localizationKey);
 
         headerText_Localized.Setup();
 
         headerText.text = headerText_Localized.GetBestMatchTranslation();
         
-        descriptionText.text = data._description;
+        descriptionText.text = data.cardDescription;
         descriptionText_Localized.ResetTerms();
 
-        descriptionText_Localized._locTerm = "Gifts/" + data.name + "_DESC";
-        descriptionText_Localized.AddTerm(descriptionText_Localized._locTerm);
+        descriptionText_Localized.localizationKey = "Gifts/" + data.name + "_DESC";
+        descriptionText_Localized.AddTerm(descriptionText_Localized.localizationKey);
 
         descriptionText_Localized.Setup();
 
@@ -345,7 +377,7 @@ public class MenuScreenItemShowcase : MenuScreen
 
     public void Update()
     {
-        if (_isVisible && !_hasLostFocus)
+        if (_visible && !_hasLostFocus)
         {
             bool info = _lastMouseInfo;
 
@@ -468,6 +500,14 @@ public class MenuScreenItemShowcase : MenuScreen
         }
     }
 
+    public void StopItemShowcase()
+    {
+        if (_showcaseRoutine != null)
+            StopCoroutine(_showcaseRoutine);
+        _showcaseRoutine = null;
+        SetVisible(false, false);
+    }
+
     public void OnPressButtonDone()
     {
         if(_hasLostFocus)
@@ -478,7 +518,7 @@ public class MenuScreenItemShowcase : MenuScreen
 
         if (_onCompleteCallback == null)
         {
-            AudioManager.instance.FadeOutMusic(1.0f);
+            AudioManager.Main.FadeOutMusic(1.0f);
             MenuManager.instance.ReloadInventory();
             MenuManager.instance.ChangeScreen(MenuManager.Screens.Home, true, true);
         }

@@ -20,13 +20,13 @@ public class MenuScreenLevel : MenuScreen
         {
             MenuButtonHolder levelButton = Instantiate(_levelButtonTemplate, _menuButtonHolderParent);
             levelButton.gameObject.SetActive(true);
-            levelButton._title = levels[i]._name;
+            levelButton.buttonText = levels[i].levelDisplayName;
             levelButton._description = "";
             SetupButton(levelButton, () =>
             {
                 MenuManager.instance.ChangeScreen(MenuManager.Screens.Modifiers, true, true);
             });
-            UIEventHandler.AddListenerToButton(levelButton._button, PlaySFXOnSelect);
+            UIEventHandler.AddListenerToButton(levelButton.ButtonRef, PlaySFXOnSelect);
             _levelButtons.Add(levelButton);
         }
 
@@ -34,13 +34,53 @@ public class MenuScreenLevel : MenuScreen
         {
             MenuButtonHolder levelButton = Instantiate(_levelButtonTemplate, _menuButtonHolderParent);
             levelButton.gameObject.SetActive(true);
-            levelButton._title = "????????????????????";
+            levelButton.buttonText = "????????????????????";
             levelButton._description = "";
-            levelButton._button.interactable = false;
+            levelButton.ButtonRef.interactable = false;
             _levelButtons.Add(levelButton);
         }
     }
     #endregion
+
+    public GameObject _levelRushLeaderboard;
+    public Transform _menuButtonHolderParent;
+    public string _selectSFX = "UI_BASIC_SELECT";
+
+    // Runs the action when the level button is clicked.
+    public void SetupButton(MenuButtonHolder button, System.Action onClick)
+    {
+        button.ButtonRef.onClick.AddListener(() => onClick());
+    }
+
+    public void PlaySFXOnSelect()
+    {
+        MenuSoundController.TriggerSFX(_selectSFX);
+    }
+
+    // Sets the screen up with the levels of the given mission.
+    public void DefaultSetupSelectLevel(string missionID)
+    {
+        LevelSelectManager manager = LevelSelectManager.Instance();
+        if (manager == null)
+            return;
+        foreach (CampaignData campaign in manager._campaigns)
+        {
+            MissionData mission = campaign.GetMission(missionID);
+            if (mission != null)
+            {
+                ResetButtons();
+                Setup(System.Linq.Enumerable.ToArray(mission.levels));
+                return;
+            }
+        }
+    }
+
+    // Hides the level rush leaderboard that this screen shows during a rush.
+    public void ClearLevelRushLeaderboard()
+    {
+        if (_levelRushLeaderboard != null)
+            _levelRushLeaderboard.SetActive(false);
+    }
 
     #region Reset Buttons
     public void ResetButtons()
@@ -75,21 +115,21 @@ public class MenuScreenLevel : MenuScreen
             {
                 MenuButtonHolder levelButtonRight = _levelButtons[i + 2];
                  
-                nav = levelButton._button.navigation;
+                nav = levelButton.ButtonRef.navigation;
                 nav.mode = Navigation.Mode.Explicit;
-                nav.selectOnLeft = levelButtonRight._button;
-                nav.selectOnRight = levelButton._button.FindSelectableOnRight();
-                levelButton._button.navigation = nav;
+                nav.selectOnLeft = levelButtonRight.ButtonRef;
+                nav.selectOnRight = levelButton.ButtonRef.FindSelectableOnRight();
+                levelButton.ButtonRef.navigation = nav;
             }
             else if (ii == 2)
             {
                 MenuButtonHolder levelButtonLeft = _levelButtons[i - 2];
                  
-                nav = levelButton._button.navigation;
+                nav = levelButton.ButtonRef.navigation;
                 nav.mode = Navigation.Mode.Explicit;
-                nav.selectOnLeft = levelButton._button.FindSelectableOnLeft();
-                nav.selectOnRight = levelButtonLeft._button;
-                levelButton._button.navigation = nav;
+                nav.selectOnLeft = levelButton.ButtonRef.FindSelectableOnLeft();
+                nav.selectOnRight = levelButtonLeft.ButtonRef;
+                levelButton.ButtonRef.navigation = nav;
             }
         }
     }
@@ -104,11 +144,11 @@ public class MenuScreenLevel : MenuScreen
             {
                 if (i >= _levelButtons.Count - 1)
                 {
-                    _levelButtons[i]._button.Select(); //just highlight itself
+                    _levelButtons[i].ButtonRef.Select(); //just highlight itself
                 }
                 else
                 {
-                    EventSystem.current.SetSelectedGameObject(_levelButtons[i + 1]._button.gameObject);
+                    EventSystem.current.SetSelectedGameObject(_levelButtons[i + 1].ButtonRef.gameObject);
                 }
                 
                 break;

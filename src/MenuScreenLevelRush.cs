@@ -126,8 +126,8 @@ public class MenuScreenLevelRush : MenuScreen
             image.transform.position = inPos.position;
             image.transform.localScale = inPos.localScale;
 
-            button._button.Select();
-            button._button.interactable = false;
+            button.ButtonRef.Select();
+            button.ButtonRef.interactable = false;
         }
 
         public void EaseOut()
@@ -136,7 +136,7 @@ public class MenuScreenLevelRush : MenuScreen
 
             button.RectToCornersBottomRight(() =>
             {
-                button._button.interactable = true;
+                button.ButtonRef.interactable = true;
             });
         }
 
@@ -146,11 +146,11 @@ public class MenuScreenLevelRush : MenuScreen
 
             if(selected)
             {
-                button._button.interactable = false;
+                button.ButtonRef.interactable = false;
             }
             else
             {
-                button._button.interactable = true;
+                button.ButtonRef.interactable = true;
             }
         }
 
@@ -217,7 +217,7 @@ public class MenuScreenLevelRush : MenuScreen
 
                         button.RectToCornersBottomRight(() =>
                         {
-                            button._button.interactable = true;
+                            button.ButtonRef.interactable = true;
                         });
                     }
             }
@@ -302,7 +302,7 @@ public class MenuScreenLevelRush : MenuScreen
         {
             if(m_levelRushImages[i].rushType == lastSelectedRushType)
             {
-                m_levelRushImages[i].button._button.Select();
+                m_levelRushImages[i].button.ButtonRef.Select();
             }
         }
     }
@@ -417,50 +417,50 @@ public class MenuScreenLevelRush : MenuScreen
 
     public void SetInfoText()
     {
-        infoText._locTerm = "Interface/RUSH_TEXT_MIKEY";
+        infoText.localizationKey = "Interface/RUSH_TEXT_MIKEY";
 
         if (m_levelRushType != LevelRush.LevelRushType.OffTheRails)
         {
             if (m_levelRushType == LevelRush.LevelRushType.AllViolet)
             {
-                infoText._locTerm = m_heavenMode ? "Interface/RUSH_TEXT_VIOLET_HEAVEN" : "Interface/RUSH_TEXT_VIOLET";
+                infoText.localizationKey = m_heavenMode ? "Interface/RUSH_TEXT_VIOLET_HEAVEN" : "Interface/RUSH_TEXT_VIOLET";
             }
             else
             {
                 if (m_levelRushType == LevelRush.LevelRushType.AllYellow)
                 {
-                    infoText._locTerm = m_heavenMode ? "Interface/RUSH_TEXT_YELLOW_HEAVEN" : "Interface/RUSH_TEXT_YELLOW";
+                    infoText.localizationKey = m_heavenMode ? "Interface/RUSH_TEXT_YELLOW_HEAVEN" : "Interface/RUSH_TEXT_YELLOW";
                 }
                 else
                 {
-                    infoText._locTerm = m_heavenMode ? "Interface/RUSH_TEXT_RED_HEAVEN" : "Interface/RUSH_TEXT_RED";
+                    infoText.localizationKey = m_heavenMode ? "Interface/RUSH_TEXT_RED_HEAVEN" : "Interface/RUSH_TEXT_RED";
                 }
             }
         }
 
-        infoText.Setup();
+        infoText.Init();
 
         if (m_levelRushType == LevelRush.LevelRushType.OffTheRails)
         {
-            infoText.langText.text = infoText.GetBestMatchTranslation();
+            infoText.Localize();
         }
         else
         {
             if (m_levelRushType == LevelRush.LevelRushType.AllRed)
             {
-                infoText.langText.text = infoText.GetBestMatchTranslation();
+                infoText.Localize();
             }
             else
             {
                 if (m_levelRushType == LevelRush.LevelRushType.AllViolet)
                 {
-                    infoText.langText.text = infoText.GetBestMatchTranslation();
+                    infoText.Localize();
                 }
                 else
                 {
                     if (m_levelRushType == LevelRush.LevelRushType.AllYellow)
                     {
-                        infoText.langText.text = infoText.GetBestMatchTranslation();
+                        infoText.Localize();
                     }
                     else
                     {
@@ -517,7 +517,7 @@ public class MenuScreenLevelRush : MenuScreen
             }
         }
 
-        AudioManager.instance.PlaySFX(m_heavenMode ? AudioManager.SFXType.Yes : AudioManager.SFXType.No, Random.Range(0.98f, 1.02f), 1.0f);
+        AudioManager.Main.PlaySFX(m_heavenMode ? AudioManager.SFXType.Yes : AudioManager.SFXType.No, Random.Range(0.98f, 1.02f), 1.0f);
     }
 
     public void OnShuffleLevelsToggle(bool val)

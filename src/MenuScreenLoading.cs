@@ -60,10 +60,10 @@ public class MenuScreenLoading : MenuScreen
 					MissionData missionData2 = levelData2.GetMissionData("MKY1_football");
 					for (int i = 0; i < this.m_dots.Length; i++)
 					{
-						this.m_dots[i].gameObject.SetActive(i + 1 <= missionData2.MissionId);
+						this.m_dots[i].gameObject.SetActive(i + 1 <= missionData2.missionNumber);
 					}
 					this.m_timer = 0.1f;
-					this.m_levelIndex = levelData2.LevelId - 1;
+					this.m_levelIndex = levelData2.levelIntegerID - 1;
 					for (int j = 0; j < this.m_lines.Length; j++)
 					{
 						this.m_lines[j].gameObject.SetActive(j < this.m_timer);
@@ -103,7 +103,7 @@ public class MenuScreenLoading : MenuScreen
 			this.m_dots[i].gameObject.SetActive(i + 1 <= levelData.TotalNumberOfMissions);
 		}
 		this.m_timer = 0.1f;
-		this.m_levelIndex = missionData.MissionId - 2;
+		this.m_levelIndex = missionData.missionNumber - 2;
 		bool lobbyMission = missionData.LobbyMission;
 		if (lobbyMission)
 		{
@@ -170,6 +170,17 @@ public class MenuScreenLoading : MenuScreen
 		this.m_timer += Time.fixedDeltaTime * 5f;
 	}
 
+	// Readies the loading screen (its timer from zero), then hands over to the caller.
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void Setup(Action onReady)
+	{
+		this.m_timer = 0f;
+		if (onReady != null)
+		{
+			onReady();
+		}
+	}
+
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public float Remap(float value, float from1, float to1, float from2, float to2)
 	{
@@ -181,7 +192,7 @@ public class MenuScreenLoading : MenuScreen
 	{
 		for (int i = 1; i < SceneManager.sceneCount; i++)
 		{
-			Scene sceneAt = SceneManager.GetSceneAt(i);
+			UnityEngine.SceneManagement.Scene sceneAt = SceneManager.GetSceneAt(i);
 			bool flag = sceneAt.name != sceneName && sceneAt.name != "DontDestroyOnLoad";
 			if (flag)
 			{

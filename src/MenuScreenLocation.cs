@@ -60,12 +60,12 @@ public class MenuScreenLocation : MenuScreen
 			TMP_Text textLocation = this._textLocation;
 			if (textLocation != null)
 			{
-				textLocation.text = data.DisplayName;
+				textLocation.text = data.locationName;
 			}
 			TorvaBexLocalizedText localizedTextLocation = this.localizedTextLocation;
 			if (localizedTextLocation != null)
 			{
-				localizedTextLocation.LocalizationID = data.DisplayName;
+				localizedTextLocation.localizationKey = data.locationName;
 			}
 			this._bgManager.SetGraphic(data.BGGraphic, false, false);
 			this._bgManager.SetMusic(data.MusicVol, 0f, false, false);
@@ -132,12 +132,12 @@ public class MenuScreenLocation : MenuScreen
 			TMP_Text textLocation = this._textLocation;
 			if (textLocation != null)
 			{
-				textLocation.text = data.DisplayName;
+				textLocation.text = data.locationName;
 			}
 			TorvaBexLocalizedText localizedTextLocation = this.localizedTextLocation;
 			if (localizedTextLocation != null)
 			{
-				localizedTextLocation.LocalizationID = data.DisplayName;
+				localizedTextLocation.localizationKey = data.locationName;
 			}
 			this._bgManager.SetGraphic(data.BGGraphic, false, false);
 			this._bgManager.SetMusic(data.MusicVol, musicDelay, false, playMusic);
@@ -297,4 +297,16 @@ public class MenuScreenLocation : MenuScreen
 	public Scrollbar _scrollbar;
 
 	public const float FADE_TIME = 0.2f;
+
+	public MenuButtonLockable sidequestShopButton;
+
+	// Shows the current location's content afresh.
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void UpdateLocationData()
+	{
+		if (this._currentLocation != null)
+		{
+			this.RefreshLocation(true);
+		}
+	}
 }

@@ -33,6 +33,7 @@ public class MenuScreenMap : MenuScreen
 			menuButtonMap.Setup(this, null, true);
 			this._mapButtonDict[menuButtonMap.LevelDataHolder.LevelInternalName] = menuButtonMap;
 		}
+		this._isReady = true;
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
@@ -71,18 +72,18 @@ public class MenuScreenMap : MenuScreen
 			{
 				if (levelData.MissionDataSet.Length != 0)
 				{
-					menuButtonMap.TextButton.text = levelData.TitleMap + "\n" + Globals.Instance.AttemptToGetField("SIDE_MENU_MAP_MISSIONS", "Field_Value");
+					menuButtonMap.text.text = levelData.levelDisplayName + "\n" + Globals.Instance.AttemptToGetField("SIDE_MENU_MAP_MISSIONS", "Field_Value");
 				}
 				else
 				{
-					menuButtonMap.TextButton.text = levelData.TitleMap;
+					menuButtonMap.text.text = levelData.levelDisplayName;
 				}
 			}
 		}
 		foreach (MenuButtonMap menuButtonMap2 in this._relationshipButtons)
 		{
 			RestaurantData restaurantData = Globals.GetData("Restaurant") as RestaurantData;
-			menuButtonMap2.TextButton.text = ((restaurantData != null) ? restaurantData.restaurantName : null);
+			menuButtonMap2.text.text = ((restaurantData != null) ? restaurantData.restaurantName : null);
 		}
 	}
 
@@ -158,7 +159,7 @@ public class MenuScreenMap : MenuScreen
 			while (enumerator.MoveNext())
 			{
 				MenuButtonMap menuButtonMap = enumerator.Current;
-				menuButtonMap.TextButton.text = menuButtonMap.LevelDataHolder.TitleMap;
+				menuButtonMap.text.text = menuButtonMap.LevelDataHolder.TitleMap;
 				menuButtonMap.IsLegendBlockVisible = false;
 				menuButtonMap._isPreviousLocation = false;
 				menuButtonMap._isCurrentLocation = false;
@@ -186,4 +187,22 @@ public class MenuScreenMap : MenuScreen
 	public const bool _useRelationshipButtons = false;
 
 	public Dictionary<string, MenuButtonMap> _mapButtonDict;
+
+	public MapLocation[] _mapLocations;
+
+	// The map button selected last.
+	public GameObject _selectedButton;
+
+	// Set once the map's buttons have been loaded.
+	public bool _isReady;
+
+	// Shows the map's locations afresh (after the player entered or left one).
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void UpdateLocationData()
+	{
+		if (this._isReady)
+		{
+			this.ResetButtons();
+		}
+	}
 }

@@ -10,7 +10,7 @@ public class MenuScreenMission : MenuScreen
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void Setup(CampaignData campaign)
 	{
-		MissionData[] missions = campaign.Missions;
+		MissionData[] missions = campaign.missionData.ToArray();
 		int i = 0;
 		while (i < missions.Length)
 		{
@@ -59,4 +59,34 @@ public class MenuScreenMission : MenuScreen
 	public Scrollbar _scrollbar;
 
 	public List<MenuButtonHolder> _missionButtons;
+
+	public MenuButtonGrid _missionButtonGrid;
+
+	public string _selectedMissionID = "";
+
+	// Selects the button of the given mission (the first mission when the ID is empty or not shown).
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void DefaultSetupSelectMission(string missionID)
+	{
+		this._selectedMissionID = missionID;
+		MenuButtonHolder selected = this._missionButtons.Find(b => b != null && b.missionRef != null && b.missionRef._missionData != null && b.missionRef._missionData.missionID == missionID);
+		if (selected == null && this._missionButtons.Count > 0)
+		{
+			selected = this._missionButtons[0];
+		}
+		if (selected != null && selected.ButtonRef != null)
+		{
+			selected.SetSelected();
+		}
+	}
+
+	// Starts a new job: the first mission's button is pressed.
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void OnPressButtonNewJob()
+	{
+		if (this._missionButtons.Count > 0 && this._missionButtons[0] != null)
+		{
+			this._missionButtons[0].ClickCallback();
+		}
+	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.UI;
@@ -17,7 +18,7 @@ public class MenuScreenOptionsPanel : MonoBehaviour
     [SerializeField] public OptionsMenuPanelInformation _PCSettingsInformation;
     [SerializeField] public OptionsMenuPanelInformation _SwitchSettingsInformation;
 
-    [SerializeField] public CRTEffect _crtEffect;
+    [SerializeField] public CRTEffectController _crtEffect;
     [SerializeField] public OptionsMenuTipWindow _TipWindow;
     public MenuButtonHolder _tabButton;
     public MenuButtonHolder _applyButton;
@@ -52,7 +53,7 @@ public class MenuScreenOptionsPanel : MonoBehaviour
         OptionMenuSetting.MouseSensitivity,
         OptionMenuSetting.GamepadSensitivityHorizontal,
         OptionMenuSetting.GamepadSensitivityVertical,
-        OptionMenuSetting.FOV,
+        OptionMenuSetting.FieldofView,
         OptionMenuSetting.MusicVolume,
         OptionMenuSetting.MasterVolume,
         OptionMenuSetting.SFXVolume,
@@ -254,4 +255,36 @@ public class MenuScreenOptionsPanel : MonoBehaviour
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public Selectable GetTopmostSelectableControl() => default;
+
+    public bool _isDisabled;
+    public bool IsDisabled => _isDisabled;
+
+    // A panel left out on this platform stays disabled: the tab manager skips it when tabbing.
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void Initialise(bool enabled)
+    {
+        _isDisabled = !enabled;
+        if (_tabButton != null)
+            _tabButton.gameObject.SetActive(enabled);
+        gameObject.SetActive(false);
+        Initialised?.Invoke();
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void Select()
+    {
+        gameObject.SetActive(true);
+        OnPanelSelected();
+    }
+
+    // Hides the panel if it is showing; answers whether it was.
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public bool TryDeselect()
+    {
+        if (!gameObject.activeSelf)
+            return false;
+        OnPanelDeselected();
+        gameObject.SetActive(false);
+        return true;
+    }
 }

@@ -28,7 +28,7 @@ public class MenuScreenPause : MenuScreen
         ScreenFader.Instance.SetFade(true);
         GameController.Instance.DestroyCameraEffects();
         var levelData = GameController.Instance.levelData;
-        var endingTrigger = levelData.endingDialogue;
+        var endingTrigger = levelData.conversationAfterLevel;
         if (endingTrigger != null)
         {
             DialogueController.Instance.StartEndingDialogue(endingTrigger);

@@ -53,10 +53,10 @@ public class MenuScreenPopup : MenuScreen
         if (_descriptionText != null)
         {
             _descriptionText.enabled = true;
-            descriptionTextLocalizedText.key = label;
-            descriptionTextLocalizedText.UpdateTextComponent();
+            descriptionTextLocalizedText.localizationKey = label;
+            descriptionTextLocalizedText.Localize();
         }
-        autoSelectedGameObject = _buttonYes;
+        _firstNavElement = _buttonYes;
 
         _onPressButtonYes = onPressButtonYes;
         _onPressButtonNo = onPressButtonNo;

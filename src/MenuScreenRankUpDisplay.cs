@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using TMPro;
-using DarkTonic.MasterAudio;
 
 public class MenuScreenRankUpDisplay : MenuScreen
 {
@@ -12,6 +11,7 @@ public class MenuScreenRankUpDisplay : MenuScreen
     public TorvaBexLocalizedText textDescription_Localized;
     public Animator animator;
     public GameObject holder;
+    public GameObject deactivateOnHide;
 
     public enum RankUpType { Normal = 0, DisplayRanksRequiredForNextMission = 10, MissionUnlocked = 20 }
 
@@ -63,7 +63,7 @@ public class MenuScreenRankUpDisplay : MenuScreen
 
         holder.SetActive(true);
 
-        textHeader_Localized.key = "level_outro_rank_up";
+        textHeader_Localized.localizationKey = "level_outro_rank_up";
         textHeader_Localized.UpdateTextFromKey();
 
         int startRankTitleIndex = MAX_RankXPDisplay.GetPlayerRankIndex(rankStart);
@@ -83,20 +83,20 @@ public class MenuScreenRankUpDisplay : MenuScreen
         {
             case RankUpType.Normal:
 
-                textDescription_Localized.key = "level_outro_rank_up_desc";
+                textDescription_Localized.localizationKey = "level_outro_rank_up_desc";
                 textDescription_Localized.UpdateTextFromKey();
                 break;
 
             case RankUpType.DisplayRanksRequiredForNextMission:
 
-                textDescription_Localized.key = "level_outro_rank_up_until_mission_desc";
+                textDescription_Localized.localizationKey = "level_outro_rank_up_until_mission_desc";
                 textDescription_Localized.UpdateTextFromKey(ranksUntilNextMission.ToString());
 
                 break;
 
             case RankUpType.MissionUnlocked:
 
-                textDescription_Localized.key = "level_outro_rank_up_mission_unlocked_desc";
+                textDescription_Localized.localizationKey = "level_outro_rank_up_mission_unlocked_desc";
                 textDescription_Localized.UpdateTextFromKey();
                 break;
         }

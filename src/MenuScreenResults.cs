@@ -6,6 +6,25 @@ using System;
 
 public class MenuScreenResults : MenuScreen
 {
+    // Raised when escape is pressed on the results; OnEscape is its handler (it leaves the results
+    // as the return-to-hub button does).
+    public event System.Action event_HandleEscape;
+
+    public void OnEscape()
+    {
+        MainMenu.Instance().OnPressButtonReturnToHub();
+    }
+
+    // Keeps the result buttons from taking presses for a moment, so a held button does not skip the results.
+    public float _buttonLockoutTime = 0.5f;
+
+    public System.Collections.IEnumerator HandleButtonLockout()
+    {
+        _levelCompleteAnimRaycastBlocker.interactable = false;
+        yield return new WaitForSecondsRealtime(_buttonLockoutTime);
+        _levelCompleteAnimRaycastBlocker.interactable = true;
+    }
+
     public Color _startColor;
     public MenuButtonHolder _buttonContine;
     public MenuButtonHolder _buttonReplay;
@@ -77,31 +96,31 @@ public class MenuScreenResults : MenuScreen
         switch(m)
         {
             case Mode.WonStandaloneLevel:
-                _buttonContine.SetActive(false);
-                _buttonReplay.SetActive(true);
-                _buttonReturnToHub.SetActive(true);
-                _buttonReturnToHubTop.SetActive(false);
-                _buttonJobArchive.SetActive(false);
-                _buttonReturnToSidequestShop.SetActive(false);
-                _buttonFinishMission.SetActive(false);
+                _buttonContine.gameObject.SetActive(false);
+                _buttonReplay.gameObject.SetActive(true);
+                _buttonReturnToHub.gameObject.SetActive(true);
+                _buttonReturnToHubTop.gameObject.SetActive(false);
+                _buttonJobArchive.gameObject.SetActive(false);
+                _buttonReturnToSidequestShop.gameObject.SetActive(false);
+                _buttonFinishMission.gameObject.SetActive(false);
                 break;
             case Mode.WonStoryLevel:
-                _buttonContine.SetActive(false);
-                _buttonReplay.SetActive(true);
-                _buttonReturnToHub.SetActive(false);
-                _buttonReturnToHubTop.SetActive(false);
-                _buttonJobArchive.SetActive(false);
-                _buttonReturnToSidequestShop.SetActive(false);
-                _buttonFinishMission.SetActive(false);
+                _buttonContine.gameObject.SetActive(false);
+                _buttonReplay.gameObject.SetActive(true);
+                _buttonReturnToHub.gameObject.SetActive(false);
+                _buttonReturnToHubTop.gameObject.SetActive(false);
+                _buttonJobArchive.gameObject.SetActive(false);
+                _buttonReturnToSidequestShop.gameObject.SetActive(false);
+                _buttonFinishMission.gameObject.SetActive(false);
                 break;
             case Mode.WonStoryMission:
-                _buttonContine.SetActive(true);
-                _buttonReplay.SetActive(false);
-                _buttonReturnToHub.SetActive(false);
-                _buttonReturnToHubTop.SetActive(true);
-                _buttonJobArchive.SetActive(false);
-                _buttonReturnToSidequestShop.SetActive(false);
-                _buttonFinishMission.SetActive(false);
+                _buttonContine.gameObject.SetActive(true);
+                _buttonReplay.gameObject.SetActive(false);
+                _buttonReturnToHub.gameObject.SetActive(false);
+                _buttonReturnToHubTop.gameObject.SetActive(true);
+                _buttonJobArchive.gameObject.SetActive(false);
+                _buttonReturnToSidequestShop.gameObject.SetActive(false);
+                _buttonFinishMission.gameObject.SetActive(false);
                 break;
         }
     }
@@ -141,8 +160,8 @@ public class MenuScreenResults : MenuScreen
     public System.Collections.IEnumerator LevelCompleteRoutine()
     {
         rankDisplay.holder.SetActive(false);
-        medalDivider.Show(false);
-        insightDivider.Show(false);
+        medalDivider.SetVisible(false, false);
+        insightDivider.SetVisible(false, false);
 
         LevelData levelData = GameController.Instance.levelData;
         this.event_HandleEscape -= OnEscape;
@@ -210,13 +229,13 @@ public class MenuScreenResults : MenuScreen
             }
 
             ScreenFader.Instance.FullScreenFlash();
-            levelComplete_Localized.key = "level_rush_completed";
-            levelComplete_Localized.UpdateTextComponent();
+            levelComplete_Localized.localizationKey = "level_rush_completed";
+            levelComplete_Localized.Localize();
             _medalAnimator.Play(_medalEarned + "_medal");
             _levelCompleteMedalImage.gameObject.SetActive(true);
-            _levelCompleteMedalText_Localized.key = "";
-            _levelCompleteMedalText_Localized.key_plus = "_medal_title";
-            _levelCompleteMedalText_Localized.UpdateTextFromKey();
+            _levelCompleteMedalText_Localized.localizationKey = "";
+            _levelCompleteMedalText_Localized.localizationKey += "_medal_title";
+            _levelCompleteMedalText_Localized.Localize();
             var miscObjects = GameController.Instance.levelData.miscGameplayObjects;
             MedalData.StatusPacket statusPacket = MedalData.GetCurrentStatusPacket(miscObjects);
             int newMedalWorth = statusPacket.m_medalWorth;
@@ -259,8 +278,8 @@ public class MenuScreenResults : MenuScreen
             _buttonReplay.gameObject.SetActive(false);
             _buttonReturnToHub.gameObject.SetActive(false);
             _buttonReturnToHubTop.gameObject.SetActive(false);
-            _buttonFinishMission.SetActive(false);
-            _buttonReturnToSidequestShop.SetActive(false);
+            _buttonFinishMission.gameObject.SetActive(false);
+            _buttonReturnToSidequestShop.gameObject.SetActive(false);
 
             if (_buttonJobArchive != null)
                 _buttonJobArchive = _buttonJobArchive.gameplayMenuButton._butttonNextLevelRush;
@@ -295,8 +314,8 @@ public class MenuScreenResults : MenuScreen
             {
                 rankDisplay.deactivateOnHide.SetActive(false);
             }
-            medalDivider.Show(true);
-            insightDivider.Show(true);
+            medalDivider.SetVisible(true, true);
+            insightDivider.SetVisible(true, true);
 
             leaderboardsAndLevelInfoRef.OnScreenSelected();
             _moneyEarned = 0;
@@ -348,7 +367,7 @@ public class MenuScreenResults : MenuScreen
         
         
         var levelData = GameController.Instance.levelData;
-        var endingTrigger = levelData.endingDialogue;
+        var endingTrigger = levelData.conversationAfterLevel;
         if (endingTrigger != null)
         {
             DialogueController.Instance.StartEndingDialogue(endingTrigger);

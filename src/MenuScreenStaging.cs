@@ -26,9 +26,35 @@ public class MenuScreenStaging : MenuScreen, TorvaBexLocalizedTextObject_Interfa
 
     public int m_fontIndex;
 
+    public LevelData _stagedLevel;
+    public string _stagedMissionID;
+    public bool _stagedFromArchive;
+
+    public static MenuScreenStaging Instance()
+    {
+        return FindObjectOfType<MenuScreenStaging>(true);
+    }
+
+    // Stages the mission's level (from the job archive or not) and shows the staging screen.
+    public void GoToStaging(string missionID, string levelID, bool fromArchive)
+    {
+        _stagedMissionID = missionID;
+        _stagedFromArchive = fromArchive;
+        _stagedLevel = LevelSelectManager.Instance() != null ? LevelSelectManager.Instance().GetLevelDataByID(missionID, levelID) : null;
+        if (_stagedLevel != null && levelTitleText_Localized != null)
+            levelTitleText_Localized.SetKey(_stagedLevel.levelDisplayName);
+        MainMenu.Instance().SetState(MainMenu.State.Staging);
+    }
+
+    // Whether the staged level opens with a conversation before play.
+    public bool StagingWithCinematic()
+    {
+        return _stagedLevel != null && !string.IsNullOrEmpty(_stagedLevel.conversationBeforeLevel);
+    }
+
     public void Awake()
     {
-        autoSelectedGameObject = nextLevelButton.gameObject;
+        _firstNavElement = nextLevelButton.gameObject;
 
         m_fontIndex = 0;
     }
@@ -51,8 +77,8 @@ public class MenuScreenStaging : MenuScreen, TorvaBexLocalizedTextObject_Interfa
     
     public void SetKey(string key)
     {
-        startButton_Localized.key = key;
-        startButton_Localized.UpdateTextComponent();
+        startButton_Localized.localizationKey = key;
+        startButton_Localized.Localize();
     }
 
     public override void OnSetVisible(bool animate)
@@ -85,7 +111,7 @@ public class MenuScreenStaging : MenuScreen, TorvaBexLocalizedTextObject_Interfa
         Time.timeScale = 1f;
         MenuController.Instance.ToggleScreensEnabled();
         var levelData = GameController.Instance.levelData;
-        var endingTrigger = levelData.endingDialogue;
+        var endingTrigger = levelData.conversationAfterLevel;
 
         if (endingTrigger != null)
         {
@@ -199,7 +225,7 @@ public class MenuScreenStaging : MenuScreen, TorvaBexLocalizedTextObject_Interfa
 
     public void OnPressButtonPlay()
     {
-        MenuButtonHolder.RequestSwitch(autoSelectedGameObject);
+        MenuButtonHolder.RequestSwitch(_firstNavElement);
 
         /*start timer*/
         HelperMethods.START_LEVEL();

@@ -48,20 +48,20 @@ public class MenuScreenTitleCard : MenuScreen
 		{
 			GameplayController.instance.ResumeToPreviousGameState();
 		}
-		if (base.canvasGroup != null)
+		if (base._canvasGroup != null)
 		{
-			while (base.canvasGroup.alpha < 1f)
+			while (base._canvasGroup.alpha < 1f)
 			{
-				base.canvasGroup.alpha += Time.unscaledDeltaTime * 1f;
+				base._canvasGroup.alpha += Time.unscaledDeltaTime * 1f;
 				yield return null;
 			}
 		}
 		AudioController.instance.FadeToNewMusicByID(0, episodeTitleCardMusicID, 0.1f, 0f, fadeOutOnly: false, 0f, delayedStart: false);
 		AudioController.instance.PlayWorldOneShotSound(episodeTitleCardSFXID, base.transform.position);
-		titleText.text = titleText_Localized.Text.text;
-		titleTextEcho.text = titleTextEcho_Localized.Text.text;
-		neonsRemainingText.text = neonsRemainingText_Localized.Text.text;
-		neonsRemainingTextEcho.text = neonsRemainingTextEcho_Localized.Text.text;
+		titleText.text = titleText_Localized.textMeshProUGUI.text;
+		titleTextEcho.text = titleTextEcho_Localized.textMeshProUGUI.text;
+		neonsRemainingText.text = neonsRemainingText_Localized.textMeshProUGUI.text;
+		neonsRemainingTextEcho.text = neonsRemainingTextEcho_Localized.textMeshProUGUI.text;
 		float currentHoldTime = 0f;
 		while (currentHoldTime < holdTimeInitial)
 		{

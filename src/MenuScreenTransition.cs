@@ -13,6 +13,19 @@ public class MenuScreenTransition : MenuScreen
 
 	public Coroutine currentTransition;
 
+	// Set when going back through this transition should land in the store again.
+	public bool storeOnBackTransition;
+
+	public static MenuScreenTransition Instance()
+	{
+		return FindObjectOfType<MenuScreenTransition>(true);
+	}
+
+	public void SetStoreOnBackTransition(bool store)
+	{
+		storeOnBackTransition = store;
+	}
+
 	public void SetExitLocation(LocationData exitLocationData)
 	{
 		lastLocation = exitLocationData;
@@ -24,7 +37,7 @@ public class MenuScreenTransition : MenuScreen
 		{
 			return "SFX_Save_Panel_Pixel_In";
 		}
-		return lastLocation.enterLocationSFX;
+		return lastLocation.transitionSFXOverride_Enter;
 	}
 
 	public override void OnSetVisible(bool animate)
@@ -48,9 +61,9 @@ public class MenuScreenTransition : MenuScreen
 			while (timeElapsed < fadeInTime)
 			{
 				float t = timeElapsed / fadeInTime;
-				if (base.canvasGroup != null)
+				if (base._canvasGroup != null)
 				{
-					base.canvasGroup.alpha = t;
+					base._canvasGroup.alpha = t;
 				}
 				timeElapsed += Time.unscaledDeltaTime;
 				yield return null;
@@ -65,9 +78,9 @@ public class MenuScreenTransition : MenuScreen
 		float exitTime = 0f;
 		while (exitTime < fadeOutTime)
 		{
-			if (base.canvasGroup != null)
+			if (base._canvasGroup != null)
 			{
-				base.canvasGroup.alpha = 1f - exitTime / fadeOutTime;
+				base._canvasGroup.alpha = 1f - exitTime / fadeOutTime;
 			}
 			exitTime += Time.unscaledDeltaTime;
 			yield return null;
@@ -77,9 +90,9 @@ public class MenuScreenTransition : MenuScreen
 		{
 			PriorityCamera.instance.FadeFromBlack();
 		}
-		if ((bool)controller)
+		if ((bool)MainMenu.Instance())
 		{
-			controller.SetState(MainMenu.State.Combat);
+			MainMenu.Instance().SetState(MainMenu.State.None);
 		}
 	}
 }

@@ -8,4 +8,11 @@ public class MissionStats
 	public int _farthestLevel;
 
 	public bool _archiveUnlocked = false;
+
+	public string missionName;
+	public string missionID;
+	public int missionNumber;
+	public int medalRequirement;
+	public bool active;
+	public LevelStats[] levels;
 }

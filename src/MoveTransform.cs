@@ -35,11 +35,11 @@ public class MoveTransform : MonoBehaviour
     {
         if (m_loop == null && AudioController.HasInstance)
         {
-            m_loop = AudioController.Instance.PlaySound3D("sfx_SmashedRail", AudioMixerChannel.Sfx, target.position, loop: true);
+            m_loop = AudioController.instance.PlaySound3D("sfx_SmashedRail", AudioMixerChannel.Sfx, target.position, loop: true);
         }
-        else if (m_loop != null && AudioController.HasInstance && AudioController.Instance.FindAudioObject(m_loop.name) != null && AudioController.Instance.FindAudioObject(m_loop.name).stop)
+        else if (m_loop != null && AudioController.HasInstance && AudioController.instance.FindAudioObject(m_loop.name) != null && !AudioController.instance.FindAudioObject(m_loop.name).IsPlaying())
         {
-            m_loop = AudioController.Instance.PlaySound3D("sfx_SmashedRail", AudioMixerChannel.Sfx, target.position, loop: true);
+            m_loop = AudioController.instance.PlaySound3D("sfx_SmashedRail", AudioMixerChannel.Sfx, target.position, loop: true);
         }
 
         // With speed 2 and speedUpAfterSeconds 3, speed becomes 4 after three seconds and 8 after
@@ -55,9 +55,9 @@ public class MoveTransform : MonoBehaviour
         {
             if (!m_stoppedAudio)
             {
-                if (AudioController.HasInstance && AudioController.Instance.FindAudioObject(m_loop.name) != null && AudioController.Instance.FindAudioObject(m_loop.name).stop == false)
+                if (AudioController.HasInstance && AudioController.instance.FindAudioObject(m_loop.name) != null && AudioController.instance.FindAudioObject(m_loop.name).IsPlaying())
                 {
-                    AudioController.Instance.StopAudio(m_loop.name);
+                    AudioController.instance.StopAudio(m_loop.name);
                 }
                 m_stoppedAudio = true;
             }

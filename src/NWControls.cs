@@ -44,6 +44,132 @@ public class NWControls : IInputActionCollection2, IInputActionCollection, IEnum
     public int m_MouseSchemeIndex = -1;
     public int m_GamepadSchemeIndex = -1;
 
+    // Builds the action asset (the game's default bindings for keyboard and mouse, and gamepad) and
+    // takes its maps and actions.
+    public NWControls()
+    {
+        m_Asset = InputActionAsset.FromJson(@"{""name"":""NWControls"",""maps"":[
+ {""name"":""Gameplay"",""actions"":[
+  {""name"":""Jump"",""type"":""Button""},
+  {""name"":""FireCard"",""type"":""Button""},
+  {""name"":""FireCardAlt"",""type"":""Button""},
+  {""name"":""SwapCard"",""type"":""Button""},
+  {""name"":""Move"",""type"":""Value"",""expectedControlType"":""Vector2""},
+  {""name"":""Look"",""type"":""Value"",""expectedControlType"":""Vector2""},
+  {""name"":""GyroOrientation"",""type"":""Value"",""expectedControlType"":""Quaternion""},
+  {""name"":""GyroDisable"",""type"":""Button""},
+  {""name"":""Restart"",""type"":""Button""}
+ ],""bindings"":[
+  {""path"":""<Keyboard>/space"",""action"":""Jump"",""groups"":""PC;Keyboard""},
+  {""path"":""<Gamepad>/buttonSouth"",""action"":""Jump"",""groups"":""Gamepad;Switch""},
+  {""path"":""<Mouse>/leftButton"",""action"":""FireCard"",""groups"":""PC;Mouse""},
+  {""path"":""<Gamepad>/rightTrigger"",""action"":""FireCard"",""groups"":""Gamepad;Switch""},
+  {""path"":""<Mouse>/rightButton"",""action"":""FireCardAlt"",""groups"":""PC;Mouse""},
+  {""path"":""<Gamepad>/leftTrigger"",""action"":""FireCardAlt"",""groups"":""Gamepad;Switch""},
+  {""path"":""<Keyboard>/e"",""action"":""SwapCard"",""groups"":""PC;Keyboard""},
+  {""path"":""<Gamepad>/buttonNorth"",""action"":""SwapCard"",""groups"":""Gamepad;Switch""},
+  {""name"":""2DVector"",""path"":""2DVector"",""action"":""Move"",""isComposite"":true},
+  {""name"":""up"",""path"":""<Keyboard>/w"",""action"":""Move"",""groups"":""PC;Keyboard"",""isPartOfComposite"":true},
+  {""name"":""down"",""path"":""<Keyboard>/s"",""action"":""Move"",""groups"":""PC;Keyboard"",""isPartOfComposite"":true},
+  {""name"":""left"",""path"":""<Keyboard>/a"",""action"":""Move"",""groups"":""PC;Keyboard"",""isPartOfComposite"":true},
+  {""name"":""right"",""path"":""<Keyboard>/d"",""action"":""Move"",""groups"":""PC;Keyboard"",""isPartOfComposite"":true},
+  {""path"":""<Gamepad>/leftStick"",""action"":""Move"",""groups"":""Gamepad;Switch""},
+  {""path"":""<Mouse>/delta"",""action"":""Look"",""groups"":""PC;Mouse""},
+  {""path"":""<Gamepad>/rightStick"",""action"":""Look"",""groups"":""Gamepad;Switch""},
+  {""path"":""<Gamepad>/rightStick"",""action"":""GyroOrientation"",""groups"":""Gamepad;Switch""},
+  {""path"":""<Gamepad>/rightStickPress"",""action"":""GyroDisable"",""groups"":""Gamepad;Switch""},
+  {""path"":""<Keyboard>/r"",""action"":""Restart"",""groups"":""PC;Keyboard""},
+  {""path"":""<Gamepad>/select"",""action"":""Restart"",""groups"":""Gamepad;Switch""}
+ ]},
+ {""name"":""UI"",""actions"":[
+  {""name"":""Submit"",""type"":""Button""},
+  {""name"":""Cancel"",""type"":""Button""},
+  {""name"":""Start"",""type"":""Button""},
+  {""name"":""Pause"",""type"":""Button""},
+  {""name"":""Leaderboards"",""type"":""Button""},
+  {""name"":""DialogueFastForward"",""type"":""Button""},
+  {""name"":""MenuTabRight"",""type"":""Button""},
+  {""name"":""MenuTabLeft"",""type"":""Button""},
+  {""name"":""Navigate"",""type"":""PassThrough"",""expectedControlType"":""Vector2""},
+  {""name"":""Point"",""type"":""PassThrough"",""expectedControlType"":""Vector2""},
+  {""name"":""Click"",""type"":""PassThrough"",""expectedControlType"":""Button""},
+  {""name"":""ScrollWheel"",""type"":""PassThrough"",""expectedControlType"":""Vector2""},
+  {""name"":""MiddleClick"",""type"":""PassThrough"",""expectedControlType"":""Button""},
+  {""name"":""RightClick"",""type"":""PassThrough"",""expectedControlType"":""Button""},
+  {""name"":""DialogueAdvance"",""type"":""Button""}
+ ],""bindings"":[
+  {""path"":""<Keyboard>/enter"",""action"":""Submit"",""groups"":""PC;Keyboard""},
+  {""path"":""<Gamepad>/buttonSouth"",""action"":""Submit"",""groups"":""Gamepad;Switch""},
+  {""path"":""<Keyboard>/escape"",""action"":""Cancel"",""groups"":""PC;Keyboard""},
+  {""path"":""<Gamepad>/buttonEast"",""action"":""Cancel"",""groups"":""Gamepad;Switch""},
+  {""path"":""<Keyboard>/enter"",""action"":""Start"",""groups"":""PC;Keyboard""},
+  {""path"":""<Gamepad>/start"",""action"":""Start"",""groups"":""Gamepad;Switch""},
+  {""path"":""<Keyboard>/escape"",""action"":""Pause"",""groups"":""PC;Keyboard""},
+  {""path"":""<Gamepad>/start"",""action"":""Pause"",""groups"":""Gamepad;Switch""},
+  {""path"":""<Keyboard>/tab"",""action"":""Leaderboards"",""groups"":""PC;Keyboard""},
+  {""path"":""<Gamepad>/buttonNorth"",""action"":""Leaderboards"",""groups"":""Gamepad;Switch""},
+  {""path"":""<Keyboard>/leftCtrl"",""action"":""DialogueFastForward"",""groups"":""PC;Keyboard""},
+  {""path"":""<Gamepad>/buttonWest"",""action"":""DialogueFastForward"",""groups"":""Gamepad;Switch""},
+  {""path"":""<Keyboard>/e"",""action"":""MenuTabRight"",""groups"":""PC;Keyboard""},
+  {""path"":""<Gamepad>/rightShoulder"",""action"":""MenuTabRight"",""groups"":""Gamepad;Switch""},
+  {""path"":""<Keyboard>/q"",""action"":""MenuTabLeft"",""groups"":""PC;Keyboard""},
+  {""path"":""<Gamepad>/leftShoulder"",""action"":""MenuTabLeft"",""groups"":""Gamepad;Switch""},
+  {""name"":""2DVector"",""path"":""2DVector"",""action"":""Navigate"",""isComposite"":true},
+  {""name"":""up"",""path"":""<Keyboard>/upArrow"",""action"":""Navigate"",""groups"":""PC;Keyboard"",""isPartOfComposite"":true},
+  {""name"":""down"",""path"":""<Keyboard>/downArrow"",""action"":""Navigate"",""groups"":""PC;Keyboard"",""isPartOfComposite"":true},
+  {""name"":""left"",""path"":""<Keyboard>/leftArrow"",""action"":""Navigate"",""groups"":""PC;Keyboard"",""isPartOfComposite"":true},
+  {""name"":""right"",""path"":""<Keyboard>/rightArrow"",""action"":""Navigate"",""groups"":""PC;Keyboard"",""isPartOfComposite"":true},
+  {""name"":""2DVector"",""path"":""2DVector"",""action"":""Navigate"",""isComposite"":true},
+  {""name"":""up"",""path"":""<Keyboard>/w"",""action"":""Navigate"",""groups"":""PC;Keyboard"",""isPartOfComposite"":true},
+  {""name"":""down"",""path"":""<Keyboard>/s"",""action"":""Navigate"",""groups"":""PC;Keyboard"",""isPartOfComposite"":true},
+  {""name"":""left"",""path"":""<Keyboard>/a"",""action"":""Navigate"",""groups"":""PC;Keyboard"",""isPartOfComposite"":true},
+  {""name"":""right"",""path"":""<Keyboard>/d"",""action"":""Navigate"",""groups"":""PC;Keyboard"",""isPartOfComposite"":true},
+  {""path"":""<Gamepad>/leftStick"",""action"":""Navigate"",""groups"":""Gamepad;Switch""},
+  {""path"":""<Gamepad>/dpad"",""action"":""Navigate"",""groups"":""Gamepad;Switch""},
+  {""path"":""<Mouse>/position"",""action"":""Point"",""groups"":""PC;Mouse""},
+  {""path"":""<Mouse>/leftButton"",""action"":""Click"",""groups"":""PC;Mouse""},
+  {""path"":""<Mouse>/scroll"",""action"":""ScrollWheel"",""groups"":""PC;Mouse""},
+  {""path"":""<Mouse>/middleButton"",""action"":""MiddleClick"",""groups"":""PC;Mouse""},
+  {""path"":""<Mouse>/rightButton"",""action"":""RightClick"",""groups"":""PC;Mouse""},
+  {""path"":""<Keyboard>/space"",""action"":""DialogueAdvance"",""groups"":""PC;Keyboard""},
+  {""path"":""<Mouse>/leftButton"",""action"":""DialogueAdvance"",""groups"":""PC;Mouse""},
+  {""path"":""<Gamepad>/buttonSouth"",""action"":""DialogueAdvance"",""groups"":""Gamepad;Switch""}
+ ]}
+],""controlSchemes"":[
+ {""name"":""PC"",""bindingGroup"":""PC"",""devices"":[{""devicePath"":""<Keyboard>"",""isOptional"":false,""isOR"":false},{""devicePath"":""<Mouse>"",""isOptional"":false,""isOR"":false}]},
+ {""name"":""Switch"",""bindingGroup"":""Switch"",""devices"":[{""devicePath"":""<Gamepad>"",""isOptional"":false,""isOR"":false}]},
+ {""name"":""Keyboard"",""bindingGroup"":""Keyboard"",""devices"":[{""devicePath"":""<Keyboard>"",""isOptional"":false,""isOR"":false}]},
+ {""name"":""Mouse"",""bindingGroup"":""Mouse"",""devices"":[{""devicePath"":""<Mouse>"",""isOptional"":false,""isOR"":false}]},
+ {""name"":""Gamepad"",""bindingGroup"":""Gamepad"",""devices"":[{""devicePath"":""<Gamepad>"",""isOptional"":false,""isOR"":false}]}
+]}");
+        m_Gameplay = asset.FindActionMap("Gameplay", throwIfNotFound: true);
+        m_Gameplay_Jump = m_Gameplay.FindAction("Jump", throwIfNotFound: true);
+        m_Gameplay_FireCard = m_Gameplay.FindAction("FireCard", throwIfNotFound: true);
+        m_Gameplay_FireCardAlt = m_Gameplay.FindAction("FireCardAlt", throwIfNotFound: true);
+        m_Gameplay_SwapCard = m_Gameplay.FindAction("SwapCard", throwIfNotFound: true);
+        m_Gameplay_Move = m_Gameplay.FindAction("Move", throwIfNotFound: true);
+        m_Gameplay_Look = m_Gameplay.FindAction("Look", throwIfNotFound: true);
+        m_Gameplay_GyroOrientation = m_Gameplay.FindAction("GyroOrientation", throwIfNotFound: true);
+        m_Gameplay_GyroDisable = m_Gameplay.FindAction("GyroDisable", throwIfNotFound: true);
+        m_Gameplay_Restart = m_Gameplay.FindAction("Restart", throwIfNotFound: true);
+        m_UI = asset.FindActionMap("UI", throwIfNotFound: true);
+        m_UI_Submit = m_UI.FindAction("Submit", throwIfNotFound: true);
+        m_UI_Cancel = m_UI.FindAction("Cancel", throwIfNotFound: true);
+        m_UI_Start = m_UI.FindAction("Start", throwIfNotFound: true);
+        m_UI_Pause = m_UI.FindAction("Pause", throwIfNotFound: true);
+        m_UI_Leaderboards = m_UI.FindAction("Leaderboards", throwIfNotFound: true);
+        m_UI_DialogueFastForward = m_UI.FindAction("DialogueFastForward", throwIfNotFound: true);
+        m_UI_MenuTabRight = m_UI.FindAction("MenuTabRight", throwIfNotFound: true);
+        m_UI_MenuTabLeft = m_UI.FindAction("MenuTabLeft", throwIfNotFound: true);
+        m_UI_Navigate = m_UI.FindAction("Navigate", throwIfNotFound: true);
+        m_UI_Point = m_UI.FindAction("Point", throwIfNotFound: true);
+        m_UI_Click = m_UI.FindAction("Click", throwIfNotFound: true);
+        m_UI_ScrollWheel = m_UI.FindAction("ScrollWheel", throwIfNotFound: true);
+        m_UI_MiddleClick = m_UI.FindAction("MiddleClick", throwIfNotFound: true);
+        m_UI_RightClick = m_UI.FindAction("RightClick", throwIfNotFound: true);
+        m_UI_DialogueAdvance = m_UI.FindAction("DialogueAdvance", throwIfNotFound: true);
+    }
+
     public InputActionAsset asset
     {
         get { return m_Asset; }

@@ -94,7 +94,7 @@ public class ObjectCoaster : MonoBehaviour {
 
     spring.followRotation = false;
 
-    spring.followTransform = followBoss ? obj.transform : BreakableCrystal.GetTailTransformForObject(obj);
+    spring.transformToFollow = followBoss ? obj.transform : BreakableCrystal.GetTailTransformForObject(obj);
     spring.revertRotationOnEnable = false;
 
     Follower newFollower = new Follower(obj, spring, spring.transform);

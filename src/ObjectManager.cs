@@ -26,7 +26,7 @@ public sealed class ObjectManager {
     }
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void RegisterEnemy(Enemy newEnemy) {
-        enemyObjects[newEnemy.enemyType].Add(newEnemy);
+        enemyObjects[newEnemy._enemyType].Add(newEnemy);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -65,7 +65,7 @@ public sealed class ObjectManager {
             for (int index = 0; index < list.Count; index++) {
                 Enemy enemy = list[index];
                 if (onlyAlive) {
-                    if (!enemy.IsAlive()) continue;
+                    if (!enemy.GetIsAlive()) continue;
                 }
 
                 enemyList.Add(enemy);

@@ -100,12 +100,12 @@ public class ObjectSpawner : MonoBehaviour {
                     break;
                 }
             case ObjectSpawner.Type.BreakablePlatform: {
-                    spawnedObject = Platform.SpawnPlatform(Platform.PlatformType.BREAKABLE, position);
+                    spawnedObject = Scene.SpawnPrefab(Scene._instance.breakablePlatformPrefab, position);
                     break;
                 }
             case ObjectSpawner.Type.EnvironmentPortal: {
                     spawnedObject = Scene.SpawnPrefab(Scene._instance._environmentPortalPrefab, position);
-                    if (portalData != null) spawnedObject.GetComponent<EnvironmentPortal>().Initialize(portalData);
+                    if (portalData != null) spawnedObject.GetComponent<EnvironmentPortal>().SetData(portalData);
                     break;
                 }
             case ObjectSpawner.Type.DarkInsight: {

@@ -46,5 +46,6 @@ public enum OptionMenuSetting {
     FrameCap,
     Shadows,
     MasterVolume,
+    DisplayMode,
 }
 #endregion

@@ -99,7 +99,7 @@ public class OptionsMenuTabManager : MenuScreen
 		}
 		if (InputManagerHelpers.PlayerInput.actions["Pause"].triggered || InputManagerHelpers.PlayerInput.actions["Start"].triggered)
 		{
-			_revertToDefaultsButton.OnButtonSelected();
+			_revertToDefaultsButton.ClickCallback();
 		}
 	}
 
@@ -248,7 +248,7 @@ public class OptionsMenuTabManager : MenuScreen
 	{
 		for (int num = _panels.Count - 1; num >= 0; num--)
 		{
-			if (!_panels[num].panel.IsDisabled && _panels[num].panel.IsDirty())
+			if (!_panels[num].panel.IsDisabled && _panels[num].panel.IsDirty)
 			{
 				return true;
 			}

@@ -57,6 +57,7 @@ public class ParticlePoolable : MonoBehaviour
 		}
 
 		_lifetimeTimer = lifetime;
+		_spawned = true;
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
@@ -73,6 +74,17 @@ public class ParticlePoolable : MonoBehaviour
 		}
 	}
 	
+	// Undoes the parent's scale, so the effect shows at its own size in the world.
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void RetainScaleInWorldSpace()
+	{
+		if (transform.parent == null)
+			return;
+
+		Vector3 parentScale = transform.parent.lossyScale;
+		transform.localScale = new Vector3(1f / parentScale.x, 1f / parentScale.y, 1f / parentScale.z);
+	}
+
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void Update()
 	{

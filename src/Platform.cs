@@ -3,4 +3,5 @@ public enum Platform {
     DEBUG,
     STEAM,
     SWITCH,
+    PC,
 }

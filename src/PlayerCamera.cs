@@ -8,6 +8,7 @@
 using System.Collections;
 using UnityEngine;
 using UnityEngine.Rendering.PostProcessing;
+using UnityEngine.InputSystem;
 
 public class PlayerCamera : MonoBehaviour
 {
@@ -39,6 +40,104 @@ public class PlayerCamera : MonoBehaviour
      public float fadeOpacityOverride;
 
      public bool _isSetup = false;
+
+     public const float DEFAULT_NEAR_CLIP_PLANE = 0.3f;
+     public Camera backgroundEffectsCamera;
+     public CameraRuntimeEffects RuntimeEffects;
+     public PlayerMode mode;
+     public bool shouldFall;
+     public float fallSpeed = 9.81f;
+     public float fallTime = 1.5f;
+     public float _positionInterpolationT;
+     public PlayerCamAnimHelper animHelper;
+     public Animator leftClickAnimator;
+
+     public float nearClipPlane { get { return cam.nearClipPlane; } set { cam.nearClipPlane = value; } }
+     public float farClipPlane { get { return cam.farClipPlane; } set { cam.farClipPlane = value; } }
+
+     public UnityEngine.InputSystem.Controls.ButtonControl leftMouseButton { get { return Mouse.current.leftButton; } }
+     public UnityEngine.InputSystem.Controls.ButtonControl heavyAttackButton { get { return Mouse.current.rightButton; } }
+     public UnityEngine.InputSystem.Controls.ButtonControl[] mouseButtons { get { return new[] { leftMouseButton, heavyAttackButton }; } }
+
+     /// <summary>
+     /// The player camera in use: this one.
+     /// </summary>
+     public PlayerCamera GetCurrentCamera()
+     {
+          return this;
+     }
+
+     public void SetMode(PlayerMode newMode)
+     {
+          mode = newMode;
+     }
+
+     public Vector3 GetPosition()
+     {
+          return transform.position;
+     }
+
+     public void SetCurrentPosition(Vector3 position)
+     {
+          transform.position = position;
+     }
+
+     public void SetPositionInterpolationT(float t)
+     {
+          _positionInterpolationT = t;
+     }
+
+     /// <summary>
+     /// Moves the camera to the player's mech, keeping the interpolation's share of where it was.
+     /// </summary>
+     public void SyncPlayerToMech()
+     {
+          MechController mech = FindObjectOfType<MechController>();
+          if (mech)
+               transform.position = Vector3.Lerp(mech.transform.position, transform.position, _positionInterpolationT);
+     }
+
+     /// <summary>
+     /// The point the given distance ahead of the camera.
+     /// </summary>
+     public Vector3 GetForwardCast(float distance)
+     {
+          return transform.position + transform.forward * distance;
+     }
+
+     public void SetPerspectiveFOV(float fov)
+     {
+          if (cam)
+               cam.fieldOfView = fov;
+     }
+
+     public bool GetIsPaused()
+     {
+          return GameplayController.instance != null && GameplayController.instance.GetIsPaused();
+     }
+
+     public void SetLeftClickAnimation()
+     {
+          if (leftClickAnimator)
+               leftClickAnimator.SetTrigger("LeftClick");
+     }
+
+     /// <summary>
+     /// Lets the camera fall while shouldFall stays set, for fallTime seconds, then calls onFallen.
+     /// </summary>
+     public IEnumerator CameraFallRoutine(System.Action onFallen)
+     {
+          float time = 0;
+          while (shouldFall && time < fallTime)
+          {
+               time += Time.deltaTime;
+               transform.position += Vector3.down * fallSpeed * time * Time.deltaTime;
+               yield return null;
+          }
+          shouldFall = false;
+          if (onFallen != null)
+               onFallen();
+     }
 
      public void Start()
      {
@@ -77,8 +176,8 @@ public class PlayerCamera : MonoBehaviour
                timer = (unscaledTime ? Time.realtimeSinceStartup : Time.time) - startTime;
                normalizedTime = timer / duration;
 
-               SetFaderOpacity(fadeIn ? 1 - AxKEasing.SelectEaseValue(normalizedTime, easeType)
-                                      : AxKEasing.SelectEaseValue(normalizedTime, easeType));
+               SetFaderOpacity(fadeIn ? 1 - AxKEasing.AxKEase.SelectEaseValue(normalizedTime, easeType)
+                                      : AxKEasing.AxKEase.SelectEaseValue(normalizedTime, easeType));
                yield return null;
           }
 

@@ -26,7 +26,8 @@ public class PlayerCardData : ScriptableObject
         LoreCollectible,
         GiftCollectible,
         Memory,
-        GreenMemoryItem
+        GreenMemoryItem,
+        Multifruit
     }
 
     public enum DiscardAbility
@@ -52,6 +53,10 @@ public class PlayerCardData : ScriptableObject
         Miracle = 170,
         Backfire = 180,
         Fireball = 190,
+        Normal = 200,
+        Pierce = 210,
+        Area = 220,
+        MomentumDash = 230,
     }
 
     public enum HitscanEffect
@@ -195,4 +200,178 @@ public class PlayerCardData : ScriptableObject
     public GameObject overrideGameObject;
 
     public MenuScreenItemShowcase.ItemType showcaseItemType;
+
+    // The item this card belongs to (one of its itemCards), shown when the card is showcased.
+    public ItemData item;
+
+    [Header("Player")]
+    public int id;
+    public int burstCount = 1;
+    public int hitCount = 1;
+    public int pickupCount;
+    public float spreadHorizontal;
+    public float spreadVertical;
+    public float wideSpreadFactor = 1f;
+    public string sfxOnHit;
+    public bool isNoise;
+    public float explosionRadius;
+    public bool autoFire;
+    public bool requiresMouseRelease;
+    public Texture2D crosshairTexture;
+    public PlayerCardAbility ability;
+    public Texture2D[] icon;
+    public int quality;
+    public bool IsAdvanced;
+
+    [Header("Store Display")]
+    public Sprite cardSprite;
+    public CardRenderTexture _renderTextureFront;
+    public CardRenderTexture _renderTextureBack;
+    public int randomSlot;
+
+    public string DisplayDescription
+    {
+        get
+        {
+            if (string.IsNullOrEmpty(textToReplace))
+                return cardDescription;
+            switch (whatToReplaceTextWith)
+            {
+                case PlayerCardData.ReplacementType.Number: return cardDescription.Replace(textToReplace, numberToReplaceTextWith.ToString());
+                case PlayerCardData.ReplacementType.String: return cardDescription.Replace(textToReplace, textToReplaceWithKey);
+                default: return cardDescription;
+            }
+        }
+    }
+
+    // Store stats, from the card's tuning.
+    public float Damage { get { return hitScanDamage; } }
+    public float Rate { get { return fireRate; } }
+    public float Range { get { return hitScanDist; } }
+    public int Accuracy { get { return Mathf.RoundToInt(Mathf.Clamp01(1f - hitScanSpread) * 100f); } }
+    public int Durability { get { return Mathf.RoundToInt(Mathf.Clamp01(1f - overheatPerShot) * 100f); } }
+
+    /// <summary>
+    /// What selling the card back returns: half its store price.
+    /// </summary>
+    public int GetReturnValue()
+    {
+        return storePrice / 2;
+    }
+
+    /// <summary>
+    /// A card is unlocked once the hub variable of its ID is set.
+    /// </summary>
+    public bool GetUnlocked()
+    {
+        int value;
+        return GameDataManager.hubVariables != null && GameDataManager.hubVariables.TryGetValue(cardID, out value) && value > 0;
+    }
+
+    /// <summary>
+    /// The card's kind as the card UI shows it: an ability, a health pick-up, a blank template
+    /// (no ID) or a weapon.
+    /// </summary>
+    public PlayerCardType cardtype
+    {
+        get
+        {
+            if (cardType == PlayerCardData.Type.SpecialAbility || isAbilityCard)
+                return PlayerCardType.Ability;
+            if (consumableType == PlayerCardData.ConsumableType.HealthUp && (cardType == PlayerCardData.Type.SpecialConsumable || cardType == PlayerCardData.Type.SpecialConsumableAutomatic))
+                return PlayerCardType.Health;
+            if (string.IsNullOrEmpty(cardID))
+                return PlayerCardType.Template;
+            return PlayerCardType.Weapon;
+        }
+    }
+
+    public bool NormalHitUsesHitscan { get { return cardType == PlayerCardData.Type.WeaponHitscan; } }
+
+    public CardWeaponType weaponType
+    {
+        get
+        {
+            switch (cardType)
+            {
+                case PlayerCardData.Type.WeaponHitscan: return CardWeaponType.HITSCAN;
+                case PlayerCardData.Type.WeaponProjectile: return CardWeaponType.PROJECTILE;
+                default: return CardWeaponType.NONE;
+            }
+        }
+    }
+
+    public PlayerCardFireType cardTrigger { get { return autoFire ? PlayerCardFireType.AUTOMATIC : PlayerCardFireType.SEMI_AUTOMATIC; } }
+
+    public PlayerCardData()
+    {
+    }
+
+    public PlayerCardData(string newCardID)
+    {
+        cardID = newCardID;
+    }
+
+    /// <summary>
+    /// Gives the card to the player as if picked up.
+    /// </summary>
+    public static void GrantCard(PlayerCardData data)
+    {
+        MechController mech = FindObjectOfType<MechController>();
+        if (mech != null && data != null)
+            mech.OnPickupCard(data);
+    }
+
+    /// <summary>
+    /// Equipping the card gives the player its passive ability; unequipping takes it away.
+    /// </summary>
+    public void WhenEquipped()
+    {
+        MechController mech = FindObjectOfType<MechController>();
+        if (mech != null)
+            mech.currentPassiveAbility = passiveAbility;
+    }
+
+    public void WhenUnequipped()
+    {
+        MechController mech = FindObjectOfType<MechController>();
+        if (mech != null && mech.currentPassiveAbility == passiveAbility)
+            mech.currentPassiveAbility = PlayerCardData.PassiveAbility.None;
+    }
+
+    /// <summary>
+    /// The player's side of a hit on a damageable: stealing health heals, hurting self hurts, and
+    /// hovering stops the fall.
+    /// </summary>
+    public void OnPickup(MechController mech, BaseDamageable target)
+    {
+        switch (hitscanEffect)
+        {
+            case PlayerCardData.HitscanEffect.StealHealth:
+                mech.SetHealth(Mathf.Min(mech.currentHealth + 1, mech.maxHealth));
+                break;
+            case PlayerCardData.HitscanEffect.HurtSelf:
+                mech.OnHit(1, target.transform.position, true);
+                break;
+            case PlayerCardData.HitscanEffect.Hover:
+                mech.drifter.ResetVerticalVelocity();
+                break;
+        }
+    }
+
+    /// <summary>
+    /// Deals the card's hitscan damage at the hit point to each target and pushes their bodies.
+    /// </summary>
+    public void OnHitLogic(RaycastHit hit, PlayerCardData data, BaseDamageable[] targets)
+    {
+        for (int i = 0; i < targets.Length; i++)
+        {
+            if (targets[i] == null)
+                continue;
+            targets[i].OnHit(hit.point, data.hitScanDamage);
+            Rigidbody body = targets[i].GetComponent<Rigidbody>();
+            if (body != null && data.rigidbodyKnockback != 0)
+                body.AddForce(-hit.normal * data.rigidbodyKnockback);
+        }
+    }
 }

@@ -34,6 +34,14 @@ public class PlayerCardDeck
 
     public string katanaMiracleSidearmKey;
 
+    public List<PlayerCard> discardPile;   // Played cards, shuffled back into the current deck
+    public PlayerCard equippedCard;
+    public PlayerCard discard;
+    public int discardAmount;
+    public int handSize = 3;
+
+    public int clipSize { get { return equippedCard != null && equippedCard.data != null ? equippedCard.data.clipSize : 0; } }
+
 
     /// <summary>
     /// A struct, so it is returned by value, and default(AddCardInfo) has a null _playerCard and a
@@ -132,5 +140,83 @@ public class PlayerCardDeck
     public List<PlayerCard> GetCurrentHand()
     {
         throw null;
+    }
+
+    /// <summary>
+    /// Puts the discard pile back into the current deck and shuffles it.
+    /// </summary>
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public void Shuffle()
+    {
+        currentDeck.AddRange(discardPile);
+        discardPile.Clear();
+        currentDeck.Shuffle();
+    }
+
+    /// <summary>
+    /// Draws the top card of the current deck into the hand, shuffling the discard pile in when
+    /// the deck is empty. Null when no card is left.
+    /// </summary>
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public PlayerCard DrawCard()
+    {
+        if (currentDeck.Count == 0)
+            Shuffle();
+        if (currentDeck.Count == 0)
+            return null;
+        PlayerCard card = currentDeck[0];
+        currentDeck.RemoveAt(0);
+        currentHand.Add(card);
+        return card;
+    }
+
+    /// <summary>
+    /// Takes one shot from the card at that hand index: null when there is no card there or it
+    /// is out of ammo; bottomless cards never run out.
+    /// </summary>
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public PlayerCard DrawCard(int handIndex)
+    {
+        if (handIndex < 0 || handIndex >= currentHand.Count)
+            return null;
+        PlayerCard card = currentHand[handIndex];
+        if (card == null || (!card.bottomless && card.currentAmmo <= 0))
+            return null;
+        if (!card.bottomless)
+            card.currentAmmo--;
+        return card;
+    }
+
+    /// <summary>
+    /// Equips a new card with a full clip; the card it replaces goes to the discard pile.
+    /// </summary>
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public void EquipCard(PlayerCardData data)
+    {
+        if (equippedCard != null)
+            discardPile.Add(equippedCard);
+        equippedCard = data != null ? new PlayerCard(data, data.clipSize, false) : null;
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public PlayerCard GetEquippedCard()
+    {
+        return equippedCard;
+    }
+
+    /// <summary>
+    /// Whether weapon cards remain to be drawn, in the current deck or the discard pile.
+    /// </summary>
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public bool HasUncollectedAttackCards()
+    {
+        Predicate<PlayerCard> isAttack = c => c != null && c.data != null && (c.data.cardType == PlayerCardData.Type.WeaponHitscan || c.data.cardType == PlayerCardData.Type.WeaponProjectile);
+        return currentDeck.Exists(isAttack) || discardPile.Exists(isAttack);
+    }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public PlayerCardData GetEquippedCardData()
+    {
+        return equippedCard != null ? equippedCard.data : null;
     }
 }

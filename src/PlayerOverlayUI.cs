@@ -18,6 +18,12 @@ public class PlayerOverlayUI : MonoBehaviour
 	public TMPro.TextMeshProUGUI failure;
 	public TorvaBexLocalizedText failure_Localized;
 	public PlayerUIAlert uiAlertObject;
+	public bool IsUIInteracting;
+
+	public void CancelInteraction()
+	{
+		IsUIInteracting = false;
+	}
 
 	public void Awake()
     {

@@ -50,5 +50,23 @@ public class PlayerSavePrefs {
 
     public bool lockOnEnabled;
 
+    public bool b_originalVersion;
+    public int e_controlType;
+    public int a_handheldRadio;
+
+    // Relationship experience per character.
+    public int c_mikey;
+    public int c_raz;
+    public int c_violet;
+    public int c_yellow;
+    public int c_red;
+    public int c_green;
+
+    // Cameras start on their default culling distances rather than the optimized ones.
+    public static void TempFixForCulling()
+    {
+        foreach (CameraDistanceCullingSettings s in UnityEngine.Object.FindObjectsOfType<CameraDistanceCullingSettings>()) s.startWithOptimized = false;
+    }
+
 	public bool secretSauce;
 }

@@ -51,7 +51,7 @@ public partial class PlayerUI
     {
         UICard uiCard = Instantiate(uiCardPrefab).GetComponent<UICard>();
 
-        uiCard.AssignPlayerCard(playerCard);
+        uiCard.SetCard(playerCard);
 
         SetUICardDeckPosition(uiCard, uiCards.Count); //uiCards is in deck order
 
@@ -73,7 +73,7 @@ public partial class PlayerUI
 
         cardHUDUI.UpdateHUD(card);
 
-        bool noMoreBulletTime = card.data.ammo != CardFunctionRequirement.LIMITLESS && card.usesLeft <= 0;
+        bool noMoreBulletTime = card.data.clipSize != CardFunctionRequirement.LIMITLESS && card.currentAmmo <= 0;
 
         //do not discard card, simply mark as exhausted (card no longer usable, but ready to reload)
         if (noMoreBulletTime)
@@ -85,9 +85,9 @@ public partial class PlayerUI
     public void UpdateCardUI(PlayerCardDeck deck, bool onPickup = false, PlayerCardData cardData = null)
     {
         //hand
-        for (int i = 0; i < deck.hand.Count; i++)
+        for (int i = 0; i < deck.currentHand.Count; i++)
         {
-            PlayerCard card = deck.hand[i];
+            PlayerCard card = deck.currentHand[i];
 
             if (card == null || uiCards.ContainsKey(card) == false || i >= uiCardHandPositions.Length)
             {
@@ -113,9 +113,9 @@ public partial class PlayerUI
         }
 
         //discard
-        for (int i = 0; i < deck.discardDeck.Count; i++)
+        for (int i = 0; i < deck.discardPile.Count; i++)
         {
-            PlayerCard card = deck.discardDeck[i];
+            PlayerCard card = deck.discardPile[i];
 
             if (card == null || uiCards.ContainsKey(card) == false)
             {

@@ -252,12 +252,12 @@ public partial class PlayerUI
     //zipline
     public void SetZiplineUI(bool active, bool targetAvailable, float amount, float amount2, float dist, Vector3 position)
     {
-        _ziplineIndicator.SetZipline(active, targetAvailable, amount, amount2, dist, position);
+        _ziplineIndicator.SetIndicatorUI(active, targetAvailable, amount, amount2, dist, position);
     }
 
     public void SetTelefragUI(bool active, bool targetAvailable, float amount)
     {
-		_telefragIndicator.SetIndicatorState(active, targetAvailable, amount);
+		_telefragIndicator.SetIndicatorUI(active, targetAvailable, amount);
 
         if (wasTelefragging == true && active == false)
         {
@@ -273,7 +273,7 @@ public partial class PlayerUI
 
     public void SetFireballUI(bool active)
     {
-        _fireballIndicator.SetIndicatorState(active);
+        _fireballIndicator.SetIndicatorUI(active);
     }
 
     public void OnPlayerDie()
@@ -358,13 +358,13 @@ public partial class PlayerUI
 
 	public void OnFireCard(PlayerCard card)
 	{
-		if (card.data.ammo != CardFunctionRequirement.LIMITLESS)
+		if (card.data.clipSize != CardFunctionRequirement.LIMITLESS)
 		{
 			switch (card.data.weaponType)
 			{
 				case CardWeaponType.HITSCAN:
 				{
-					cardHUDUI.textAmmo.SetText(card.usesLeft.ToString());
+					cardHUDUI.textAmmo.SetText(card.currentAmmo.ToString());
 					break;
 				}
 				case CardWeaponType.BEAM:
@@ -374,7 +374,7 @@ public partial class PlayerUI
 				}
 				default:
 				{
-					cardHUDUI.textAmmo.SetText("[ " + card.data.ammo + " ]");
+					cardHUDUI.textAmmo.SetText("[ " + card.data.clipSize + " ]");
 					break;
 				}
 			}
@@ -404,7 +404,7 @@ public partial class PlayerUI
 		{
 			if (card.isExhausted == false)
 			{
-				cardHUDUI.weaponIconRenderer.sharedMaterial.SetColor("_TintColor", card.data.IsAdvanced == true ? Database_Colors.instance.noRed : card.data.PrimaryColor);
+				cardHUDUI.weaponIconRenderer.sharedMaterial.SetColor("_TintColor", card.data.IsAdvanced == true ? Database_Colors.instance.noRed : card.data.cardColor);
 			}
 			else
 			{
@@ -415,7 +415,7 @@ public partial class PlayerUI
 
 	public void OnCollectAmmo(PlayerCard card)
 	{
-		if (card.usesLeft > 0)
+		if (card.currentAmmo > 0)
 		{
 			Manager_AlertUI.instance.SetCardStatus(card);
 		}

@@ -3,6 +3,8 @@ using UnityEngine;
 
 public class PlayerUIAlertManager : MonoBehaviour
 {
+    public static PlayerUIAlertManager instance;
+
     public PlayerUIAlert uiAlertObject;
 
     //Content Management
@@ -18,6 +20,11 @@ public class PlayerUIAlertManager : MonoBehaviour
     //Timer Management
     public const float ALERT_TIMER_DURATION_DEFAULT = 8f;
     public Coroutine _SetAlertTimer = null;
+
+	public void Awake()
+	{
+        instance = this;
+	}
 
 	public void Start()
 	{

@@ -31,7 +31,7 @@ public class PlayerUICardHUD : MonoBehaviour
     {
         foreach (PlayerUICardHUDAbilityIcon icon in abilityIcon)
         {
-            if (card.data.ammo <= 0 || card.usesLeft <= 0)
+            if (card.data.clipSize <= 0 || card.currentAmmo <= 0)
             {
                 icon.SetAbility(card, false);
                 continue;
@@ -91,13 +91,13 @@ public class PlayerUICardHUDAbilityIcon
                 }
                 case PlayerCardAbility.BERSERK_MODE:
                 {
-                    _abilityIconMat.SetTexture("_MainTex", Database_PlayerCards.instance.icon_ThrowKnives[card.level]);
+                    _abilityIconMat.SetTexture("_MainTex", Database_PlayerCards.instance.icon_ThrowKnives[card.rank]);
                     abilityIconRenderer.transform.parent.gameObject.SetActive(true);
                     break;
                 }
                 default:
                 {
-                    _abilityIconMat.SetTexture("_MainTex", card.data.icon == null || card.data.icon.Length <= card.level ? null : card.data.icon[card.level]);
+                    _abilityIconMat.SetTexture("_MainTex", card.data.icon == null || card.data.icon.Length <= card.rank ? null : card.data.icon[card.rank]);
                     abilityIconRenderer.transform.parent.gameObject.SetActive(true);
                     break;
                 }
@@ -110,7 +110,7 @@ public class PlayerUICardHUDAbilityIcon
             abilityIconRenderer.transform.parent.gameObject.SetActive(false);
         }
 
-        switch (card.data.ammo > 1 && card.usesLeft <= 0)
+        switch (card.data.clipSize > 1 && card.currentAmmo <= 0)
         {
             case true:
             {

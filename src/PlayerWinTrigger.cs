@@ -4,7 +4,7 @@ using System.Runtime.CompilerServices;
 public class PlayerWinTrigger : MonoBehaviour {
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void OnTriggerEnter(Collider other) {
-        PlayerParty playerParty = other.GetComponent<PlayerParty>();
+        Player playerParty = other.GetComponent<Player>();
         if (playerParty) {
             Scene.Instance.LoadLevelSelect();
         }

@@ -123,10 +123,10 @@ public class TriggerVolumeGroup
         switch (volumeType)
         {
             case VolumeType.Box:
-                return (m_Bounds.Contains(GameManager.s_Instance.p_CameraTransform.position));
+                return (m_Bounds.Contains(GameManager.Instance.p_CameraTransform.position));
 
             case VolumeType.Sphere:
-                return (Vector3.Distance(GameManager.s_Instance.p_CameraTransform.position, m_Bounds.center) <= m_BoundsRadius);
+                return (Vector3.Distance(GameManager.Instance.p_CameraTransform.position, m_Bounds.center) <= m_BoundsRadius);
 
             default:
                 return false;

@@ -84,23 +84,47 @@ public class PostProcessingAnimator : MonoBehaviour
 		}
 	}
 	
+	// "DialogueIn" brings the volume's effect in over the location; any other category takes it out.
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void SetCategory(string category)
+	{
+		if (category == "DialogueIn")
+			AnimateWeightIn();
+		else
+			AnimateWeightOut();
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public System.Collections.IEnumerator TransitionBlur(bool blurIn)
+	{
+		if (blurIn)
+			AnimateWeightIn();
+		else
+			AnimateWeightOut();
+		yield return null;
+	}
+
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void AnimateWeightIn()
 	{
+		SetWeight(1f, true);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void AnimateWeightOut()
 	{
+		SetWeight(0f, true);
 	}
 	
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void AnimateLocationWeightIn()
 	{
+		SetWeightEnterLocation(1f, true);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void AnimateLocationWeightOut()
 	{
+		SetWeightEnterLocation(0f, true);
 	}
 }

@@ -9,4 +9,6 @@ public class PowerUserPrefs {
 
     public bool dontSwitchCardsOnPickup;
     public bool autoFastForwardDialogue;
+
+    public int PowerCharges;
 }

@@ -52,6 +52,35 @@ public class ProgressBar : MonoBehaviour, IManagedUpdateBehaviour
 		}
 	}
 
+	public enum ProgressState
+	{
+		Hidden,
+		Transitioning,
+		Visible
+	}
+
+	public ProgressState CurrentState => this.ease != null ? ProgressState.Transitioning : (this._isVisible ? ProgressState.Visible : ProgressState.Hidden);
+
+	// Shows (alpha above zero) or hides the bar at once, without the scale transition.
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void SnapAlpha(float alpha)
+	{
+		if (this.ease != null)
+		{
+			base.StopCoroutine(this.ease);
+			this.ease = null;
+		}
+		this._isVisible = alpha > 0f;
+		this.barHolder.localScale = new Vector3(1f, this._isVisible ? 1f : 0f, 1f);
+		this.barHolder.gameObject.SetActive(this._isVisible);
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void UpdateValues(float current, float max)
+	{
+		this.SetBarValue(max > 0f ? current / max : 0f);
+	}
+
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public bool GetVisible()
 	{
@@ -81,7 +110,7 @@ public class ProgressBar : MonoBehaviour, IManagedUpdateBehaviour
 	{
 		this.textMesh_Localized.textPieceClear();
 		this.textMesh_Localized.textPieceAdd("textMesh", newText);
-		this.textMesh_Localized.RefreshText();
+		this.textMesh_Localized.Localize();
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]

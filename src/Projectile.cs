@@ -37,7 +37,7 @@ public class Projectile : MonoBehaviour {
       bool didHit = Physics.Raycast(transform.position - _velocity.normalized, _velocity.normalized, out hit, maxDistance: TimeManager.NormalDeltaTime() * (_velocity.magnitude + 1));
       if (didHit && math.dot(_velocity, hit.transform.position - transform.position) > -1) {
         Scene.RemoveTemporaryGameObject(gameObject, true);
-        PlayerParty player = Scene._playerPartyManager._player;
+        Player player = Player.instance;
         if (!hit.transform.gameObject.CompareTag("Player")) {
           BaseDamageable damageable = hit.transform.GetComponentInChildren<BaseDamageable>();
           if (damageable && damageable.damageableType == BaseDamageable.DamageableType.BREAKABLE) {

@@ -9,7 +9,7 @@ using ClockStone;
 using UnityEditor;
 #endif
 
-public class ProjectileBase : BaseDamageable, IManagedFixedUpdateBehaviour
+public partial class ProjectileBase : BaseDamageable, IManagedFixedUpdateBehaviour
 {
     public enum HitType {
         Bullet = 10,
@@ -366,7 +366,7 @@ public class ProjectileBase : BaseDamageable, IManagedFixedUpdateBehaviour
 
         hitDamageable = false;
 
-        Utility.SetLayerRecursively(gameObject, UI.GetIngameLayer());
+        Utility.SetLayerRecursively(gameObject, Layers.GetIngameLayer());
         _r.isKinematic = false;
 
         base.OnEnable();
@@ -458,7 +458,7 @@ public class ProjectileBase : BaseDamageable, IManagedFixedUpdateBehaviour
 
                                 d._damageSource = DamageSource.Explosion;
 
-                                dmg = this.ExplosionDamageAmountCalculation(d, this.transform.position,_explosionRadius,precalculateFalloff);
+                                dmg = d.ExplosionDamageAmountCalculation(d, this.transform.position,_explosionRadius,precalculateFalloff);
                             } else {
                                 dmg = _explosionDamageOverride;
                             }
@@ -496,7 +496,7 @@ public class ProjectileBase : BaseDamageable, IManagedFixedUpdateBehaviour
                                 
                                 bool impact = Utility.IsMoving(coll.transform);
 
-                                dmg = this.ExplosionDamageAmountCalculation(areaDamage, this.transform.position, _explosionRadius, precalculateFalloff);
+                                dmg = areaDamage.ExplosionDamageAmountCalculation(areaDamage, this.transform.position, _explosionRadius, precalculateFalloff);
 
                                 areaDamage._damage = Mathf.RoundToInt(dmg);
 
@@ -784,7 +784,7 @@ public class ProjectileBase : BaseDamageable, IManagedFixedUpdateBehaviour
     }
 
     public virtual void OnSpawn(Vector3 origin, Vector3 forward) {
-        Utility.SetLayerRecursively(gameObject, UI.GetIngameLayer());
+        Utility.SetLayerRecursively(gameObject, Layers.GetIngameLayer());
         _r.isKinematic = false;
 
         fromMimic = DataMapper.IsObjectMimic(gameObject);

@@ -209,7 +209,7 @@ public class ProjectileWeapon : EnemyWeapon
 
 		for (int i = 0; i < _currentProjectiles.Length; i++)
 		{
-			if (_currentProjectiles[i] == null || _currentProjectiles[i] == projectile || _currentProjectiles[i].isAlive == false) continue;
+			if (_currentProjectiles[i] == null || _currentProjectiles[i] == projectile || _currentProjectiles[i].IsProjectileAlive == false) continue;
 
 			var crystals = EnemyCrystalManager.GetNextDropDatas();
 			_currentProjectiles[i]?.OnProjectileDamagedByDestroyed(crystals);

@@ -13,10 +13,36 @@ public class RelationshipData : ScriptableObject
     /// Static, so it belongs to the type rather than to any one asset and is never part of an
     /// asset's serialized data.
     /// </summary>
-    public static readonly int[] RELATIONSHIP_LEVELS;
+    public static readonly int[] RELATIONSHIP_LEVELS = { 0, 100, 250, 450, 700, 1000 };
 
     public int[] relationshipXP; // Amount of XP to reach the next relationship level, then cap out
     public List<RelationshipReward> relationshipRewards;  // Zipped with XP to determine what type of thing is to be unlocked at each level
+
+    /// <summary>
+    /// The relationship level reached with the given XP: how many RELATIONSHIP_LEVELS thresholds
+    /// past the first it meets.
+    /// </summary>
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public static int GetLevelForXP(int xp, string actorName)
+    {
+        int level = 0;
+        while (level + 1 < RELATIONSHIP_LEVELS.Length && xp >= RELATIONSHIP_LEVELS[level + 1])
+            level++;
+        return level;
+    }
+
+    /// <summary>
+    /// The unlocks still ahead of the given level, the next one first: the reward at index i is
+    /// unlocked on reaching level i + 1.
+    /// </summary>
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    public List<RelationshipUnlock> GetLevelUnlocks(int level)
+    {
+        List<RelationshipUnlock> unlocks = new List<RelationshipUnlock>();
+        for (int i = level; i < relationshipRewards.Count; i++)
+            unlocks.Add(new RelationshipUnlock { relationshipRewards = new[] { relationshipRewards[i] } });
+        return unlocks;
+    }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public int[] GetSidequestCount()

@@ -26,6 +26,8 @@ public class RelationshipReward
         RazReward = 30,
         MikeyReward = 40,
         Memory = 50,
+        Portal = 60,
+        GenericGift = 70,
     }
     public RewardType reward;
     public string rewardDialogue;
@@ -38,6 +40,8 @@ public class RelationshipReward
     public LevelData rewardSidequest;
     public ItemData mikeyRewardItem;
     public ItemData razRewardItem;
+    public string refID;      // Name of what the reward unlocks (dialogue, gift)
+    public int xpValue;       // Relationship XP at which the reward unlocks
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public bool UsesDialogue()

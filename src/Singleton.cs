@@ -1,7 +1,8 @@
 /*
- * Generic base that exposes a static Instance for a MonoBehaviour type T. The getter only returns
- * _instance, which is never assigned here, so subclasses must set it. After any instance of T is
- * destroyed, the getter logs a warning and returns null.
+ * Generic base that exposes a static Instance for an object type T (a MonoBehaviour, or a
+ * ScriptableObject such as GameData). The getter finds the live object of type T the first time it
+ * is read and keeps it in _instance. After any instance of T is destroyed, the getter logs a
+ * warning and returns null.
  */
 using System.Linq;
 using UnityEngine;
@@ -10,7 +11,7 @@ using UnityEngine;
 /// Inherit from this base class to create a singleton.
 /// e.g. public class MyClassName : Singleton<MyClassName> {}
 /// </summary>
-public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
+public class Singleton<T> : MonoBehaviour where T : Object
 {
     // Check to see if we're about to be destroyed.
     public static T _instance;
@@ -29,6 +30,7 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
                 return null;
             }
 
+            if (_instance == null) _instance = FindObjectOfType<T>();
             return _instance;
         }
     }

@@ -21,10 +21,10 @@ public class SkyCam3D : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public IEnumerator Setup()
 	{
-		if (GameController.i == null)
+		if (GameController.Instance == null)
 			yield break;
 
-		while (GameController.i && Player.i == null)
+		while (GameController.Instance && Player.instance == null)
 		{
 			yield return new WaitForFixedUpdate();
 		}

@@ -38,6 +38,7 @@ public class SpringFloat
       // Value and velocity are passed in by value and then overwritten through out, so one call
       // advances the spring by exactly one frame.
       Spring.CalcDampedSimpleHarmonicMotion(CurrentValue, CurrentVelocity, TargetValue, dt, AngularFrequency, DampingRatio, out CurrentValue, out CurrentVelocity);
+      if (maxSpeed > 0f) CurrentVelocity = Mathf.Clamp(CurrentVelocity, -maxSpeed, maxSpeed);
    }
 
    [MethodImpl(MethodImplOptions.NoInlining)]
@@ -48,6 +49,49 @@ public class SpringFloat
       CurrentValue = newValue;
       CurrentVelocity = 0f;
    }
+
+   // The other names callers use for the same state and steps.
+   public SpringFloat() { }
+   public SpringFloat(float value, float frequency = 5f, float damping = 1f) { CurrentValue = TargetValue = value; AngularFrequency = frequency; DampingRatio = damping; }
+   public float value { get => CurrentValue; set => CurrentValue = value; }
+   public float val { get => CurrentValue; set => CurrentValue = value; }
+   public float current { get => CurrentValue; set => CurrentValue = value; }
+   public float jump { get => CurrentValue; set => CurrentValue = value; }
+   public float _value { get => CurrentValue; set => CurrentValue = value; }
+   public float _valueV { get => CurrentVelocity; set => CurrentVelocity = value; }
+   public float target { get => TargetValue; set => TargetValue = value; }
+   public float goal { get => TargetValue; set => TargetValue = value; }
+   public float damping { get => DampingRatio; set => DampingRatio = value; }
+   public float frequency { get => AngularFrequency; set => AngularFrequency = value; }
+   public float strength { get => AngularFrequency; set => AngularFrequency = value; }
+   public float springStrength { get => AngularFrequency; set => AngularFrequency = value; }
+   /// <summary>Stiffness k = ω².</summary>
+   public float springConstant { get => AngularFrequency * AngularFrequency; set => AngularFrequency = Mathf.Sqrt(value); }
+   /// <summary>Largest speed the value may move at; zero or less leaves it unbounded.</summary>
+   public float maxSpeed;
+   public bool TargetIsOn { get => TargetValue > 0.5f; set => TargetValue = value ? 1f : 0f; }
+
+   [MethodImpl(MethodImplOptions.NoInlining)]
+   public float Update(float deltaTime)
+   {
+      Spring.CalcDampedSimpleHarmonicMotion(CurrentValue, CurrentVelocity, TargetValue, deltaTime, AngularFrequency, DampingRatio, out CurrentValue, out CurrentVelocity);
+      if (maxSpeed > 0f) CurrentVelocity = Mathf.Clamp(CurrentVelocity, -maxSpeed, maxSpeed);
+      return CurrentValue;
+   }
+   public void Update(bool unscaledTime) => Update(unscaledTime ? Time.unscaledDeltaTime : Time.deltaTime);
+   public void SpringUpdate() => Update();
+   public void GoToTargetSolution(float deltaTime) => Update(deltaTime);
+   public void SetTarget(float newTarget) => TargetValue = newTarget;
+   public void SetTarget(float newTarget, bool wake) => TargetValue = newTarget;
+   public void HardSetDestination(float newTarget) => TargetValue = newTarget;
+   public float GetTarget() => TargetValue;
+   public void SetValue(float newValue) => ForceFloat(newValue);
+   /// <summary>x is the value, y the velocity.</summary>
+   public void SetValue(Vector2 valueAndVelocity) { CurrentValue = valueAndVelocity.x; CurrentVelocity = valueAndVelocity.y; }
+   public void UpdateValue(float newValue) => ForceFloat(newValue);
+   public void Force(float newValue) => ForceFloat(newValue);
+   public void Reset(float newValue) { TargetValue = newValue; ForceFloat(newValue); }
+   public void AddForce(float force) => CurrentVelocity += force;
 }
 
 [System.Serializable]
@@ -85,6 +129,82 @@ public class SpringVector3
       CurrentPos = newPos;
       CurrentVelocity = Vector3.zero;
    }
+
+   // The other names callers use for the same state and steps.
+   public SpringVector3() { }
+   public SpringVector3(Vector3 value, float frequency = 5f, float damping = 1f) { CurrentPos = TargetValue = value; AngularFrequency = frequency; DampingRatio = damping; }
+   /// <summary>Damping given per axis; the spring damps all axes alike, by the x value.</summary>
+   public SpringVector3(Vector3 value, Vector3 damping) : this(value, 5f, damping.x) { }
+   public Vector3 value { get => CurrentPos; set => CurrentPos = value; }
+   public Vector3 val { get => CurrentPos; set => CurrentPos = value; }
+   public Vector3 jump { get => CurrentPos; set => CurrentPos = value; }
+   public Vector3 target { get => TargetValue; set => TargetValue = value; }
+   public Vector3 goal { get => TargetValue; set => TargetValue = value; }
+   public float x => CurrentPos.x;
+   public float y => CurrentPos.y;
+   public float strength { get => AngularFrequency; set => AngularFrequency = value; }
+   /// <summary>Stiffness k = ω².</summary>
+   public float springConstant { get => AngularFrequency * AngularFrequency; set => AngularFrequency = Mathf.Sqrt(value); }
+
+   /// <summary>
+   /// Follow mode: the pose a follower copies; while moving is cleared, SetObjectPos keeps the spring
+   /// on the follower. rotation turns toward the target's forward at rotationSpeed.
+   /// </summary>
+   public bool moving = true;
+   public float rotationSpeed;
+   public Quaternion rotation = Quaternion.identity;
+
+   [MethodImpl(MethodImplOptions.NoInlining)]
+   public void Update(float deltaTime)
+   {
+      Spring.CalcDampedSimpleHarmonicMotion(CurrentPos, CurrentVelocity, TargetValue, deltaTime, AngularFrequency, DampingRatio, out CurrentPos, out CurrentVelocity);
+   }
+   public void Update(bool unscaledTime) => Update(unscaledTime ? Time.unscaledDeltaTime : Time.deltaTime);
+
+   /// <summary>Pulls toward target; a spring left farther than maxDistance jumps to it. False when there is nothing to step.</summary>
+   [MethodImpl(MethodImplOptions.NoInlining)]
+   public bool Update(Vector3 newTarget, float maxDistance, Vector3? forward)
+   {
+      float dt = useUnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime;
+      if (dt <= 0f) return false;
+      TargetValue = newTarget;
+      if (Vector3.Distance(CurrentPos, newTarget) > maxDistance) ForcePosition(newTarget);
+      else Update(dt);
+      if (forward.HasValue && forward.Value != Vector3.zero)
+         rotation = Quaternion.Slerp(rotation, Quaternion.LookRotation(forward.Value), Mathf.Clamp01(rotationSpeed * dt));
+      return true;
+   }
+   public void SetObjectPos(Vector3 pos, Vector3 forward)
+   {
+      ForcePosition(pos);
+      TargetValue = pos;
+      if (forward != Vector3.zero) rotation = Quaternion.LookRotation(forward);
+   }
+   public void GoToTargetSolution(float deltaTime) => Update(deltaTime);
+   public void SetTarget(Vector3 newTarget) => TargetValue = newTarget;
+   public void SetTarget(Vector3 newTarget, bool wake) => TargetValue = newTarget;
+   public void SetTargetValue(Vector3 newTarget) => TargetValue = newTarget;
+   public Vector3 GetTargetValue() => TargetValue;
+   public Vector3 GetValue() => CurrentPos;
+   /// <summary>Steps one frame toward newTarget and returns the value.</summary>
+   public Vector3 GetValue(Vector3 newTarget) { TargetValue = newTarget; Update(); return CurrentPos; }
+   public Vector3 GetNextValue() { Update(); return CurrentPos; }
+   public void SetValue(Vector3 newValue) => ForcePosition(newValue);
+   public void SetCurrentAmount(Vector3 newValue) => ForcePosition(newValue);
+   public void Force(Vector3 newValue) => ForcePosition(newValue);
+   public void Reset(Vector3 newValue) { TargetValue = newValue; ForcePosition(newValue); }
+   public void AddForce(Vector3 force) => CurrentVelocity += force;
+
+   /// <summary>One axis of the spring: SetValue takes its value (x) and velocity (y).</summary>
+   public class Axis
+   {
+      readonly SpringVector3 _spring;
+      readonly int _index;
+      public Axis(SpringVector3 spring, int index) { _spring = spring; _index = index; }
+      public void SetValue(Vector2 valueAndVelocity) { _spring.CurrentPos[_index] = valueAndVelocity.x; _spring.CurrentVelocity[_index] = valueAndVelocity.y; }
+   }
+   public Axis _x => new Axis(this, 0);
+   public Axis _y => new Axis(this, 1);
 }
 
 public class Spring

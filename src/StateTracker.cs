@@ -5,6 +5,9 @@ public class StateTracker : StateMachineBehaviour
 {
 	public Action<string> _readyCallback;
 
+	// Raised when a touch drags off the tracked element.
+	public event Action OnTouchDrag;
+
 	public void Init(Action<string> readyCallback)
 	{
 		_readyCallback = readyCallback;

@@ -4,4 +4,5 @@ public enum StoryStatus {
     MissionInProgress,
     MissionComplete,
     CampaignComplete,
+    MissionStarted,
 }

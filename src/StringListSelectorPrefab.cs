@@ -64,19 +64,19 @@ public class StringListSelectorPrefab : Selectable
 			{
 			case "Option_Language":
 			case "Option_Subtitle":
-				_selectionText.Text.fontSize = 60f;
-				_selectionText.Text.fontMaterial.SetFloat(ShaderUtilities.ID_WeightNormal, 0.2f);
+				_selectionText.textMeshProUGUI.fontSize = 60f;
+				_selectionText.textMeshProUGUI.fontMaterial.SetFloat(ShaderUtilities.ID_WeightNormal, 0.2f);
 				break;
 			case "5614400":
 			case "5640300":
-				_selectionText.Text.fontSize = 60f;
+				_selectionText.textMeshProUGUI.fontSize = 60f;
 				break;
 			default:
-				_selectionText.DefaultLocalisedText(_localisationKey);
-				_selectionText.Text.fontSize = 48f;
+				_selectionText.SetKey(_localisationKey);
+				_selectionText.textMeshProUGUI.fontSize = 48f;
 				break;
 			}
-			_selectionText.Text.font = StringTableManager.CurrentLanguageFontAsset;
+			_selectionText.textMeshProUGUI.font = StringTableManager.CurrentLanguageFontAsset;
 		}
 		else
 		{

@@ -236,7 +236,7 @@ public class TargetAssist : MonoBehaviour
         _targetsInView.Clear();
 
         // 1st pass; angle
-        TargetPoint[] targets = TargetPoint.Targets;
+        TargetPoint[] targets = TargetPoint.Targets.ToArray();
         int count = targets.Length;
         for (int is0 = 0; is0 < count; ++is0)
         {

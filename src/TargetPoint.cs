@@ -34,6 +34,21 @@ public class TargetPoint : MonoBehaviour
 
 	public const float MaxDist = 500f;
 
+	public bool isDisabled;
+
+	public bool isHumanoid;
+
+	public EnemyType agent;
+
+	public Vector3 position
+	{
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		get
+		{
+			return base.transform.position;
+		}
+	}
+
 	public static List<TargetPoint> Targets
 	{
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -82,12 +97,24 @@ public class TargetPoint : MonoBehaviour
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void OnEnable()
+	{
+		TargetPoint._targets.Add(this);
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void OnDisable()
+	{
+		TargetPoint._targets.Remove(this);
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void Start()
 	{
 		if (this.IsStatic)
 		{
 			this._hasCachedExtents = true;
-			this._cachedExtents = this._collider.bounds.size.Max();
+			this._cachedExtents = Mathf.Max(this._collider.bounds.size.x, Mathf.Max(this._collider.bounds.size.y, this._collider.bounds.size.z));
 			this._hasCachedCenter = true;
 			this._cachedCenter = this._collider.bounds.center;
 		}
@@ -192,7 +219,7 @@ public class TargetPoint : MonoBehaviour
 			{
 				return this._cachedExtents;
 			}
-			return this._collider.bounds.size.Max();
+			return Mathf.Max(this._collider.bounds.size.x, Mathf.Max(this._collider.bounds.size.y, this._collider.bounds.size.z));
 		}
 	}
 

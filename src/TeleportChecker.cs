@@ -13,12 +13,12 @@ public class TeleportChecker : MonoBehaviour {
 
 	// Update is called once per frame
 	public void Update () {
-		if(Vector3.Distance(GameManager.s_Instance.p_CameraTransform.position, _lastPos) > TELEPORT_DIST_THRESHOLD)
+		if(Vector3.Distance(GameManager.Instance.p_CameraTransform.position, _lastPos) > TELEPORT_DIST_THRESHOLD)
         {
             onTeleportEvent.Invoke();
         }
 
 
-        _lastPos = GameManager.s_Instance.p_CameraTransform.position;
+        _lastPos = GameManager.Instance.p_CameraTransform.position;
 	}
 }

@@ -21,6 +21,19 @@ public class TimeManager : MonoBehaviour
 	public int SHADER_UNSCALED_TIME_ID;
 	public bool _isDoingStun;
 
+	/// <summary>The live TimeManager, set when it wakes.</summary>
+	public static TimeManager i;
+	public static float DeltaTime => Time.deltaTime;
+	public static float FixedDeltaTime => Time.fixedDeltaTime;
+	public static float NormalDeltaTime() => Time.deltaTime;
+	/// <summary>True while the game clock runs (time scale above zero).</summary>
+	public static bool TimeActive => Time.timeScale > 0f;
+	public float realDeltaTime => Time.unscaledDeltaTime;
+
+	public void Awake() {
+		i = this;
+	}
+
 	public  void Start() {
 		
 	}

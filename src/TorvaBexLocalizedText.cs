@@ -88,6 +88,8 @@ public class TorvaBexLocalizedText:MonoBehaviour, TorvaBexLocalizedTextObject_In
 	public void Localize ()
 	{
 		Init();
+		if (overrideText)
+			return;
 
 		//non replacement pair is handle seperately to reduce str.Replace count
 		if (m_replacementPairs==null || m_replacementPairs.Count<=0)
@@ -281,5 +283,148 @@ public class TorvaBexLocalizedText:MonoBehaviour, TorvaBexLocalizedTextObject_In
 		if (textMeshPro != null)
 			return (int)textMeshPro.fontSize;
 		return (int)textMesh.fontSize;
+	}
+
+	/// <summary>Put in front of every literal string shown through SetString and SetQuantity.</summary>
+	public string prefix = "";
+
+	/// <summary>
+	/// Shows a literal, already localized string on whichever text component is set.
+	/// </summary>
+	public void SetString (string text)
+	{
+		text = prefix + text;
+		if (textMeshProUGUI != null)
+			textMeshProUGUI.text = text;
+		else if (textMeshPro != null)
+			textMeshPro.text = text;
+		else if (textMesh != null)
+			textMesh.text = text;
+		else if (unityUIText != null)
+			unityUIText.text = text;
+	}
+
+	/// <summary>
+	/// Shows the key's string with a quantity: in its "{0}" when it has one, else after it
+	/// (after a colon when accessibility text is on).
+	/// </summary>
+	public void SetQuantity (string key, bool accessibilityText, string quantity)
+	{
+		localizationKey = key;
+		string label = TorvaBexLocalizedTextLord.i.GetString(key);
+		SetString(label.Contains("{0}") ? label.Replace("{0}", quantity) : label + (accessibilityText ? ": " : " ") + quantity);
+	}
+
+	/// <summary>Drops every replacement piece; RefreshText-style callers then Localize again.</summary>
+	public void textPieceClear ()
+	{
+		m_replacementPairs = new List<TorvaBexReplacementPair>();
+	}
+
+	/// <summary>Adds a piece: "{name}" in the string is replaced by the given text.</summary>
+	public void textPieceAdd (string name, string text)
+	{
+		if (m_replacementPairs == null)
+			m_replacementPairs = new List<TorvaBexReplacementPair>();
+		m_replacementPairs.Add(new TorvaBexReplacementPair { textToBeReplaced = "{" + name + "}", text = text });
+	}
+
+	/// <summary>
+	/// Selects the font library font at the given index for this label (e.g. a sans or serif menu
+	/// font) and applies it; -1 goes back to the label's default font.
+	/// </summary>
+	public void ChangeFontIndex (int fontIndex, TorvaBexFontType.FontCategory category)
+	{
+		Init();
+		m_fontIndex = fontIndex;
+		TorvaBexLocalizedText_FontLib lib = TorvaBexLocalizedTextLord.i.fontLib;
+		bool hasFont = lib != null && fontIndex >= 0 && fontIndex < lib.fontAssets.Length;
+		if (textMeshProUGUI != null)
+			textMeshProUGUI.font = hasFont ? lib.fontAssets[fontIndex] : m_textMeshPro_DefaultFontAsset;
+		else if (textMeshPro != null)
+			textMeshPro.font = hasFont ? lib.fontAssets[fontIndex] : m_textMeshPro_DefaultFontAsset;
+	}
+
+	/// <summary>While set, the label keeps the text code wrote into it and Localize leaves it.</summary>
+	public bool overrideText;
+
+	/// <summary>The renderer of the actor this label names (a character's portrait).</summary>
+	public SpriteRenderer actorRenderer;
+
+	/// <summary>Keys tried in order by GetBestMatchTranslation before the label's own key.</summary>
+	List<string> m_terms;
+
+	public void ResetTerms ()
+	{
+		m_terms = new List<string>();
+		m_replacementPairs = new List<TorvaBexReplacementPair>();
+	}
+
+	public void AddTerm (string term)
+	{
+		if (m_terms == null)
+			m_terms = new List<string>();
+		m_terms.Add(term);
+	}
+
+	/// <summary>
+	/// The string of the first added term that has a translation, else of the label's key, with the
+	/// replacement pairs applied.
+	/// </summary>
+	public string GetBestMatchTranslation ()
+	{
+		string best = null;
+		if (m_terms != null)
+			foreach (string term in m_terms)
+			{
+				string s = TorvaBexLocalizedTextLord.i.GetString(term);
+				if (s != term)
+				{
+					best = s;
+					break;
+				}
+			}
+		best ??= TorvaBexLocalizedTextLord.i.GetString(localizationKey);
+		if (m_replacementPairs != null)
+			foreach (TorvaBexReplacementPair pair in m_replacementPairs)
+				best = best.Replace(pair.searchKey, pair.replaceKey);
+		return best;
+	}
+
+	/// <summary>Shows the best match translation on the label.</summary>
+	public void Setup ()
+	{
+		Init();
+		string text = GetBestMatchTranslation();
+		if (textMeshProUGUI != null)
+			textMeshProUGUI.text = text;
+		else if (textMeshPro != null)
+			textMeshPro.text = text;
+		else if (textMesh != null)
+			textMesh.text = text;
+		else if (unityUIText != null)
+			unityUIText.text = text;
+	}
+
+	/// <summary>Shows the key's string with each argument in its "{0}", "{1}", ... slot.</summary>
+	public void UpdateTextFromKey (params string[] args)
+	{
+		Localize();
+		if (args.Length == 0)
+			return;
+		string text = TorvaBexLocalizedTextLord.i.GetString(localizationKey);
+		for (int n = 0; n < args.Length; n++)
+			text = text.Replace("{" + n + "}", args[n]);
+		SetString(text);
+	}
+
+	/// <summary>Shows the best match translation with each placeholder replaced by its text.</summary>
+	public void SetupWithRefPlaceholderPairs (Placeholder[] placeholders)
+	{
+		if (m_replacementPairs == null)
+			m_replacementPairs = new List<TorvaBexReplacementPair>();
+		foreach (Placeholder p in placeholders)
+			m_replacementPairs.Add(new TorvaBexReplacementPair { textToBeReplaced = p.placeholder, text = p.replacement });
+		Setup();
 	}
 }

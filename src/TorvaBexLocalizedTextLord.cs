@@ -12,7 +12,7 @@ using UnityEngine.UI;
 /// </summary>
 public class TorvaBexLocalizedTextLord{
 
-public static TorvaBexLocalizedTextLord i;
+public static TorvaBexLocalizedTextLord i = new TorvaBexLocalizedTextLord();
 	public List<TorvaBexLocalizedTextObject_Interface> m_localizedTexts = new List<TorvaBexLocalizedTextObject_Interface>();
 	public TorvaBexLocalizedText_FontLib fontLib =  null;
 	public string m_lastlanguage;
@@ -60,6 +60,39 @@ public static TorvaBexLocalizedTextLord i;
 	public int GetLangIndex (string lang)
 	{
 		return 0;
+	}
+
+	public const string ENGLISH = TorvaBexLocalizedText_FontLib.LocalizedLangauges.ENGLISH;
+	public const string PORTUGUESE = TorvaBexLocalizedText_FontLib.LocalizedLangauges.PORTUGUESE;
+	public const string PORTUGUESE_BR = TorvaBexLocalizedText_FontLib.LocalizedLangauges.PORTUGUESE_BR;
+	public string currentLanguage = ENGLISH;
+	Dictionary<string, string> m_strings;
+	string m_stringsLanguage;
+
+	/// <summary>
+	/// Looks the key up in the string table of the current language (Resources/Localization/&lt;language&gt;,
+	/// a JSON object of key to text); a key without an entry comes back as it is.
+	/// </summary>
+	public string GetString (string key)
+	{
+		if (string.IsNullOrEmpty(key))
+			return "";
+		if (m_strings == null || m_stringsLanguage != currentLanguage)
+		{
+			m_stringsLanguage = currentLanguage;
+			TextAsset table = Resources.Load<TextAsset>("Localization/" + currentLanguage);
+			m_strings = table != null ? Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, string>>(table.text) : null;
+			m_strings ??= new Dictionary<string, string>();
+		}
+		return m_strings.TryGetValue(key, out string text) ? text : key;
+	}
+
+	/// <summary>
+	/// Index in the font library of the font that overrides the given language, or -1 when it has none.
+	/// </summary>
+	public int GetFontLibraryIndexOverrideFromLocalizedLanguage (string language)
+	{
+		return fontLib == null || fontLib.overrideLanguages == null ? -1 : System.Array.IndexOf(fontLib.overrideLanguages, language);
 	}
 	
 	

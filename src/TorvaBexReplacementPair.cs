@@ -7,4 +7,10 @@ public class TorvaBexReplacementPair
     public string textToBeReplaced;
     public int replacementParamInt;
     public string replacementParamKey;
+    /// <summary>Literal replacement text; when set it wins over the parameters.</summary>
+    public string text;
+
+    public string searchKey => textToBeReplaced;
+    // paramSet 0 replaces with the int parameter, any other value with the localized key parameter.
+    public string replaceKey => text ?? (paramSet == 0 ? replacementParamInt.ToString() : TorvaBexLocalizedTextLord.i.GetString(replacementParamKey));
 }

@@ -11,7 +11,7 @@ public class TriggerEnterLocation : MonoBehaviour
         Player player = other.GetComponent<Player>();
         if (player)
         {
-            LocationBGManager.Instance.GoToLocation(_location);
+            LocationBGManager.Instance.SetLocation(_location);
             gameObject.SetActive(false);
         }
     }

@@ -5,7 +5,7 @@ using ClockStone;
 using UnityEngine;
 using UnityEngine.Rendering.Universal;
 
-public class TripwireWeapon : EnemyWeapon
+public partial class TripwireWeapon : EnemyWeapon
 {
 	public LineRenderer _line;
 

@@ -9,6 +9,20 @@ public class UIAnimatorHelper : MonoBehaviour
 
 	public const string ANIMATOR_TRIGGER = "PLAY";
 
+	public const string TRIGGER_SHOW_FROM_HIDDEN = "SHOW_FROM_HIDDEN";
+
+	public const string TRIGGER_HIDE = "HIDE";
+
+	public const string TRIGGER_SHOW_BLIPS = "SHOW_BLIPS";
+
+	public const string TRIGGER_HIDE_SHOW_BLIPS = "HIDE_SHOW_BLIPS";
+
+	// How a value shown by hand is styled.
+	public enum ManualStyle
+	{
+		UI
+	}
+
 	public List<Action> _animationEvents = new List<Action>();
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
@@ -30,6 +44,39 @@ public class UIAnimatorHelper : MonoBehaviour
 		if (this._animator != null)
 		{
 			this._animator.SetTrigger("PLAY");
+		}
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void ShowFromHidden()
+	{
+		SetTrigger(TRIGGER_SHOW_FROM_HIDDEN);
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void Hide()
+	{
+		SetTrigger(TRIGGER_HIDE);
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void PlayShowBlips()
+	{
+		SetTrigger(TRIGGER_SHOW_BLIPS);
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void PlayHideShowBlips()
+	{
+		SetTrigger(TRIGGER_HIDE_SHOW_BLIPS);
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void SetTrigger(string trigger)
+	{
+		if (this._animator != null)
+		{
+			this._animator.SetTrigger(trigger);
 		}
 	}
 

@@ -48,17 +48,17 @@ public class UICard : MonoBehaviour
 		{
 			return string.Empty;
 		}
-		if (string.IsNullOrEmpty(data.abilitynameidentifier))
+		if (string.IsNullOrEmpty(data.discardAbility.ToString()))
 		{
-			return data.abilityname;
+			return data.discardAbility.ToString();
 		}
-		return Regex.Replace(data.abilitynameidentifier, "(?:^|_)(.)", (Match match) => match.Groups[1].Value.ToUpper());
+		return Regex.Replace(data.discardAbility.ToString(), "(?:^|_)(.)", (Match match) => match.Groups[1].Value.ToUpper());
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void SetCard(PlayerCard card, bool onPickup = false, bool dontUseBakedCard = false)
 	{
-		this._cardData = card.cardData;
+		this._cardData = card.data;
 		this._playerCard = card;
 		if (this.cardBG != null)
 		{
@@ -91,10 +91,10 @@ public class UICard : MonoBehaviour
 			this.UICards[0].textDiscardAbility.text = UICard.GetAbilityNameFormatted(this._cardData);
 			this.UICards[0].textDiscardAbility_Localized.textPieceClear();
 			this.UICards[0].textDiscardAbility_Localized.textPieceAdd("Ability", UICard.GetAbilityNameFormatted(this._cardData));
-			this.UICards[0].textDiscardAbility_Localized.RefreshText();
+			this.UICards[0].textDiscardAbility_Localized.Localize();
 			this.SetCardRank(-1, false);
 		}
-		else if (this._playerCard.maxLevel <= 0)
+		else if (PlayerCardDeck.CARD_RANK_MAX <= 0)
 		{
 			this.SetCardRank(0, false);
 		}
@@ -198,11 +198,11 @@ public class UICard : MonoBehaviour
 			foreach (UICardAesthetics cardAesthetics in this.UICards)
 			{
 				cardAesthetics.textDiscardAmmo.gameObject.SetActive(true);
-				cardAesthetics.textDiscardAmmo.text = "+" + ((this._playerCard.ammo >= 0) ? this._playerCard.ammo : 0);
+				cardAesthetics.textDiscardAmmo.text = "+" + ((this._playerCard.currentAmmo >= 0) ? this._playerCard.currentAmmo : 0);
 				cardAesthetics.ammoHolder.SetActive(true);
 				cardAesthetics.textDiscardAbility.gameObject.SetActive(true);
 				cardAesthetics.textAmmoMax.gameObject.SetActive(true);
-				cardAesthetics.textAmmoMax.text = "" + this._playerCard.ammo_max;
+				cardAesthetics.textAmmoMax.text = "" + this._playerCard.data.clipSize;
 			}
 			this.UICards[0].CheckDiscardAmmoVisibility(true);
 		}
@@ -357,6 +357,45 @@ public class UICard : MonoBehaviour
 	public SpringVector3 scaleSpring = new SpringVector3();
 
 	public bool isWorldSpaceCard;
+
+	public Animator AbilityButtonAnimator;
+
+	public float amplifyOffsetMax;
+
+	public float amplifyOffsetMaxA;
+
+	public float amplifyOffsetMaxB;
+
+	public int currentCardIndex;
+
+	public UnityEngine.UI.RawImage renderTextureImage;
+
+	public UnityEngine.UI.RawImage defaultBGImage;
+
+	public Texture defaultBGTex
+	{
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		get
+		{
+			return this.defaultBGImage.texture;
+		}
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		set
+		{
+			this.defaultBGImage.texture = value;
+		}
+	}
+
+	public Animator AbilityButtonStaticAnimator;
+
+	public Transform currentTransform
+	{
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		get
+		{
+			return base.transform;
+		}
+	}
 
 	public bool _inHand;
 

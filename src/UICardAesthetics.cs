@@ -36,7 +36,7 @@ public class UICardAesthetics : MonoBehaviour, IManagedUpdateBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void Start()
 	{
-		this._currentCard = WorldManagerComponent.playerManager.GetPlayerById(0).playerHealth.GetCurrentCard();
+		this._currentCard = RM.mechController.deck.GetEquippedCard();
 		this.SetCard(this._currentCard, true);
 		this.SetVisible(true);
 	}
@@ -59,7 +59,7 @@ public class UICardAesthetics : MonoBehaviour, IManagedUpdateBehaviour
 	{
 		this.ResetMaterials();
 		this.ResetSpringPosition();
-		this.SetCard(WorldManagerComponent.playerManager.GetPlayerById(0).playerHealth.GetCurrentCard(), true);
+		this.SetCard(RM.mechController.deck.GetEquippedCard(), true);
 		this.SetVisible(true);
 		this._internalPositionSpring.jump = Vector3.zero;
 		this._internalPositionSpring.SetTarget(this._internalPositionSpring.jump, true);
@@ -137,13 +137,13 @@ public class UICardAesthetics : MonoBehaviour, IManagedUpdateBehaviour
 			this.SetVisible(false);
 			return;
 		}
-		PlayerCardType cardtype = card.cardData.cardtype;
+		PlayerCardType cardtype = card.data.cardtype;
 		if (cardtype != PlayerCardType.Template)
 		{
 			if (cardtype != PlayerCardType.Ability)
 			{
 				bool showCard = true;
-				if (card.cardData.id > 100 && card.cardData.id < 113)
+				if (card.data.id > 100 && card.data.id < 113)
 				{
 					showCard = false;
 				}
@@ -167,10 +167,10 @@ public class UICardAesthetics : MonoBehaviour, IManagedUpdateBehaviour
 			}
 			if (this.cardRenderer != null && this.cardRenderer.materials != null && this.cardRenderer.materials.Length >= 2 && this.CardDesignMat.HasProperty("_LifeTex"))
 			{
-				this.CardDesignMat.SetTexture("_LifeTex", CardLibraryAsset.GetByID(card.cardData.id).bookOfLifeTexture);
+				this.CardDesignMat.SetTexture("_LifeTex", CardLibraryAsset.GetByID(card.data.id).bookOfLifeTexture);
 			}
-			base.gameObject.name = "Card " + card.cardData.namevisible;
-			if (card.ammo < 0 && card.quantity > 1)
+			base.gameObject.name = "Card " + card.data.cardName;
+			if (card.currentAmmo < 0 && card.quantity > 1)
 			{
 				this.textAmmo.color = Color.white;
 				this.textAmmo.text = "" + card.quantity;
@@ -181,13 +181,13 @@ public class UICardAesthetics : MonoBehaviour, IManagedUpdateBehaviour
 			else
 			{
 				this.textAmmo.color = Color.white;
-				this.textAmmo.text = "" + card.ammo;
+				this.textAmmo.text = "" + card.currentAmmo;
 				this.textAmmo.transform.localPosition = new Vector3(0f, 0f, -0.5f);
 				this.textAmmoMax.color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
 				this.textAmmoMax.transform.parent.localPosition = new Vector3(0f, 0f, 0f);
 			}
 			this.CheckDiscardAmmoVisibility(true);
-			this.textAmmoMax.text = "" + card.ammo_max;
+			this.textAmmoMax.text = "" + card.data.clipSize;
 			this.SetCardAmmo(this._currentCard);
 			this.UpdateCardAbilityDisplay(card);
 		}
@@ -197,7 +197,7 @@ public class UICardAesthetics : MonoBehaviour, IManagedUpdateBehaviour
 		}
 		if (useBakedGraphic)
 		{
-			this.cardBakedGraphic.SetCard(card.cardData);
+			this.cardBakedGraphic.SetCard(card.data);
 			if (this.cardBakedGraphic.card_Tutorial.gameObject.activeInHierarchy)
 			{
 				base.transform.Find("CardAesthetics").localScale = new Vector3(1.25f, 1.25f, 1.25f);
@@ -356,7 +356,7 @@ public class UICardAesthetics : MonoBehaviour, IManagedUpdateBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void SetCardAmmo(PlayerCard card)
 	{
-		if (card.cardData.isalwaysloaded)
+		if (card.bottomless)
 		{
 			this.textAmmo.gameObject.SetActive(false);
 			this.textAmmoMax.gameObject.SetActive(false);
@@ -392,10 +392,10 @@ public class UICardAesthetics : MonoBehaviour, IManagedUpdateBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void UpdateCardAbilityDisplay(PlayerCard card)
 	{
-		this.textDiscardAbility.text = UICard.GetAbilityNameFormatted(card.cardData);
+		this.textDiscardAbility.text = UICard.GetAbilityNameFormatted(card.data);
 		this.textDiscardAbility_Localized.textPieceClear();
-		this.textDiscardAbility_Localized.textPieceAdd("Ability", UICard.GetAbilityNameFormatted(card.cardData));
-		this.textDiscardAbility_Localized.RefreshText();
+		this.textDiscardAbility_Localized.textPieceAdd("Ability", UICard.GetAbilityNameFormatted(card.data));
+		this.textDiscardAbility_Localized.Localize();
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
@@ -464,6 +464,8 @@ public class UICardAesthetics : MonoBehaviour, IManagedUpdateBehaviour
 	}
 
 	public bool isHeroCard;
+
+	public bool isWorldSpaceCard;
 
 	public TextMeshPro textAmmo;
 

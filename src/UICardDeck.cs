@@ -21,22 +21,22 @@ public class UICardDeck : MonoBehaviour
 		{
 			this.textCard.supportRichText = true;
 			string text = string.Empty;
-			if (!string.IsNullOrEmpty(this._cardData.abilitynameidentifier))
+			if (!string.IsNullOrEmpty(this._cardData.discardAbility.ToString()))
 			{
-				text = Regex.Replace(this._cardData.abilitynameidentifier, "(?:^|_)(.)", (Match match) => match.Groups[1].Value.ToUpper());
+				text = Regex.Replace(this._cardData.discardAbility.ToString(), "(?:^|_)(.)", (Match match) => match.Groups[1].Value.ToUpper());
 			}
 			this.textCard.text = string.Concat(new string[]
 			{
 				"<b>",
-				this._cardData.namevisible,
+				this._cardData.cardName,
 				"</b>\n",
-				string.IsNullOrEmpty(text) ? this._cardData.abilityname : text,
+				string.IsNullOrEmpty(text) ? this._cardData.discardAbility.ToString() : text,
 				"\nAmmo : ",
-				this._cardData.ammo.ToString(),
+				this._cardData.clipSize.ToString(),
 				"/",
-				this._cardData.ammomax.ToString()
+				this._cardData.clipSize.ToString()
 			});
-			this.imageCard.texture = this._cardData.cardmenuImageTexture;
+			this.imageCard.texture = this._cardData.cardDesignTexture;
 		}
 	}
 

@@ -7,7 +7,7 @@ public class UICardLibrary : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void SetCardData(PlayerCardData cd)
 	{
-		this.textCard.text = cd.namevisible;
+		this.textCard.text = cd.cardName;
 	}
 
 	public Text textCard;

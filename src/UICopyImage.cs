@@ -33,6 +33,13 @@ public class UICopyImage : MonoBehaviour
        if(textDestination && imageSource){ textDestination.color = imageSource.color; }
     }
 
+    // Makes the given image the source whose color is mirrored.
+    public void CopyImage (ref Image image) 
+    {
+        imageSource = image;
+        CopyTextAndImageColor();
+    }
+
     public void OnValidate () 
     {
         CopyTextAndImageColor();

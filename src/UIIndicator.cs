@@ -59,8 +59,8 @@ public class UIIndicator : MonoBehaviour
 
 
         // The fade above still runs when there is no player; only the distance scaling is skipped.
-        if (GameManager.instance == null) {return;}
-        if (GameManager.instance.player == null) {return;}
+        if (GameManager.Instance == null) {return;}
+        if (GameManager.Instance.player == null) {return;}
 
 
         #region Scale Indicator
@@ -71,7 +71,7 @@ public class UIIndicator : MonoBehaviour
             referencePosition = _targetTransform.position;
         }
 
-        var distanceToPlayer = Vector3.Distance (GameManager.instance.player.transform.position, referencePosition);
+        var distanceToPlayer = Vector3.Distance (GameManager.Instance.player.transform.position, referencePosition);
         // With the defaults, a distance of 8 gives 0.5, which the ease reshapes before it is
         // mapped into 0.8 to 1.3; InverseLerp clamps, so distances under 4 or beyond 12 give the
         // end scales.

@@ -37,6 +37,21 @@ public class UIPillarBox : MonoBehaviour
         m_time = 0;
     }
 
+    // Called each frame by the owner: hide slides the bars out, and the bars come back in once
+    // hide is false again.
+    public void ManualUpdate (bool hide)
+    {
+        if (hide && !m_fadingOut && !m_fadedOut)
+        {
+            FadeOut ();
+        }
+        else if (!hide && (m_fadingOut || m_fadedOut))
+        {
+            m_fadingOut = false;
+            FadeIn ();
+        }
+    }
+
     public bool IsFadingOut ()
     {
         return m_fadingOut;

@@ -102,6 +102,7 @@ public class UIScreenFader : MonoBehaviour
                 break;
             case FadeType.FadeOut: 
                 ForceSetOpacity (1);
+                startValue = 1;
                 endValue = 0;
                 break;
         }

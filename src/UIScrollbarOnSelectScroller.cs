@@ -23,6 +23,7 @@ public class UIScrollbarOnSelectScroller : MonoBehaviour
             var childEventTrigger = m_itemsParent.GetChild (i).GetComponent<EventTrigger>();
             if (childEventTrigger) {
                 var entry = new EventTrigger.Entry();
+                entry.eventID = EventTriggerType.Select;
                 entry.callback.AddListener(OnItemSelect);
                 childEventTrigger.triggers.Add(entry);
             }

@@ -13,6 +13,8 @@ public class UITipsWindow : MonoBehaviour
     public TipsManager tipsManager;
     public TextMeshProUGUI tipText;
     public TorvaBexLocalizedText tipText_Localized;
+    // The controls panel shown beside the tips; it switches its pages in a coroutine.
+    public MonoBehaviour ControlsPanelController;
 
     public SpringFloat _tipAlphaSpring;
 
@@ -33,7 +35,7 @@ public class UITipsWindow : MonoBehaviour
     public void SetupTips () 
     {
         // Fetch tips
-        _currentAvailableTips = tipsManager.availableTips.ConvertAll (x => new UITip {tipText = x.description});
+        _currentAvailableTips = tipsManager.availableTips.ConvertAll (x => new UITip {tipText = x.tipText});
 
         Refresh (true);
     }

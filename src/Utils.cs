@@ -132,8 +132,8 @@ public class Utils : MonoBehaviour
         if(parent != null)
             progressBarObj.transform.parent = parent;
 
-        progressBar.SetLabel(label);
-        progressBar.SetBarColor(color);
+        progressBar.SetBarText(label);
+        progressBar.SetColor(color);
 
         return progressBar;
     }
@@ -250,7 +250,7 @@ public class Utils : MonoBehaviour
         }
         else
         {
-            go.transform.parent = GameManager.s_Instance.p_GameUIRoot.transform;
+            go.transform.parent = GameManager.Instance.p_GameUIRoot.transform;
         }
 
         go.layer = go.transform.parent.gameObject.layer;
@@ -569,8 +569,8 @@ public class Utils : MonoBehaviour
     {
 
 
-        Vector3 directionToCamera = GameManager.s_Instance.p_CameraTransform.position - origin;
-        float dir = GameManager.s_Instance.p_CameraTransform.InverseTransformPoint(origin).x < 0 ? -1 : 1;
+        Vector3 directionToCamera = GameManager.Instance.p_CameraTransform.position - origin;
+        float dir = GameManager.Instance.p_CameraTransform.InverseTransformPoint(origin).x < 0 ? -1 : 1;
 
         Vector3 directionOffset = Vector3.Cross(directionToCamera.normalized, Vector3.up) * dir;
 

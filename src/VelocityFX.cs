@@ -24,6 +24,15 @@ public class VelocityFX : MonoBehaviour
 	public float volumeUngroundedMultiplier = 1;
 	public float volumeUngroundedBaseAddition = .2f;
 	public float volumeBase = .15f;
+
+	public float NormalOutputValue
+	{
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		get
+		{
+			return GetVelocityFXAmount();
+		}
+	}
 	
 	
 	[MethodImpl(MethodImplOptions.NoInlining)]
@@ -36,13 +45,13 @@ public class VelocityFX : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void FixedUpdate()
 	{
-		if (Player.i)
+		if (Player.instance)
 		{
 			_lastPosition = sphereTransform.position;
-			sphereTransform.position = Player.i._renderer.transform.position;
+			sphereTransform.position = Player.instance._renderer.transform.position;
 			_velocity = (sphereTransform.position - _lastPosition) / Time.fixedDeltaTime;
 			_springVec.goal = _velocity;
-			sphereTransform.rotation = Player.i.transform.rotation;
+			sphereTransform.rotation = Player.instance.transform.rotation;
 		}
 	}
 	
@@ -61,7 +70,7 @@ public class VelocityFX : MonoBehaviour
 			_mat.SetFloat(_IDAmount, fxAmount);
 		}
 		
-		if (Player.i && SFXWindLoop != null && SFXWindLoop.IsInitialized() && SFXWindLoop.activeSFX != null)
+		if (Player.instance && SFXWindLoop != null && SFXWindLoop.IsInitialized() && SFXWindLoop.activeSFX != null)
 			SFXWindLoop.SetVolume(volumeBase + volumeByVelocityCurve.Evaluate(fxAmount));
 	}
 

@@ -22,8 +22,21 @@ namespace ClockStone
 
         public AudioObject() { }
 
+        /// <summary>The game's form (VelocityFX): a sound described for a parent but not yet played on any object,
+        /// so it is not initialized until played.</summary>
+        public AudioObject(Transform parent, string audioID, List<string> tags, bool playNow, bool loop, int priority, int delay)
+        {
+            m_AudioID = audioID ?? "";
+        }
+
         /// <summary>Called when the audio has played to its end (not when stopped).</summary>
         public AudioEventDelegate completelyPlayedDelegate;
+        /// <summary>Called when the object is done, played to its end or stopped (the game's callers set it).</summary>
+        public AudioEventDelegate onFinish;
+
+        public bool IsInitialized() => m_Playing && !m_Stopped;
+        public AudioSource activeSFX => primaryAudioSource;
+        public void SetVolume(float value) => volume = value;
 
         public string audioID => m_AudioID;
         public AudioItem audioItem => m_Item;
@@ -115,6 +128,7 @@ namespace ClockStone
         /// <summary>Ends the object and removes it, as the toolkit returns it to its pool.</summary>
         private void Finish()
         {
+            if (!m_Stopped) onFinish?.Invoke(this);
             m_Stopped = true;
             m_Playing = m_Paused = m_Fading = false;
             var src = primaryAudioSource;

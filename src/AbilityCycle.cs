@@ -1,0 +1,6 @@
+/*
+ * A damageable ability pickup that cycles the player's abilities when hit.
+ */
+public class AbilityCycle : BaseDamageable
+{
+}

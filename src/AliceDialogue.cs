@@ -1,0 +1,7 @@
+/*
+ * Dialogue switches: debugDialogues shows dialogue debug info.
+ */
+public static class AliceDialogue
+{
+    public static bool debugDialogues;
+}

@@ -1,0 +1,9 @@
+/*
+ * Switches the graphics quality level (performance mode).
+ */
+using UnityEngine;
+
+public static class AliceQualityManager
+{
+    public static void ChangeQuality(int level) => QualitySettings.SetQualityLevel(level);
+}

@@ -1,0 +1,7 @@
+/*
+ * The mixer group a sound plays through.
+ */
+public enum AudioMixerChannel
+{
+    Sfx,
+}

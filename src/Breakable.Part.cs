@@ -1,0 +1,69 @@
+/*
+ * The rest of Breakable: its default health, the break sound chosen from its category, the
+ * per-object overrides (_parms), the hit that breaks it and the explosions that set it off.
+ */
+using System.Collections;
+using UnityEngine;
+
+public partial class Breakable : IExplodeable
+{
+    [System.Serializable]
+    public class BreakableParams
+    {
+        public string breakSoundOverride;
+    }
+
+    public BreakableParams _parms;
+    public bool _contolledByProjectile;
+    public bool invincibleForExplosion;
+
+    public string BreakSFX
+    {
+        get
+        {
+            if (!string.IsNullOrEmpty(breakSound))
+            {
+                return breakSound;
+            }
+            return onBreakSFXType == BreakSFXCategory.None ? null : "BREAK_" + onBreakSFXType.ToString().ToUpperInvariant();
+        }
+    }
+
+    public override int GetStartHealth()
+    {
+        return BREAKABLE_HEALTH;
+    }
+
+    public bool GetIsInvincibleForExplosion()
+    {
+        return invincibleForExplosion;
+    }
+
+    /// <summary>
+    /// Takes the damage through the base hit (sound, health, flash) and breaks the object when its
+    /// health is gone. Returns whether it broke.
+    /// </summary>
+    public bool OnBreakableHit(Vector3 hitDirection, bool noKnockback, int damage)
+    {
+        base.OnHit(transform.position, damage);
+        if (currentHealth > 0 || !GetIsAlive())
+        {
+            return false;
+        }
+        DieFX();
+        DieSFX();
+        Die();
+        return true;
+    }
+
+    public void Explode(float force, Vector3 position, float radius, float upwardsModifier)
+    {
+        OnHitBomb((transform.position - position).normalized, BOMB_DAMAGE);
+    }
+
+    public IEnumerator DestructionRoutine()
+    {
+        yield return new WaitForSeconds(BreakablePlatform.LIFETIME);
+        Destroy(gameObject);
+    }
+}

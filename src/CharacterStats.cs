@@ -1,0 +1,51 @@
+/*
+ * The list of achievement stats: looks stats up by id, adds or replaces them, and hands them to
+ * SteamAchievements to be stored.
+ */
+using System.Collections.Generic;
+
+public static class CharacterStats
+{
+    public static List<CharacterStat> characterStats = new List<CharacterStat>();
+
+    public static CharacterStat GetStat(string id)
+    {
+        return characterStats.Find(s => s.id == id);
+    }
+
+    public static bool HasStat(string id)
+    {
+        return GetStat(id) != null;
+    }
+
+    public static void AddStat(CharacterStat stat)
+    {
+        characterStats.RemoveAll(s => s.id == stat.id);
+        characterStats.Add(stat);
+        SteamAchievements.SetStat(stat.id, stat.value);
+        StoreStats();
+    }
+
+    public static void AddStatArray(CharacterStat[] stats)
+    {
+        foreach (CharacterStat stat in stats)
+        {
+            characterStats.RemoveAll(s => s.id == stat.id);
+            characterStats.Add(stat);
+            SteamAchievements.SetStat(stat.id, stat.value);
+        }
+        StoreStats();
+    }
+
+    public static void StoreStats()
+    {
+        foreach (KeyValuePair<string, bool> pair in Achievements.achievementProgress)
+        {
+            if (pair.Value)
+            {
+                SteamAchievements.SetAchievement(pair.Key);
+            }
+        }
+        SteamAchievements.StoreStats();
+    }
+}

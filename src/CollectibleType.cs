@@ -1,0 +1,10 @@
+/*
+ * The kinds of collectible found in levels; COUNT is their number.
+ */
+public enum CollectibleType
+{
+    CandyBag,
+    ActionFigure,
+    CacheDrive,
+    COUNT,
+}

@@ -1,0 +1,10 @@
+/*
+ * The channels debug messages are logged on.
+ */
+public enum DebugLogChannel
+{
+    Cheats,
+    Dialogue,
+    LevelRush,
+    RenderLighting,
+}

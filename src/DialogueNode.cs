@@ -1,0 +1,8 @@
+/*
+ * One dialogue of the dialogue data, named by its ID.
+ */
+[System.Serializable]
+public class DialogueNode
+{
+    public string id;
+}

@@ -1,0 +1,6 @@
+/*
+ * An enemy that clings to a surface and strikes from it.
+ */
+public class EnemyBarnacle : Enemy
+{
+}

@@ -1,0 +1,6 @@
+/*
+ * An enemy that flies about casting forcefields.
+ */
+public class EnemyForcefieldCaster : Enemy
+{
+}

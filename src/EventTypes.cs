@@ -1,0 +1,7 @@
+/*
+ * The events raised through TorvaBexEventMgr.
+ */
+public enum EventTypes
+{
+	SelectTypeChanged,
+}

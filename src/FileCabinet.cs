@@ -1,0 +1,6 @@
+/*
+ * A file cabinet that beams damage rather than destroy.
+ */
+public class FileCabinet : BaseDamageable
+{
+}

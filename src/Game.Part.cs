@@ -1,0 +1,182 @@
+/*
+ * The other half of Game: the input player, the playlist runner, the state stack of dialogue
+ * mementos, the debug and timing switches Update reads, the loading screen lift, cursor and input
+ * bindings, and the menu-side helpers the first half calls.
+ */
+using System;
+using System.Collections;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public partial class Game
+{
+    // The Rewired player 0, with the key and mouse maps chosen per scene.
+    public class InputPlayer
+    {
+        public class Prefs
+        {
+            public long GetLong(string key) => PlayerPrefs.GetInt(key, 0);
+        }
+
+        public Prefs prefs = new Prefs();
+        public string keyboardMap;
+        public string mouseMap;
+
+        public Rewired.Player rewired => Rewired.ReInput.players.GetPlayer(0);
+
+        public bool GetButtonDown(string action) => rewired != null && rewired.GetButtonDown(action);
+
+        public void ResetBindings(string keyboardMapCategory, string mouseMapCategory)
+        {
+            keyboardMap = keyboardMapCategory;
+            mouseMap = mouseMapCategory;
+        }
+    }
+
+    public const string MAIN_MENU_KEY_BINDINGS = "MainMenuKeyboard";
+    public const string MAIN_MENU_MOUSE_BINDINGS = "MainMenuMouse";
+    public const string IN_GAME_KEY_BINDINGS = "InGameKeyboard";
+    public const string IN_GAME_MOUSE_BINDINGS = "InGameMouse";
+    public const int DEV_LEVEL_MAX_TIME = 600;
+    public const string FMOD_RELEASE_SOUND = "event:/UI/Release";
+
+    public InputPlayer player = new InputPlayer();
+    public PlaylistManager playlist = new PlaylistManager();
+    public State State => State.Instance;
+
+    // Debug and timing switches: fast-forward a level, extend its time, mute, slow motion.
+    public bool fastForwardLevel;
+    public bool m_mod;
+    public static bool MUTE_ALL;
+    public bool useFunnyMenu;
+    public bool useSloMo;
+    public static bool FMOD_SKIP_RESET;
+    public static bool MUSIC_ENABLED = true;
+    public static bool AMBIANCE_ENABLED = true;
+    // A level time limit to force on the hub's level, -1 for none.
+    public float TimeOverride = -1.0f;
+    public bool hasStartedPlaying;
+    public Coroutine transitionCoroutine;
+    // Rich presence updates sent so far.
+    public int count;
+    public UIController.PanelState currentPanel;
+
+    public MainMenu.State MENU_ACTIVE_STATE
+    {
+        get => Global.Hub != null ? Global.Hub.MENU_ACTIVE_STATE : MainMenu.State.None;
+        set { if (Global.Hub != null) Global.Hub.MENU_ACTIVE_STATE = value; }
+    }
+
+    // The scene-wide handles Game reaches as Global: the live hub.
+    public class GlobalHandles
+    {
+        public global::Global.Hub Hub => global::Global.Hub._instance;
+    }
+
+    public static readonly GlobalHandles Global = new GlobalHandles();
+
+    public static global::Global.Hub Hub => global::Global.Hub._instance;
+
+    // Unloads the loading screen scene, after minimumTime (seconds, realtime) when given, then calls onLifted.
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void LiftScreen(string sceneName, Action onLifted, float? minimumTime = null)
+    {
+        StartCoroutine(LiftScreenRoutine(sceneName, onLifted, minimumTime ?? 0f));
+    }
+
+    IEnumerator LiftScreenRoutine(string sceneName, Action onLifted, float minimumTime)
+    {
+        if (minimumTime > 0f) yield return new WaitForSecondsRealtime(minimumTime);
+        if (SceneManager.GetSceneByName(sceneName).isLoaded) SceneManager.UnloadSceneAsync(sceneName);
+        onLifted?.Invoke();
+    }
+
+    // The boot starts the game's initialization.
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void Start()
+    {
+        Initialize();
+    }
+
+    // Steps the initialization each frame: prefs, then the menu scene, then the save data, then the
+    // audio scene; each step starts once the one before is done.
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void UpdateInitializationState()
+    {
+        switch (_initializationState)
+        {
+            case InitializationState.Start:
+                if (_prefsRequested) break;
+                _prefsRequested = true;
+                GameDataManager.LoadPrefs(() => SetInitializationState(InitializationState.PrefsLoaded));
+                break;
+            case InitializationState.PrefsLoaded:
+                SetInitializationState(InitializationState.MenuHolderLoading);
+                StartCoroutine(LoadThenSetState(LoadSceneAdditive(MENU_SCENE_NAME, false), InitializationState.MenuHolderLoaded));
+                break;
+            case InitializationState.MenuHolderLoaded:
+                SetInitializationState(InitializationState.SaveDataLoading);
+                GameDataManager.LoadGame(OnGameDataLoaded);
+                break;
+            case InitializationState.SaveDataLoaded:
+                SetInitializationState(InitializationState.AdditionalScenesLoading);
+                StartCoroutine(LoadThenSetState(LoadSceneAdditive(AUDIO_SCENE_NAME, false), InitializationState.AdditionalScenesLoaded));
+                break;
+            case InitializationState.AdditionalScenesLoaded:
+                SetInitializationState(InitializationState.Complete);
+                OnInitializationComplete?.Invoke();
+                break;
+        }
+    }
+
+    public bool _prefsRequested;
+
+    IEnumerator LoadThenSetState(IEnumerator load, InitializationState done)
+    {
+        yield return load;
+        SetInitializationState(done);
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void SetCursorLock(bool locked)
+    {
+        Cursor.lockState = locked ? CursorLockMode.Locked : CursorLockMode.None;
+        Cursor.visible = !locked;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void UpdateCursorTextures(int index)
+    {
+        if (Global.Hub != null) Global.Hub.UpdateCursorTextures(index);
+    }
+
+    // Keeps the music of the last level playing when the new one names the same track.
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void CheckMusic()
+    {
+        if (_currentLevel == null) return;
+        if (_currentLevel.music != _lastMusicID) { _lastMusicID = _currentLevel.music; _lastMusicTime = 0f; }
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void ToggleMainMenuEntities(bool on)
+    {
+        MainMenu menu = FindObjectOfType<MainMenu>();
+        if (menu != null) menu.gameObject.SetActive(on);
+    }
+
+    // Puts the hub back into the dialogue state a memento recorded.
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void HubRestoreStateFromPlaythrough(DialogueMemento memento, bool popped)
+    {
+        if (memento == null || memento.IsEmpty()) return;
+        playlist.EnqueueDialoguePush(this, memento.push, true);
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void HubRestoreStateFromLastSelected()
+    {
+        if (State.TryPopState(out DialogueMemento memento)) HubRestoreStateFromPlaythrough(memento, true);
+    }
+}

@@ -1,0 +1,9 @@
+/*
+ * The input device the player is using, or none known yet.
+ */
+public enum InputMethod
+{
+    INVALID,
+    Keyboard,
+    Controller
+}

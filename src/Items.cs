@@ -1,0 +1,8 @@
+/*
+ * The items the player can own.
+ */
+public enum Items
+{
+    None,
+    Boots,
+}

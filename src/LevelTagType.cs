@@ -1,0 +1,7 @@
+/*
+ * The kinds of level tag.
+ */
+public enum LevelTagType
+{
+    EnvTag
+}

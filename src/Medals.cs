@@ -1,0 +1,11 @@
+/*
+ * The medals a level awards, worst to best.
+ */
+public enum Medals
+{
+    None,
+    Bronze,
+    Silver,
+    Gold,
+    Ace,
+}

@@ -1,0 +1,19 @@
+/*
+ * The menu's player: the card the player has selected (equipped) for play, and their money.
+ */
+using UnityEngine;
+
+public class MenuPlayer : MonoBehaviour
+{
+    public PlayerCardData _selectedCard;
+
+    public void SetSelectedCard(PlayerCardData card)
+    {
+        _selectedCard = card;
+    }
+
+    public int GetMoney()
+    {
+        return PlayerInventory.Instance.money;
+    }
+}

@@ -1,0 +1,10 @@
+/*
+ * The mixer groups a sound can be played through.
+ */
+public enum MusicMixerType
+{
+    Master,
+    Music,
+    Fx,
+    Voice,
+}

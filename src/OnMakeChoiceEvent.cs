@@ -1,0 +1,6 @@
+/*
+ * Sent on the event bus when the player makes a dialogue choice.
+ */
+public class OnMakeChoiceEvent
+{
+}

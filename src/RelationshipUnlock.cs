@@ -1,0 +1,8 @@
+/*
+ * What one relationship level unlocks: its rewards.
+ */
+[System.Serializable]
+public class RelationshipUnlock
+{
+	public RelationshipReward[] relationshipRewards;
+}

@@ -1,0 +1,6 @@
+/*
+ * Sent on the event bus once the dialogue stage has shown an item.
+ */
+public class ShowItemEvent
+{
+}

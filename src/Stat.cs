@@ -1,0 +1,7 @@
+/*
+ * The statistics StatsManager counts.
+ */
+public enum Stat
+{
+    NumHellRandomLevelsBeat,
+}
