@@ -9,7 +9,7 @@ using UnityEngine;
 
 namespace Global
 {
-    public class Hub : MonoBehaviour
+    public partial class Hub : MonoBehaviour
     {
         public static Hub _instance;
 
@@ -18,6 +18,7 @@ namespace Global
         {
             public const string REI = "rei";
             public const string KITTY = "kitty";
+            public const string NONE = "";
         }
 
         public class Whiteboard

@@ -71,6 +71,10 @@ public class LocationData : ScriptableObject
     public string spawnPoint = "";
     public bool isMainQuest;
 
+    // The action at this location of that ID (or conversation path).
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public HubAction GetHubActionFromPath(string path) => System.Array.Find(GetActions(), a => a != null && (a.ID == path || a.conversationID == path));
+
     [MethodImpl(MethodImplOptions.NoInlining)]
     public ActorData GetActorAtLocation()
     {

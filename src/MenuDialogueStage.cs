@@ -22,6 +22,9 @@ public partial class MenuDialogueStage : MonoBehaviour
     {
         public Emotion _emotion;
         public bool _isCutin;
+        // The emotion of the speaker (its _emotion) and of the one it speaks to.
+        public Emotion primaryEmote { get => _emotion; set => _emotion = value; }
+        public Emotion secondaryEmote;
 
         public static EmoteActionData DefaultEmote = new EmoteActionData();
     }

@@ -11,6 +11,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using DG.Tweening;
 using Fungus;
+using Global;
 
 public class MenuScreenDialogue : MenuScreen
 {
@@ -474,7 +475,7 @@ public class MenuScreenDialogue : MenuScreen
 
                 if (locationTag != "")
                 {
-                    if (Hub._instance.TryGetLocationPresetData(locationTag, out LocationPresetData locationPresetData))
+                    if (Hub._instance.TryGetLocationPresetData(locationTag, out LocationData locationPresetData))
                     {
                         yield return StartCoroutine(_stage._backgroundSystem.TransitionBG(locationPresetData, _GetTag(CMD_LOCATION).ToUpperInvariant() != memoriesLocationID));
                     }
@@ -611,9 +612,9 @@ public class MenuScreenDialogue : MenuScreen
                             break;
 
                         case CMD_CLEAR_DIALOGUE:
-                            _story.state.ClearAndRunChoices(item1, item2);
+                            _story.ChoosePathString(item2 != "" ? item1 + "." + item2 : item1);
                             _story.Continue();
-                            _story.state.ClearAndRunChoices("", "");
+                            _story.currentChoices.Clear();
                             
                             break;
 
@@ -621,7 +622,7 @@ public class MenuScreenDialogue : MenuScreen
                             onCompleteCallback = _OnCompleteCall(() =>
                             {
                                 HubAction missionAction = Hub._instance._CurrentLocationData().GetHubActionFromPath(item1);
-                                Debug.Log($"Ran missionAction: {missionAction._displayText}");
+                                Debug.Log($"Ran missionAction: {missionAction.GetDisplayName()}");
                                 _OnHubActionChosen(missionAction);
                             });
                             
@@ -702,7 +703,7 @@ public class MenuScreenDialogue : MenuScreen
                             break;
                             
                         case CMD_SET_DIALOGUE_BOX:
-                            _stage._SetDialogBox(item1);
+                            _stage.SetDialogueBox(item1);
                             break;
 
                         case CMD_SHOW_MEMORY_OVERLAY:
@@ -927,6 +928,39 @@ public class MenuScreenDialogue : MenuScreen
     }
     
     #endregion
+
+    // Runs the story's end call, noting what the story ended with.
+    public Action _OnCompleteCall(Action onComplete, string endedWith = "")
+    {
+        return () =>
+        {
+            Debug.Log("MenuScreenDialogue :: story ended with " + endedWith);
+            onComplete?.Invoke();
+        };
+    }
+
+    // Shows the dialogue effect of that ID or, with no such effect, plays the cue of that ID.
+    public void CreateEffect(string effectID, string option = "")
+    {
+        DialogueEffectData effect = Resources.Load<DialogueEffectData>(effectID);
+
+        if (effect != null)
+            _stage.ShowEffect(effect);
+        else
+            HUD._instance.audioSource.PlayOneShot(Hub._instance._cueManager.GetGlobalCueByID(effectID).Resolve());
+    }
+
+    // Hides the guests of the location (the stage's actors) while a cutscene plays.
+    public void SetGuests(LocationData location, bool hidden)
+    {
+        _stage.stageHolder.SetActive(!hidden);
+    }
+
+    // Whether the mode tag gives one mode per actor.
+    public bool _VerifyActorMode(string actorModeText, int actorCount)
+    {
+        return actorModeText == "" || actorModeText.Split('>').Length == actorCount;
+    }
 
     public void OnChoseEndingNormal()
     {
