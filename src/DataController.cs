@@ -1,6 +1,6 @@
 /*
  * Holds the current save data, the scene load queued for it (which a loading screen can lock in
- * and clear), and queues saves.
+ * and clear), and queues saves: a queued save is written on the next frame the save data is loaded.
  */
 using UnityEngine;
 
@@ -19,5 +19,14 @@ public class DataController : MonoBehaviour
         _sceneLoadsLocked = false;
     }
 
-    public void QueueSave() => SaveManager.SaveGame();
+    public bool _saveQueued;
+
+    public void QueueSave() => _saveQueued = true;
+
+    public void Update()
+    {
+        if (!_saveQueued || !GameDataManager.m_initializedSaveData) return;
+        _saveQueued = false;
+        SaveManager.SaveGame();
+    }
 }

@@ -1,7 +1,8 @@
 /*
  * The other half of GameDataManager: the level stats view, applying the input and accessibility
- * prefs, and the publisher's cloud copy of the save.
+ * prefs, the publisher's cloud copy of the save, and the stats dictionaries read from and written to the save data.
  */
+using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
@@ -44,5 +45,35 @@ public partial class GameDataManager
     public static void DeleteSavePublisherCloud()
     {
         Debug.Log("GameDataManager :: no publisher cloud, nothing to delete");
+    }
+
+    // Fills the static stats dictionaries from the save data just read.
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static void LoadSaveDataDictionaries()
+    {
+        campaignStats = new Dictionary<string, CampaignStats>();
+        missionStats = new Dictionary<string, MissionStats>();
+        levelStats = new Dictionary<string, LevelStats>();
+        cardShowcase = new Dictionary<string, bool>();
+        hubVariables = new Dictionary<string, int>();
+        relationships = new Dictionary<string, RelationshipStats>();
+        saveData.campaignStats?.Load(campaignStats);
+        saveData.missionStats?.Load(missionStats);
+        saveData.levelStats?.Load(levelStats);
+        saveData.cardShowcase?.Load(cardShowcase);
+        saveData.hubVariables?.Load(hubVariables);
+        saveData.relationships?.Load(relationships);
+    }
+
+    // Writes the static stats dictionaries back into the save data before it is saved.
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static void StoreSaveDataDictionaries()
+    {
+        (saveData.campaignStats ??= new SerializableDictionary<string, CampaignStats>()).Save(campaignStats ?? new Dictionary<string, CampaignStats>());
+        (saveData.missionStats ??= new SerializableDictionary<string, MissionStats>()).Save(missionStats ?? new Dictionary<string, MissionStats>());
+        (saveData.levelStats ??= new SerializableDictionary<string, LevelStats>()).Save(levelStats ?? new Dictionary<string, LevelStats>());
+        (saveData.cardShowcase ??= new SerializableDictionary<string, bool>()).Save(cardShowcase ?? new Dictionary<string, bool>());
+        (saveData.hubVariables ??= new SerializableDictionary<string, int>()).Save(hubVariables ?? new Dictionary<string, int>());
+        (saveData.relationships ??= new SerializableDictionary<string, RelationshipStats>()).Save(relationships ?? new Dictionary<string, RelationshipStats>());
     }
 }

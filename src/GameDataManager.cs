@@ -393,7 +393,7 @@ public partial class GameDataManager
   [MethodImpl(MethodImplOptions.NoInlining)]
   public static string GetPlayerSaveDataPath()
     {
-        return Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "savedata.dat");
+        return Path.Combine(Application.persistentDataPath, "savedata.dat");
     }
   
   [MethodImpl(MethodImplOptions.NoInlining)]
@@ -422,7 +422,7 @@ public partial class GameDataManager
             
             Debug.Log(" diggity");
             PlayerPrefs.SetInt("CAMPAIGN", -1);
-            callback.Invoke();
+            OnReadPlayerSaveDataComplete(saveData, callback);
             return;
         }
 
@@ -439,6 +439,8 @@ public partial class GameDataManager
     public static void OnReadPlayerSaveDataComplete(PlayerSaveData data, System.Action callback)
     {
         saveData = data;
+        LoadSaveDataDictionaries();
+        m_initializedSaveData = true;
 
         callback();
     }
@@ -510,7 +512,8 @@ public partial class GameDataManager
     public static void SaveGame()
     {
         saveData.UpdateLevelData(campaignStats, Singleton<GameData>.Instance.campaigns);
-        StringCipher.Save(saveData, Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "savedata.dat"));
+        StoreSaveDataDictionaries();
+        StringCipher.Save(saveData, Path.Combine(Application.persistentDataPath, "savedata.dat"));
         SavePublisherCloud();
     }
 
@@ -542,7 +545,7 @@ public partial class GameDataManager
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static string GetPlayerSavePrefsPath()
     {
-        return Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "prefs.dat");
+        return Path.Combine(Application.persistentDataPath, "prefs.dat");
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -571,6 +574,7 @@ public partial class GameDataManager
 
             prefs = new PlayerSavePrefs();
             if (saveDataAsset) JsonConvert.PopulateObject(saveDataAsset.text, prefs);
+            m_initializedPrefs = true;
 
             callback.Invoke();
             return;
@@ -589,6 +593,7 @@ public partial class GameDataManager
 
         prefs.shadowQuality = prefs.b_originalVersion == false && originalFile == false ? Mathf.Max(0, prefs.shadowQuality) : 2;
         prefs.b_originalVersion = true;
+        m_initializedPrefs = true;
 
         callback();
     }
@@ -673,7 +678,7 @@ public partial class GameDataManager
     public static void SavePrefs()
     {
         Debug.Log("Saving prefs!");
-        StringCipher.Save(prefs, Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "prefs.dat"));
+        StringCipher.Save(prefs, Path.Combine(Application.persistentDataPath, "prefs.dat"));
         SavePublisherCloud();
     }
 
@@ -829,7 +834,7 @@ public partial class GameDataManager
   [MethodImpl(MethodImplOptions.NoInlining)]
   public static string GetPowerPrefsPath()
     {
-        return Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), POWERPREFS_KEY);
+        return Path.Combine(Application.persistentDataPath, POWERPREFS_KEY);
     }
     
   [MethodImpl(MethodImplOptions.NoInlining)]

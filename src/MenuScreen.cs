@@ -41,6 +41,7 @@ public class MenuScreen : MonoBehaviour
     // Hides the screen, unloading its buttons.
     public virtual void Disable()
     {
+        SetVisible(false, true);
         OnSetInvisible(true);
     }
 
