@@ -20,7 +20,7 @@ public static class Boot
         "UpdateManager", "Game", "GameSystems", "GameController", "MenuController", "CRT",
         "PostProcessManager", "MenuScreenTransition", "PlayerData", "MiracleRig", "LevelLoader", "GlobalScripts",
         "Globals", "AudioManager", "PlayerInventory", "PostProcessingAnimator", "MenuScreenManager", "GameControllerBase",
-        "MainMenu",
+        "TorvaBexInputAssigner", "TorvaBexEventMgr", "MainMenu",
     };
 
     /// <summary>How deep owned parts are wired below a boot object: MainMenu's screens; a screen's own parts
@@ -105,13 +105,15 @@ public static class Boot
         GameControllerBase controller = s_Singletons.OfType<GameControllerBase>().FirstOrDefault();
         if (controller != null) { controller._canvasMenu = canvas; controller._buttonHolderInputModule = module; }
         Wire(menu._screenLoading, 1);
+        // The scene keeps the staging and relationship screens' objects off until the menu shows them.
+        menu._screenStaging.gameObject.SetActive(false);
+        menu._screenRelationship.gameObject.SetActive(false);
         // The loading screen's progress row: a dot and a cross-hair per stop, a line between stops.
         MenuScreenLoading loading = menu._screenLoading;
         loading.m_dotsStartPositions = new[] { new Vector3(0f, 0f, 0f), new Vector3(100f, 0f, 0f), new Vector3(200f, 0f, 0f), new Vector3(300f, 0f, 0f) };
         loading.m_crossHairs = Enumerable.Range(0, 4).Select(i => Child<RectTransform>(loading.transform, "CrossHair" + i)).ToArray();
         loading.m_lines = Enumerable.Range(0, 3).Select(i => Child<RectTransform>(loading.transform, "Line" + i)).ToArray();
-        // The loading screen shows and hides through its own visibility (it never switches its object
-        // on or off); the scene keeps its object off until a level load needs it.
+        // The scene keeps the loading screen's object off until its visibility switches it on.
         loading.gameObject.SetActive(false);
         OptionsMenuTabManager options = menu._screenOptions;
         var panel = new OptionsMenuTabManager.OptionsMenuPanel { panel = Child<MenuScreenOptionsPanel>(options.transform, "Panel") };

@@ -99,8 +99,8 @@ public partial class Game
         Initialize();
     }
 
-    // Steps the initialization each frame: prefs, then the menu scene, then the save data, then the
-    // audio scene; each step starts once the one before is done.
+    // Steps the initialization each frame: prefs, then the menu scene, then the save data (and the power
+    // prefs, whose lock states count its medals), then the audio scene; each step starts once the one before is done.
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void UpdateInitializationState()
     {
@@ -117,7 +117,7 @@ public partial class Game
                 break;
             case InitializationState.MenuHolderLoaded:
                 SetInitializationState(InitializationState.SaveDataLoading);
-                GameDataManager.LoadGame(OnGameDataLoaded);
+                GameDataManager.LoadGame(() => GameDataManager.LoadPowerPrefs(OnGameDataLoaded));
                 break;
             case InitializationState.SaveDataLoaded:
                 SetInitializationState(InitializationState.AdditionalScenesLoading);

@@ -79,6 +79,7 @@ public class MenuScreenLevelRush : MenuScreen
 
     public bool m_heavenMode;
 
+    [System.Serializable]
     public class LevelRushImage
     {
         public Image image;

@@ -279,6 +279,7 @@ public class MenuScreenLoading : MenuScreen
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public override void SetVisible(bool vis, bool animate, bool interactable = true)
 	{
+		base.gameObject.SetActive(vis);
 		bool visible = this._visible;
 		bool flag = visible != vis;
 		if (flag)

@@ -55,4 +55,33 @@ public class SaveLoadTests : EngineTest
         GameDataManager.LoadGame(() => { });
         Assert.False(GameDataManager.hubVariables.ContainsKey("VAR_TEST"));
     }
+
+    [Fact]
+    public void CampaignProgressSurvivesARestart()
+    {
+        GameDataManager.LoadGame(() => { });
+        GameData.instance.campaigns[0].missions[0].levels[0].stats._medalAchieved = 2;
+        GameDataManager.SaveLevelStats();
+        SaveManager.instance.currentCampaign.SetFarthestMission(1, false);
+
+        EngineLoop.Reset();
+        Resources.Load<GameData>("GameData/GameData");
+        Restart();
+        GameDataManager.LoadGame(() => { });
+        Assert.Equal(1, SaveManager.instance.currentCampaign.GetFarthestMission());
+        Assert.Equal(2, GameDataManager.saveData.level[0].missions[0].medals[0]);
+    }
+
+    // Only a file that reads empty is taken for no save (the defaults); a garbled one is not deciphered into them.
+    [Fact]
+    public void AnEmptyFileLoadsTheDefaultsAndAGarbledOneThrows()
+    {
+        File.WriteAllText(Path.Combine(DataPath, GameDataManager.PLAYERSAVEPREFS_KEY), "");
+        GameDataManager.LoadPrefs(() => { });
+        Assert.Equal(1f, GameDataManager.prefs.volMusic);
+
+        File.WriteAllText(Path.Combine(DataPath, GameDataManager.PLAYERSAVEDATA_KEY), "not a save");
+        Assert.ThrowsAny<System.Exception>(() => GameDataManager.LoadGame(() => { }));
+        Assert.False(GameDataManager.m_initializedSaveData);
+    }
 }
