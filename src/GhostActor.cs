@@ -61,4 +61,38 @@ public class GhostActor : MonoBehaviour
 	public bool m_vanishing;
 
 	public float m_vanishLength;
+
+	public void Init(GhostPlayback playback)
+	{
+		m_ghostPlayback = playback;
+		m_ghostType = playback.ghostType;
+		m_lastPos = transform.position;
+		m_hidden = false;
+		m_init = true;
+	}
+
+	// Puts the actor on the frame's pose: position, facing angle, and its jump/land/shot state.
+	public void SetFrame(GhostFrame frame, Vector3 pos, float angle)
+	{
+		m_lastPos = transform.position;
+		transform.position = pos;
+		transform.rotation = Quaternion.Euler(0f, angle, 0f);
+		m_frame = frame;
+		if (frame.grounded)
+			m_timeInAirTicker = 0f;
+		else
+			m_timeInAirTicker += Time.deltaTime;
+		if (frame.triggerEvent >= (int)GhostFrame.GhostFrameTriggerType.FiredType && frame.triggerEvent < (int)GhostFrame.GhostFrameTriggerType.DiscardType)
+		{
+			m_shooter = true;
+			m_shootPos = pos;
+		}
+	}
+
+	// Hides the actor when its playback ends.
+	public void Hide()
+	{
+		m_hidden = true;
+		gameObject.SetActive(false);
+	}
 }

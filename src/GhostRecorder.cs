@@ -31,6 +31,87 @@ public class GhostRecorder : MonoBehaviour
 
 	public List<GhostRecorder.GhostTriggerSave> m_triggers;
 
+	// The recorder sits on the player: it registers itself and starts recording at once.
+	public void Awake()
+	{
+		RM.ghostRecorder = this;
+		Init();
+	}
+
+	public void Init()
+	{
+		m_recordingIndex = 0;
+		m_recordingTicker = 0f;
+		m_triggers = new List<GhostRecorder.GhostTriggerSave>();
+		m_init = true;
+	}
+
+	// Samples the player once every TIMESTEP of game time, up to MAXGHOSTFRAMES frames.
+	public void Update()
+	{
+		if (!m_init || m_dontRecord)
+			return;
+		m_recordingTicker += Time.deltaTime;
+		while (m_recordingTicker >= TIMESTEP)
+		{
+			m_recordingTicker -= TIMESTEP;
+			RecordFrame();
+		}
+	}
+
+	public void RecordFrame()
+	{
+		if (m_recordingIndex >= MAXGHOSTFRAMES)
+			return;
+		GhostFrame frame = new GhostFrame();
+		frame.time = m_timeOffset + m_recordingIndex * TIMESTEP;
+		frame.pos = transform.position;
+		frame.angle = transform.eulerAngles.y;
+		frame.index = m_recordingIndex;
+		// Triggers saved since the last frame land on this one.
+		for (int i = 0; i < m_triggers.Count; i++)
+		{
+			GhostTriggerSave trigger = m_triggers[i];
+			if (trigger.time > frame.time)
+				continue;
+			frame.triggerEvent = trigger.triggerEvent;
+			frame.bulletId = trigger.bulletId;
+			frame.bulletHitPos = trigger.bulletHitPos;
+			frame.grounded = trigger.triggerEvent == (int)GhostFrame.GhostFrameTriggerType.Land;
+			m_triggers.RemoveAt(i);
+			break;
+		}
+		m_recordingFrames[m_recordingIndex] = frame;
+		m_recordingIndex++;
+	}
+
+	// Saves a timed trigger (jump, fall, land, a shot with its bullet and hit position) for the next frame.
+	public void SaveTrigger(GhostFrame.GhostFrameTriggerType triggerEvent, int bulletId = 0, Vector3 bulletHitPos = default(Vector3))
+	{
+		if (!m_init || m_dontRecord)
+			return;
+		m_triggers.Add(new GhostTriggerSave { time = m_timeOffset + m_recordingIndex * TIMESTEP, triggerEvent = (int)triggerEvent, bulletId = bulletId, bulletHitPos = bulletHitPos });
+	}
+
+	// On completion: the recording becomes the level's personal ghost when its time beats the saved one.
+	public bool SaveLevel(string levelName, float totalTime)
+	{
+		if (m_recordingIndex == 0)
+			return false;
+		GhostSave best = GhostUtils.LoadGhost(GhostUtils.GhostType.PersonalGhost, levelName);
+		if (best != null && best.totalTime <= totalTime)
+			return false;
+		GhostSave save = new GhostSave();
+		save.levelName = levelName;
+		save.totalTime = totalTime;
+		save.version = GhostUtils.VERSION;
+		save.saveId = (ulong)GhostUtils.m_rand.Next();
+		save.frames = new GhostFrame[m_recordingIndex];
+		System.Array.Copy(m_recordingFrames, save.frames, m_recordingIndex);
+		GhostUtils.SaveGhost(GhostUtils.GhostType.PersonalGhost, save);
+		return true;
+	}
+
 	public class GhostTriggerSave
 	{
 		public float time;

@@ -19,7 +19,7 @@ public partial class GhostTrigger : IComparable<GhostTrigger>
 [Serializable]
 public class GhostSave
 {
-	public static int MAXGHOSTFRAMES;
+	public static int MAXGHOSTFRAMES = GhostRecorder.MAXGHOSTFRAMES;
 
 	public GhostFrame[] frames;
 
