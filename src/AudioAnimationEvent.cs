@@ -11,10 +11,12 @@ public class AudioAnimationEvent : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void OnFootstep()
 	{
+		PlaySound(ID_FOOTSTEP);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void PlaySound(string sfxID)
 	{
+		ClockStone.AudioController.Play(sfxID, transform);
 	}
 }

@@ -112,5 +112,9 @@ public class AudioManager : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void SetAudioRegions(bool audible)
 	{
+		foreach (AudioRegion region in _audioRegions)
+		{
+			if (region != null) region.SetAudible(audible);
+		}
 	}
 }

@@ -53,16 +53,40 @@ public class AudioMixController : Singleton<AudioMixController>
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void Initialize()
 	{
+		if (m_initialized) return;
+		m_audioMixer = Resources.Load<AudioMixer>(AUDIO_MIXER_PATH);
+		m_snapshotDefault = m_audioMixer.FindSnapshot(Snapshot.Default.ToString());
+		m_snapshotPause = m_audioMixer.FindSnapshot(Snapshot.Pause.ToString());
+		m_snapshotKillscreen = m_audioMixer.FindSnapshot(Snapshot.Killscreen.ToString());
+		m_snapshotCutscene = m_audioMixer.FindSnapshot(Snapshot.Cutscene.ToString());
+		m_snapshotResults_Animation = m_audioMixer.FindSnapshot(Snapshot.Results_Animation.ToString());
+		m_lastAssignedSnapshot = m_snapshotDefault;
+		m_initialized = true;
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void TransitionToSnapshot(Snapshot snapshot, float transitionDuration)
 	{
+		// Pause lies over the mix for a while; leaving it goes back to the last assigned snapshot.
+		Initialize();
+		AudioMixerSnapshot target = GetSnapshot(snapshot);
+		if (target == null) return;
+		target.TransitionTo(transitionDuration);
+		if (snapshot != Snapshot.Pause && snapshot != Snapshot.LastAssignedState) m_lastAssignedSnapshot = target;
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public AudioMixerSnapshot GetSnapshot(Snapshot snapshotEnum)
 	{
+		switch (snapshotEnum)
+		{
+			case Snapshot.LastAssignedState: return m_lastAssignedSnapshot;
+			case Snapshot.Default: return m_snapshotDefault;
+			case Snapshot.Pause: return m_snapshotPause;
+			case Snapshot.Killscreen: return m_snapshotKillscreen;
+			case Snapshot.Cutscene: return m_snapshotCutscene;
+			case Snapshot.Results_Animation: return m_snapshotResults_Animation;
+		}
 		return null;
 	}
 }

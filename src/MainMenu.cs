@@ -1195,6 +1195,7 @@ public class MainMenu : MonoBehaviour
             }
         }
 
+        if (AudioMixController.Instance != null) AudioMixController.Instance.TransitionToSnapshot(setPause ? AudioMixController.Snapshot.Pause : AudioMixController.Snapshot.LastAssignedState, setPause ? AudioMixController.SNAPSHOT_TRANSITION_PAUSE_IN : AudioMixController.SNAPSHOT_TRANSITION_PAUSE_OUT);
         _isGamePaused = setPause;
     }
 
