@@ -29,6 +29,31 @@ public class StartTests : EngineTest
         BootToTitle();
     }
 
+    // The shipped data: the GameData the boot wires holds the cards and the campaign's characters with
+    // their items; the actors load from Resources/Actors; each is found by the game's own lookups.
+    [Fact]
+    public void TheShippedActorsItemsAndCardsAreFoundByTheGamesLookups()
+    {
+        BootToTitle();
+        GameData data = Game.Instance._gameData;
+        Assert.Equal("Shotgun", data.GetCard("CARD_SHOTGUN").cardName);
+        Assert.Equal(3, data.GetStoreCards().Count);
+        Assert.Equal(20, data.GetCard("CARD_SHOTGUN").storePrice);
+
+        CampaignData campaign = data.GetCampaigns()[0];
+        Assert.Equal("Boots", campaign.GetCharacter("Mikey")._item.itemName);
+        ItemData medkit = ItemData.ByName("Medkit");
+        Assert.Same(data.GetCard("CARD_HEALTH"), medkit.itemCards[0]);
+        Assert.True(medkit.ShouldShowInStore());
+
+        ActorData violet = GameActorRegistry.GetActorData("Violet");
+        Assert.Equal("Violet", violet.GetName());
+        Assert.Same(data.GetCard("CARD_HEALTH"), violet.giftCard);
+        Assert.Same(violet, ActorData.GetActorData("Violet"));
+        Assert.Equal("Raz", ActorData.ByName("Raz").displayName);
+        Assert.Null(GameActorRegistry.GetActorData("Nobody"));
+    }
+
     static void BootToTitle()
     {
         Boot.Start();
