@@ -118,9 +118,20 @@ public static class Boot
         OptionsMenuTabManager options = menu._screenOptions;
         var panel = new OptionsMenuTabManager.OptionsMenuPanel { panel = Child<MenuScreenOptionsPanel>(options.transform, "Panel") };
         Set(options, "_panels", new List<OptionsMenuTabManager.OptionsMenuPanel> { panel });
+        // The panel's language selector (the scene lists the languages and their name keys).
+        panel.panel._possibleLanguages = new[] { TorvaBexLocalizedTextLord.ENGLISH, TorvaBexLocalizedTextLord.PORTUGUESE };
+        panel.panel._possibleLanguagesKeys = new[] { "LANG_ENGLISH", "LANG_PORTUGUESE" };
+        StringListSelectorPrefab language = Child<StringListSelectorPrefab>(panel.panel.transform, "Language");
+        Set(language, "_selectableSpriteDisplay", Child<UISelectableSpriteDisplay>(language.transform, "Sprites"));
+        Set(language, "_titleText", Localized(Child<TMPro.TextMeshProUGUI>(language.transform, "Title"), "Option_Language").GetComponent<TorvaBexLocalizedText>());
+        Set(language, "_selectionText", Localized(Child<TMPro.TextMeshProUGUI>(language.transform, "Selection"), "LANG_ENGLISH").GetComponent<TorvaBexLocalizedText>());
+        Set(language, "_localisationKey", "Option_Language");
+        language.SetStrings(panel.panel._possibleLanguagesKeys.ToList(), true);
+        language._onUpdateCurrentSelectedString = panel.panel.OnUpdateLanguageSelector;
+        panel.panel._languageSelector = language;
 
         Transform title = menu._screenTitle.transform;
-        Child<TMPro.TextMeshProUGUI>(title, "Heading").text = "MAIN MENU";
+        Localized(Child<TMPro.TextMeshProUGUI>(title, "Heading"), "MENU_MAIN").text = "MAIN MENU";
         foreach ((string label, UnityEngine.Events.UnityAction onClick) in new (string, UnityEngine.Events.UnityAction)[]
         {
             ("New Game", menu.OnPressButtonNewGame), ("Continue", menu.OnPressButtonStartGame),
@@ -129,8 +140,17 @@ public static class Boot
         {
             UnityEngine.UI.Button button = Child<UnityEngine.UI.Button>(title, label);
             button.onClick.AddListener(onClick);
-            Child<TMPro.TextMeshProUGUI>(button.transform, "Text").text = label;
+            Localized(Child<TMPro.TextMeshProUGUI>(button.transform, "Text"), "MENU_" + label.ToUpperInvariant().Replace(' ', '_')).text = label;
         }
+    }
+
+    /// <summary>A scene label localized by key: the TorvaBexLocalizedText beside its text.</summary>
+    static TMPro.TextMeshProUGUI Localized(TMPro.TextMeshProUGUI text, string key)
+    {
+        TorvaBexLocalizedText label = text.gameObject.AddComponent<TorvaBexLocalizedText>();
+        label.textMeshProUGUI = text;
+        label.localizationKey = key;
+        return text;
     }
 
     static T Child<T>(Transform parent, string name) where T : Component

@@ -5,7 +5,7 @@
  */
 using System.Collections.Generic;
 
-public class AxKLocalizedText : TorvaBexLocalizedText
+public class AxKLocalizedText : TorvaBexLocalizedText, TorvaBexLocalizedTextObject_Interface
 {
 	public class Variables
 	{

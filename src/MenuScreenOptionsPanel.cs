@@ -191,7 +191,14 @@ public class MenuScreenOptionsPanel : MonoBehaviour
     public void CalculateResolutionsAvailable() {}
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public void OnUpdateLanguageSelector() {}
+    public void OnUpdateLanguageSelector()
+    {
+        // The selector lists the languages in _possibleLanguages' order; every registered label follows.
+        TorvaBexLocalizedTextLord lord = TorvaBexLocalizedTextLord.i;
+        lord.currentLanguage = _possibleLanguages[_languageSelector.GetCurrentSelectionIndex()];
+        lord.langIndex = lord.GetLangIndex(lord.currentLanguage);
+        lord.OnLanguageSet();
+    }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void OnUpdateResponseCurveSelector() {}

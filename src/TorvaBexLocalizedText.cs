@@ -55,6 +55,12 @@ public class TorvaBexLocalizedText:MonoBehaviour, TorvaBexLocalizedTextObject_In
 	public void Awake ()
 	{
 		Init();
+		TorvaBexLocalizedTextLord.i.AddText(this);
+	}
+
+	public void OnDestroy ()
+	{
+		TorvaBexLocalizedTextLord.i.RemoveText(this);
 	}
 
 	public void Init ()

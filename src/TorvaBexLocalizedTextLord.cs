@@ -1,6 +1,6 @@
 /*
  * Shared registry of localized labels, reached through the static field. Labels add and remove
- * themselves, and OnLanguageSet localizes every registered entry again, skipping nulls. It also
+ * themselves, and OnLanguageSet localizes every registered entry again and changes its font, skipping nulls. It also
  * holds the font library and language index that labels read when choosing fonts.
  */
 using System.Collections.Generic;
@@ -50,8 +50,9 @@ public static TorvaBexLocalizedTextLord i = new TorvaBexLocalizedTextLord();
 				continue;
 			
 			text.Localize();
+			text.ChangeFont();
         }
-	
+		m_lastlanguage = currentLanguage;
 	}
 	
 	/// <summary>

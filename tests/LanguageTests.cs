@@ -1,0 +1,118 @@
+// Switching the language in the options: every label registered with TorvaBexLocalizedTextLord
+// shows its key's text from src/Resources/Localization in that language, with its replacement
+// pairs and the language's font.
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using TMPro;
+using UnityEngine;
+using Xunit;
+
+public class LanguageTests : EngineTest
+{
+    public LanguageTests() { TorvaBexLocalizedTextLord.i = new TorvaBexLocalizedTextLord(); }
+
+    static void Set(object target, string field, object value) =>
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+
+    static T Label<T>(string key) where T : TorvaBexLocalizedText
+    {
+        var go = new GameObject(key);
+        T label = go.AddComponent<T>();
+        label.textMeshProUGUI = go.AddComponent<TextMeshProUGUI>();
+        label.localizationKey = key;
+        return label;
+    }
+
+    [Fact]
+    public void ChoosingALanguageInTheOptionsRelabelsTheScreen()
+    {
+        MenuScreenOptionsPanel panel = null;
+        StringListSelectorPrefab selector = null;
+        TorvaBexLocalizedText heading = null, selection = null;
+        EngineLoop.Build(() =>
+        {
+            heading = Label<TorvaBexLocalizedText>("MENU_MAIN");
+            panel = new GameObject("Panel").AddComponent<MenuScreenOptionsPanel>();
+            panel._possibleLanguages = new[] { TorvaBexLocalizedTextLord.ENGLISH, TorvaBexLocalizedTextLord.PORTUGUESE };
+            selector = new GameObject("Language").AddComponent<StringListSelectorPrefab>();
+            selection = Label<TorvaBexLocalizedText>("LANG_ENGLISH");
+            Set(selector, "_selectionText", selection);
+            Set(selector, "_selectableSpriteDisplay", new GameObject("Sprites").AddComponent<UISelectableSpriteDisplay>());
+            Set(selector, "_localisationKey", "Option_Language");
+            selector.SetStrings(new List<string> { "LANG_ENGLISH", "LANG_PORTUGUESE" }, true);
+            selector._onUpdateCurrentSelectedString = panel.OnUpdateLanguageSelector;
+            panel._languageSelector = selector;
+        });
+        EngineLoop.Frame();
+
+        selector.SetSelectionIndex(1);
+        Assert.Equal(TorvaBexLocalizedTextLord.PORTUGUESE, TorvaBexLocalizedTextLord.i.currentLanguage);
+        Assert.Equal("MENU PRINCIPAL", heading.textMeshProUGUI.text);
+        Assert.Equal("Português", selection.textMeshProUGUI.text);
+
+        selector.SetSelectionIndex(0);
+        Assert.Equal("MAIN MENU", heading.textMeshProUGUI.text);
+    }
+
+    [Fact]
+    public void EveryKindOfRegisteredLabelFollowsTheLanguageUntilDestroyed()
+    {
+        TorvaBexLocalizedText paired = null, gone = null, missing = null;
+        AxKLocalizedText variable = null;
+        LocalizedTextMeshProUI plain = null;
+        EngineLoop.Build(() =>
+        {
+            paired = Label<TorvaBexLocalizedText>("MENU_OPTIONS");
+            paired.m_replacementPairs = new List<TorvaBexReplacementPair> { new TorvaBexReplacementPair { textToBeReplaced = "ções", text = "tions" } };
+            variable = Label<AxKLocalizedText>("MENU_QUIT");
+            variable.variables.rawVariables["x"] = 1;
+            gone = Label<TorvaBexLocalizedText>("MENU_NEW_GAME");
+            missing = Label<TorvaBexLocalizedText>("NO_SUCH_KEY");
+            var go = new GameObject("Plain");
+            plain = go.AddComponent<LocalizedTextMeshProUI>();
+            plain.text = go.AddComponent<TextMeshProUGUI>();
+            plain.labelLocalizationKey = "Option_Language";
+        });
+        EngineLoop.Frame();
+        gone.textMeshProUGUI.text = "before";
+        Object.Destroy(gone.gameObject);
+        EngineLoop.Frame();
+
+        TorvaBexLocalizedTextLord.i.currentLanguage = TorvaBexLocalizedTextLord.PORTUGUESE;
+        TorvaBexLocalizedTextLord.i.OnLanguageSet();
+
+        Assert.Equal("Options", paired.textMeshProUGUI.text); // "Opções" with the pair applied
+        Assert.Equal("Sair", variable.textMeshProUGUI.text);
+        Assert.Equal("Idioma", plain.text.text);
+        Assert.Equal("NO_SUCH_KEY", missing.textMeshProUGUI.text);
+        Assert.Equal("before", gone.textMeshProUGUI.text);
+        Assert.Equal(4, TorvaBexLocalizedTextLord.i.m_localizedTexts.Count);
+    }
+
+    [Fact]
+    public void ALanguageWithAnOverrideFontSwapsItInAndBackOut()
+    {
+        TorvaBexLocalizedText label = null;
+        TMP_FontAsset own = new TMP_FontAsset(), portuguese = new TMP_FontAsset();
+        EngineLoop.Build(() =>
+        {
+            label = Label<TorvaBexLocalizedText>("MENU_MAIN");
+            label.textMeshProUGUI.font = own;
+            label.fontBehavior = TorvaBexLocalizedText.FontBehavior.OverrideFontForSpecificLanguage;
+        });
+        EngineLoop.Frame();
+        TorvaBexLocalizedText_FontLib lib = ScriptableObject.CreateInstance<TorvaBexLocalizedText_FontLib>();
+        lib.fontAssets = new[] { portuguese };
+        lib.overrideLanguages = new[] { TorvaBexLocalizedTextLord.PORTUGUESE };
+        TorvaBexLocalizedTextLord.i.fontLib = lib;
+
+        TorvaBexLocalizedTextLord.i.currentLanguage = TorvaBexLocalizedTextLord.PORTUGUESE;
+        TorvaBexLocalizedTextLord.i.OnLanguageSet();
+        Assert.Same(portuguese, label.textMeshProUGUI.font);
+
+        TorvaBexLocalizedTextLord.i.currentLanguage = TorvaBexLocalizedTextLord.ENGLISH;
+        TorvaBexLocalizedTextLord.i.OnLanguageSet();
+        Assert.Same(own, label.textMeshProUGUI.font);
+    }
+}
