@@ -54,55 +54,70 @@ public class DialogueData : ScriptableObject
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void Initialize()
     {
-        throw null;
+        _actorDict = new Dictionary<string, ActorData>();
+        foreach (ActorData actor in actorData) _actorDict[actor.ID] = actor;
+        _storyDict = new Dictionary<string, TextAsset>();
+        foreach (StoryAsset story in storyAssets) _storyDict[story.ID.ToUpperInvariant()] = story.asset;
+        _locationDict = new Dictionary<string, LocationData>();
+        foreach (LocationData location in locationData) _locationDict[location.locationID] = location;
+        _cutsceneDict = new Dictionary<string, LocationCutsceneData>();
+        foreach (LocationCutsceneData cutscene in cutsceneData) _cutsceneDict[cutscene.cutsceneID] = cutscene;
+        _fullscreenImageDict = new Dictionary<string, FullscreenImageData>();
+        foreach (FullscreenImageData image in fullscreenImageData) _fullscreenImageDict[image.imageID] = image;
+        _miniCGDict = new Dictionary<string, MiniCGData>();
+        foreach (MiniCGData miniCG in miniCGData) _miniCGDict[miniCG.imageID] = miniCG;
+        _itemDataDict = new Dictionary<string, ItemData>();
+        foreach (ItemData item in itemData) _itemDataDict[item.id] = item;
+        _effectDataDict = new Dictionary<string, DialogueEffectData>();
+        foreach (DialogueEffectData effect in effectData) _effectDataDict[effect.effectID] = effect;
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public string GetStoryJSON(string id)
     {
-        throw null;
+        return _storyDict[id.ToUpperInvariant()].text;
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public ActorData GetActor(string id)
     {
-        throw null;
+        return _actorDict[id];
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public LocationData GetLocation(string id)
     {
-        throw null;
+        return _locationDict[id];
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public LocationCutsceneData GetCutscene(string id)
     {
-        throw null;
+        return _cutsceneDict[id];
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public FullscreenImageData GetFullscreenImage(string id)
     {
-        throw null;
+        return _fullscreenImageDict[id];
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public MiniCGData GetMiniCG(string id)
     {
-        throw null;
+        return _miniCGDict[id];
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public ItemData GetItemData(string id)
     {
-        throw null;
+        return _itemDataDict[id];
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public DialogueEffectData GetEffectData(string id)
     {
-        throw null;
+        return _effectDataDict[id];
     }
 
     // The dialogue of that ID, as a node a dialogue push plays.

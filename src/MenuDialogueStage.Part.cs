@@ -48,7 +48,7 @@ public partial class MenuDialogueStage
         public void RecordDialogue(string text, string eventText, ActorData speaker) => _entries.Add((eventText != "" ? eventText + "\n" : "") + (speaker != null ? speaker.ID + ": " : "") + text);
     }
 
-    // The choices of the story, one text each.
+    // The choices of the story, one MenuButtonDialogueChoice each (the stage's SetChoices), keyed by its text.
     public class ActionPanel
     {
         public MenuDialogueStage _stage;
@@ -56,18 +56,16 @@ public partial class MenuDialogueStage
         public Dictionary<TMP_Text, List<Choice>> OpenActionPanel(List<Choice> choices)
         {
             Dictionary<TMP_Text, List<Choice>> source = new Dictionary<TMP_Text, List<Choice>>();
-            foreach (Choice c in choices)
-            {
-                TMP_Text label = new GameObject("Choice " + c.index).AddComponent<TextMeshProUGUI>();
-                label.text = c.text;
-                source[label] = new List<Choice> { c };
-            }
+            _stage.SetChoices(choices, false);
+            foreach (MenuButtonDialogueChoice button in _stage._choiceButtons)
+                source[button._text] = new List<Choice> { button._choice };
             return source;
         }
 
         public IEnumerator ExecuteChoice(List<Choice> choices)
         {
             _stage._screenDialogue._story.ChooseChoiceIndex(choices[0].index);
+            _stage.ClearChoiceButtons();
             yield return null;
         }
     }

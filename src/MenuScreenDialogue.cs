@@ -789,12 +789,12 @@ public class MenuScreenDialogue : MenuScreen
             yield return StartCoroutine(_stage._questLogScreen.UpdateActionsRoutine(false, true));
             yield return StartCoroutine(_stage._questLogScreen.UpdateActionsRoutine(true, false));
 
-            while (!fastForward)
+            while (!fastForward && _stage.GetCurrentChoice() < 0)
             {
                 yield return null;
             }
 
-            int choiceIndex = UnityEngine.Random.Range(0, _story.currentChoices.Count);
+            int choiceIndex = _stage.GetCurrentChoice() < 0 ? UnityEngine.Random.Range(0, _story.currentChoices.Count) : _stage.GetCurrentChoice();
 
             if (onCompleteCallback != null)
             {

@@ -4,6 +4,7 @@
  * variables, and save and load story state.
  */
 using ClockStone;
+using Global;
 using Ink.Runtime;
 using UnityEngine;
 
@@ -35,37 +36,51 @@ public class StoryEngine : SingletonMonoBehaviour<StoryEngine>
     public const string CMD_ACCEPT_MISSION = "ACCEPT_MISSION";
     public const string CMD_PLAY_MISSION = "PLAY_MISSION";
 
+    // PlayerPrefs key of the saved story state
+    public const string STORY_STATE_KEY = "ink_story_state";
+
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void AwakeSingleton()
     {
-        throw null;
+        StartStory(MAIN_INK_ID);
     }
 
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void StartStory(string storyID)
     {
-        throw null;
+        _story = new Story(Singleton<Game>.Instance._dialogueData.GetStoryJSON(storyID));
+        SyncGameVariables();
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void SyncGameVariables()
     {
-        throw null;
+        _story.variablesState[VAR_ID_MONEY] = Hub._instance._vars._money;
+        _story.variablesState[VAR_ID_MEDALS] = Hub._instance._vars._medals;
+        _story.variablesState[VAR_ID_RANK] = Hub._instance._vars.NeonRank;
+        _story.variablesState[VAR_ID_RANK_FOR_NEXT_MISSION] = Hub._instance._vars.NextRankThreshold;
+        _story.variablesState[VAR_ID_MONEY_LORE] = Hub._instance._vars._moneyLore;
+        _story.variablesState[VAR_ID_CURRENT_MISSION] = Hub._instance._vars._GetMissionData().GetMissionID();
+        _story.variablesState[VAR_ID_CONFESSIONAL_PASSWORD] = Hub._instance._vars._confessionalPassword;
+        _story.variablesState[VAR_ID_MEDALS_FOR_NEXT_MISSION] = Hub._instance._vars._GetMissionData().GetNextMedalThreshold();
+        _story.variablesState[VAR_ID_MONEY_LORE_FOR_NEXT_UNLOCK] = Hub._instance._vars._GetMissionData().GetNextMoneyLoreThreshold();
     }
 
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void SaveStoryState()
     {
-        throw null;
+        PlayerPrefs.SetString(STORY_STATE_KEY, _story.state.ToJson());
+        PlayerPrefs.Save();
     }
 
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void LoadStoryState()
     {
-        throw null;
+        if (PlayerPrefs.HasKey(STORY_STATE_KEY))
+            _story.state.LoadJson(PlayerPrefs.GetString(STORY_STATE_KEY));
     }
 }
