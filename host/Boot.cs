@@ -51,6 +51,9 @@ public static class Boot
                 scripts.gameObject.AddComponent<PostProcessController>();
                 scripts.mainCamera.gameObject.AddComponent<UnityEngine.Rendering.PostProcessing.PostProcessVolume>();
                 scripts.mainCamera.gameObject.AddComponent<UnityEngine.Rendering.Volume>();
+                // The scene's main camera (Camera.main), with the post-process layer the menu switches.
+                scripts.mainCamera.tag = "MainCamera";
+                scripts.mainCamera.gameObject.AddComponent<UnityEngine.Rendering.PostProcessing.PostProcessLayer>();
             }
             MainMenu menu = created.OfType<MainMenu>().FirstOrDefault();
             if (menu != null) BuildMenuScreens(menu);
@@ -59,6 +62,7 @@ public static class Boot
             {
                 GameData gameData = Resources.Load<GameData>("GameData/GameData");
                 if (gameData != null) game.SetGameData(gameData, game._dialogueData);
+                if (gameData != null && menu != null) BuildCampaignButtons(menu._screenCampaign, gameData);
             }
         });
     }
@@ -129,6 +133,16 @@ public static class Boot
         language.SetStrings(panel.panel._possibleLanguagesKeys.ToList(), true);
         language._onUpdateCurrentSelectedString = panel.panel.OnUpdateLanguageSelector;
         panel.panel._languageSelector = language;
+        // The panel's music volume slider, and the scene's PlayerInput over the game's controls (UI map) that the tab manager reads.
+        SliderUIPrefab music = Child<SliderUIPrefab>(panel.panel.transform, "MusicVolume");
+        Set(music, "_titleText", Localized(Child<TMPro.TextMeshProUGUI>(music.transform, "Title"), "Option_MusicVolume").GetComponent<TorvaBexLocalizedText>());
+        Set(music, "_localisationKey", "Option_MusicVolume");
+        Set(music, "_selectableSpriteDisplay", Child<UISelectableSpriteDisplay>(music.transform, "Sprites"));
+        music.OnSliderValueChanged = panel.panel.OnUpdateMusicVolumeSlider;
+        panel.panel._musicVolumeSlider = music;
+        var playerInput = eventSystem.AddComponent<UnityEngine.InputSystem.PlayerInput>();
+        playerInput.defaultActionMap = "UI";
+        playerInput.actions = new NWControls().asset;
 
         Transform title = menu._screenTitle.transform;
         Localized(Child<TMPro.TextMeshProUGUI>(title, "Heading"), "MENU_MAIN").text = "MAIN MENU";
@@ -141,6 +155,20 @@ public static class Boot
             UnityEngine.UI.Button button = Child<UnityEngine.UI.Button>(title, label);
             button.onClick.AddListener(onClick);
             Localized(Child<TMPro.TextMeshProUGUI>(button.transform, "Text"), "MENU_" + label.ToUpperInvariant().Replace(' ', '_')).text = label;
+        }
+    }
+
+    /// <summary>The campaign screen's buttons as the scene holds them: one per campaign of the game data,
+    /// its CampaignData wired and its name label set.</summary>
+    static void BuildCampaignButtons(MenuScreenCampaigns screen, GameData gameData)
+    {
+        screen._campaignButtons = new List<MenuButtonCampaign>();
+        foreach (CampaignData campaign in gameData.campaigns)
+        {
+            MenuButtonCampaign button = Child<MenuButtonCampaign>(screen.transform, campaign.campaignID);
+            button._textCampaignName = Child<TMPro.TextMeshProUGUI>(button.transform, "Name");
+            button.SetCampaignData(campaign);
+            screen._campaignButtons.Add(button);
         }
     }
 

@@ -125,10 +125,21 @@ public class MenuScreenOptionsPanel : MonoBehaviour
     public void SetupMainButtonNavigation() {}
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public void ApplyChanges(bool forceApply = false) {}
+    public void ApplyChanges(bool forceApply = false)
+    {
+        // The sliders and toggles already wrote the prefs; apply keeps them in prefs.dat.
+        if (!_isDirty && !forceApply)
+            return;
+        GameDataManager.SavePrefs();
+        _isDirty = false;
+    }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public void TrySetDirty() {}
+    public void TrySetDirty()
+    {
+        if (!_setupPhase)
+            _isDirty = true;
+    }
     
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void OnUpdateAimAssistSlider(float val) {}
@@ -146,7 +157,11 @@ public class MenuScreenOptionsPanel : MonoBehaviour
     public void OnUpdateGamepadSensitivityVerticalSlider(float val) {}
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public void OnUpdateMusicVolumeSlider(float val) {}
+    public void OnUpdateMusicVolumeSlider(float val)
+    {
+        GameDataManager.prefs.volMusic = val;
+        TrySetDirty();
+    }
     
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void OnUpdateMasterVolumeSlider(float val) {}
@@ -231,13 +246,30 @@ public class MenuScreenOptionsPanel : MonoBehaviour
     public void Update() {}
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public void Refresh() {}
+    public void Refresh()
+    {
+        LoadValues();
+    }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public void LoadValues() {}
+    public void LoadValues()
+    {
+        // Shows the prefs on the controls without marking the panel dirty.
+        _setupPhase = true;
+        if (_musicVolumeSlider != null)
+            _musicVolumeSlider.Value = GameDataManager.prefs.volMusic;
+        _setupPhase = false;
+    }
     
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public void RevertChanges() {}
+    public void RevertChanges()
+    {
+        // Reads the prefs back from prefs.dat (or the shipped defaults) and shows them again.
+        if (!_isDirty)
+            return;
+        GameDataManager.ReadPlayerSavePrefs((string result) => { GameDataManager.DeserializePlayerSavePrefs(result, LoadValues); });
+        _isDirty = false;
+    }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void RevertToDefault() {}

@@ -87,12 +87,12 @@ public class OptionsMenuTabManager : MenuScreen
 		{
 			return;
 		}
-		if (InputManagerHelpers.PlayerInput.actions["UIRight"].triggered)
+		if (InputManagerHelpers.PlayerInput.actions["MenuTabRight"].triggered)
 		{
 			OnRightTabButton();
 			return;
 		}
-		if (InputManagerHelpers.PlayerInput.actions["UILeft"].triggered)
+		if (InputManagerHelpers.PlayerInput.actions["MenuTabLeft"].triggered)
 		{
 			OnLeftTabButton();
 			return;
@@ -120,8 +120,8 @@ public class OptionsMenuTabManager : MenuScreen
 
 	public void UpdateButtonsPrompt()
 	{
-		_leftArrowText.text = "<sprite name=\"" + InputManagerHelpers.GetActionIconName(InputManagerHelpers.PlayerInput.actions["UILeft"], Input.GetJoystickNames().Length > 0) + "\">";
-		_rightArrowText.text = "<sprite name=\"" + InputManagerHelpers.GetActionIconName(InputManagerHelpers.PlayerInput.actions["UIRight"], Input.GetJoystickNames().Length > 0) + "\">";
+		_leftArrowText.text = "<sprite name=\"" + InputManagerHelpers.GetActionIconName(InputManagerHelpers.PlayerInput.actions["MenuTabLeft"], Input.GetJoystickNames().Length > 0) + "\">";
+		_rightArrowText.text = "<sprite name=\"" + InputManagerHelpers.GetActionIconName(InputManagerHelpers.PlayerInput.actions["MenuTabRight"], Input.GetJoystickNames().Length > 0) + "\">";
 	}
 
 	public override void OnSetInvisible(bool animate)

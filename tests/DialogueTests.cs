@@ -10,10 +10,6 @@ public class DialogueTests : EngineTest
 {
     static StoryEngine BootWithStoryEngine()
     {
-        Singleton<Game>.applicationIsQuitting = false;
-        GameDataManager.m_initializedSaveData = false;
-        GameDataManager.m_initializedPrefs = false;
-        GameDataManager.powerPrefs = null;
         Boot.Start();
         EngineLoop.RunUntil(() => Game.Instance.Initialized, 300);
         // As the menu scene holds them: the dialogue data on Game, the hub and the story engine.

@@ -16,6 +16,17 @@ public abstract class EngineTest : IDisposable
         Directory.CreateDirectory(DataPath);
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", DataPath);
         EngineLoop.Reset();
+        ResetGameStatics();
+    }
+
+    // A destroyed singleton blocks Instance for the rest of the process, and the save's load flags
+    // are static: each start of the game in a test is a fresh one.
+    protected static void ResetGameStatics()
+    {
+        Singleton<Game>.applicationIsQuitting = false;
+        GameDataManager.m_initializedSaveData = false;
+        GameDataManager.m_initializedPrefs = false;
+        GameDataManager.powerPrefs = null;
     }
 
     public void Dispose()

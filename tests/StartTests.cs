@@ -4,19 +4,7 @@ using Xunit;
 
 public class StartTests : EngineTest
 {
-    public StartTests()
-    {
-        Restart();
-    }
-
-    // A destroyed singleton blocks Instance for the rest of the process; each start is a fresh one.
-    static void Restart()
-    {
-        Singleton<Game>.applicationIsQuitting = false;
-        GameDataManager.m_initializedSaveData = false;
-        GameDataManager.m_initializedPrefs = false;
-        GameDataManager.powerPrefs = null;
-    }
+    static void Restart() => ResetGameStatics();
 
     [Fact]
     public void BootReachesTheTitleScreenAndASecondStartDoesToo()

@@ -1,0 +1,56 @@
+// Job "menus": from the title, the menu's state machine shows the screen a click leads to and the back
+// button returns; each screen is visible while its state is up and hidden once left.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class MenuTests : EngineTest
+{
+    public MenuTests()
+    {
+        Boot.Start();
+        EngineLoop.RunUntil(() => Game.Instance.Initialized, 300);
+        EngineLoop.Frames(30);
+    }
+
+    static void Click(MenuScreen screen, string button)
+    {
+        screen.GetComponentsInChildren<UnityEngine.UI.Button>().First(b => b.name == button).onClick.Invoke();
+        EngineLoop.Frames(30);
+    }
+
+    [Fact]
+    public void ContinueShowsTheCampaignsAndBackReturnsToTheTitle()
+    {
+        MainMenu menu = MainMenu.Instance();
+        Click(menu._screenTitle, "Continue");
+        Assert.Equal(MainMenu.State.Campaign, menu.GetCurrentState());
+        Assert.True(menu._screenCampaign.GetIsVisible());
+        Assert.True(menu._screenCampaign.gameObject.activeInHierarchy);
+        Assert.False(menu._screenTitle.gameObject.activeInHierarchy);
+        Assert.Equal("Main Quest", menu._screenCampaign._campaignButtons[0]._textCampaignName.text);
+
+        menu.OnPressBackButton();
+        EngineLoop.Frames(30);
+        Assert.Equal(MainMenu.State.Title, menu.GetCurrentState());
+        Assert.True(menu._screenTitle.gameObject.activeInHierarchy);
+        Assert.False(menu._screenCampaign.gameObject.activeInHierarchy);
+    }
+
+    // New Game goes to the mission screen; its back state is the title it came from.
+    [Fact]
+    public void NewGameShowsTheMissionsAndBackReturnsToTheTitle()
+    {
+        MainMenu menu = MainMenu.Instance();
+        Click(menu._screenTitle, "New Game");
+        Assert.Equal(MainMenu.State.Mission, menu.GetCurrentState());
+        Assert.True(menu._screenMission.gameObject.activeInHierarchy);
+        Assert.False(menu._screenTitle.GetIsVisible());
+        Assert.Equal(MainMenu.State.Title, menu._backButtonState);
+
+        menu.OnPressBackButton();
+        EngineLoop.Frames(30);
+        Assert.Equal(MainMenu.State.Title, menu.GetCurrentState());
+        Assert.False(menu._screenMission.gameObject.activeInHierarchy);
+    }
+}

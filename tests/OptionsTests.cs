@@ -1,0 +1,82 @@
+// Job "options": the options screen opens from the title, a tab key shows the panel, its music slider
+// changes the prefs, apply keeps them in prefs.dat and revert reads the saved ones back.
+using System.IO;
+using Newtonsoft.Json;
+using UnityEngine;
+using UnityEngine.InputSystem;
+using Xunit;
+
+public class OptionsTests : EngineTest
+{
+    [Fact]
+    public void TheMusicSliderChangesThePrefsApplySavesThemAndRevertRestoresThem()
+    {
+        Boot.Start();
+        EngineLoop.RunUntil(() => Game.Instance.Initialized, 300);
+        EngineLoop.Frames(120);
+        MainMenu menu = MainMenu.Instance();
+        menu.OnPressButtonOptions();
+        EngineLoop.Frames(30);
+        MenuScreenOptionsPanel panel = menu._screenOptions.GetComponentInChildren<MenuScreenOptionsPanel>(true);
+        Assert.False(panel.gameObject.activeSelf);
+
+        // The tab-right key (the UI map's MenuTabRight) shows the panel with the prefs' value.
+        InputDriver.Tap("e");
+        EngineLoop.Frames(2);
+        Assert.True(panel.gameObject.activeSelf);
+        SliderUIPrefab music = panel._musicVolumeSlider;
+        Assert.Equal(GameDataManager.prefs.volMusic, music.Value);
+        Assert.False(panel.IsDirty);
+
+        music.OnSliderChanged(0.25f);
+        Assert.Equal(0.25f, GameDataManager.prefs.volMusic);
+        Assert.True(menu._screenOptions.GetIsDirty());
+        menu._screenOptions.OnApplyChanges();
+        Assert.False(panel.IsDirty);
+        string saved = StringCipher.Decrypt(File.ReadAllText(GameDataManager.GetPlayerSavePrefsPath()), StringCipher.SaveDataEncryptionKey);
+        Assert.Equal(0.25f, JsonConvert.DeserializeObject<PlayerSavePrefs>(saved).volMusic);
+
+        music.OnSliderChanged(0.75f);
+        panel.RevertChanges();
+        Assert.Equal(0.25f, GameDataManager.prefs.volMusic);
+        Assert.Equal(0.25f, music.Value);
+        Assert.False(panel.IsDirty);
+    }
+
+    // Tabbing skips a panel of another platform (a Switch-only one on PC) and wraps around both ways.
+    [Fact]
+    public void TabbingSkipsThePanelOfAnotherPlatformAndWraps()
+    {
+        OptionsMenuTabManager options = null;
+        var panels = new System.Collections.Generic.List<OptionsMenuTabManager.OptionsMenuPanel>();
+        EngineLoop.Build(() =>
+        {
+            var input = new GameObject("EventSystem").AddComponent<UnityEngine.InputSystem.PlayerInput>();
+            input.defaultActionMap = "UI";
+            input.actions = new NWControls().asset;
+            options = new GameObject("Options").AddComponent<OptionsMenuTabManager>();
+            for (int i = 0; i < 3; i++)
+            {
+                var panel = new GameObject("Panel" + i).AddComponent<MenuScreenOptionsPanel>();
+                panel.transform.SetParent(options.transform, false);
+                panels.Add(new OptionsMenuTabManager.OptionsMenuPanel { panel = panel, switchOnly = i == 1 });
+            }
+            typeof(OptionsMenuTabManager).GetField("_panels", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(options, panels);
+        });
+        EngineLoop.Frame();
+        Assert.True(panels[1].panel.IsDisabled);
+        options.OnSetVisible(false);
+
+        InputDriver.Tap("e");
+        EngineLoop.Frame();
+        Assert.True(panels[2].panel.gameObject.activeSelf);
+        Assert.False(panels[1].panel.gameObject.activeSelf);
+        options.OnRightTabButton();
+        Assert.True(panels[0].panel.gameObject.activeSelf);
+        options.OnLeftTabButton();
+        Assert.True(panels[2].panel.gameObject.activeSelf);
+        options.OnLeftTabButton();
+        Assert.True(panels[0].panel.gameObject.activeSelf);
+        Assert.False(panels[1].panel.gameObject.activeSelf);
+    }
+}
