@@ -225,6 +225,8 @@ public class MechController : MonoBehaviour
             Debug.LogWarning("Resurrection Portal not initialized", gameObject);
         
         SetMode(PlayerMode.MECH_GROUNDED);
+        _isAlive = true;
+        ForceSetup();
     }
 
     public void LoadPrefs()
@@ -248,6 +250,7 @@ public class MechController : MonoBehaviour
     {
         currentHealth = maxHealth;
         currentBoost = maxBoost;
+        this.deck.Initialize();
 
 
 
@@ -668,6 +671,10 @@ public class MechController : MonoBehaviour
 
         if (_swappedCard && !playerCamera.mouseButtons[PlayerMouseButton.RIGHT].IsPressed())
             _swappedCard = false;
+
+        // Fire the current card while the fire button is held
+        if (playerCamera.mouseButtons[PlayerMouseButton.LEFT].IsPressed() && !_waitToStopFiring && !_isWeaponReloading && !_levelStartLevelStartWaitToStopFiring)
+            FireCard(0);
     }
 
     #region Boost
@@ -1338,7 +1345,7 @@ public class MechController : MonoBehaviour
             StartCoroutine(ReloadWeapon(ReloadType.CardDraw, _swappedCard));
         }
         
-        deck.DrawCard();
+        deck.OnPlayedCard(0);
         SetPlayerCards();        
     }
 
@@ -1427,7 +1434,7 @@ public class MechController : MonoBehaviour
                         origin,
                         playerCamera.transform.forward + (
                             drifter && playerCamera.transform.forward != drifter.velocity ? Vector3.ProjectOnPlane(playerCamera.transform.forward, drifter.velocity.normalized) : Vector3.zero
-                        ) + (_bulletSpread != null ? _bulletSpread[i] : Vector3.zero),
+                        ) + (cardData.burstCount > 1 ? _bulletSpread[i] : Vector3.zero),
                         _raycastHits,
                         MechController.HITSCAN_MAX_DIST,
                         this.weaponLayerMask
@@ -1499,7 +1506,7 @@ public class MechController : MonoBehaviour
                             break;
 
                         // IgnoreAgro means the Ad1m Dog's Home Base
-                        if ((int)cardData.passiveAbility < 4 && !_damageables[k].ignoreAgro)
+                        if ((int)cardData.passiveAbility < 4 && _damageables[k].ignoreAgro)
                         {
                             continue;
                         } else if (_damageables[k].ignoreAgro)
@@ -1562,7 +1569,7 @@ public class MechController : MonoBehaviour
 
 
                     // IgnoreAgro means the Ad1m Dog's Home Base
-                    if ((int)cardData.passiveAbility < 4 && !_damageables[k].ignoreAgro)
+                    if ((int)cardData.passiveAbility < 4 && _damageables[k].ignoreAgro)
                     {
                         continue;
                     } else if (_damageables[k].ignoreAgro)

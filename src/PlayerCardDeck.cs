@@ -64,7 +64,20 @@ public class PlayerCardDeck
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void Initialize()
     {
-        throw null;
+        if (deck == null) deck = new List<PlayerCard>();
+        if (currentDeck == null) currentDeck = new List<PlayerCard>();
+        if (currentHand == null) currentHand = new List<PlayerCard>();
+        if (discardPile == null) discardPile = new List<PlayerCard>();
+        deck.Clear();
+        if (deckData != null)
+            foreach (PlayerCardData data in deckData)
+                if (data != null)
+                    deck.Add(new PlayerCard(data, data.clipSize, false));
+        currentHand.Clear();
+        discardPile.Clear();
+        currentDeck.Clear();
+        currentDeck.AddRange(deck);
+        currentDeck.Shuffle();
     }
 
     /// <summary>
@@ -73,32 +86,62 @@ public class PlayerCardDeck
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void DiscardAllCards(bool includeKatana = false)
     {
-        throw null;
+        for (int i = currentHand.Count - 1; i >= 0; i--)
+        {
+            PlayerCard card = currentHand[i];
+            if (!includeKatana && card != null && card.data != null && card.data.cardID == katanaMiracleSidearmKey)
+                continue;
+            RemoveCard(card, false);
+        }
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void RemoveCard(PlayerCard card, bool cardMovedToDeck)
     {
-        throw null;
+        currentHand.Remove(card);
+        if (cardMovedToDeck)
+            currentDeck.Add(card);
+        else
+            discardPile.Add(card);
+        if (OnCardRemoved != null)
+            OnCardRemoved(card, cardMovedToDeck);
     }
 
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public AddCardInfo AddCard(PlayerCardData newCard, int overrideAmmo)
     {
-        throw null;
+        AddCardInfo info = new AddCardInfo();
+        PlayerCard existing = currentHand.Find(c => c != null && c.data == newCard);
+        if (existing != null)
+        {
+            existing.currentAmmo += overrideAmmo != -1 ? overrideAmmo : newCard.clipSize;
+            info._playerCard = existing;
+            info._isDuplicate = true;
+            return info;
+        }
+        info._playerCard = new PlayerCard(newCard, overrideAmmo != -1 ? overrideAmmo : newCard.clipSize, false);
+        currentHand.Add(info._playerCard);
+        return info;
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public PlayerCard GetCardInHand(int handIndex)
     {
-        throw null;
+        if (handIndex < 0 || handIndex >= currentHand.Count)
+            return null;
+        return currentHand[handIndex];
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public bool CycleHand(int toHandIndex)
     {
-        throw null;
+        if (currentHand.Count < 2 || toHandIndex < 0 || toHandIndex >= currentHand.Count)
+            return false;
+        PlayerCard card = currentHand[0];
+        currentHand.RemoveAt(0);
+        currentHand.Insert(toHandIndex, card);
+        return true;
     }
 
     /// <summary>
@@ -108,38 +151,49 @@ public class PlayerCardDeck
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public bool OnPlayedCard(int handIndex, int drawNewCardToIndex = 0, bool wasDiscard = false)
     {
-        throw null;
+        PlayerCard card = GetCardInHand(handIndex);
+        if (card == null)
+            return false;
+        RemoveCard(card, false);
+        if (wasDiscard)
+            discardAmount++;
+        PlayerCard drawn = DrawCard();
+        if (drawn == null)
+            return false;
+        currentHand.Remove(drawn);
+        currentHand.Insert(Mathf.Clamp(drawNewCardToIndex, 0, currentHand.Count), drawn);
+        return true;
     }
 
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public int GetHandCount()
     {
-        throw null;
+        return currentHand.Count;
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public int GetDeckCount()
     {
-        throw null;
+        return currentDeck.Count;
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public PlayerCard[] GetFixedDeck()
     {
-        throw null;
+        return deck.ToArray();
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public List<PlayerCard> GetCurrentDeck()
     {
-        throw null;
+        return currentDeck;
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public List<PlayerCard> GetCurrentHand()
     {
-        throw null;
+        return currentHand;
     }
 
     /// <summary>
