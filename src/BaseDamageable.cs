@@ -421,8 +421,8 @@ public partial class BaseDamageable : MonoBehaviour, IManagedUpdateBehaviour
 
     /// <summary>
     /// Dash hits always shake the camera, but only live targets trigger slow motion. Live targets
-    /// then get a hit sound, lose health and run the hit display. The return value is _isDead as it
-    /// already stood, since this method doesn't set it.
+    /// then get a hit sound, lose health and run the hit display; a hit that empties the health kills.
+    /// Returns whether the object is dead.
     /// </summary>
     public virtual bool OnHit(Vector3 hitPosition, int damage, DamageSource damageSource = DamageSource.Unknown)
     {
@@ -461,6 +461,10 @@ public partial class BaseDamageable : MonoBehaviour, IManagedUpdateBehaviour
             // Health can drop below zero; nothing here clamps it.
             currentHealth -= damage;
             DoDamageDisplayRoutine();
+            if (currentHealth <= 0)
+            {
+                Die(damageSource);
+            }
         }
         return _isDead;
     }

@@ -45,14 +45,18 @@ public partial class Breakable : IExplodeable
     /// </summary>
     public bool OnBreakableHit(Vector3 hitDirection, bool noKnockback, int damage)
     {
+        bool wasAlive = GetIsAlive();
         base.OnHit(transform.position, damage);
-        if (currentHealth > 0 || !GetIsAlive())
+        if (currentHealth > 0 || !wasAlive)
         {
             return false;
         }
         DieFX();
         DieSFX();
-        Die();
+        if (GetIsAlive())
+        {
+            Die();
+        }
         return true;
     }
 

@@ -74,6 +74,11 @@ public partial class EnemySpawner
         {
             _enemy.IsStatic = isStatic;
             _enemy.m_spawner = this;
+            if (_wave == null)
+            {
+                // Spawned by the encounter itself: the wave is the one the spawner sits under.
+                _wave = GetComponentInParent<EnemyWave>();
+            }
             if (_wave != null)
             {
                 _enemy.SetEnemyWave(_wave);
