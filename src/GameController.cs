@@ -51,6 +51,9 @@ public class GameController : MonoBehaviour
     public void Update()
     {
         missionSelectData.totalPlaySeconds += Time.unscaledDeltaTime;
+        // One timer runs through every level of a level rush.
+        if (state == InternalState.Level)
+            LevelRush.UpdateLevelRushTimerMicroseconds(LevelRush.GetCurrentLevelRushTimerMicroseconds() + (long)(Time.deltaTime * 1000000f));
     }
 
     // The planet's saved level rush progress, or null past the last planet.

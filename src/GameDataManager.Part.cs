@@ -63,6 +63,15 @@ public partial class GameDataManager
         saveData.cardShowcase?.Load(cardShowcase);
         saveData.hubVariables?.Load(hubVariables);
         saveData.relationships?.Load(relationships);
+        // The level rushes' unlocks and best times, in LevelRushType order (White to Mikey).
+        if (saveData.levelRushes != null && saveData.levelRushes.Length == 5 && GameData.instance != null)
+        {
+            GameData.instance.whiteRush = saveData.levelRushes[0];
+            GameData.instance.redRush = saveData.levelRushes[1];
+            GameData.instance.violetRush = saveData.levelRushes[2];
+            GameData.instance.yellowRush = saveData.levelRushes[3];
+            GameData.instance.mikeyRush = saveData.levelRushes[4];
+        }
     }
 
     // Writes the static stats dictionaries back into the save data before it is saved.
@@ -75,5 +84,8 @@ public partial class GameDataManager
         (saveData.cardShowcase ??= new SerializableDictionary<string, bool>()).Save(cardShowcase ?? new Dictionary<string, bool>());
         (saveData.hubVariables ??= new SerializableDictionary<string, int>()).Save(hubVariables ?? new Dictionary<string, int>());
         (saveData.relationships ??= new SerializableDictionary<string, RelationshipStats>()).Save(relationships ?? new Dictionary<string, RelationshipStats>());
+        GameData gameData = GameData.instance;
+        if (gameData != null)
+            saveData.levelRushes = new[] { gameData.whiteRush, gameData.redRush, gameData.violetRush, gameData.yellowRush, gameData.mikeyRush };
     }
 }

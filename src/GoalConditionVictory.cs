@@ -14,5 +14,7 @@ public static class GoalConditionVictory
             Game.Instance.winAction = null;
             win();
         }
+        if (LevelRush.IsLevelRush())
+            LevelRush.instance.OnLevelWon();
     }
 }

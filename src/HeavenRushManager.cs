@@ -9,6 +9,6 @@ public class HeavenRushManager
 
     public bool CurrentHeavenRushExists()
     {
-        return LevelRush.IsLevelRush() && LevelRush.IsHellRush();
+        return LevelRush.IsLevelRush() && !LevelRush.IsHellRush();
     }
 }

@@ -84,6 +84,26 @@ public partial class LevelRush
         }
     }
 
+    // A level of the running rush was won: past its last level the rush completes (keeping its time),
+    // otherwise its next level plays; a rush that advancing ended (no health left) stops here.
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void OnLevelWon()
+    {
+        AdvanceCurrentLevelRushMission();
+        if (!IsLevelRush())
+        {
+            return;
+        }
+        if (HasBeatenFinalLevelRushLevel())
+        {
+            OnLevelRushComplete();
+        }
+        else
+        {
+            PlayCurrentLevelRushMission();
+        }
+    }
+
     // True while a level of a rush is being played.
     [MethodImpl(MethodImplOptions.NoInlining)]
     public bool IsLevel()

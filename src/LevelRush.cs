@@ -62,7 +62,7 @@ public partial class LevelRush
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static bool IsHellRush()
     {
-        return m_currentLevelRush != null && m_currentLevelRush.heavenRush;
+        return m_currentLevelRush != null && !m_currentLevelRush.heavenRush;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

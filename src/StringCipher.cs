@@ -48,7 +48,7 @@ public static class StringCipher
 
     public static void Save(object data, string path)
     {
-        string json = JsonConvert.SerializeObject(data);
+        string json = JsonConvert.SerializeObject(data, new JsonSerializerSettings { ReferenceLoopHandling = ReferenceLoopHandling.Ignore });
 #if !STEAM_BUILD
         json = Encrypt(json, SaveDataEncryptionKey);
 #endif

@@ -1,0 +1,133 @@
+// Job "level rush": a rush started as the rush menu starts it plays its levels one after another on one timer;
+// completing the last keeps the best time in the rush's LevelRushData and saves it.
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class LevelRushTests : EngineTest
+{
+    readonly LevelData[] levels;
+
+    public LevelRushTests()
+    {
+        Resources.Load<GameData>("GameData/GameData");
+        LoadSave();
+        levels = GameData.instance.campaigns[0].missions[0].levels;
+        // The persistent controller with the rush level lists, as the boot scene would hold them.
+        EngineLoop.Build(() =>
+        {
+            GameObject controller = new GameObject("GameController");
+            controller.AddComponent<GameController>().gameData = GameData.instance;
+            MonkiCampaign campaign = controller.AddComponent<MonkiCampaign>();
+            campaign.whiteRush = levels;
+            Object.DontDestroyOnLoad(controller);
+        });
+        // Each level scene holds the player and the backlog it belongs to.
+        foreach (string scene in new[] { "Level1", "Level2", "Level3" })
+            SceneManager.RegisterSceneBuilder(scene, () =>
+            {
+                new GameObject("Player").AddComponent<PlayerLocation>();
+                new GameObject("Backlog").AddComponent<BacklogManager>().backlogID = "ARCHIVE";
+            });
+        EngineLoop.Frame();
+        LevelRush.ClearLevelRushStats();
+    }
+
+    static void LoadSave()
+    {
+        GameDataManager.m_initializedSaveData = false;
+        GameDataManager.saveData = null;
+        GameDataManager.LoadGame(() => { });
+    }
+
+    // Starts the rush as MenuScreenLevelRush.StartLevelRush does and plays its first level.
+    static void StartRush(bool heaven, bool shuffle)
+    {
+        LevelRush.instance.SetShuffle(shuffle);
+        LevelRush.instance.SetLevelRushType(LevelRush.LevelRushType.WhiteRush, heaven);
+        LevelRush.instance.StartRush();
+        LevelRush.PlayCurrentLevelRushMission();
+    }
+
+    // Plays each level for the given frames and wins it; returns the levels in the order they were played.
+    System.Collections.Generic.List<LevelData> PlayAll(int framesPerLevel)
+    {
+        var played = new System.Collections.Generic.List<LevelData>();
+        while (LevelRush.IsLevelRush())
+        {
+            EngineLoop.Frames(framesPerLevel);
+            played.Add(GameController.Instance.levelData);
+            Assert.Equal(GameController.Instance.levelData.levelScene.SceneName, SceneManager.GetActiveScene().name);
+            GoalConditionVictory.SimulateWinning();
+        }
+        return played;
+    }
+
+    [Fact]
+    public void ARushPlaysItsLevelsOnOneTimerAndSavesTheBestTime()
+    {
+        StartRush(heaven: false, shuffle: false);
+        Assert.True(LevelRush.IsHellRush());
+        Assert.Equal(levels, PlayAll(60));
+
+        long total = LevelRush.GetCompletedLevelRushStats().currentTimerMicroseconds;
+        Assert.InRange(total, 180 * 16666L, 183 * 16667L);
+        LevelRushData data = GameData.instance.whiteRush;
+        Assert.True(data.levelRushComplete);
+        Assert.Equal(-total, data.levelRushCompleytedTime);
+        Assert.Equal("ARCHIVE", data.filePosition.name);
+        Assert.Equal("C_MAINQUEST", data.backlogFilePosition.campaignName);
+        Assert.Equal("M_01", data.backlogFilePosition.levelName);
+
+        // The best time is read back after a restart.
+        EngineLoop.Reset();
+        Resources.Load<GameData>("GameData/GameData");
+        LoadSave();
+        Assert.Equal(-total, GameData.instance.whiteRush.levelRushCompleytedTime);
+    }
+
+    [Fact]
+    public void ASlowerRunKeepsTheBestTime()
+    {
+        StartRush(heaven: false, shuffle: false);
+        PlayAll(30);
+        long best = GameData.instance.whiteRush.levelRushCompleytedTime;
+
+        StartRush(heaven: false, shuffle: false);
+        PlayAll(60);
+        Assert.True(LevelRush.GetCompletedLevelRushStats().currentTimerMicroseconds > -best);
+        Assert.Equal(best, GameData.instance.whiteRush.levelRushCompleytedTime);
+    }
+
+    // Heaven mode has ten hits and one miracle less, and completing it unlocks the hell rush; hell mode has one hit.
+    [Fact]
+    public void HeavenAndHellRushesDifferInHealthMiraclesAndUnlock()
+    {
+        int miracles = MonkiCampaign.instance.numMiraclesPerMission;
+        StartRush(heaven: true, shuffle: false);
+        Assert.False(LevelRush.IsHellRush());
+        Assert.True(HeavenRushManager.Instance.CurrentHeavenRushExists());
+        Assert.Equal(10, LevelRush.GetHellRushHealth());
+        Assert.Equal(miracles - 1, LevelRush.MiraclesLeft());
+        PlayAll(10);
+        Assert.True(GameData.instance.whiteRush.unlockedHellRush);
+
+        StartRush(heaven: false, shuffle: false);
+        Assert.True(LevelRush.IsHellRush());
+        Assert.False(HeavenRushManager.Instance.CurrentHeavenRushExists());
+        Assert.Equal(1, LevelRush.GetHellRushHealth());
+        Assert.Equal(miracles, LevelRush.MiraclesLeft());
+    }
+
+    // A shuffled rush still plays every level once.
+    [Fact]
+    public void AShuffledRushPlaysEveryLevelOnce()
+    {
+        StartRush(heaven: false, shuffle: true);
+        Assert.True(LevelRush.GetShuffleMode());
+        var played = PlayAll(10);
+        Assert.Equal(levels.Length, played.Count);
+        foreach (LevelData level in levels)
+            Assert.Contains(level, played);
+    }
+}
