@@ -10,7 +10,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-public static class Boot
+public static partial class Boot
 {
     static readonly Assembly GameAssembly = typeof(SpringFloat).Assembly;
 
@@ -140,6 +140,7 @@ public static class Boot
         Set(music, "_selectableSpriteDisplay", Child<UISelectableSpriteDisplay>(music.transform, "Sprites"));
         music.OnSliderValueChanged = panel.panel.OnUpdateMusicVolumeSlider;
         panel.panel._musicVolumeSlider = music;
+        BuildOptionsPanels(options, panel.panel);
         var playerInput = eventSystem.AddComponent<UnityEngine.InputSystem.PlayerInput>();
         playerInput.defaultActionMap = "UI";
         playerInput.actions = new NWControls().asset;

@@ -192,10 +192,7 @@ public class OptionsMenuTabManager : MenuScreen
 	{
 		for (int num = _panels.Count - 1; num >= 0; num--)
 		{
-			if (num != _selectedPanelIndex)
-			{
-				_panels[num].panel.TryDeselect();
-			}
+			_panels[num].panel.TryDeselect();
 		}
 		_selectedPanelIndex++;
 		if (_selectedPanelIndex >= _panels.Count)
@@ -224,10 +221,7 @@ public class OptionsMenuTabManager : MenuScreen
 	{
 		for (int num = _panels.Count - 1; num >= 0; num--)
 		{
-			if (num != _selectedPanelIndex)
-			{
-				_panels[num].panel.TryDeselect();
-			}
+			_panels[num].panel.TryDeselect();
 		}
 		_selectedPanelIndex--;
 		if (_selectedPanelIndex < 0)

@@ -2,8 +2,9 @@
  * Drives a full-screen fader for the player camera by easing a global shader opacity over time.
  * Whenever the component is enabled, it also puts the camera into the first empty slot of the
  * shared Reflection.cams array. Callers run FadeRoutine as a coroutine; it caches the shader
- * property ID that SetFaderOpacity then writes through. Setup and LoadPrefs only set a one-time
- * flag, and the static helper calls LoadPrefs on every PlayerCamera, inactive ones included.
+ * property ID that SetFaderOpacity then writes through. Setup sets a one-time flag, LoadPrefs also
+ * takes the field of view from the prefs, and the static helper calls LoadPrefs on every PlayerCamera,
+ * inactive ones included.
  */
 using System.Collections;
 using UnityEngine;
@@ -155,6 +156,7 @@ public class PlayerCamera : MonoBehaviour
      public void LoadPrefs()
      {
           Setup();
+          SetPerspectiveFOV(GameDataManager.prefs.fieldOfView);
      }
 
      /// <summary>

@@ -18,8 +18,8 @@ public class UISelectableSpriteDisplay : MonoBehaviour
 
 	public void Init(Selectable selectable)
 	{
+		// The selection it has now is reported by the next Update.
 		_selectable = selectable;
-		RefreshNavigation();
 	}
 
 	public void SetSpriteStates(Action onSelect, Action onExit, Action onSubmit)

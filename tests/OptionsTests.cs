@@ -73,10 +73,62 @@ public class OptionsTests : EngineTest
         Assert.False(panels[1].panel.gameObject.activeSelf);
         options.OnRightTabButton();
         Assert.True(panels[0].panel.gameObject.activeSelf);
+        Assert.False(panels[2].panel.gameObject.activeSelf);
         options.OnLeftTabButton();
         Assert.True(panels[2].panel.gameObject.activeSelf);
         options.OnLeftTabButton();
         Assert.True(panels[0].panel.gameObject.activeSelf);
         Assert.False(panels[1].panel.gameObject.activeSelf);
+    }
+
+    // The Gameplay and Video panels spawn their columns from Resources/Options: the top control's tip
+    // shows, a slider, toggle and selector change the prefs, apply saves them and sets the player
+    // camera's field of view and the CRT effect, and the defaults come back (dirty) on RevertToDefault.
+    [Fact]
+    public void ThePanelsSpawnedFromTheirColumnsChangeApplyAndRevertToDefaults()
+    {
+        Boot.Start();
+        EngineLoop.RunUntil(() => Game.Instance.Initialized, 300);
+        EngineLoop.Frames(120);
+        PlayerCamera camera = null;
+        EngineLoop.Build(() =>
+        {
+            camera = new GameObject("PlayerCamera").AddComponent<PlayerCamera>();
+            camera.cam = camera.gameObject.AddComponent<Camera>();
+        });
+        MainMenu.Instance().OnPressButtonOptions();
+        EngineLoop.Frames(30);
+        OptionsMenuTabManager options = MainMenu.Instance()._screenOptions;
+        options.OnSelectPanel(0);
+        EngineLoop.Frames(2);
+        MenuScreenOptionsPanel gameplay = options.transform.Find("Gameplay").GetComponent<MenuScreenOptionsPanel>();
+        Assert.Equal("Field of View 90", gameplay._FovSlider.GetComponentInChildren<TMPro.TextMeshProUGUI>().text);
+        Assert.Equal("How wide the camera sees.", gameplay._TipWindow.textWindowDescription.textMeshProUGUI.text);
+
+        gameplay._FovSlider.OnSliderChanged(2);
+        Assert.Equal(70f, GameDataManager.prefs.fieldOfView);
+        Assert.True(options.GetIsDirty());
+        options.OnApplyChanges();
+        Assert.Equal(70f, camera.cam.fieldOfView);
+        string saved = StringCipher.Decrypt(File.ReadAllText(GameDataManager.GetPlayerSavePrefsPath()), StringCipher.SaveDataEncryptionKey);
+        Assert.Equal(70f, JsonConvert.DeserializeObject<PlayerSavePrefs>(saved).fieldOfView);
+
+        options.OnSelectPanel(2);
+        MenuScreenOptionsPanel video = options.transform.Find("Video").GetComponent<MenuScreenOptionsPanel>();
+        Assert.False(gameplay.gameObject.activeSelf);
+        video._crtEffectToggle.Value = true;
+        video._frameCapSelector.OnRightButtonPressed();
+        Assert.Equal(144, GameDataManager.prefs.frameRateCap);
+        options.OnApplyChanges();
+        Assert.True(video._crtEffect._crtOn);
+        video._crtEffectToggle.Value = false;
+        options.OnApplyChanges();
+        Assert.False(video._crtEffect._crtOn);
+
+        gameplay.RevertToDefault();
+        video.RevertToDefault();
+        Assert.Equal(90f, GameDataManager.prefs.fieldOfView);
+        Assert.Equal(60, GameDataManager.prefs.frameRateCap);
+        Assert.True(gameplay.IsDirty);
     }
 }
