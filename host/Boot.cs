@@ -144,6 +144,7 @@ public static partial class Boot
         var playerInput = eventSystem.AddComponent<UnityEngine.InputSystem.PlayerInput>();
         playerInput.defaultActionMap = "UI";
         playerInput.actions = new NWControls().asset;
+        BuildRebindScreen(menu, playerInput);
 
         Transform title = menu._screenTitle.transform;
         Localized(Child<TMPro.TextMeshProUGUI>(title, "Heading"), "MENU_MAIN").text = "MAIN MENU";

@@ -27,6 +27,15 @@ public partial class GameDataManager
         controlType = type;
     }
 
+    // The player's rebinds (the overrides the control mapper saved in the prefs) on the scene's input actions.
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static void ApplyControlOverrides()
+    {
+        UnityEngine.InputSystem.PlayerInput input = InputManagerHelpers.PlayerInput;
+        if (input != null && input.actions != null)
+            UnityEngine.InputSystem.InputActionRebindingExtensions.LoadBindingOverridesFromJson(input.actions, prefs.controlOverrideJson ?? "");
+    }
+
     // The prefs keep no accessibility option yet, so the accessible-text switch
     // (UpdateManager.AccessibilityText) keeps the value the options screen gave it.
     [MethodImpl(MethodImplOptions.NoInlining)]

@@ -594,6 +594,7 @@ public partial class GameDataManager
         prefs.shadowQuality = prefs.b_originalVersion == false && originalFile == false ? Mathf.Max(0, prefs.shadowQuality) : 2;
         prefs.b_originalVersion = true;
         m_initializedPrefs = true;
+        ApplyControlOverrides();
 
         callback();
     }

@@ -505,7 +505,10 @@ public class MenuScreenOptionsPanel : MonoBehaviour
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public void OpenOptionsKeyMapper() {}
+    public void OpenOptionsKeyMapper()
+    {
+        MainMenu.Instance().SetState(MainMenu.State.OptionsRebind);
+    }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void ApplyCRTEffect(bool enabled)

@@ -11,14 +11,27 @@ public class MenuScreenOptionsRebind : MenuScreen
     public void Start() {}
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public override void OnSetVisible(bool animate) {}
+    public override void OnSetVisible(bool animate)
+    {
+        ControlMapper.Open();
+    }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public override void OnSetInvisible(bool animate) {}
+    public override void OnSetInvisible(bool animate)
+    {
+        OnScreenClosed();
+    }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public void OnScreenClosed() {}
+    public void OnScreenClosed()
+    {
+        if (ControlMapper.IsOpen)
+            ControlMapper.Close();
+    }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public void ApplyChanges() {}
+    public void ApplyChanges()
+    {
+        ControlMapper.ApplyChanges();
+    }
 }

@@ -58,6 +58,14 @@ public class TorvaBexLocalizedText:MonoBehaviour, TorvaBexLocalizedTextObject_In
 		TorvaBexLocalizedTextLord.i.AddText(this);
 	}
 
+	// A label with a key shows its text in the current language each time it is shown (code that writes
+	// its own text through SetString/SetQuantity writes it again after).
+	public void OnEnable ()
+	{
+		if (!string.IsNullOrEmpty(localizationKey))
+			Localize();
+	}
+
 	public void OnDestroy ()
 	{
 		TorvaBexLocalizedTextLord.i.RemoveText(this);
