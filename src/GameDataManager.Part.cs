@@ -36,6 +36,18 @@ public partial class GameDataManager
             UnityEngine.InputSystem.InputActionRebindingExtensions.LoadBindingOverridesFromJson(input.actions, prefs.controlOverrideJson ?? "");
     }
 
+    // The language chosen in the options (kept in the prefs) on the localization lord and every label.
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static void ApplyLanguagePrefs()
+    {
+        if (string.IsNullOrEmpty(prefs.language))
+            return;
+        TorvaBexLocalizedTextLord lord = TorvaBexLocalizedTextLord.i;
+        lord.currentLanguage = prefs.language;
+        lord.langIndex = lord.GetLangIndex(lord.currentLanguage);
+        lord.OnLanguageSet();
+    }
+
     // The prefs keep no accessibility option yet, so the accessible-text switch
     // (UpdateManager.AccessibilityText) keeps the value the options screen gave it.
     [MethodImpl(MethodImplOptions.NoInlining)]

@@ -595,6 +595,7 @@ public partial class GameDataManager
         prefs.b_originalVersion = true;
         m_initializedPrefs = true;
         ApplyControlOverrides();
+        ApplyLanguagePrefs();
 
         callback();
     }

@@ -377,6 +377,11 @@ public class MenuScreenOptionsPanel : MonoBehaviour
         lord.currentLanguage = _possibleLanguages[_languageSelector.GetCurrentSelectionIndex()];
         lord.langIndex = lord.GetLangIndex(lord.currentLanguage);
         lord.OnLanguageSet();
+        // Kept in the prefs (saved on apply); the sliders show their values again under the new titles.
+        GameDataManager.prefs.language = lord.currentLanguage;
+        TrySetDirty();
+        foreach (SliderUIPrefab slider in GetComponentsInChildren<SliderUIPrefab>(true))
+            slider.UpdateText();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -457,6 +462,8 @@ public class MenuScreenOptionsPanel : MonoBehaviour
         // Shows the prefs on the controls without marking the panel dirty.
         _setupPhase = true;
         ShowValues(GameDataManager.prefs);
+        if (_languageSelector != null)
+            _languageSelector.SetSelectionIndex(Mathf.Max(0, Array.IndexOf(_possibleLanguages, TorvaBexLocalizedTextLord.i.currentLanguage)));
         _setupPhase = false;
     }
 

@@ -48,6 +48,9 @@ public class PlayerSavePrefs {
 
     public string controlOverrideJson;
 
+    // The language chosen in the options (a TorvaBexLocalizedTextLord language name); empty keeps the default.
+    public string language;
+
     public bool lockOnEnabled;
 
     public bool b_originalVersion;

@@ -24,35 +24,41 @@ public class LanguageTests : EngineTest
         return label;
     }
 
+    // Through the start: the options panel's selector picks Portuguese, every shown label follows (the
+    // slider keeps its value), apply keeps the language in prefs.dat and the next start comes up in it.
     [Fact]
-    public void ChoosingALanguageInTheOptionsRelabelsTheScreen()
+    public void ChoosingALanguageInTheOptionsRelabelsTheScreenAndTheNextStartKeepsIt()
     {
-        MenuScreenOptionsPanel panel = null;
-        StringListSelectorPrefab selector = null;
-        TorvaBexLocalizedText heading = null, selection = null;
-        EngineLoop.Build(() =>
-        {
-            heading = Label<TorvaBexLocalizedText>("MENU_MAIN");
-            panel = new GameObject("Panel").AddComponent<MenuScreenOptionsPanel>();
-            panel._possibleLanguages = new[] { TorvaBexLocalizedTextLord.ENGLISH, TorvaBexLocalizedTextLord.PORTUGUESE };
-            selector = new GameObject("Language").AddComponent<StringListSelectorPrefab>();
-            selection = Label<TorvaBexLocalizedText>("LANG_ENGLISH");
-            Set(selector, "_selectionText", selection);
-            Set(selector, "_selectableSpriteDisplay", new GameObject("Sprites").AddComponent<UISelectableSpriteDisplay>());
-            Set(selector, "_localisationKey", "Option_Language");
-            selector.SetStrings(new List<string> { "LANG_ENGLISH", "LANG_PORTUGUESE" }, true);
-            selector._onUpdateCurrentSelectedString = panel.OnUpdateLanguageSelector;
-            panel._languageSelector = selector;
-        });
-        EngineLoop.Frame();
-
-        selector.SetSelectionIndex(1);
+        MenuScreenOptionsPanel panel = OpenLanguagePanel();
+        TextMeshProUGUI heading = MainMenu.Instance()._screenTitle.transform.Find("Heading").GetComponent<TextMeshProUGUI>();
+        panel._languageSelector.SetSelectionIndex(1);
         Assert.Equal(TorvaBexLocalizedTextLord.PORTUGUESE, TorvaBexLocalizedTextLord.i.currentLanguage);
-        Assert.Equal("MENU PRINCIPAL", heading.textMeshProUGUI.text);
-        Assert.Equal("Português", selection.textMeshProUGUI.text);
+        Assert.Equal("MENU PRINCIPAL", heading.text);
+        Assert.Equal("Português", panel._languageSelector.transform.Find("Selection").GetComponent<TextMeshProUGUI>().text);
+        Assert.Equal("Volume da Música 1", panel._musicVolumeSlider.GetComponentInChildren<TextMeshProUGUI>().text);
+        Assert.True(panel.IsDirty);
+        MainMenu.Instance()._screenOptions.OnApplyChanges();
 
-        selector.SetSelectionIndex(0);
-        Assert.Equal("MAIN MENU", heading.textMeshProUGUI.text);
+        EngineLoop.Reset();
+        ResetGameStatics();
+        TorvaBexLocalizedTextLord.i = new TorvaBexLocalizedTextLord();
+        panel = OpenLanguagePanel();
+        Assert.Equal("MENU PRINCIPAL", MainMenu.Instance()._screenTitle.transform.Find("Heading").GetComponent<TextMeshProUGUI>().text);
+        Assert.Equal(1, panel._languageSelector.GetCurrentSelectionIndex());
+        panel._languageSelector.SetSelectionIndex(0);
+        Assert.Equal("Music Volume 1", panel._musicVolumeSlider.GetComponentInChildren<TextMeshProUGUI>().text);
+    }
+
+    static MenuScreenOptionsPanel OpenLanguagePanel()
+    {
+        Boot.Start();
+        EngineLoop.RunUntil(() => Game.Instance.Initialized, 300);
+        EngineLoop.Frames(120);
+        MainMenu.Instance().OnPressButtonOptions();
+        EngineLoop.Frames(30);
+        UnityEngine.InputSystem.InputDriver.Tap("e");
+        EngineLoop.Frames(2);
+        return MainMenu.Instance()._screenOptions.transform.Find("Panel").GetComponent<MenuScreenOptionsPanel>();
     }
 
     [Fact]
