@@ -61,10 +61,15 @@ public static partial class Boot
             panel._possibleFrameCaps = new List<int> { 30, 60, 144 };
             panels.Insert(index, new OptionsMenuTabManager.OptionsMenuPanel { panel = panel });
         }
+        // The footer's revert-to-defaults button (the pause and start actions click it): each panel's defaults.
+        MenuButtonHolder revert = Child<MenuButtonHolder>(Child<CanvasGroup>(options.transform, "Footer").transform, "RevertToDefaults");
+        revert.ShouldBeInteractable = true;
+        Set(options, "_revertToDefaultsButton", revert);
         foreach (OptionsMenuTabManager.OptionsMenuPanel p in panels)
         {
             p.panel._TipWindow = tips;
             p.panel._crtEffect = crt;
+            revert.onClickEvent.AddListener(p.panel.RevertToDefault);
         }
     }
 

@@ -83,7 +83,8 @@ public class OptionsTests : EngineTest
 
     // The Gameplay and Video panels spawn their columns from Resources/Options: the top control's tip
     // shows, a slider, toggle and selector change the prefs, apply saves them and sets the player
-    // camera's field of view and the CRT effect, and the defaults come back (dirty) on RevertToDefault.
+    // camera's field of view and the CRT effect, and the pause key's revert-to-defaults button puts the
+    // defaults back (dirty).
     [Fact]
     public void ThePanelsSpawnedFromTheirColumnsChangeApplyAndRevertToDefaults()
     {
@@ -125,8 +126,8 @@ public class OptionsTests : EngineTest
         options.OnApplyChanges();
         Assert.False(video._crtEffect._crtOn);
 
-        gameplay.RevertToDefault();
-        video.RevertToDefault();
+        InputDriver.Tap("escape");
+        EngineLoop.Frames(2);
         Assert.Equal(90f, GameDataManager.prefs.fieldOfView);
         Assert.Equal(60, GameDataManager.prefs.frameRateCap);
         Assert.True(gameplay.IsDirty);
