@@ -10,7 +10,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-public static class Boot
+public static partial class Boot
 {
     static readonly Assembly GameAssembly = typeof(SpringFloat).Assembly;
 
@@ -64,6 +64,7 @@ public static class Boot
                 if (gameData != null) game.SetGameData(gameData, game._dialogueData);
                 if (gameData != null && menu != null) BuildCampaignButtons(menu._screenCampaign, gameData);
             }
+            BuildPlayLevel(game, menu);
         });
     }
 

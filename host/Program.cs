@@ -81,10 +81,15 @@ public static class Program
         if (target == null) { Console.WriteLine($"click: no live {typeName}"); return; }
         string[] args = parts.Skip(1).ToArray();
         MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance)
-            .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == args.Length);
+            .Where(m => m.Name == methodName && m.GetParameters().Length >= args.Length
+                && m.GetParameters().Skip(args.Length).All(p => p.IsOptional))
+            // An overload whose arguments are plain values before one that looks up a live object.
+            .OrderBy(m => m.GetParameters().Take(args.Length).Count(p => typeof(UnityEngine.Object).IsAssignableFrom(p.ParameterType)))
+            .ThenBy(m => m.GetParameters().Length).FirstOrDefault();
         if (method == null) { Console.WriteLine($"click: {typeName} has no public {methodName} taking {args.Length} argument(s)"); return; }
         ParameterInfo[] ps = method.GetParameters();
-        object[] values = new object[args.Length];
+        // Parameters left out take their defaults, as the scene's button passes none for them.
+        object[] values = ps.Select(p => p.IsOptional ? p.DefaultValue : null).ToArray();
         for (int i = 0; i < args.Length; i++)
             values[i] = Convert(args[i], ps[i].ParameterType);
         try { method.Invoke(target, values); }

@@ -2,24 +2,30 @@
  * Times a level run in real time: started when the level starts, stopped (cancelled) when the
  * results show, read in nanoseconds, and formatted as minutes:seconds.milliseconds.
  */
-using System.Diagnostics;
 using UnityEngine;
 
 public class DebugTimer : MonoBehaviour
 {
     public static DebugTimer Instance;
-    readonly Stopwatch _levelRun = new Stopwatch();
+    // The engine's realtime clock (seconds) when the run started, and the seconds it ran until stopped.
+    double _levelRunStart = -1.0;
+    double _levelRunStopped;
 
     public void Awake()
     {
         Instance = this;
     }
 
-    public void StartLevelRun() => _levelRun.Restart();
+    public void StartLevelRun() => _levelRunStart = Time.realtimeSinceStartupAsDouble;
 
-    public void StopLevelRunCancel() => _levelRun.Stop();
+    public void StopLevelRunCancel()
+    {
+        if (_levelRunStart >= 0.0) _levelRunStopped = Time.realtimeSinceStartupAsDouble - _levelRunStart;
+        _levelRunStart = -1.0;
+    }
 
-    public ulong GetLevelRunTimerDurationNanoseconds() => (ulong)(_levelRun.Elapsed.Ticks * 100);
+    public ulong GetLevelRunTimerDurationNanoseconds() =>
+        (ulong)((_levelRunStart >= 0.0 ? Time.realtimeSinceStartupAsDouble - _levelRunStart : _levelRunStopped) * 1e9);
 
     public static string GetFormattedTimeString(ulong nanoseconds, string prefix)
     {

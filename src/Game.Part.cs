@@ -179,4 +179,51 @@ public partial class Game
     {
         if (State.TryPopState(out DialogueMemento memento)) HubRestoreStateFromPlaythrough(memento, true);
     }
+    // The level is set up and its run starts: its timer (the results read it) and its win.
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void StartLevelRun()
+    {
+        HelperMethods.START_LEVEL();
+        winAction = CompleteLevel;
+    }
+
+    // The level is won: the run's time against the level's medal times (ace, gold, silver; slower
+    // still earns bronze), the best time and medal kept in its stats and saved, and the results shown.
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void CompleteLevel()
+    {
+        LevelData level = _currentLevel;
+        if (level == null) return;
+        long time = GetCurrentLevelTimerMicroseconds();
+        float seconds = time / 1000000f;
+        int medal = seconds <= level.timeAce ? (int)Medals.Ace : seconds <= level.timeGold ? (int)Medals.Gold : seconds <= level.timeSilver ? (int)Medals.Silver : (int)Medals.Bronze;
+        // Missed the next medal by less than the near-miss time.
+        float next = medal == (int)Medals.Gold ? level.timeAce : medal == (int)Medals.Silver ? level.timeGold : medal == (int)Medals.Bronze ? level.timeSilver : 0f;
+        bool nearMiss = next > 0f && (seconds - next) * 100f <= GAME_MEDAL_NEARMISS_CENTISECONDS;
+
+        LevelStats stats = level.stats ?? (level.stats = new LevelStats());
+        int previousMedal = stats._medalAchieved;
+        stats._timeLastMicroseconds = time;
+        stats._newBest = stats._timeBestMicroseconds <= 0 || time < stats._timeBestMicroseconds;
+        if (stats._newBest) stats._timeBestMicroseconds = time;
+        stats._medalAchieved = Math.Max(previousMedal, medal);
+        stats._lastPlaythrough = _currentPlaythrough;
+        _currentPlaythrough = new LevelPlaythrough();
+        if (GameDataManager.levelStats != null) GameDataManager.levelStats[level.levelID] = stats;
+        GameDataManager.SaveLevelStats();
+        GameDataManager.SaveGame();
+        Debug.Log("Game :: level " + level.levelID + " complete in " + GetTimerFormatted(time) + ", medal " + (Medals)medal + (stats._newBest ? " (new best)" : ""));
+
+        MainMenu menu = MainMenu.Instance();
+        MenuScreenResults results = menu != null ? menu._screenResults as MenuScreenResults : null;
+        if (results == null) return;
+        if (GameController.Instance != null) GameController.Instance.levelData = level;
+        // The level's mentor starts at the first rank until one is recorded.
+        if (!level.mentorDictionary.ContainsKey(level.currentMentor)) level.mentorDictionary[level.currentMentor] = new LevelData.MentorInfo { mentorLevel = 1 };
+        results.SetMedal(medal, 0, stats._insightXp, 0, 0, previousMedal, nearMiss);
+        results.SetMode(GetIsCurrentLevelStandalone() ? MenuScreenResults.Mode.WonStandaloneLevel : MenuScreenResults.Mode.WonStoryLevel);
+        menu.SetState(MainMenu.State.Results);
+        results.leaderboardsAndLevelInfoRef.levelInfoRef.SetLevel(level, false, stats._newBest, false);
+        results._levelCompleteRoutine = results.StartCoroutine(results.LevelCompleteRoutine());
+    }
 }

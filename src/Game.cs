@@ -586,6 +586,7 @@ public partial class Game : Singleton<Game>
         _currentPlaythrough.Reset();
         _gameConsole.SetVisible(!GameData.ROLLING);
         _levelSetup = true;
+        StartLevelRun();
         if(!isFirstLevel && newLevel.subtitle == "")
         {
             UIController cont = Hub.UIController as UIController;
@@ -598,7 +599,7 @@ public partial class Game : Singleton<Game>
         Global.Hub.UpdatePlaylistAttributes(false);
 
         // Enqueue the dialogue playlist, if the loaded level has one...
-        if(_currentLevel.externalPlaylist.hasInitialized)
+        if(_currentLevel.externalPlaylist.hasInitialized && _currentLevel.externalPlaylist.data.Count > 0)
         {
             while(!_currentLevel.externalPlaylist.notClearableByRunner)
             {

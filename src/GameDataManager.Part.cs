@@ -63,6 +63,9 @@ public partial class GameDataManager
         saveData.cardShowcase?.Load(cardShowcase);
         saveData.hubVariables?.Load(hubVariables);
         saveData.relationships?.Load(relationships);
+        // Each level's saved stats (best time, medal) back on its level.
+        foreach (LevelData level in GameData.AllLevels())
+            if (levelStats.TryGetValue(level.levelID, out LevelStats saved)) level.stats = saved;
         // The level rushes' unlocks and best times, in LevelRushType order (White to Mikey).
         if (saveData.levelRushes != null && saveData.levelRushes.Length == 5 && GameData.instance != null)
         {

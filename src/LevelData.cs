@@ -345,6 +345,7 @@ public class LevelData : ScriptableObject
 
 	public int nextLevel;
 
+	[NonSerialized]
 	public LevelRushData levelRushData;
 
 	public List<GameObject> miscGameplayObjects = new List<GameObject>();

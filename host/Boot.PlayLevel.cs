@@ -1,0 +1,47 @@
+// The scenes a level is played through, as their scene files would hold them: the hub of the menu
+// scene (MenuHolder) that Game's level setup steers, each shipped level's scene (Level1..Level3: the
+// level, a player start and a win trigger), the Enemies scene, and the menu's results screen with
+// the level panel it shows and the run timer it reads.
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static partial class Boot
+{
+    static void BuildPlayLevel(Game game, MainMenu menu)
+    {
+        SceneManager.RegisterSceneBuilder(Game.MENU_SCENE_NAME, () =>
+        {
+            var hub = new GameObject("Hub").AddComponent<Global.Hub>();
+            hub.UIController = Child<UIController>(hub.transform, "UIController");
+            hub.m_playerStart = Child<Transform>(hub.transform, "PlayerStart");
+            hub._handSlideController.whiteboard.whiteboardAnimator = Child<Animator>(hub.transform, "Whiteboard");
+        });
+        SceneManager.RegisterSceneBuilder(Game.ENEMIES_SCENE_NAME, () => { });
+        if (game != null && game._gameData != null)
+            foreach (LevelData level in GameData.AllLevels().Where(l => l.levelScene != null))
+                SceneManager.RegisterSceneBuilder(level.levelScene.SceneName, BuildLevelScene);
+        new GameObject("DebugTimer").AddComponent<DebugTimer>();
+        if (menu == null) return;
+
+        // MainMenu's results screen, with the parts its level-complete routine reaches.
+        MenuScreenResults results = Child<MenuScreenResults>(menu.transform, "screenResults");
+        Wire(results, 3);
+        menu._screenResults = results;
+        // The level-complete animation waits paused until the screen plays it.
+        results._levelCompleteAnimator.speed = 0f;
+        Child<LeaderboardsAndLevelInfo_ListEntry>(results.leaderboardsAndLevelInfoRef.transform, "ListEntry");
+        results.gameObject.SetActive(false);
+    }
+
+    /// <summary>A level's scene: the level itself, where the player starts, and the trigger that wins it.</summary>
+    static void BuildLevelScene()
+    {
+        new GameObject("Level").AddComponent<Scene>();
+        new GameObject("PlayerStart").transform.position = Vector3.zero;
+        var win = new GameObject("PlayerWinTrigger");
+        win.transform.position = new Vector3(0f, 0f, 20f);
+        win.AddComponent<BoxCollider>().isTrigger = true;
+        win.AddComponent<PlayerWinTrigger>();
+    }
+}

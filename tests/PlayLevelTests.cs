@@ -1,0 +1,85 @@
+// Job "play a level": Game.PlayLevel by id sets the level up (its scene loads, the timer runs); the
+// debug win (F2, the F_Custom_2 button) completes it: the medal against the level's times, the best
+// time and medal kept and saved, and the results screen shows them.
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.InputSystem;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class PlayLevelTests : EngineTest
+{
+    public PlayLevelTests() => BootToTitle();
+
+    static void BootToTitle()
+    {
+        Boot.Start();
+        EngineLoop.RunUntil(() => Game.Instance.Initialized, 300);
+        EngineLoop.Frames(30);
+    }
+
+    // The win comes on the frame after the timer is set: one frame (1/60 s) later.
+    const long OneFrame = 17000;
+
+    static LevelData Level1 => GameData.TryGetLevelData("LVL_level_1");
+
+    // Plays the level for the given seconds of its timer, then wins it with the debug key.
+    static void PlayAndWin(float seconds)
+    {
+        Game.Instance.PlayLevel("LVL_level_1", true);
+        Assert.True(EngineLoop.RunUntil(() => Game.Instance.winAction != null, 600));
+        Assert.True(SceneManager.GetSceneByName("Level1").isLoaded);
+        Game.Instance._currentPlaythrough.OverrideLevelTimerMicroseconds((long)(seconds * 1000000));
+        InputDriver.Press("F2");
+        EngineLoop.Frame();
+        InputDriver.Release("F2");
+        EngineLoop.Frames(60);
+    }
+
+    [Fact]
+    public void AWinShowsTheResultsAndTheBestTimeIsSavedAcrossARestart()
+    {
+        Game.Instance.PlayLevel("LVL_level_1", true);
+        EngineLoop.Frames(120);
+        Assert.True(Game.Instance._currentPlaythrough.timer > 0f);
+        PlayAndWin(25.5f);
+
+        MainMenu menu = MainMenu.Instance();
+        var results = (MenuScreenResults)menu._screenResults;
+        Assert.Equal(MainMenu.State.Results, menu.GetCurrentState());
+        Assert.True(results.gameObject.activeInHierarchy);
+        Assert.StartsWith("Level: ", results._resultsScreenLevelTime.text);
+        Assert.Equal((int)Medals.Gold, results._medalEarned);
+        Assert.Equal("00:00:25", results.leaderboardsAndLevelInfoRef.levelInfoRef._levelBestTime.text);
+        long best = Level1.stats._timeBestMicroseconds;
+        Assert.InRange(best, 25500000L, 25500000L + OneFrame);
+
+        EngineLoop.Reset();
+        ResetGameStatics();
+        BootToTitle();
+        Assert.Equal(best, Level1.stats._timeBestMicroseconds);
+        Assert.Equal((int)Medals.Gold, Level1.stats._medalAchieved);
+    }
+
+    // Ace, gold and silver by the level's times, bronze past them; a slower run keeps the best time and medal.
+    [Theory]
+    [InlineData(19f, Medals.Ace)]
+    [InlineData(44f, Medals.Silver)]
+    [InlineData(60f, Medals.Bronze)]
+    public void TheMedalFollowsTheLevelsTimesAndASlowerRunKeepsTheBest(float seconds, Medals medal)
+    {
+        PlayAndWin(seconds);
+        Assert.Equal((int)medal, Level1.stats._medalAchieved);
+        PlayAndWin(seconds + 100f);
+        Assert.Equal((int)medal, Level1.stats._medalAchieved);
+        Assert.InRange(Level1.stats._timeBestMicroseconds, (long)(seconds * 1000000), (long)(seconds * 1000000) + OneFrame);
+        Assert.InRange(Level1.stats._timeLastMicroseconds, (long)((seconds + 100f) * 1000000), (long)((seconds + 100f) * 1000000) + OneFrame);
+    }
+
+    // A level id in no campaign is looked up among the internal missions, which hold none: the lookup throws.
+    [Fact]
+    public void AnUnknownLevelIdThrows()
+    {
+        Assert.Throws<KeyNotFoundException>(() => Game.Instance.PlayLevel("LVL_nowhere", true));
+    }
+}
