@@ -141,6 +141,7 @@ public static partial class Boot
         Set(music, "_selectableSpriteDisplay", Child<UISelectableSpriteDisplay>(music.transform, "Sprites"));
         music.OnSliderValueChanged = panel.panel.OnUpdateMusicVolumeSlider;
         panel.panel._musicVolumeSlider = music;
+        BuildOptionsPanels(options, panel.panel);
         var playerInput = eventSystem.AddComponent<UnityEngine.InputSystem.PlayerInput>();
         playerInput.defaultActionMap = "UI";
         playerInput.actions = new NWControls().asset;
