@@ -52,6 +52,38 @@ public class CardPickup : MonoBehaviour
         return pickup;
     }
 
+    public void Start()
+    {
+        if (_currentCard == null)
+            _currentCard = defaultCard;
+        _pickupAble = true;
+        _initialized = true;
+    }
+
+    public void Update()
+    {
+        if (autoPickup && _pickupAble && RM.mechController != null)
+            Collect(RM.mechController);
+    }
+
+    /// <summary>The player walking in picks the card up.</summary>
+    public void OnTriggerEnter(Collider other)
+    {
+        MechController mech = other.GetComponentInParent<MechController>();
+        if (mech != null && _pickupAble)
+            Collect(mech);
+    }
+
+    /// <summary>Gives the card to the player, runs the collect action and removes the pickup.</summary>
+    public void Collect(MechController mech)
+    {
+        _pickupAble = false;
+        mech.OnPickupCard(_currentCard);
+        if (_onPickupCollected != null)
+            _onPickupCollected();
+        Destroy();
+    }
+
     /// <summary>Removes the pickup from the world.</summary>
     public void Destroy()
     {

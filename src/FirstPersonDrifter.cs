@@ -26,22 +26,48 @@ public class FirstPersonDrifter : MonoBehaviour
     public Vector3 _velocity;
     public Vector3 _forces;
 
+    public float speed = 8f;
+    public float jumpSpeed = 6f;
+    public bool grounded;
+    public NWControls _controls;
+
     public Vector3 velocity
     {
         get { return rb ? rb.velocity : _velocity; }
         set { if (rb) rb.velocity = value; else _velocity = value; }
     }
 
+    public void Awake()
+    {
+        _controls = new NWControls();
+        _controls.Gameplay.Enable();
+    }
+
+    /// <summary>
+    /// The Move input walks the body along its own facing on the ground; Jump leaves the ground.
+    /// Forces are added on top, gravity pulls, and the player's mode follows being grounded or
+    /// airborne.
+    /// </summary>
     public void FixedUpdate()
     {
         float dt = Time.fixedDeltaTime;
         Vector3 v = velocity + _forces;
         _forces = Vector3.zero;
+        if (grounded && _controls != null)
+        {
+            Vector2 move = _controls.Gameplay.Move.ReadValue<Vector2>();
+            Vector3 walk = transform.right * move.x + transform.forward * move.y;
+            v.x = walk.x * speed;
+            v.z = walk.z * speed;
+            if (_controls.Gameplay.Jump.IsPressed())
+                v.y = jumpSpeed;
+        }
         v.y += gravity * dt;
         if (controller)
         {
             controller.Move(v * dt);
-            if (controller.isGrounded && v.y < 0f)
+            grounded = controller.isGrounded;
+            if (grounded && v.y < 0f)
                 v.y = 0f;
         }
         else
@@ -49,6 +75,10 @@ public class FirstPersonDrifter : MonoBehaviour
             transform.position += v * dt;
         }
         velocity = v;
+
+        MechController mech = GetComponent<MechController>();
+        if (mech != null && (mech.currentMode == PlayerMode.HUMAN_GROUNDED || mech.currentMode == PlayerMode.HUMAN_AIRBORNE))
+            mech.currentMode = grounded ? PlayerMode.HUMAN_GROUNDED : PlayerMode.HUMAN_AIRBORNE;
     }
 
     public void AddForce(Vector3 force)

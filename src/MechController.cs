@@ -224,6 +224,10 @@ public class MechController : MonoBehaviour
         if (this.resurrectionPortal == null)
             Debug.LogWarning("Resurrection Portal not initialized", gameObject);
         
+        RM.mechController = this;
+        RM.drifter = drifter;
+        _sphereCastHits = new RaycastHit[16];
+        telefragHits = new RaycastHit[16];
         SetMode(PlayerMode.MECH_GROUNDED);
         _isAlive = true;
         ForceSetup();
@@ -675,6 +679,15 @@ public class MechController : MonoBehaviour
         // Fire the current card while the fire button is held
         if (playerCamera.mouseButtons[PlayerMouseButton.LEFT].IsPressed() && !_waitToStopFiring && !_isWeaponReloading && !_levelStartLevelStartWaitToStopFiring)
             FireCard(0);
+
+        // Releasing the alt fire button discards the current card for its ability, and the next is drawn
+        if (playerCamera.mouseButtons[PlayerMouseButton.RIGHT].wasReleasedThisFrame && deck.GetHandCount() > 0 && UseDiscardAbility(0))
+        {
+            discardAction();
+            discardAction = null;
+            deck.DrawCard();
+            SetPlayerCards();
+        }
     }
 
     #region Boost
@@ -795,6 +808,27 @@ public class MechController : MonoBehaviour
                 break;
             case PlayerCardData.DiscardAbility.Fireball:
                 DoFireballAbility();
+                break;
+            case PlayerCardData.DiscardAbility.Stomp:
+                DoStompAbility();
+                break;
+            case PlayerCardData.DiscardAbility.Area:
+                DoAreaDamage(_stompRadius);
+                break;
+            case PlayerCardData.DiscardAbility.Backfire:
+                DoBackfireAbility();
+                break;
+            case PlayerCardData.DiscardAbility.Zipline:
+                DoZiplineAbility();
+                break;
+            case PlayerCardData.DiscardAbility.Telefrag:
+                DoTelefragAbility();
+                break;
+            case PlayerCardData.DiscardAbility.Pierce:
+                DoPierceAbility();
+                break;
+            case PlayerCardData.DiscardAbility.MomentumDash:
+                StartCoroutine(MomentumDashRoutine());
                 break;
         }
     }
@@ -1257,7 +1291,64 @@ public class MechController : MonoBehaviour
     }
 
     public void DoFireballAbility() {
-        
+        _fireballMode = true;
+        if (fireballParticles != null)
+            fireballParticles.Play();
+        StartCoroutine(FireballAbilityRoutine());
+    }
+
+    // Flies along the view for the fireball's time (or until the fire button is released), then keeps the end velocity
+    public IEnumerator FireballAbilityRoutine() {
+        StartFireball();
+        while (fireballTime > 0) {
+            Vector3 v = playerCamera.transform.forward * abilityFireballSpeed;
+            v.y *= v.y > 0 ? abilityFireballVelocityYMultiplier.y : abilityFireballVelocityYMultiplier.x;
+            drifter.velocity = v;
+            yield return null;
+        }
+        _fireballMode = false;
+        drifter.velocity = playerCamera.transform.forward * abilityFireballEndVelocity;
+    }
+
+    // Pulls the player to the zipline point ahead when there is a valid one
+    public void DoZiplineAbility() {
+        ZiplinePoint point = GetZiplinePoint();
+        if (!point.hasValidPoint)
+            return;
+        drifter.ResetForces();
+        drifter.velocity = Vector3.zero;
+        drifter.SetPosition(point.point);
+    }
+
+    // Swaps into the targeted enemy's place, killing it
+    public void DoTelefragAbility() {
+        TelefragTarget target = GetTelefragTarget();
+        if (target.damageable == null)
+            return;
+        target.damageable.OnTelefragStart();
+        drifter.Teleport(target.damageable.transform.position, transform.rotation);
+        target.damageable.OnTelefragEnd();
+        target.damageable.TriggerExplode();
+    }
+
+    // Fires the current card once through every damageable on its line
+    public void DoPierceAbility() {
+        bool multiple = allowSwipeToHitMultipleDamageables;
+        allowSwipeToHitMultipleDamageables = true;
+        shotTimer = 0;
+        FireCard(deck.GetCardInHand(0));
+        allowSwipeToHitMultipleDamageables = multiple;
+    }
+
+    // Dashes along the view for the dash time, keeping the end velocity after
+    public IEnumerator MomentumDashRoutine() {
+        float time = abilityDashTime;
+        while (time > 0) {
+            time -= CustomTime.deltaTime;
+            drifter.velocity = playerCamera.transform.forward * abilityDashSpeed;
+            yield return null;
+        }
+        drifter.velocity = playerCamera.transform.forward * abilityDashEndVelocity;
     }
 
     #region Animation Ability Triggers

@@ -23,6 +23,7 @@ public static class PhysicsUtils
     {
         Vector3 delta = to - from;
         RaycastHit hit;
-        return Physics.Raycast(from, delta.normalized, out hit, delta.magnitude, layerMask);
+        // Something between the two points: what lies at the end point itself does not block
+        return Physics.Raycast(from, delta.normalized, out hit, delta.magnitude - 0.01f, layerMask);
     }
 }

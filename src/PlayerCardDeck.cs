@@ -242,14 +242,17 @@ public class PlayerCardDeck
     }
 
     /// <summary>
-    /// Equips a new card with a full clip; the card it replaces goes to the discard pile.
+    /// Adds a picked up card to the hand (a duplicate adds its ammo to the one held) and makes it
+    /// the current card, in hand slot 0.
     /// </summary>
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void EquipCard(PlayerCardData data)
     {
-        if (equippedCard != null)
-            discardPile.Add(equippedCard);
-        equippedCard = data != null ? new PlayerCard(data, data.clipSize, false) : null;
+        if (data == null)
+            return;
+        equippedCard = AddCard(data, -1)._playerCard;
+        currentHand.Remove(equippedCard);
+        currentHand.Insert(0, equippedCard);
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -6,5 +6,9 @@ public class PlayerDieTrigger : MonoBehaviour {
 
   [MethodImpl(MethodImplOptions.NoInlining)]
   public void OnTriggerEnter(Collider other) {
+    // The player falling in dies
+    MechController mech = other.GetComponentInParent<MechController>();
+    if (mech != null && mech.GetIsAlive())
+      mech.Die(restartImmediately);
   }
 }

@@ -1,0 +1,202 @@
+// Jobs "fight with cards" and "move": a small level as its scene would hold it (the player with its
+// controller, camera and card parts on a floor, an enemy ahead, a card pickup, triggers); frames run
+// with the inputs pressed.
+using UnityEngine;
+using UnityEngine.InputSystem;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class PlayerInLevelTests : EngineTest
+{
+    MechController mech;
+    BaseDamageable enemy;
+
+    static PlayerCardData Card(PlayerCardData.DiscardAbility ability)
+    {
+        PlayerCardData card = Object.Instantiate(Resources.Load<PlayerCardData>("Cards/CARD_PISTOL"));
+        card.discardAbility = ability;
+        return card;
+    }
+
+    // The player stands on the floor at the origin (or floats at a height with no floor and no
+    // gravity), facing the enemy 10 ahead.
+    void BuildLevel(PlayerCardData card, float height = 0, System.Action extra = null)
+    {
+        EngineLoop.Build(() =>
+        {
+            StartingDeck starting = new GameObject("StartingDeck").AddComponent<StartingDeck>();
+            starting.cardDatasToGive = new[] { card, card, card, card };
+            starting.defaultCardData = card;
+            new GameObject("SfxPool").AddComponent<SfxPoolManager>();
+            new GameObject("CombatNotifications").AddComponent<CombatNotifications>();
+            new GameObject("GameplayController").AddComponent<GameplayController>();
+
+            GameObject player = new GameObject("Player");
+            player.transform.position = new Vector3(0, 1 + height, 0);
+            mech = player.AddComponent<MechController>();
+            mech.drifter = player.AddComponent<FirstPersonDrifter>();
+            mech.drifter.controller = player.AddComponent<CharacterController>();
+            mech.drifter.rb = player.AddComponent<Rigidbody>();
+            mech.playerCamera = new GameObject("PlayerCamera").AddComponent<PlayerCamera>();
+            mech.playerCamera.transform.SetParent(player.transform, false);
+            mech.muzzleFlashController = player.AddComponent<MuzzleFlashController>();
+            mech.weaponLayerMask = mech._stompLayerMask = ~0;
+            mech.telefragLayerMask = 1 << 9;
+            mech.forcefieldLayerMask = 69;
+            mech.abilityKickbackVelocity = 20;
+            mech._stompDamage = 30;
+            mech._stompRadius = 2;
+            mech.maxHumanHealth = mech.currentHumanHealth = 3;
+            if (height > 0)
+                mech.drifter.defaultGravity = 0;
+            else
+                new GameObject("Floor").AddComponent<BoxCollider>().size = new Vector3(100, 1, 100);
+
+            GameObject e = new GameObject("Enemy");
+            e.transform.position = new Vector3(0, 1, 10);
+            e.layer = 9;
+            e.AddComponent<BoxCollider>();
+            enemy = e.AddComponent<BaseDamageable>();
+            enemy.maxHealth = 100;
+            if (extra != null) extra();
+        });
+        GameObject.Find("Floor")?.transform.SetPositionAndRotation(new Vector3(0, -0.5f, 0), Quaternion.identity);
+        EngineLoop.Frames(120);
+    }
+
+    void AltFire()
+    {
+        InputDriver.Press("<Mouse>/rightButton");
+        EngineLoop.Frame();
+        InputDriver.Release("<Mouse>/rightButton");
+        EngineLoop.Frame();
+    }
+
+    [Fact]
+    public void KickbackPushesThePlayerBackAndUsesUpTheCard()
+    {
+        BuildLevel(Card(PlayerCardData.DiscardAbility.Kickback), 2);
+        PlayerCard first = mech.deck.GetCardInHand(0);
+        AltFire();
+        EngineLoop.Frame();
+        Assert.True(mech.drifter.velocity.z < -15);
+        Assert.DoesNotContain(first, mech.deck.currentHand);
+        Assert.DoesNotContain(first, mech.deck.discardPile);
+        Assert.Equal(3, mech.deck.GetHandCount());
+    }
+
+    [Fact]
+    public void StompDamagesWhatIsUnderTheAirbornePlayer()
+    {
+        BuildLevel(Card(PlayerCardData.DiscardAbility.Stomp), 2, () =>
+        {
+            GameObject below = new GameObject("Below");
+            below.AddComponent<BoxCollider>();
+            below.transform.position = new Vector3(0, 1, 0);
+            below.AddComponent<BaseDamageable>().maxHealth = 100;
+        });
+        Assert.Equal(PlayerMode.HUMAN_AIRBORNE, mech.currentMode);
+        AltFire();
+        Assert.Equal(70, GameObject.Find("Below").GetComponent<BaseDamageable>().currentHealth);
+        Assert.Equal(100, enemy.currentHealth);
+    }
+
+    [Fact]
+    public void StompOnTheGroundDoesNothing()
+    {
+        BuildLevel(Card(PlayerCardData.DiscardAbility.Stomp));
+        Assert.Equal(PlayerMode.HUMAN_GROUNDED, mech.currentMode);
+        AltFire();
+        Assert.Equal(0, mech._stompAfterglowTimer);
+    }
+
+    [Fact]
+    public void TelefragSwapsIntoTheEnemyAndKillsIt()
+    {
+        BuildLevel(Card(PlayerCardData.DiscardAbility.Telefrag));
+        AltFire();
+        Assert.True(enemy == null);
+        Assert.Equal(10, mech.transform.position.z, 1);
+    }
+
+    [Fact]
+    public void WalkingIntoACardPickupAddsItsCardAsTheCurrentOne()
+    {
+        PlayerCardData shotgun = Resources.Load<PlayerCardData>("Cards/CARD_SHOTGUN");
+        BuildLevel(Card(PlayerCardData.DiscardAbility.None), 0, () =>
+        {
+            GameObject p = new GameObject("Pickup");
+            p.transform.position = new Vector3(0, 1, 3);
+            p.AddComponent<CapsuleCollider>().isTrigger = true;
+            p.AddComponent<CardPickup>().defaultCard = shotgun;
+        });
+        InputDriver.Press("<Keyboard>/w");
+        EngineLoop.Frames(40);
+        InputDriver.Release("<Keyboard>/w");
+        EngineLoop.Frame();
+
+        Assert.True(mech.transform.position.z > 2);
+        Assert.True(GameObject.Find("Pickup") == null);
+        Assert.Equal(4, mech.deck.GetHandCount());
+        Assert.Same(shotgun, mech.deck.GetCardInHand(0).data);
+        Assert.Equal(shotgun.clipSize, mech.deck.GetCardInHand(0).currentAmmo);
+    }
+
+    // The level restarts: the scene loads again and the player of the old one is gone.
+    string Restarted()
+    {
+        string loaded = null;
+        SceneManager.sceneLoaded += (scene, mode) => loaded = scene.name;
+        EngineLoop.Frames(60);
+        Assert.True(mech == null);
+        return loaded;
+    }
+
+    [Fact]
+    public void BeingHitLowersHealthThenInvincibilityKeepsOffTheNextHit()
+    {
+        BuildLevel(Card(PlayerCardData.DiscardAbility.None));
+        mech.invincibilityTime = 1;
+        mech.OnHit(1, enemy.transform.position);
+        mech.OnHit(1, enemy.transform.position);
+        Assert.Equal(2, mech.currentHumanHealth);
+        EngineLoop.Frames(70);
+        mech.OnHit(1, enemy.transform.position);
+        Assert.Equal(1, mech.currentHumanHealth);
+    }
+
+    [Fact]
+    public void AtZeroHealthInTheAirThePlayerDiesAndTheLevelRestarts()
+    {
+        BuildLevel(Card(PlayerCardData.DiscardAbility.None), 2);
+        mech.OnHit(3, enemy.transform.position);
+        Assert.Equal("Main", Restarted());
+    }
+
+    // On the ground the human's death hands over to the mech (the code's Die): a mech with no
+    // health left is knocked out.
+    [Fact]
+    public void AtZeroHealthOnTheGroundTheMechTakesOverOrIsKnockedOut()
+    {
+        BuildLevel(Card(PlayerCardData.DiscardAbility.None), 0, () => new GameObject("Knockout").AddComponent<OnAd1mKnockout>());
+        mech.OnHit(3, enemy.transform.position);
+        Assert.Equal(PlayerMode.MECH_GROUNDED, mech.currentMode);
+        Assert.Equal(1, OnAd1mKnockout.i.activations);
+        Assert.True(mech != null);
+    }
+
+    [Fact]
+    public void FallingIntoADieTriggerRestartsTheLevel()
+    {
+        BuildLevel(Card(PlayerCardData.DiscardAbility.None), 2, () =>
+        {
+            GameObject pit = new GameObject("Pit");
+            pit.transform.position = new Vector3(0, 0, 0);
+            pit.AddComponent<BoxCollider>().isTrigger = true;
+            pit.AddComponent<PlayerDieTrigger>();
+        });
+        Assert.True(mech.transform.position.y > 2.5f);
+        mech.drifter.gravity = -14;
+        Assert.Equal("Main", Restarted());
+    }
+}
