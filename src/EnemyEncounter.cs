@@ -29,6 +29,7 @@ public partial class EnemyEncounter : MonoBehaviour
 	public void Start() {
 		StageEnvironment.instance._enemyEncounter = this;
 		Setup();
+		StartCoroutine(WaveRoutine());
 	}
 
 	public void Setup() {
@@ -236,6 +237,8 @@ public partial class EnemyEncounter : MonoBehaviour
 		{
 			SpawnWave(_waveIndex + 1);
 		});
+
+		yield return WaveClearRoutine(waves[_waveIndex]);
 	}
 
 	public IEnumerator WaveRoutine()
