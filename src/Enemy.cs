@@ -467,6 +467,9 @@ public partial class Enemy : BaseDamageable, GameplayAudioManager.IGameplayAudio
 	public virtual void OnSetAttacking()
 	{
 		stateTimer = attackLengthValue;
+
+		//the weapon starts its attack
+		if (_currentWeapon) _currentWeapon.ActionStart(EnemyWeapon.State.Attacking);
 	}
 
 	public virtual void OnSetReloading()
@@ -723,6 +726,10 @@ public partial class Enemy : BaseDamageable, GameplayAudioManager.IGameplayAudio
 				{
 					_currentWeapon.ResumeAction();
 				}
+
+				//a target seen within the alert distance alerts us
+				if (attackTarget == null) attackTarget = SearchForTarget();
+				if (attackTarget != null && Vector3.Distance(transform.position, attackTarget.position) <= alertDist) SetState(State.Alerted);
 				break;
 
 			case State.Alerted:

@@ -138,12 +138,10 @@ public partial class EnemyWeapon
         DOVirtual.DelayedCall(delay, StopAttack);
     }
 
+    /// <summary>The weapon is ready again: a reload under way is over. It starts no attack.</summary>
     public void ResumeAction()
     {
-        if (!_isAttacking && Time.time >= _attackCooldownUntil)
-        {
-            StartAttack();
-        }
+        _reloading = false;
     }
 
     /// <summary>Starts the action of the state: attacking attacks, reloading reloads.</summary>
@@ -151,7 +149,10 @@ public partial class EnemyWeapon
     {
         if (state == State.Attacking)
         {
-            StartAttack();
+            if (Time.time >= _attackCooldownUntil)
+            {
+                StartAttack();
+            }
         }
         else if (state == State.Reloading)
         {

@@ -96,10 +96,12 @@ public partial class EnemyWeapon : MonoBehaviour, IManagedFixedUpdateBehaviour
 
     public virtual void OnEnable()
     {
+        if (UpdateManager.Instance != null) UpdateManager.SubscribeToFixedUpdate( this );
     }
 
     public virtual void OnDisable()
     {
+        if (UpdateManager.Instance != null) UpdateManager.UnsubscribeFromFixedUpdate( this );
     }
 
     public void OnFixedUpdate( float fixedDeltaTime )

@@ -1,6 +1,6 @@
 /*
  * Keeps the list of every live damageable (registered on enable, removed on disable), has the
- * update manager drive their OnUpdate while registered, and spawns the card pickups that
+ * update manager drive their OnUpdate (and the fixed step of those that have one) while registered, and spawns the card pickups that
  * damageables drop.
  */
 using System.Collections.Generic;
@@ -20,6 +20,10 @@ namespace DarkMatter
                 if (UpdateManager.Instance != null)
                 {
                     UpdateManager.SubscribeToUpdate(damageable);
+                    if (damageable is IManagedFixedUpdateBehaviour fixedStep)
+                    {
+                        UpdateManager.SubscribeToFixedUpdate(fixedStep);
+                    }
                 }
             }
         }
@@ -29,6 +33,10 @@ namespace DarkMatter
             if (Damageables.Remove(damageable) && UpdateManager.Instance != null)
             {
                 UpdateManager.UnsubscribeFromUpdate(damageable);
+                if (damageable is IManagedFixedUpdateBehaviour fixedStep)
+                {
+                    UpdateManager.UnsubscribeFromFixedUpdate(fixedStep);
+                }
             }
         }
 

@@ -1,7 +1,7 @@
 /*
  * The space enemies target in: the tracked objects they can aim at, the best one for an enemy at
- * a position (the nearest it can see, looking from the enemy raised by its hide offset), and line
- * of sight between two points.
+ * a position (the nearest it can see, looking from the enemy raised by its hide offset: only the
+ * target's own colliders may stand in the way), and line of sight between two points.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -32,6 +32,12 @@ public class KnitSpace : MonoBehaviour
     public static bool HasLOS(Vector3 from, Vector3 to, LayerMask mask)
     {
         return !Physics.Linecast(from, to, out RaycastHit _, mask);
+    }
+
+    /// <summary>Whether nothing but the tracked object itself stands between the eye and it.</summary>
+    public static bool SeesTracked(Vector3 eye, Transform tracked)
+    {
+        return !Physics.Linecast(eye, tracked.position, out RaycastHit hit, Physics.DefaultRaycastLayers) || hit.collider.transform.IsChildOf(tracked);
     }
 
     public void Register(KnitSpaceTrackedObject tracked)
@@ -72,7 +78,7 @@ public class KnitSpace : MonoBehaviour
             }
             Vector3 pos = tracked.transform.position;
             float dist = Vector3.Distance(eye, pos);
-            if (dist < bestDist && HasLOS(eye, pos, Physics.DefaultRaycastLayers))
+            if (dist < bestDist && SeesTracked(eye, tracked.transform))
             {
                 bestDist = dist;
                 best = new TargetPosition { targetObject = tracked.transform, position = pos };

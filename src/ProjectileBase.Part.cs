@@ -1,6 +1,6 @@
 /*
  * The rest of ProjectileBase: whether it flies below the damage height (then it is free to fall),
- * and the crystals it drops when a sibling's hit destroys it.
+ * its lifetime running each frame, and the crystals it drops when a sibling's hit destroys it.
  */
 using System.Collections.Generic;
 using DarkMatter;
@@ -19,6 +19,13 @@ public partial class ProjectileBase
     {
         get { return transform.forward; }
         set { transform.forward = value; }
+    }
+
+    /// <summary>Each frame the projectile's lifetime runs (UpdateTime); at its end it dies.</summary>
+    public override void OnUpdate(float deltaTime)
+    {
+        base.OnUpdate(deltaTime);
+        UpdateTime(deltaTime);
     }
 
     public void OnProjectileDamagedByDestroyed(List<EnemyCrystalManager.DropData> crystals)

@@ -692,6 +692,8 @@ public partial class ProjectileBase : BaseDamageable, IManagedFixedUpdateBehavio
     }
 
     public virtual void OnProjectileHit(ProjectileHit hit) {
+        OnExplode(hit);
+        OnBulletHit(hit);
     }
 
     public virtual void OnBulletHit (ProjectileHit hit) {

@@ -29,7 +29,7 @@ public class ProjectileWeapon : EnemyWeapon
 
 	public override void WeaponStart()
 	{
-		if (_currentProjectiles == null)
+		if (_currentProjectiles == null || _currentProjectiles.Length == 0)
 		{
 			_currentProjectiles = new ProjectileBase[60]
 			{
@@ -200,6 +200,7 @@ public class ProjectileWeapon : EnemyWeapon
 		var p2 = t.GetComponent<ProjectileBase>();
 		p2.position = position;
 		p2.forward = forward;
+		p2.OnSpawn(position, forward);
 		return t.GetComponent<ProjectileBase>();
     }
 

@@ -1,0 +1,121 @@
+// Job "enemies": a gunner spawned by the encounter idles until it sees the player within its alert
+// distance, turns to it, attacks with its ProjectileWeapon, and the explosive projectile that
+// reaches the player hurts it by the explosion's falloff.
+using UnityEngine;
+using Xunit;
+
+public class EnemyAttackTests : EngineTest
+{
+    const int PlayerLayer = 8;
+    Player player;
+    EnemyEncounter encounter;
+
+    // The level as its scene holds it: the update manager, the player (tracked by the enemies' knit space, on its own
+    // layer), the level's projector with the explosive shot, the manager with the gunner prefab
+    // (a ProjectileWeapon held in its head, one shot a burst) and an encounter of one gunner.
+    void BuildLevel(Vector3 playerAt, float alertDist)
+    {
+        LayerMask.SetLayerName(PlayerLayer, "Player");
+        Resources.RegisterPrefab("Test/Shot", () =>
+        {
+            var go = new GameObject("Shot");
+            var shot = go.AddComponent<ProjectileBase>();
+            shot._c = go.AddComponent<SphereCollider>();
+            shot._r = go.AddComponent<Rigidbody>();
+            shot._hitType = ProjectileBase.HitType.Explosion;
+            shot._damageTarget = shot._initialDamageTarget = ProjectileBase.DamageTarget.Player;
+            shot._velocity = new Vector3(0, 0, 20);
+            shot._lifetime = 2f;
+            shot._collisionLayerMask = 1 << PlayerLayer;
+            shot._explosionLayerMask = 1 << PlayerLayer;
+            shot._explosionDamage = 30;
+            shot._explosionRadius = 10;
+            shot._collisionRadiusWorld = 0.5f;
+            return go;
+        });
+        Resources.RegisterPrefab("Test/Gunner", () =>
+        {
+            var go = new GameObject("Gunner");
+            var enemy = go.AddComponent<Enemy>();
+            enemy._collider = go.AddComponent<BoxCollider>();
+            enemy._colliderThing = go.AddComponent<EnemyColliders>();
+            enemy.maxHealth = 5;
+            enemy.alertDist = alertDist;
+            enemy.loseTargetDist = 30;
+            enemy.head = new GameObject("Head").transform;
+            enemy.head.SetParent(go.transform, false);
+            var gun = new GameObject("Gun").AddComponent<ProjectileWeapon>();
+            gun.transform.SetParent(enemy.head, false);
+            gun.transform.localPosition = new Vector3(0, 0, 1);
+            gun.weaponHolder = gun.gameObject;
+            gun.reloadSpot = null;
+            gun.targetRot = Quaternion.identity;
+            gun.fireData.pattern = ProjectileFireData.Pattern.Burst;
+            gun.fireData.spread = new[] { Vector2.zero };
+            gun.fireData.fireFrequency = 1f;
+            gun.fireData.timeToFireAll = 0.1f;
+            enemy.weapons.Add(gun);
+            return go;
+        });
+        ProjectilePoolIndex.current.projectors = new[] { Resources.Load<GameObject>("Test/Shot") };
+        var gunner = Resources.Load<GameObject>("Test/Gunner");
+        Singleton<UpdateManager>.applicationIsQuitting = false;
+        EngineLoop.Build(() =>
+        {
+            new GameObject("UpdateManager").AddComponent<UpdateManager>();
+            var body = new GameObject("Player");
+            body.tag = "Player";
+            body.layer = PlayerLayer;
+            body.transform.position = playerAt;
+            body.AddComponent<CapsuleCollider>();
+            player = body.AddComponent<Player>();
+            body.AddComponent<KnitSpaceTrackedObject>();
+            new GameObject("PlayerInput").AddComponent<PlayerInput>().player = body.AddComponent<PlayerCharacter>();
+
+            new GameObject("EnemyManager").AddComponent<EnemyManager>().jock = gunner;
+            encounter = new GameObject("Encounter").AddComponent<EnemyEncounter>();
+            var wave = new GameObject("Wave A").AddComponent<EnemyWave>();
+            wave.transform.SetParent(encounter.transform);
+            var spawner = new GameObject("Spawner").AddComponent<EnemySpawner>();
+            spawner.transform.SetParent(wave.transform);
+            spawner.validTypes = new[] { Enemy.Type.Jock };
+            wave._enemySpawner.Add(spawner);
+            encounter.waves.Add(wave);
+            new GameObject("Stage").AddComponent<StageManager>();
+        });
+        EngineLoop.Frames(140); // the wave spawns after 2.25 s
+    }
+
+    static Enemy Gunner() => Object.FindObjectOfType<Enemy>();
+
+    [Fact]
+    public void TheGunnerSeesThePlayerAttacksAndItsShotHurtsThePlayer()
+    {
+        BuildLevel(new Vector3(6, 0, 8), 12f);
+        Enemy gunner = Gunner();
+        Assert.Equal(Enemy.State.Alerted, gunner.currentState);
+        Assert.Equal(player.transform, gunner.attackTarget);
+        Assert.Equal(100f, player.health);
+
+        EngineLoop.Frames(90); // the alerted delay (1.5 s): the head has turned to the player, the gun fires
+        var shot = Object.FindObjectOfType<ProjectileBase>();
+        Assert.NotNull(shot);
+        Assert.True(Vector3.Angle(shot.Velocity, player.transform.position - shot._initialPosition) < 1f);
+        // The blast comes from where the shot left the gun, 9 units from the player: 30 * (1 - 9/10).
+        Assert.Equal(9f, Vector3.Distance(shot._initialPosition, player.transform.position), 2);
+        EngineLoop.Frames(30);
+        Assert.Equal(100f - 3, player.health);
+        Assert.True(shot._freezeMovement);
+    }
+
+    // A player beyond the alert distance leaves the gunner idle; nothing is fired.
+    [Fact]
+    public void APlayerOutOfAlertRangeIsNotAttacked()
+    {
+        BuildLevel(new Vector3(0, 0, 20), 12f);
+        EngineLoop.Frames(200);
+        Assert.Equal(Enemy.State.Idle, Gunner().currentState);
+        Assert.Null(Object.FindObjectOfType<ProjectileBase>());
+        Assert.Equal(100f, player.health);
+    }
+}
