@@ -10,7 +10,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-public static class Boot
+public static partial class Boot
 {
     static readonly Assembly GameAssembly = typeof(SpringFloat).Assembly;
 
@@ -63,6 +63,7 @@ public static class Boot
                 GameData gameData = Resources.Load<GameData>("GameData/GameData");
                 if (gameData != null) game.SetGameData(gameData, game._dialogueData);
                 if (gameData != null && menu != null) BuildCampaignButtons(menu._screenCampaign, gameData);
+                if (gameData != null && menu != null) BuildLevelRush(menu, gameData);
             }
         });
     }

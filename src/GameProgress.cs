@@ -78,9 +78,10 @@ public class GameProgress : MonoBehaviour
         return gameStatus.levelStatus.ContainsValue(STATUS_UNLOCKED);
     }
 
+    // A rush's button shows once the rush is unlocked and revealed (the rush screen reveals the unlocked ones when shown).
     public bool IsHeavenRushRevealed(LevelRush.LevelRushType rushType)
     {
-        return _forceRevealHeavenRush || gameStatus.revealedRushes.Contains(rushType);
+        return LevelRush.IsLevelRushUnlocked(rushType) && (_forceRevealHeavenRush || gameStatus.revealedRushes.Contains(rushType));
     }
 
     public void ForceRevealHeavenRush()

@@ -1,6 +1,6 @@
 /*
  * The instance side of LevelRush, as the menus and leaderboards use it: the rush chosen in the menu
- * (type, heaven mode, shuffle, start time) is started or restarted through the static API above,
+ * (type, heaven mode, shuffle, start time) is started (its first level plays) or restarted through the static API above,
  * and the running rush's time, deaths and penalties are read back for scoring.
  */
 using System.Runtime.CompilerServices;
@@ -59,13 +59,13 @@ public partial class LevelRush
         calculatedCurrentIntegerTimeMS = 0;
         accumulatedPenaltyTime = 0;
         currentLevelRushDeaths = 0;
+        PlayCurrentLevelRushMission();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void RestartRush()
     {
         StartRush();
-        PlayCurrentLevelRushMission();
     }
 
     // Keeps the finished rush's score as the best one of its kind when it beats it.

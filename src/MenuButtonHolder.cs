@@ -151,7 +151,8 @@ public class MenuButtonHolder : MonoBehaviour
 
     public void Awake()
     {
-        _stateTracker = GetComponent<StateTracker>();
+        // StateTracker is a state machine behaviour, not a component on the button: the button keeps its own.
+        _stateTracker = ScriptableObject.CreateInstance<StateTracker>();
         isSelected = false;
 
         if (missionRef)

@@ -46,7 +46,6 @@ public class LevelRushTests : EngineTest
         LevelRush.instance.SetShuffle(shuffle);
         LevelRush.instance.SetLevelRushType(LevelRush.LevelRushType.WhiteRush, heaven);
         LevelRush.instance.StartRush();
-        LevelRush.PlayCurrentLevelRushMission();
     }
 
     // Plays each level for the given frames and wins it; returns the levels in the order they were played.

@@ -1,0 +1,54 @@
+// The level rush part of the boot and menu scenes: the campaign's rush level lists (MonkiCampaign),
+// the progress and menu managers the rush screen calls, and the rush screen's children: one button
+// and image per rush, the info text, the leaderboard panel it slides in and out.
+using System.Linq;
+using UnityEngine;
+
+public static partial class Boot
+{
+    static readonly (LevelRush.LevelRushType type, string field, string label)[] RushButtons =
+    {
+        (LevelRush.LevelRushType.RedRush, "red", "Red Rush"), (LevelRush.LevelRushType.YellowRush, "yellow", "Yellow Rush"),
+        (LevelRush.LevelRushType.VioletRush, "violet", "Violet Rush"), (LevelRush.LevelRushType.WhiteRush, "heaven", "White Rush"),
+        (LevelRush.LevelRushType.MikeyRush, "mikey", "Mikey Rush"),
+    };
+
+    /// <summary>Builds the rush parts of the boot scene; called inside Start's Build.</summary>
+    static void BuildLevelRush(MainMenu menu, GameData gameData)
+    {
+        // The scene's rush level lists: the white rush holds every level, the red the first two, violet and yellow one each.
+        MonkiCampaign campaign = Object.FindObjectOfType<MonkiCampaign>() ?? new GameObject("MonkiCampaign").AddComponent<MonkiCampaign>();
+        LevelData[] levels = gameData.campaigns.SelectMany(c => c.missions).SelectMany(m => m.levels).ToArray();
+        campaign.whiteRush = levels;
+        campaign.redRush = levels.Take(2).ToArray();
+        campaign.violetRush = levels.Skip(1).Take(1).ToArray();
+        campaign.yellowRush = levels.Skip(2).Take(1).ToArray();
+        if (Object.FindObjectOfType<GameProgress>() == null) new GameObject("GameProgress").AddComponent<GameProgress>();
+        if (Object.FindObjectOfType<MenuManager>() == null) new GameObject("MenuManager").AddComponent<MenuManager>();
+        MenuScreenLevelRush screen = menu._screenLevelRush;
+        Transform t = screen.transform;
+        // The scene keeps the rush screen's object off until the menu shows it.
+        screen.gameObject.SetActive(false);
+        screen.leaderboardsRef = Child<LeaderboardsAndLevelInfo>(t, "Leaderboards");
+        screen.infoText = Localized(Child<TMPro.TextMeshProUGUI>(screen.infoHolder, "InfoText"), "").GetComponent<TorvaBexLocalizedText>();
+        screen.titleText = Localized(Child<TMPro.TextMeshProUGUI>(t, "Title"), "MENU_LEVEL_RUSH").GetComponent<TorvaBexLocalizedText>();
+        screen.titleText.textMeshProUGUI.text = "Level Rush";
+        screen.m_levelRushImages = RushButtons.Select(r =>
+        {
+            MenuButtonHolder button = Child<MenuButtonHolder>(t, r.label);
+            button.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(() => screen.OnSelectRush(r.type));
+            button.buttonTextRef = Localized(Child<TMPro.TextMeshProUGUI>(button.transform, "Text"), r.label);
+            button.buttonTextRef.text = r.label;
+            button.localizedText = button.buttonTextRef.GetComponent<TorvaBexLocalizedText>();
+            Set(screen, r.field + "Button", button);
+            var image = new MenuScreenLevelRush.LevelRushImage
+            {
+                image = Child<UnityEngine.UI.Image>(t, r.field + "Image"), outPos = Child<RectTransform>(t, r.field + "Out"),
+                inPos = Child<RectTransform>(t, r.field + "In"), selectedPos = Child<RectTransform>(t, r.field + "Selected"),
+                button = button, rushType = r.type,
+            };
+            Set(screen, r.field + "Image", image.image);
+            return image;
+        }).ToArray();
+    }
+}

@@ -1,0 +1,51 @@
+// Job "level rush" from the start: the title's Level Rush button opens the rush screen, which lists the
+// unlocked rushes; choosing one shows its text and starting it plays its first level.
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class LevelRushMenuTests : EngineTest
+{
+    static MenuScreenLevelRush OpenRushScreen()
+    {
+        Boot.Start();
+        EngineLoop.RunUntil(() => Game.Instance.Initialized, 300);
+        EngineLoop.Frames(60);
+        MainMenu.Instance().OnPressButtonLevelRush();
+        EngineLoop.Frames(30);
+        return MainMenu.Instance()._screenLevelRush;
+    }
+
+    static string[] Listed(MenuScreenLevelRush screen) =>
+        screen.m_levelRushImages.Where(i => i.button.gameObject.activeInHierarchy).Select(i => i.button.buttonTextRef.text).ToArray();
+
+    [Fact]
+    public void TheRushScreenListsTheUnlockedRushAndStartsIt()
+    {
+        MenuScreenLevelRush screen = OpenRushScreen();
+        Assert.Equal(new[] { "Red Rush" }, Listed(screen));
+
+        screen.OnSelectRush(LevelRush.LevelRushType.RedRush);
+        Assert.Equal("Red's levels in a row on one timer. One hit ends the rush.", screen.infoText.textMeshProUGUI.text);
+
+        screen.StartLevelRush();
+        EngineLoop.Frames(2);
+        Assert.Equal(LevelRush.LevelRushType.RedRush, LevelRush.GetCurrentLevelRushType());
+        Assert.True(LevelRush.IsHellRush());
+        Assert.Equal("Level1", SceneManager.GetActiveScene().name);
+    }
+
+    // A rush unlocked later (as the code unlocks one) is listed the next time the screen shows.
+    [Fact]
+    public void AnUnlockedRushIsListedOnTheNextVisit()
+    {
+        MenuScreenLevelRush screen = OpenRushScreen();
+        LevelRush.UnlockLevelRush(LevelRush.LevelRushType.WhiteRush);
+        MainMenu.Instance().OnPressBackButton();
+        EngineLoop.Frames(30);
+        MainMenu.Instance().OnPressButtonLevelRush();
+        EngineLoop.Frames(30);
+        Assert.Equal(new[] { "Red Rush", "White Rush" }, Listed(screen));
+    }
+}
