@@ -8,9 +8,9 @@ public static partial class Boot
 {
     static readonly (LevelRush.LevelRushType type, string field, string label)[] RushButtons =
     {
-        (LevelRush.LevelRushType.RedRush, "red", "Red Rush"), (LevelRush.LevelRushType.YellowRush, "yellow", "Yellow Rush"),
-        (LevelRush.LevelRushType.VioletRush, "violet", "Violet Rush"), (LevelRush.LevelRushType.WhiteRush, "heaven", "White Rush"),
-        (LevelRush.LevelRushType.MikeyRush, "mikey", "Mikey Rush"),
+        (LevelRush.LevelRushType.RedRush, "red", "RED"), (LevelRush.LevelRushType.YellowRush, "yellow", "YELLOW"),
+        (LevelRush.LevelRushType.VioletRush, "violet", "VIOLET"), (LevelRush.LevelRushType.WhiteRush, "heaven", "WHITE"),
+        (LevelRush.LevelRushType.MikeyRush, "mikey", "MIKEY"),
     };
 
     /// <summary>Builds the rush parts of the boot scene; called inside Start's Build.</summary>
@@ -25,6 +25,12 @@ public static partial class Boot
         campaign.yellowRush = levels.Skip(2).Take(1).ToArray();
         if (Object.FindObjectOfType<GameProgress>() == null) new GameObject("GameProgress").AddComponent<GameProgress>();
         if (Object.FindObjectOfType<MenuManager>() == null) new GameObject("MenuManager").AddComponent<MenuManager>();
+        // The rush complete screen's rush name and its "cleared" banner.
+        MenuScreenLevelRushComplete complete = menu._screenLevelRushComplete;
+        complete._rushName = Localized(Child<TMPro.TextMeshProUGUI>(complete.transform, "RushName"), "").GetComponent<TorvaBexLocalizedText>();
+        complete._rushName.transform.SetAsFirstSibling();
+        Child<TMPro.TextMeshProUGUI>(complete.clearedText.transform, "Text").text = "CLEARED";
+
         MenuScreenLevelRush screen = menu._screenLevelRush;
         Transform t = screen.transform;
         // The scene keeps the rush screen's object off until the menu shows it.
@@ -37,8 +43,8 @@ public static partial class Boot
         {
             MenuButtonHolder button = Child<MenuButtonHolder>(t, r.label);
             button.gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(() => screen.OnSelectRush(r.type));
-            button.buttonTextRef = Localized(Child<TMPro.TextMeshProUGUI>(button.transform, "Text"), r.label);
-            button.buttonTextRef.text = r.label;
+            button.buttonTextRef = Localized(Child<TMPro.TextMeshProUGUI>(button.transform, "Text"), "Interface/RUSH_NAME_" + r.label);
+            button.buttonTextRef.text = r.label[0] + r.label.Substring(1).ToLowerInvariant() + " Rush";
             button.localizedText = button.buttonTextRef.GetComponent<TorvaBexLocalizedText>();
             Set(screen, r.field + "Button", button);
             var image = new MenuScreenLevelRush.LevelRushImage

@@ -101,13 +101,18 @@ public class GameController : MonoBehaviour
         LoadLevel(gameData.GetLevelData(levelID));
     }
 
+    // The level's scene loads beside the boot and menu scenes, in place of the level played before,
+    // and becomes the active scene (as Game's own level setup loads levels).
     public void LoadLevel(LevelData newLevel)
     {
+        if (levelData != null && SceneManager.GetSceneByName(levelData.levelScene.SceneName).isLoaded)
+            SceneManager.UnloadSceneAsync(levelData.levelScene.SceneName);
         levelData = newLevel;
         redIntagibleCountLevel = yellowIntagibleCountLevel = purpleIntagibleCountLevel = 0;
         environmentIndex = 0;
         state = InternalState.Level;
-        SceneManager.LoadScene(newLevel.levelScene.SceneName);
+        string sceneName = newLevel.levelScene.SceneName;
+        SceneManager.LoadSceneAsync(sceneName, LoadSceneMode.Additive).completed += op => SceneManager.SetActiveScene(SceneManager.GetSceneByName(sceneName));
     }
 
     public void ReplayLevel()

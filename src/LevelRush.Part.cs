@@ -84,7 +84,8 @@ public partial class LevelRush
         }
     }
 
-    // A level of the running rush was won: past its last level the rush completes (keeping its time),
+    // A level of the running rush was won: past its last level the rush completes (keeping its time)
+    // and the menu shows the rush complete screen,
     // otherwise its next level plays; a rush that advancing ended (no health left) stops here.
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void OnLevelWon()
@@ -97,6 +98,7 @@ public partial class LevelRush
         if (HasBeatenFinalLevelRushLevel())
         {
             OnLevelRushComplete();
+            MainMenu.Instance().SetState(MainMenu.State.LevelRushComplete);
         }
         else
         {

@@ -11,6 +11,9 @@ public class MenuScreenLevelRushComplete : MenuScreen
 
     public bool failed;
 
+    // The rushes' name keys, in LevelRushType order.
+    static readonly string[] RushNames = { "", "WHITE", "RED", "VIOLET", "YELLOW", "MIKEY" };
+
     public void Failed()
     {
         failed = true;
@@ -18,9 +21,20 @@ public class MenuScreenLevelRushComplete : MenuScreen
         timeText.text = "";
     }
 
+    // Shows the rush just completed: its name, its total time (none when it failed) and the best time kept for it.
     public override void OnSetVisible(bool animate)
     {
         base.OnSetVisible(animate);
+
+        LevelRushStats stats = LevelRush.GetCompletedLevelRushStats();
+        LevelRushData data = LevelRush.GetLevelRushDataByType(stats.levelRushType);
+
+        _rushName.localizationKey = "Interface/RUSH_NAME_" + RushNames[(int)stats.levelRushType];
+        _rushName.Localize();
+        clearedText.SetActive(!failed);
+        if (!failed)
+            timeText.text = Game.GetTimerFormatted(stats.currentTimerMicroseconds);
+        bestTimeText.text = data.levelRushComplete ? Game.GetTimerFormatted(-data.levelRushCompleytedTime) : "";
     }
 
     public void OnBackButtonPressed()

@@ -10,18 +10,11 @@ public class LevelRushTests : EngineTest
 
     public LevelRushTests()
     {
-        Resources.Load<GameData>("GameData/GameData");
-        LoadSave();
+        // The boot objects as the start builds them: GameController, MonkiCampaign (its white rush = the
+        // levels of GameData.json) and the menu with the rush complete screen.
+        Boot.Start();
+        EngineLoop.RunUntil(() => Game.Instance.Initialized, 300);
         levels = GameData.instance.campaigns[0].missions[0].levels;
-        // The persistent controller with the rush level lists, as the boot scene would hold them.
-        EngineLoop.Build(() =>
-        {
-            GameObject controller = new GameObject("GameController");
-            controller.AddComponent<GameController>().gameData = GameData.instance;
-            MonkiCampaign campaign = controller.AddComponent<MonkiCampaign>();
-            campaign.whiteRush = levels;
-            Object.DontDestroyOnLoad(controller);
-        });
         // Each level scene holds the player and the backlog it belongs to.
         foreach (string scene in new[] { "Level1", "Level2", "Level3" })
             SceneManager.RegisterSceneBuilder(scene, () =>
@@ -29,7 +22,6 @@ public class LevelRushTests : EngineTest
                 new GameObject("Player").AddComponent<PlayerLocation>();
                 new GameObject("Backlog").AddComponent<BacklogManager>().backlogID = "ARCHIVE";
             });
-        EngineLoop.Frame();
         LevelRush.ClearLevelRushStats();
     }
 
@@ -77,6 +69,15 @@ public class LevelRushTests : EngineTest
         Assert.Equal("ARCHIVE", data.filePosition.name);
         Assert.Equal("C_MAINQUEST", data.backlogFilePosition.campaignName);
         Assert.Equal("M_01", data.backlogFilePosition.levelName);
+
+        // The menu shows the rush complete screen with the rush's name, its total time and the best.
+        EngineLoop.Frames(2);
+        MenuScreenLevelRushComplete complete = MainMenu.Instance()._screenLevelRushComplete;
+        Assert.Equal(MainMenu.State.LevelRushComplete, MainMenu.Instance().GetCurrentState());
+        Assert.True(complete.gameObject.activeInHierarchy && complete.clearedText.activeSelf);
+        Assert.Equal("White Rush", complete._rushName.textMeshProUGUI.text);
+        Assert.Equal(Game.GetTimerFormatted(total), complete.timeText.text);
+        Assert.Equal(complete.timeText.text, complete.bestTimeText.text);
 
         // The best time is read back after a restart.
         EngineLoop.Reset();
