@@ -63,6 +63,7 @@ public static partial class Boot
                 GameData gameData = Resources.Load<GameData>("GameData/GameData");
                 if (gameData != null) game.SetGameData(gameData, game._dialogueData);
                 if (gameData != null && menu != null) BuildCampaignButtons(menu._screenCampaign, gameData);
+                if (gameData != null && menu != null) BuildLevelRush(menu, gameData);
             }
             BuildPlayLevel(game, menu);
         });
