@@ -128,7 +128,65 @@ public class GhostPlayback : MonoBehaviour
 			if (level == null || !level.personalGhostEnabled)
 				return;
 			Init(GhostUtils.LoadGhost(ghostType, level.levelID));
+			return;
 		}
+		// A level hint or an actor's run is shipped by its save id and waits for its trigger.
+		if (ghostType == GhostUtils.GhostType.LevelHint || ghostType == GhostUtils.GhostType.Actor)
+		{
+			m_save_loadingCache = GhostUtils.LoadGhost(ghostType, saveId.ToString(GhostUtils.Culture));
+			if (ghostActorTriggerRegion != null)
+				m_actorTriggerRegion = OBB.FromTransform(ghostActorTriggerRegion);
+			m_ghostActorState = GhostActorState.WaitingToTrigger;
+			m_forceTrigger |= FORCESHOW;
+		}
+	}
+
+	// Back to waiting for its trigger, to play the run again.
+	public void Rewind()
+	{
+		m_init = false;
+		m_forceTrigger = false;
+		m_ghostActorState = GhostActorState.WaitingToTrigger;
+		if (m_ghostActor != null)
+			m_ghostActor.Hide();
+	}
+
+	// Whether the waiting ghost starts now: forced (an event, the hint's origin, the preceding ghost done),
+	// at its time into the level, or when the player is inside its region.
+	public bool IsTriggered()
+	{
+		if (m_forceTrigger)
+			return true;
+		switch (triggerType)
+		{
+			case GhostActorTriggerType.Time:
+				float levelTime = Game.Instance != null ? Game.Instance.GetCurrentLevelTimerMicroseconds() / 1000000f : Time.timeSinceLevelLoad;
+				return levelTime >= ghostActorTriggerTime;
+			case GhostActorTriggerType.Region:
+				Vector3 player = RM.ghostRecorder != null ? RM.ghostRecorder.transform.position : RM.playerPosition;
+				return m_actorTriggerRegion != null && m_actorTriggerRegion.Contains(player);
+			default:
+				return false;
+		}
+	}
+
+	// The trigger fired: the actor appears at the run's first frame and, unless it starts running, plays its
+	// start-up (teleport) for its flash duration before the run plays.
+	public void Trigger()
+	{
+		m_forceTrigger = false;
+		Init(m_save_loadingCache);
+		if (!m_init)
+			return;
+		if (!string.IsNullOrEmpty(startBark))
+			Debug.Log(startBark);
+		if (runningStart || m_ghostActor == null)
+			return;
+		m_ghostActorState = GhostActorState.PlayingStartUpAnimation;
+		m_ghostActor.SetFrame(m_save.frames[m_playbackIndex], m_save.frames[m_playbackIndex].pos, m_save.frames[m_playbackIndex].angle);
+		if (m_ghostActor.teleportParticles != null)
+			m_ghostActor.teleportParticles.Play();
+		m_lastplaybackTime = 0f;
 	}
 
 	// Takes a save to play: its frames become the ghost's path and its timed events the triggers.
@@ -141,10 +199,18 @@ public class GhostPlayback : MonoBehaviour
 		m_playbackTime = 0f;
 		m_lastplaybackTime = 0f;
 		maxLength = save.frames[save.frames.Length - 1].time;
+		// A time range plays only that part of the run.
+		if (timeRange.y > timeRange.x)
+		{
+			m_playbackTime = timeRange.x;
+			maxLength = Mathf.Min(maxLength, timeRange.y);
+			while (m_playbackIndex < save.frames.Length - 1 && save.frames[m_playbackIndex + 1].time <= m_playbackTime)
+				m_playbackIndex++;
+		}
 		m_ghostTriggers = new List<GhostTrigger>();
 		foreach (GhostFrame frame in save.frames)
 		{
-			if (frame.triggerEvent != (int)GhostFrame.GhostFrameTriggerType.None)
+			if (frame.time >= m_playbackTime && frame.triggerEvent != (int)GhostFrame.GhostFrameTriggerType.None)
 				m_ghostTriggers.Add(new GhostTrigger { type = frame.triggerEvent, time = frame.time, frame = frame, bulletHitPos = frame.bulletHitPos != null ? (Vector3)frame.bulletHitPos : Vector3.zero });
 		}
 		m_ghostTriggers.Sort();
@@ -174,6 +240,16 @@ public class GhostPlayback : MonoBehaviour
 	// Moves the actor along the frames, between the two around the playback time.
 	public void Update()
 	{
+		if (m_ghostActorState == GhostActorState.WaitingToTrigger && !m_init && m_save_loadingCache != null && IsTriggered())
+			Trigger();
+		if (m_ghostActorState == GhostActorState.PlayingStartUpAnimation && !m_playbackPaused)
+		{
+			m_lastplaybackTime += Time.deltaTime;
+			if (m_lastplaybackTime < m_ghostActor.m_flashDuration)
+				return;
+			m_lastplaybackTime = m_playbackTime;
+			m_ghostActorState = GhostActorState.Playing;
+		}
 		if (!m_init || m_playbackPaused || m_ghostActorState != GhostActorState.Playing)
 			return;
 		if (!m_firstUpdate)
@@ -207,6 +283,10 @@ public class GhostPlayback : MonoBehaviour
 				m_ghostActor.Hide();
 			if (enableObjectOnComplete != null)
 				enableObjectOnComplete.SetActive(true);
+			if (succeedingActorPlayback != null)
+				succeedingActorPlayback.m_forceTrigger = true;
+			if (m_ghostHintOriginVFX != null)
+				m_ghostHintOriginVFX.OnPlaybackDone();
 		}
 	}
 }

@@ -112,6 +112,18 @@ public class GhostRecorder : MonoBehaviour
 		return true;
 	}
 
+	// The level is won: the run so far is kept as the current level's personal ghost when it beats the saved one,
+	// timed by the level's timer; the recorder stops there.
+	public static bool OnLevelComplete()
+	{
+		GhostRecorder recorder = RM.ghostRecorder;
+		LevelData level = Game.Instance != null ? Game.Instance.GetCurrentLevel() : null;
+		if (recorder == null || level == null || recorder.m_dontRecord)
+			return false;
+		recorder.m_dontRecord = true;
+		return recorder.SaveLevel(level.levelID, Game.Instance.GetCurrentLevelTimerMicroseconds() / 1000000f);
+	}
+
 	public class GhostTriggerSave
 	{
 		public float time;

@@ -43,12 +43,19 @@ public static class GhostUtils
 	public static GhostSave LoadGhost(GhostType type, string levelName)
 	{
 		string path = GetGhostPath(type, levelName);
-		if (!File.Exists(path))
+		string[] lines = null;
+		if (File.Exists(path))
+			lines = File.ReadAllLines(path);
+		else if (type == GhostType.LevelHint || type == GhostType.Actor)
+		{
+			// Hint and actor runs ship with the game, in Resources/Ghosts/<GhostType>/<name>.
+			TextAsset shipped = Resources.Load<TextAsset>("Ghosts/" + type + "/" + levelName);
+			if (shipped != null)
+				lines = shipped.text.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+		}
+		if (lines == null || lines.Length == 0)
 			return null;
-		string[] lines = File.ReadAllLines(path);
-		if (lines.Length == 0)
-			return null;
-		string[] head = lines[0].Split(',');
+		string[] head = lines[0].Trim().Split(',');
 		if (head.Length < 4 || int.Parse(head[0], Culture) != VERSION)
 			return null;
 		GhostSave save = new GhostSave();
@@ -59,7 +66,7 @@ public static class GhostUtils
 		List<GhostFrame> frames = new List<GhostFrame>();
 		for (int i = 1; i < lines.Length && frames.Count < GhostSave.MAXGHOSTFRAMES; i++)
 		{
-			string[] v = lines[i].Split(',');
+			string[] v = lines[i].Trim().Split(',');
 			if (v.Length < 15)
 				continue;
 			GhostFrame f = new GhostFrame();

@@ -8,6 +8,7 @@ public static class GoalConditionVictory
     public static void SimulateWinning(int medal = (int)Medals.Gold)
     {
         lastMedal = medal;
+        GhostRecorder.OnLevelComplete();
         if (Game.Instance != null && Game.Instance.winAction != null)
         {
             System.Action win = Game.Instance.winAction;
