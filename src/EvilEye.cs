@@ -131,7 +131,8 @@ public class EvilEye : MonoBehaviour
                 m_unlockObjects.RemoveAt(i--);
         }
 
-        m_stateInit = true;
+        // A state's first frame runs with m_stateInit false; it is set once a frame ends in the same state.
+        EvilEyeState startState = m_state;
 
         switch (m_state)
         {
@@ -144,6 +145,7 @@ public class EvilEye : MonoBehaviour
                 }
             case EvilEyeState.MovingMedal:
                 {
+                    m_stateTime += Time.deltaTime;
                     float progress = m_stateTime;
 
                     m_targetXpValue = (int)Mathf.Lerp(m_startingLevel, m_unlocksDescriptions[m_unlockUpToIndex].level, timeScaleCurve.Evaluate(m_stateTime) * m_timeScale);
@@ -185,10 +187,15 @@ public class EvilEye : MonoBehaviour
                         m_textSpawnTimer = xpBar.m_levelUpPauseTime;
                     }
 
+                    // The curve has carried the target to the last unlock: the eye is rewarded.
+                    if (timeScaleCurve.Evaluate(m_stateTime) * m_timeScale >= 1)
+                        m_state = EvilEyeState.RewardingEye;
+
                     break;
                 }
             case EvilEyeState.RewardingEye:
                 {
+                    m_stateTime += Time.deltaTime;
                     if (!m_skip)
                     {
 						m_targetXpValue = (int)Mathf.Lerp(m_startingLevel, m_unlocksDescriptions[m_unlockUpToIndex].level, timeScaleCurve.Evaluate(m_stateTime) * m_timeScale);
@@ -203,13 +210,15 @@ public class EvilEye : MonoBehaviour
                     }
                     m_textSpawnTimer = -1;
                     if (m_skip || xpBar.m_currentXPValue / xpBar.m_gemMultipler >= m_unlocksDescriptions[m_unlockUpToIndex].level)
-                        m_state = EvilEyeState.FinishedDelay;
+                        SetState(EvilEyeState.FinishedDelay);
                     break;
                 }
             case EvilEyeState.FinishedDelay:
                 {
                     if (m_stateInit == false)
                         m_stateTime = m_skip ? 0 : 0.2f;
+                    else
+                        m_stateTime -= Time.deltaTime;
                     if (m_stateTime <= 0)
                         m_state = EvilEyeState.Finished;
                     break;
@@ -223,6 +232,8 @@ public class EvilEye : MonoBehaviour
                 }
         }
 
+        if (m_state == startState)
+            m_stateInit = true;
         m_skip = false;
     }
 

@@ -3,6 +3,7 @@
  * prefs, the publisher's cloud copy of the save, and the stats dictionaries read from and written to the save data.
  */
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
@@ -63,6 +64,13 @@ public partial class GameDataManager
         saveData.cardShowcase?.Load(cardShowcase);
         saveData.hubVariables?.Load(hubVariables);
         saveData.relationships?.Load(relationships);
+        // Each level's insight and personal ghost switches come back onto its data.
+        foreach (LevelData level in AllLevels())
+            if (levelStats.TryGetValue(level.levelID, out LevelStats stats) && stats != null)
+            {
+                level.insightEnabled = stats._insightEnabled;
+                level.personalGhostEnabled = stats._personalGhostEnabled;
+            }
         // The level rushes' unlocks and best times, in LevelRushType order (White to Mikey).
         if (saveData.levelRushes != null && saveData.levelRushes.Length == 5 && GameData.instance != null)
         {
@@ -74,10 +82,29 @@ public partial class GameDataManager
         }
     }
 
+    // The levels and sidequests of every campaign's missions.
+    static IEnumerable<LevelData> AllLevels()
+    {
+        if (GameData.instance == null) yield break;
+        foreach (CampaignData campaign in GameData.instance.campaigns)
+            foreach (MissionData mission in campaign.missions)
+                foreach (LevelData level in mission.levels.Concat(mission.sidequests))
+                    if (level != null && !string.IsNullOrEmpty(level.levelID))
+                        yield return level;
+    }
+
     // Writes the static stats dictionaries back into the save data before it is saved.
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static void StoreSaveDataDictionaries()
     {
+        levelStats ??= new Dictionary<string, LevelStats>();
+        foreach (LevelData level in AllLevels())
+        {
+            if (!levelStats.TryGetValue(level.levelID, out LevelStats stats) || stats == null)
+                levelStats[level.levelID] = stats = new LevelStats();
+            stats._insightEnabled = level.insightEnabled;
+            stats._personalGhostEnabled = level.personalGhostEnabled;
+        }
         (saveData.campaignStats ??= new SerializableDictionary<string, CampaignStats>()).Save(campaignStats ?? new Dictionary<string, CampaignStats>());
         (saveData.missionStats ??= new SerializableDictionary<string, MissionStats>()).Save(missionStats ?? new Dictionary<string, MissionStats>());
         (saveData.levelStats ??= new SerializableDictionary<string, LevelStats>()).Save(levelStats ?? new Dictionary<string, LevelStats>());

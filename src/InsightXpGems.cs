@@ -98,9 +98,62 @@ public class InsightXpGems : MonoBehaviour
         {
             Destroy(m_insightParticles[i].particle.gameObject);
         }
+        m_insightParticles.Clear();
+
+        // The gems count up from the starting xp to the ending one; the bar starts at the starting xp.
+        m_stateTime = startingXp;
+        m_targetXpValue = endingXp;
+        xpBar.Skip(startingXp);
 
         m_state = InsightGemsManageState.Spawning;   
         gameObject.SetActive(true);
+    }
+
+    public const float GEM_FLIGHT_TIME = 0.25f;
+
+    // One gem of 10 xp: it pops out of the emission point, waits, then flies into the bar's glowing edge.
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void SpawnGem()
+    {
+        InsightParticle p = new InsightParticle();
+        p.particle = Instantiate(insightGem, gemsEmissionPoint).transform;
+        p.particle.gameObject.SetActive(true);
+        p.startPos = gemsEmissionPoint.position;
+        p.xMult = Random.Range(-1f, 1f);
+        p.waitPos = p.startPos + new Vector3(p.xMult * 16f, 24f, 0f);
+        p.particle.position = p.startPos;
+        p.particles = p.particle.GetComponentInChildren<ParticleSystem>();
+        p.state = InsightParticle.InsightParticleState.Spawning;
+        m_insightParticles.Add(p);
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void UpdateGems()
+    {
+        for (int i = 0; i < m_insightParticles.Count; i++)
+        {
+            InsightParticle p = m_insightParticles[i];
+            p.time += Time.deltaTime * (m_skip ? 4f : 1f);
+            float t = Mathf.Clamp01(p.time / GEM_FLIGHT_TIME);
+            switch (p.state)
+            {
+                case InsightParticle.InsightParticleState.Spawning:
+                    p.particle.position = Vector3.Lerp(p.startPos, p.waitPos, t);
+                    if (t >= 1) { p.state = InsightParticle.InsightParticleState.WaitingToDeposit; p.time = 0; }
+                    break;
+                case InsightParticle.InsightParticleState.WaitingToDeposit:
+                    if (m_state != InsightGemsManageState.Spawning) { p.state = InsightParticle.InsightParticleState.Depositing; p.time = 0; }
+                    break;
+                case InsightParticle.InsightParticleState.Depositing:
+                    p.particle.position = Vector3.Lerp(p.waitPos, xpBar.transform.position + xpBar.GetGlowEdgePosition(), t);
+                    if (t >= 1) { p.state = InsightParticle.InsightParticleState.DepositedAnim; p.time = 0; if (p.particles != null) p.particles.Play(); }
+                    break;
+                case InsightParticle.InsightParticleState.DepositedAnim:
+                    if (t >= 1) { p.state = InsightParticle.InsightParticleState.Deposited; Destroy(p.particle.gameObject); }
+                    break;
+            }
+        }
+        m_insightParticles.RemoveAll(p => p.state == InsightParticle.InsightParticleState.Deposited);
     }
 
     public bool m_skip = false;
@@ -153,7 +206,8 @@ public class InsightXpGems : MonoBehaviour
                 }
             case InsightGemsManageState.Spawning:
                 {
-					m_targetXpValue = (int)(m_stateTime / 10) * 10 + 10;
+					m_stateTime = Mathf.Min((int)(m_stateTime / 10) * 10 + 10, m_targetXpValue);
+                    SpawnGem();
 
 					if (m_skip)
                         m_targetXpValue = 0;
@@ -205,5 +259,6 @@ public class InsightXpGems : MonoBehaviour
         
 
         m_wasXpBarFreezedLastFrame = xpBar.IsPaused();
+        UpdateGems();
     }
 }

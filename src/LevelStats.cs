@@ -26,6 +26,11 @@ public class LevelStats
 
 	public LevelPlaythrough _lastPlaythrough;
 
+	// The level's insight games and personal ghost switches (InsightInfo), kept with the save.
+	public bool _insightEnabled = true;
+
+	public bool _personalGhostEnabled = true;
+
 	public static int TRYS_PERLEVEL;
 
 	public static int MAX_INSIGHT_LEVEL;
