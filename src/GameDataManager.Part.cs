@@ -63,9 +63,14 @@ public partial class GameDataManager
         saveData.cardShowcase?.Load(cardShowcase);
         saveData.hubVariables?.Load(hubVariables);
         saveData.relationships?.Load(relationships);
-        // Each level's saved stats (best time, medal) back on its level.
+        // Each level's saved stats (best time, medal) back on its level, with its insight and personal ghost switches.
         foreach (LevelData level in GameData.AllLevels())
-            if (levelStats.TryGetValue(level.levelID, out LevelStats saved)) level.stats = saved;
+            if (level != null && levelStats.TryGetValue(level.levelID, out LevelStats saved) && saved != null)
+            {
+                level.stats = saved;
+                level.insightEnabled = saved._insightEnabled;
+                level.personalGhostEnabled = saved._personalGhostEnabled;
+            }
         // The level rushes' unlocks and best times, in LevelRushType order (White to Mikey).
         if (saveData.levelRushes != null && saveData.levelRushes.Length == 5 && GameData.instance != null)
         {
@@ -81,6 +86,15 @@ public partial class GameDataManager
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static void StoreSaveDataDictionaries()
     {
+        levelStats ??= new Dictionary<string, LevelStats>();
+        foreach (LevelData level in GameData.AllLevels())
+        {
+            if (level == null || string.IsNullOrEmpty(level.levelID)) continue;
+            if (!levelStats.TryGetValue(level.levelID, out LevelStats stats) || stats == null)
+                levelStats[level.levelID] = stats = level.stats ?? new LevelStats();
+            stats._insightEnabled = level.insightEnabled;
+            stats._personalGhostEnabled = level.personalGhostEnabled;
+        }
         (saveData.campaignStats ??= new SerializableDictionary<string, CampaignStats>()).Save(campaignStats ?? new Dictionary<string, CampaignStats>());
         (saveData.missionStats ??= new SerializableDictionary<string, MissionStats>()).Save(missionStats ?? new Dictionary<string, MissionStats>());
         (saveData.levelStats ??= new SerializableDictionary<string, LevelStats>()).Save(levelStats ?? new Dictionary<string, LevelStats>());
