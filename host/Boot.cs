@@ -10,7 +10,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-public static class Boot
+public static partial class Boot
 {
     static readonly Assembly GameAssembly = typeof(SpringFloat).Assembly;
 
@@ -57,6 +57,7 @@ public static class Boot
             }
             MainMenu menu = created.OfType<MainMenu>().FirstOrDefault();
             if (menu != null) BuildMenuScreens(menu);
+            if (menu != null) BuildCredits(menu);
             Game game = created.OfType<Game>().FirstOrDefault();
             if (game != null)
             {

@@ -34,10 +34,12 @@ public class CreditsPlayer : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     public List<CreditsEntry> GetCreditItems()
     {
-        // Each Role item opens a group; the Name items after it are listed in that group.
+        // Each Role item opens a group; the Name items after it are listed in that group. Items their
+        // platform hid (CreditsItem.Start) are left out.
         List<CreditsEntry> items = new List<CreditsEntry>();
         foreach (CreditsItem item in creditsMover.GetComponentsInChildren<CreditsItem>(true))
         {
+            if (!item.gameObject.activeSelf) continue;
             if (item.itemType == CreditsItem.CreditsItemType.Role)
                 items.Add(new CreditsEntry { name = item.tmp.text + "/" });
             else if (item.itemType == CreditsItem.CreditsItemType.Name && items.Count > 0)

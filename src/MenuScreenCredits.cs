@@ -27,6 +27,7 @@ public class MenuScreenCredits : MenuScreen
         creditsContent.alpha = 0;
         finalLogo.alpha = 0;
         creditsRoutine = StartCoroutine(CreditsRoutine());
+        creditsPlayer.InitCreditsPlayer();
     }
 
     public Coroutine creditsRoutine;
