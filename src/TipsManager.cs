@@ -18,8 +18,9 @@ public class TipsManager : MonoBehaviour
 		}
 	}
 
+	// The tips whose conditions hold now, as the window shows them.
 	public List<UITipsWindow.UITip> GetTips()
 	{
-		return new List<UITipsWindow.UITip>();
+		return availableTips.ConvertAll(x => new UITipsWindow.UITip { tipText = x.tipText, _tip = x });
 	}
 }

@@ -61,6 +61,7 @@ public class UITipsWindow : MonoBehaviour
             _tipAlphaSpring.target = 1;
         }
 
+        tipText.text = newTip.tipText;
         return;
     }
 
