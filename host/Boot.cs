@@ -57,6 +57,7 @@ public static partial class Boot
             }
             MainMenu menu = created.OfType<MainMenu>().FirstOrDefault();
             if (menu != null) BuildMenuScreens(menu);
+            if (menu != null) BuildCredits(menu);
             Game game = created.OfType<Game>().FirstOrDefault();
             if (game != null)
             {
