@@ -10,7 +10,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-public static class Boot
+public static partial class Boot
 {
     static readonly Assembly GameAssembly = typeof(SpringFloat).Assembly;
 
@@ -65,6 +65,7 @@ public static class Boot
                 if (gameData != null && menu != null) BuildCampaignButtons(menu._screenCampaign, gameData);
             }
         });
+        EngineLoop.Build(BuildConsole);
     }
 
     /// <summary>Wires each null reference of c to one of the game's components: the live one of that

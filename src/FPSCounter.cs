@@ -42,6 +42,8 @@ public class FPSCounter : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Update()
     {
+        // GS.ToggleFPSCounter (a console cheat) turns the counter on and off.
+        if (showCounter != GS.showFPSCounter) { SetShowCounter(GS.showFPSCounter); }
         if (!showCounter) { return; }
 
         timer += Time.deltaTime;
