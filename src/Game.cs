@@ -109,6 +109,7 @@ public partial class Game : Singleton<Game>
     public void OnGameDataLoaded()
     {
         _initializationState = InitializationState.SaveDataLoaded;
+        GameEvents.GameLoaded();
 #if EXODUSTEST
         if(Game.Instance._currentLevel != null)
         {

@@ -1196,6 +1196,7 @@ public class MainMenu : MonoBehaviour
         }
 
         if (AudioMixController.Instance != null) AudioMixController.Instance.TransitionToSnapshot(setPause ? AudioMixController.Snapshot.Pause : AudioMixController.Snapshot.LastAssignedState, setPause ? AudioMixController.SNAPSHOT_TRANSITION_PAUSE_IN : AudioMixController.SNAPSHOT_TRANSITION_PAUSE_OUT);
+        global::PauseGame.SetPaused(setPause);
         _isGamePaused = setPause;
     }
 
