@@ -97,4 +97,52 @@ public class EnvironmentTests : EngineTest
         EngineLoop.Frames(2);
         Assert.Equal("B_SFX", ClockStone.AudioController.GetPlayingAudioObjects().Single().audioID);
     }
+
+    // A portal trigger of the level: the player walking in fades the screen to its color, moves the
+    // player to the teleport point in the other environment (cursed if the portal says so) and fades back.
+    [Fact]
+    public void APortalTriggerFadesTeleportsToTheOtherEnvironmentAndFadesBack()
+    {
+        GameObject here = null, there = null, player = null;
+        UIScreenFader fader = null;
+        EngineLoop.Build(() =>
+        {
+            here = new GameObject("EnvironmentA");
+            there = new GameObject("EnvironmentB");
+            var exit = new GameObject("PortalExit");
+            exit.transform.SetParent(there.transform, false);
+            exit.transform.position = new Vector3(50f, 0f, 0f);
+            new GameObject("GameController").AddComponent<GameController>().environments = new[] { here, there };
+            fader = new GameObject("ScreenFader").AddComponent<UIScreenFader>();
+            new GameObject("Quad").AddComponent<MeshRenderer>().transform.SetParent(fader.transform, false);
+            new GameObject("CameraFadeManager").AddComponent<CameraFadeManager>().screenFader = fader;
+            var portal = new GameObject("Portal").AddComponent<EnvironmentPortalTrigger>();
+            portal.transform.position = new Vector3(0f, 0f, 5f);
+            portal.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+            portal.data = new EnvironmentPortal.EnvironmentPortalData { environmentIndex = 1, teleportID = "PortalExit", curseOnTeleport = true };
+            portal.screenFadeColor = Color.red;
+            portal.screenFadeDurationIn = portal.screenFadeDurationOut = 0.5f;
+            player = new GameObject("Player");
+            player.AddComponent<Player>();
+            player.AddComponent<PlayerCharacter>();
+            player.AddComponent<BoxCollider>();
+            player.AddComponent<Rigidbody>();
+        });
+        EngineLoop.Frames(2);
+        player.transform.position = new Vector3(0f, 0f, 5f);
+        EngineLoop.Frames(15);
+        Assert.InRange(CameraFadeManager.instance.opacity, 0.1f, 0.9f);
+        Assert.True(here.activeSelf);
+
+        EngineLoop.Frames(20);
+        Assert.False(here.activeSelf);
+        Assert.True(there.activeSelf);
+        Assert.Equal(new Vector3(50f, 0f, 0f), player.transform.position);
+        Assert.Contains(Player.CurseType.Ant, Player.instance.curses);
+        Assert.True(fader._r.enabled);
+
+        EngineLoop.Frames(40);
+        Assert.Equal(0f, CameraFadeManager.instance.opacity);
+        Assert.False(fader._r.enabled);
+    }
 }
