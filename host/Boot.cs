@@ -68,6 +68,7 @@ public static partial class Boot
             }
             BuildPlayLevel(game, menu);
         });
+        EngineLoop.Build(BuildConsole);
     }
 
     /// <summary>Wires each null reference of c to one of the game's components: the live one of that
