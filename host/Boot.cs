@@ -57,14 +57,18 @@ public static partial class Boot
             }
             MainMenu menu = created.OfType<MainMenu>().FirstOrDefault();
             if (menu != null) BuildMenuScreens(menu);
+            if (menu != null) BuildCredits(menu);
             Game game = created.OfType<Game>().FirstOrDefault();
             if (game != null)
             {
                 GameData gameData = Resources.Load<GameData>("GameData/GameData");
                 if (gameData != null) game.SetGameData(gameData, game._dialogueData);
                 if (gameData != null && menu != null) BuildCampaignButtons(menu._screenCampaign, gameData);
+                if (gameData != null && menu != null) BuildLevelRush(menu, gameData);
             }
+            BuildPlayLevel(game, menu);
         });
+        EngineLoop.Build(BuildConsole);
     }
 
     /// <summary>Wires each null reference of c to one of the game's components: the live one of that

@@ -1,6 +1,6 @@
 /*
  * The instance side of LevelRush, as the menus and leaderboards use it: the rush chosen in the menu
- * (type, heaven mode, shuffle, start time) is started or restarted through the static API above,
+ * (type, heaven mode, shuffle, start time) is started (its first level plays) or restarted through the static API above,
  * and the running rush's time, deaths and penalties are read back for scoring.
  */
 using System.Runtime.CompilerServices;
@@ -59,13 +59,13 @@ public partial class LevelRush
         calculatedCurrentIntegerTimeMS = 0;
         accumulatedPenaltyTime = 0;
         currentLevelRushDeaths = 0;
+        PlayCurrentLevelRushMission();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void RestartRush()
     {
         StartRush();
-        PlayCurrentLevelRushMission();
     }
 
     // Keeps the finished rush's score as the best one of its kind when it beats it.
@@ -84,7 +84,8 @@ public partial class LevelRush
         }
     }
 
-    // A level of the running rush was won: past its last level the rush completes (keeping its time),
+    // A level of the running rush was won: past its last level the rush completes (keeping its time)
+    // and the menu shows the rush complete screen,
     // otherwise its next level plays; a rush that advancing ended (no health left) stops here.
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void OnLevelWon()
@@ -97,6 +98,7 @@ public partial class LevelRush
         if (HasBeatenFinalLevelRushLevel())
         {
             OnLevelRushComplete();
+            MainMenu.Instance().SetState(MainMenu.State.LevelRushComplete);
         }
         else
         {
