@@ -68,11 +68,12 @@ public class GhostActor : MonoBehaviour
 		m_ghostType = playback.ghostType;
 		m_lastPos = transform.position;
 		m_hidden = false;
+		m_vanishing = false;
 		m_init = true;
 	}
 
 	// Puts the actor on the frame's pose: position, facing angle, and its jump/land/shot state.
-	public void SetFrame(GhostFrame frame, Vector3 pos, float angle)
+	public virtual void SetFrame(GhostFrame frame, Vector3 pos, float angle)
 	{
 		m_lastPos = transform.position;
 		transform.position = pos;
@@ -86,6 +87,35 @@ public class GhostActor : MonoBehaviour
 		{
 			m_shooter = true;
 			m_shootPos = pos;
+			// A shot flashes the ghost's body.
+			m_flashTime = m_flashDuration;
+		}
+		// Running on the ground, falling once in the air a moment.
+		if (animator != null)
+		{
+			GhostActorState state = m_forceRunning || m_timeInAirTicker < 0.1f ? GhostActorState.Running : GhostActorState.Falling;
+			animator.SetBool("Running", state == GhostActorState.Running);
+			animator.SetBool("Falling", state == GhostActorState.Falling);
+			animator.SetBool("Shooting", m_shooter);
+		}
+		if (meshRenderer != null)
+		{
+			m_flashTime = Mathf.Max(0f, m_flashTime - Time.deltaTime);
+			float flash = m_flashDuration > 0f ? m_flashTime / m_flashDuration : 0f;
+			meshRenderer.material.color = Color.Lerp(m_defaultColor, m_flashColor, flash);
+		}
+	}
+
+	// Fading out at the end of a run: gone after the vanish length.
+	public virtual void Update()
+	{
+		if (!m_vanishing)
+			return;
+		m_vanishTimer += Time.deltaTime;
+		if (m_vanishTimer >= m_vanishLength)
+		{
+			m_vanishing = false;
+			gameObject.SetActive(false);
 		}
 	}
 
@@ -93,6 +123,15 @@ public class GhostActor : MonoBehaviour
 	public void Hide()
 	{
 		m_hidden = true;
+		if (m_vanishLength > 0f && gameObject.activeSelf)
+		{
+			// It vanishes where it stands, with its particles.
+			m_vanishing = true;
+			m_vanishTimer = 0f;
+			if (particles != null)
+				particles.Play();
+			return;
+		}
 		gameObject.SetActive(false);
 	}
 }

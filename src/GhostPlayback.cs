@@ -229,6 +229,14 @@ public class GhostPlayback : MonoBehaviour
 	// A shot in the recording: a clone of the bullet flies from the ghost to where the shot hit.
 	public void FireTrigger(GhostTrigger trigger)
 	{
+		// A discard: a copy of the playback's card (held inactive under it) appears where the ghost stands.
+		if (trigger.type >= (int)GhostFrame.GhostFrameTriggerType.DiscardType && trigger.type < (int)GhostFrame.GhostFrameTriggerType.BulletHitType)
+		{
+			GhostCard card = GetComponentInChildren<GhostCard>(true);
+			if (card != null)
+				Instantiate(card).Init(m_ghostActor != null ? m_ghostActor.transform.position : trigger.frame.pos, m_ghostActor != null ? m_ghostActor.transform.rotation : Quaternion.identity);
+			return;
+		}
 		if (trigger.type < (int)GhostFrame.GhostFrameTriggerType.FiredType || trigger.type >= (int)GhostFrame.GhostFrameTriggerType.DiscardType || m_cloneBullet == null)
 			return;
 		Vector3 start = m_ghostActor != null ? m_ghostActor.transform.position : trigger.frame.pos;
