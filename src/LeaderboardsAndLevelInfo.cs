@@ -23,7 +23,7 @@ public class LeaderboardsAndLevelInfo : MonoBehaviour
     {
         levelInfoRef.SetLevel(level,fromStore,isNewScore,skipNewScoreInitalDelay);
         
-        
+        if (insightInfoRef != null && level != null) insightInfoRef.SetLevel(level);
         leaderboardsRef.SetLevel(level, justRequestingScores);
 
     }

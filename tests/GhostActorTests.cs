@@ -65,12 +65,18 @@ public class GhostActorTests : EngineTest
     }
 
     [Fact]
-    public void AGhostReachingAJumpArcsToItsEndAndRunsOnFromThere()
+    public void AGhostReachingAJumpArcsToItsEndAndRunsOnIntoARegion()
     {
         GhostPlayback run = ActorRun<GhostActor>();
         GhostJump jump = null;
+        OnRegion landing = null;
         EngineLoop.Build(() =>
         {
+            landing = new GameObject("Landing").AddComponent<OnRegion>();
+            landing.transform.position = new Vector3(5f, 0f, 6f);
+            landing.ghostPlayback = run;
+            landing.objectsToEnable = new[] { new GameObject("Door") };
+            landing.objectsToEnable[0].SetActive(false);
             jump = new GameObject("Jump").AddComponent<GhostJump>();
             jump.start = new GameObject("Start").transform;
             jump.start.position = new Vector3(0f, 0f, 2f);
@@ -89,6 +95,9 @@ public class GhostActorTests : EngineTest
         Assert.False(run.m_playbackPaused);
         Assert.True(run.m_playbackTime > 1.45f);
         Assert.True(run.m_ghostActor.transform.position.x > 3f);
+        Assert.False(landing.objectsToEnable[0].activeSelf);
+        EngineLoop.Frames(15);
+        Assert.True(landing.objectsToEnable[0].activeSelf);
     }
 
     [Fact]
