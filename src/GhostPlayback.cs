@@ -121,11 +121,11 @@ public class GhostPlayback : MonoBehaviour
 			playbackSpeed = 1f;
 		if (m_ghostActor != null)
 			m_ghostActor.gameObject.SetActive(false);
-		// The personal ghost plays only when the level has it turned on.
-		if (ghostType == GhostUtils.GhostType.PersonalGhost && !FORCESHOW)
+		// The personal ghost plays only when the level has it turned on (or it is forced to show).
+		if (ghostType == GhostUtils.GhostType.PersonalGhost)
 		{
 			LevelData level = Game.Instance != null ? Game.Instance.GetCurrentLevel() : null;
-			if (level == null || !level.personalGhostEnabled)
+			if (level == null || (!level.personalGhostEnabled && !FORCESHOW))
 				return;
 			Init(GhostUtils.LoadGhost(ghostType, level.levelID));
 			return;
@@ -183,7 +183,8 @@ public class GhostPlayback : MonoBehaviour
 		if (runningStart || m_ghostActor == null)
 			return;
 		m_ghostActorState = GhostActorState.PlayingStartUpAnimation;
-		m_ghostActor.SetFrame(m_save.frames[m_playbackIndex], m_save.frames[m_playbackIndex].pos, m_save.frames[m_playbackIndex].angle);
+		GhostFrame first = m_save.frames[m_playbackIndex];
+		m_ghostActor.SetFrame(first, m_offsetingPosition ? editPos + editRot * first.pos : first.pos, first.angle + (m_offsetingPosition ? editRot.eulerAngles.y : 0f));
 		if (m_ghostActor.teleportParticles != null)
 			m_ghostActor.teleportParticles.Play();
 		m_lastplaybackTime = 0f;
@@ -220,6 +221,8 @@ public class GhostPlayback : MonoBehaviour
 		if (m_ghostActor != null)
 		{
 			m_ghostActor.gameObject.SetActive(true);
+			if (scaleMult > 0f)
+				m_ghostActor.transform.localScale = Vector3.one * scaleMult;
 			m_ghostActor.Init(this);
 		}
 		if (enableObjectOnStart != null)
@@ -282,8 +285,16 @@ public class GhostPlayback : MonoBehaviour
 				FireTrigger(trigger);
 			}
 		}
+		Vector3 pos = Vector3.Lerp(a.pos, b.pos, t);
+		float angle = Mathf.LerpAngle(a.angle, b.angle, t);
+		// A run placed elsewhere in the level: moved by the edit position and turned by the edit rotation.
+		if (m_offsetingPosition)
+		{
+			pos = editPos + editRot * pos;
+			angle += editRot.eulerAngles.y;
+		}
 		if (m_ghostActor != null)
-			m_ghostActor.SetFrame(a, Vector3.Lerp(a.pos, b.pos, t), Mathf.LerpAngle(a.angle, b.angle, t));
+			m_ghostActor.SetFrame(a, pos, angle);
 		if (m_playbackTime >= maxLength)
 		{
 			m_ghostActorState = GhostActorState.Done;

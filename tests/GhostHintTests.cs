@@ -109,6 +109,10 @@ public class GhostHintTests : EngineTest
         EngineLoop.Build(() =>
         {
             byZone = Playback(GhostUtils.GhostType.LevelHint, 1001, GhostPlayback.GhostActorTriggerType.Event);
+            byZone.scaleMult = 2f;
+            byZone.m_offsetingPosition = true;
+            byZone.editPos = new Vector3(100f, 0f, 0f);
+            byZone.editRot = Quaternion.Euler(0f, 90f, 0f);
             Zone("Zone", new Vector3(20f, 0f, 0f)).gameObject.AddComponent<TriggerGhostPlayback>().ghostPlayback = byZone;
             byTime = Playback(GhostUtils.GhostType.LevelHint, 1001, GhostPlayback.GhostActorTriggerType.Time);
             byTime.ghostActorTriggerTime = 0.5f;
@@ -134,6 +138,10 @@ public class GhostHintTests : EngineTest
         player.transform.position = new Vector3(20f, 0f, 0f);
         EngineLoop.Frames(3);
         Assert.NotEqual(GhostPlayback.GhostActorState.WaitingToTrigger, byZone.m_ghostActorState);
+        // Placed by its edit offset: the run (along +z) goes along +x from x = 100, at twice the size.
+        EngineLoop.Frames(40);
+        Assert.InRange(byZone.m_ghostActor.transform.position.x, 101f, 106.01f);
+        Assert.Equal(Vector3.one * 2f, byZone.m_ghostActor.transform.localScale);
         Assert.Equal(GhostPlayback.GhostActorState.WaitingToTrigger, byRegion.m_ghostActorState);
         player.transform.position = new Vector3(-21f, 0f, 1f);
         EngineLoop.Frames(2);
