@@ -68,6 +68,12 @@ public class GhostRecorder : MonoBehaviour
 		frame.pos = transform.position;
 		frame.angle = transform.eulerAngles.y;
 		frame.index = m_recordingIndex;
+		// The player's camera pitch, and whether its controller stands on the ground.
+		Camera cam = GetComponentInChildren<Camera>();
+		if (cam != null)
+			frame.cameraPitch = cam.transform.localEulerAngles.x;
+		CharacterController controller = GetComponent<CharacterController>();
+		frame.grounded = controller == null || controller.isGrounded;
 		// Triggers saved since the last frame land on this one.
 		for (int i = 0; i < m_triggers.Count; i++)
 		{
@@ -77,10 +83,13 @@ public class GhostRecorder : MonoBehaviour
 			frame.triggerEvent = trigger.triggerEvent;
 			frame.bulletId = trigger.bulletId;
 			frame.bulletHitPos = trigger.bulletHitPos;
-			frame.grounded = trigger.triggerEvent == (int)GhostFrame.GhostFrameTriggerType.Land;
 			m_triggers.RemoveAt(i);
 			break;
 		}
+		// Leaving the ground is a jump (going up) or a fall; coming back to it a landing.
+		GhostFrame last = m_recordingIndex > 0 ? m_recordingFrames[m_recordingIndex - 1] : null;
+		if (frame.triggerEvent == (int)GhostFrame.GhostFrameTriggerType.None && last != null && last.grounded != frame.grounded)
+			frame.triggerEvent = (int)(frame.grounded ? GhostFrame.GhostFrameTriggerType.Land : frame.pos.y > last.pos.y ? GhostFrame.GhostFrameTriggerType.Jump : GhostFrame.GhostFrameTriggerType.Fall);
 		m_recordingFrames[m_recordingIndex] = frame;
 		m_recordingIndex++;
 	}

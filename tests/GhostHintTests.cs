@@ -68,6 +68,29 @@ public class GhostHintTests : EngineTest
     }
 
     [Fact]
+    public void TheRecorderMarksAJumpAndItsLandingFromThePlayersController()
+    {
+        BoxCollider ground = new GameObject("Ground").AddComponent<BoxCollider>();
+        ground.size = new Vector3(100f, 1f, 100f);
+        ground.transform.position = new Vector3(0f, -0.5f, 0f);
+        GameObject player = new GameObject("Player");
+        player.transform.position = new Vector3(0f, 1f, 0f);
+        CharacterController controller = player.AddComponent<CharacterController>();
+        GhostRecorder recorder = player.AddComponent<GhostRecorder>();
+        // On the ground, up for 15 frames, down for 15, on the ground again.
+        for (int i = 0; i < 70; i++)
+        {
+            float up = i >= 20 && i < 35 ? 0.1f : i >= 35 && i < 50 ? -0.1f : 0f;
+            controller.Move(new Vector3(0f, up, 0.1f));
+            EngineLoop.Frame();
+        }
+        GhostFrame[] frames = System.Array.FindAll(recorder.m_recordingFrames, f => f != null && f.triggerEvent != 0);
+        Assert.Equal(new[] { (int)GhostFrame.GhostFrameTriggerType.Jump, (int)GhostFrame.GhostFrameTriggerType.Land }, System.Array.ConvertAll(frames, f => f.triggerEvent));
+        Assert.InRange(frames[1].time - frames[0].time, 0.45f, 0.55f);
+        Assert.False(recorder.m_recordingFrames[15].grounded);
+    }
+
+    [Fact]
     public void AHintPlaysWhenThePlayerWakesItsOriginAndAgainAfterItsReset()
     {
         GhostPlayback hint = null;
