@@ -170,7 +170,7 @@ public class GhostPlayback : MonoBehaviour
 		}
 	}
 
-	// The trigger fired: the actor appears at the run's first frame and, unless it starts running, plays its
+	// The trigger fired: its start bark plays, the actor appears at the run's first frame and, unless it starts running, plays its
 	// start-up (teleport) for its flash duration before the run plays.
 	public void Trigger()
 	{
@@ -179,7 +179,7 @@ public class GhostPlayback : MonoBehaviour
 		if (!m_init)
 			return;
 		if (!string.IsNullOrEmpty(startBark))
-			Debug.Log(startBark);
+			ClockStone.AudioController.Play(startBark, m_ghostActor != null ? m_ghostActor.transform : transform);
 		if (runningStart || m_ghostActor == null)
 			return;
 		m_ghostActorState = GhostActorState.PlayingStartUpAnimation;
