@@ -64,12 +64,13 @@ public partial class GameDataManager
         saveData.cardShowcase?.Load(cardShowcase);
         saveData.hubVariables?.Load(hubVariables);
         saveData.relationships?.Load(relationships);
-        // Each level's insight and personal ghost switches come back onto its data.
+        // Each level's insight xp and its insight and personal ghost switches come back onto its data.
         foreach (LevelData level in AllLevels())
             if (levelStats.TryGetValue(level.levelID, out LevelStats stats) && stats != null)
             {
                 level.insightEnabled = stats._insightEnabled;
                 level.personalGhostEnabled = stats._personalGhostEnabled;
+                level.insightXp = stats._insightXp;
             }
         // The level rushes' unlocks and best times, in LevelRushType order (White to Mikey).
         if (saveData.levelRushes != null && saveData.levelRushes.Length == 5 && GameData.instance != null)
@@ -104,6 +105,7 @@ public partial class GameDataManager
                 levelStats[level.levelID] = stats = new LevelStats();
             stats._insightEnabled = level.insightEnabled;
             stats._personalGhostEnabled = level.personalGhostEnabled;
+            stats._insightXp = level.insightXp;
         }
         (saveData.campaignStats ??= new SerializableDictionary<string, CampaignStats>()).Save(campaignStats ?? new Dictionary<string, CampaignStats>());
         (saveData.missionStats ??= new SerializableDictionary<string, MissionStats>()).Save(missionStats ?? new Dictionary<string, MissionStats>());

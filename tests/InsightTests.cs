@@ -76,11 +76,13 @@ public class InsightTests : EngineTest
         Assert.False(level.insightEnabled);
         Assert.Contains(level, ExpeditionsOverlay.Instance.changedLevels);
 
-        // A restart reads the switches back from the save onto the level.
+        // A restart reads the switches and the level's insight xp back from the save onto the level.
         level.personalGhostEnabled = level.insightEnabled = true;
+        level.insightXp = 0;
         LoadSave();
         Assert.False(level.personalGhostEnabled);
         Assert.False(level.insightEnabled);
+        Assert.Equal(700, level.insightXp);
     }
 
     [Fact]
