@@ -266,7 +266,7 @@ public class GhostPlayback : MonoBehaviour
 		if (!m_firstUpdate)
 		{
 			m_lastplaybackTime = m_playbackTime;
-			m_playbackTime += Time.deltaTime * playbackSpeed;
+			m_playbackTime = Mathf.Min(m_playbackTime + Time.deltaTime * playbackSpeed, maxLength);
 		}
 		m_firstUpdate = false;
 		GhostFrame[] frames = m_save.frames;

@@ -54,6 +54,21 @@ public class GhostActorTests : EngineTest
     }
 
     [Fact]
+    public void ATimeRangePlaysOnlyThatPartOfTheRun()
+    {
+        GhostPlayback run = ActorRun<GhostActor>();
+        run.timeRange = new Vector2(1f, 1.5f);
+        EngineLoop.Frame();
+        Assert.Equal(new Vector3(0f, 0f, 6f), run.m_ghostActor.transform.position);
+        EngineLoop.Frames(32);
+        Assert.Equal(GhostPlayback.GhostActorState.Done, run.m_ghostActorState);
+        Assert.InRange(run.m_ghostActor.transform.position.x, 2.9f, 3.01f);
+        // The discard and the shot lie before the range: neither plays.
+        Assert.Single(Object.FindObjectsOfType<GhostCard>(true));
+        Assert.False(run.m_ghostActor.m_shooter);
+    }
+
+    [Fact]
     public void MikeyStandsOnTheAverageOfItsLastFrames()
     {
         GhostPlayback run = ActorRun<Mikey_GhostActor>();
