@@ -130,9 +130,14 @@ public class GhostPlayback : MonoBehaviour
 			Init(GhostUtils.LoadGhost(ghostType, level.levelID));
 			return;
 		}
-		// A level hint or an actor's run is shipped by its save id and waits for its trigger.
+		// A level hint or an actor's run is shipped by its save id and waits for its trigger; the level's hints
+		// show only while its insight games are on (InsightInfo.ToggleInsight).
 		if (ghostType == GhostUtils.GhostType.LevelHint || ghostType == GhostUtils.GhostType.Actor)
 		{
+			LevelData level = Game.Instance != null ? Game.Instance.GetCurrentLevel() : null;
+			m_save_loadingCache = null;
+			if (ghostType == GhostUtils.GhostType.LevelHint && level != null && !level.insightEnabled && !FORCESHOW)
+				return;
 			m_save_loadingCache = GhostUtils.LoadGhost(ghostType, saveId.ToString(GhostUtils.Culture));
 			if (ghostActorTriggerRegion != null)
 				m_actorTriggerRegion = OBB.FromTransform(ghostActorTriggerRegion);

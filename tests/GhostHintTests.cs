@@ -172,7 +172,7 @@ public class GhostHintTests : EngineTest
     }
 
     [Fact]
-    public void AHintWithNoShippedRunNeverStarts()
+    public void AHintWithNoShippedRunOrWithInsightOffNeverStarts()
     {
         GhostPlayback missing = null;
         EngineLoop.Build(() => missing = Playback(GhostUtils.GhostType.LevelHint, 99, GhostPlayback.GhostActorTriggerType.Time));
@@ -180,5 +180,12 @@ public class GhostHintTests : EngineTest
         Assert.Null(missing.m_save_loadingCache);
         Assert.False(missing.m_init);
         Assert.Equal(GhostPlayback.GhostActorState.WaitingToTrigger, missing.m_ghostActorState);
+
+        game.GetCurrentLevel().insightEnabled = false;
+        GhostPlayback off = null;
+        EngineLoop.Build(() => off = Playback(GhostUtils.GhostType.LevelHint, 1001, GhostPlayback.GhostActorTriggerType.Time));
+        EngineLoop.Frames(10);
+        Assert.Null(off.m_save_loadingCache);
+        Assert.False(off.m_ghostActor.gameObject.activeSelf);
     }
 }
