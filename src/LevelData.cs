@@ -323,8 +323,8 @@ public class LevelData : ScriptableObject
 	// power it starts with, the rush speed, the next level, and the checkpoint aimed at.
 	public int Insight
 	{
-		get => stats != null ? stats._insightXp : 0;
-		set { if (stats != null) stats._insightXp = value; }
+		get => insightXp;
+		set => insightXp = value;
 	}
 
 	[NonSerialized]
