@@ -18,6 +18,9 @@ public static partial class Boot
             hub._handSlideController.whiteboard.whiteboardAnimator = Child<Animator>(hub.transform, "Whiteboard");
         });
         SceneManager.RegisterSceneBuilder(Game.ENEMIES_SCENE_NAME, () => { });
+        SceneManager.RegisterSceneBuilder(GameData.INTRO_SCENE_NAME, () => { });
+        // The menu's cameras, which the game switches back on when it quits a level.
+        new GameObject("GameCamera").AddComponent<GameCamera>();
         if (game != null && game._gameData != null)
             foreach (LevelData level in GameData.AllLevels().Where(l => l.levelScene != null))
                 SceneManager.RegisterSceneBuilder(level.levelScene.SceneName, BuildLevelScene);

@@ -179,10 +179,12 @@ public partial class Game
     {
         if (State.TryPopState(out DialogueMemento memento)) HubRestoreStateFromPlaythrough(memento, true);
     }
-    // The level is set up and its run starts: its timer (the results read it) and its win.
+    // The level is set up and its run starts: the menu's screens clear (its loading state, until the
+    // results or the pause show), the run's timer (the results read it) starts and its win is armed.
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void StartLevelRun()
     {
+        if (MainMenu.Instance() != null) MainMenu.Instance().SetState(MainMenu.State.Loading);
         HelperMethods.START_LEVEL();
         winAction = CompleteLevel;
     }

@@ -400,6 +400,7 @@ public partial class Game : Singleton<Game>
         // Fast-track save the game!
         SaveData.GameData.SetLastLevelID(newLevel.levelID);
         // Set the current level
+        LevelData previousLevel = _currentLevel;
         _currentLevel = newLevel;
         Debug.Log("Game :: LevelSetupRoutine - ENTER");
         Hub.gameObject.SetActive(false);
@@ -506,9 +507,9 @@ public partial class Game : Singleton<Game>
         if(newLevel.levelRequiresLoad)
         {
             // First, check if the current scene is loaded - and if it is, unload it!
-            if(Game.Instance._currentLevel != null)
+            if(previousLevel != null)
             {
-                SceneManager.UnloadSceneAsync(Game.Instance._currentLevel.levelScene);
+                SceneManager.UnloadSceneAsync(previousLevel.levelScene);
             }
             // Then, load the level scene
             AsyncOperation levelOp = SceneManager.LoadSceneAsync(newLevel.levelScene, LoadSceneMode.Additive);

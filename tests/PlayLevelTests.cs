@@ -24,11 +24,13 @@ public class PlayLevelTests : EngineTest
     static LevelData Level1 => GameData.TryGetLevelData("LVL_level_1");
 
     // Plays the level for the given seconds of its timer, then wins it with the debug key.
-    static void PlayAndWin(float seconds)
+    static void PlayAndWin(float seconds) { Game.Instance.PlayLevel("LVL_level_1", true); WinAfter(seconds, "Level1"); }
+
+    static void WinAfter(float seconds, string scene)
     {
-        Game.Instance.PlayLevel("LVL_level_1", true);
         Assert.True(EngineLoop.RunUntil(() => Game.Instance.winAction != null, 600));
-        Assert.True(SceneManager.GetSceneByName("Level1").isLoaded);
+        Assert.True(SceneManager.GetSceneByName(scene).isLoaded);
+        Assert.False(MainMenu.Instance()._screenResults.gameObject.activeSelf);
         Game.Instance._currentPlaythrough.OverrideLevelTimerMicroseconds((long)(seconds * 1000000));
         InputDriver.Press("F2");
         EngineLoop.Frame();
@@ -40,9 +42,10 @@ public class PlayLevelTests : EngineTest
     public void AWinShowsTheResultsAndTheBestTimeIsSavedAcrossARestart()
     {
         Game.Instance.PlayLevel("LVL_level_1", true);
-        EngineLoop.Frames(120);
-        Assert.True(Game.Instance._currentPlaythrough.timer > 0f);
-        PlayAndWin(25.5f);
+        Assert.True(EngineLoop.RunUntil(() => Game.Instance.winAction != null, 600));
+        EngineLoop.Frames(60);
+        Assert.True(Game.Instance._currentPlaythrough.timer > 0.5f);
+        WinAfter(25.5f, "Level1");
 
         MainMenu menu = MainMenu.Instance();
         var results = (MenuScreenResults)menu._screenResults;
@@ -74,6 +77,29 @@ public class PlayLevelTests : EngineTest
         Assert.Equal((int)medal, Level1.stats._medalAchieved);
         Assert.InRange(Level1.stats._timeBestMicroseconds, (long)(seconds * 1000000), (long)(seconds * 1000000) + OneFrame);
         Assert.InRange(Level1.stats._timeLastMicroseconds, (long)((seconds + 100f) * 1000000), (long)((seconds + 100f) * 1000000) + OneFrame);
+    }
+
+    // From the results: restart plays the same level again, next plays the following level in place
+    // of this one, and quitting goes back to the title.
+    [Fact]
+    public void RestartNextAndQuitToTheTitleFromTheResults()
+    {
+        PlayAndWin(50f);
+        Game.Instance.PlayCurrentLevel();
+        WinAfter(40f, "Level1");
+        Assert.Equal((int)Medals.Silver, Level1.stats._medalAchieved);
+        Assert.Equal(MainMenu.State.Results, MainMenu.Instance().GetCurrentState());
+
+        Game.Instance.PlayNextArchiveLevel();
+        WinAfter(30f, "Level2");
+        Assert.False(SceneManager.GetSceneByName("Level1").isLoaded);
+        Assert.Equal((int)Medals.Gold, GameData.TryGetLevelData("LVL_level_2").stats._medalAchieved);
+
+        Game.Instance.QuitToTitle();
+        EngineLoop.Frames(120);
+        Assert.Equal(MainMenu.State.Title, MainMenu.Instance().GetCurrentState());
+        Assert.True(MainMenu.Instance()._screenTitle.gameObject.activeInHierarchy);
+        Assert.Null(Game.Instance.GetCurrentLevel());
     }
 
     // A level id in no campaign is looked up among the internal missions, which hold none: the lookup throws.
