@@ -85,5 +85,12 @@ public class Scene : MonoBehaviour
 
     public static void Save() => GameDataManager.SaveGame();
 
-    public void LoadLevelSelect() => UnityEngine.SceneManagement.SceneManager.LoadScene(Game.MENU_SCENE_NAME);
+    // The player reached the level's end: the level's win runs (its results lead back to the level select).
+    public void LoadLevelSelect()
+    {
+        System.Action win = Game.Instance != null ? Game.Instance.winAction : null;
+        if (win == null) return;
+        Game.Instance.winAction = null;
+        win();
+    }
 }

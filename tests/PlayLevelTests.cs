@@ -79,6 +79,25 @@ public class PlayLevelTests : EngineTest
         Assert.InRange(Level1.stats._timeLastMicroseconds, (long)((seconds + 100f) * 1000000), (long)((seconds + 100f) * 1000000) + OneFrame);
     }
 
+    // The level's scene holds a PlayerWinTrigger at its end: the player walking into it wins the level.
+    [Fact]
+    public void ThePlayerReachingTheWinTriggerWinsTheLevel()
+    {
+        Game.Instance.PlayLevel("LVL_level_1", true);
+        Assert.True(EngineLoop.RunUntil(() => Game.Instance.winAction != null, 600));
+        var player = new GameObject("Player");
+        player.AddComponent<CharacterController>();
+        player.AddComponent<Player>();
+        EngineLoop.Frames(10);
+        Assert.NotNull(Game.Instance.winAction);
+
+        player.transform.position = Object.FindObjectOfType<PlayerWinTrigger>().transform.position;
+        EngineLoop.Frames(10);
+        Assert.Null(Game.Instance.winAction);
+        Assert.Equal(MainMenu.State.Results, MainMenu.Instance().GetCurrentState());
+        Assert.True(Level1.HasBeenCompleted());
+    }
+
     // From the results: restart plays the same level again, next plays the following level in place
     // of this one, and quitting goes back to the title.
     [Fact]
