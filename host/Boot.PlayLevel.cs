@@ -35,6 +35,17 @@ public static partial class Boot
         results._levelCompleteAnimator.speed = 0f;
         Child<LeaderboardsAndLevelInfo_ListEntry>(results.leaderboardsAndLevelInfoRef.transform, "ListEntry");
         results.gameObject.SetActive(false);
+
+        // Each campaign button's holder beside it, as the scene's button prefab holds one.
+        foreach (MenuButtonCampaign button in menu._screenCampaign._campaignButtons)
+        {
+            button._menuButtonHolder = button.gameObject.AddComponent<MenuButtonHolder>();
+            button._menuButtonHolder.localizedText = Localized(button._menuButtonHolder.buttonTextRef, "").GetComponent<TorvaBexLocalizedText>();
+        }
+        // The menu's button holders animate through the button controller, whose states carry a StateTracker.
+        var buttonController = new RuntimeAnimatorController { behaviours = new StateMachineBehaviour[] { ScriptableObject.CreateInstance<StateTracker>() } };
+        foreach (MenuButtonHolder holder in menu.GetComponentsInChildren<MenuButtonHolder>(true))
+            if (holder.animatorRef != null && holder.animatorRef.runtimeAnimatorController == null) holder.animatorRef.runtimeAnimatorController = buttonController;
     }
 
     /// <summary>A level's scene: the level itself, where the player starts, and the trigger that wins it.</summary>

@@ -91,9 +91,11 @@ public class GameController : MonoBehaviour
             StartLevel();
     }
 
+    // Plays the starting level through the game's level setup, as the level select does (from the archive).
     public void StartLevel()
     {
-        LoadLevel(startingLevel);
+        levelData = startingLevel;
+        Game.Instance.PlayLevel(startingLevel, true);
     }
 
     public void LoadLevel(string levelID)

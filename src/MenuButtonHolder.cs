@@ -151,7 +151,7 @@ public class MenuButtonHolder : MonoBehaviour
 
     public void Awake()
     {
-        _stateTracker = GetComponent<StateTracker>();
+        _stateTracker = animatorRef.GetBehaviour<StateTracker>();
         isSelected = false;
 
         if (missionRef)
@@ -171,7 +171,7 @@ public class MenuButtonHolder : MonoBehaviour
     public void OnEnable()
     {
         if (_stateTracker == null)
-            _stateTracker = GetComponent<StateTracker>();
+            _stateTracker = animatorRef.GetBehaviour<StateTracker>();
 
         _stateTracker.OnTouchDrag += MouseExitCallback;
     }

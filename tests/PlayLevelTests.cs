@@ -64,6 +64,18 @@ public class PlayLevelTests : EngineTest
         Assert.Equal((int)Medals.Gold, Level1.stats._medalAchieved);
     }
 
+    // From the title: Continue shows the campaigns; the campaign's button plays its first level.
+    [Fact]
+    public void TheCampaignButtonPlaysItsFirstLevel()
+    {
+        MainMenu.Instance().OnPressButtonStartGame();
+        EngineLoop.Frames(30);
+        MainMenu.Instance()._screenCampaign._campaignButtons[0].DoPlayCampaign();
+        WinAfter(10f, "Level1");
+        Assert.Equal(MainMenu.State.Results, MainMenu.Instance().GetCurrentState());
+        Assert.Equal("Level 1", ((MenuScreenResults)MainMenu.Instance()._screenResults).leaderboardsAndLevelInfoRef.levelInfoRef._levelNameText.text);
+    }
+
     // Ace, gold and silver by the level's times, bronze past them; a slower run keeps the best time and medal.
     [Theory]
     [InlineData(19f, Medals.Ace)]

@@ -9,10 +9,12 @@ namespace UnityEngine
     public enum AnimatorCullingMode { AlwaysAnimate = 0, CullUpdateTransforms = 1, CullCompletely = 2 }
     public enum AnimatorControllerParameterType { Float = 1, Int = 3, Bool = 4, Trigger = 9 }
 
-    /// <summary>A controller asset; here it only lists its clips (state lengths are read from clips of the same name).</summary>
+    /// <summary>A controller asset; here it only lists its clips (state lengths are read from clips of the same name) and the state scripts its states carry.</summary>
     public class RuntimeAnimatorController : Object
     {
         public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
+        /// <summary>Host/tests: the StateMachineBehaviours on the controller's states, as the asset holds them.</summary>
+        public StateMachineBehaviour[] behaviours { get; set; } = new StateMachineBehaviour[0];
     }
 
     [Serializable]
@@ -100,6 +102,14 @@ namespace UnityEngine
         }
 
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+
+        /// <summary>The first state script of type T on the controller's states (null without a controller).</summary>
+        public T GetBehaviour<T>() where T : StateMachineBehaviour
+        {
+            if (runtimeAnimatorController == null) return null;
+            foreach (var b in runtimeAnimatorController.behaviours) if (b is T t) return t;
+            return null;
+        }
         public AnimatorUpdateMode updateMode { get; set; }
         public AnimatorCullingMode cullingMode { get; set; }
         public bool applyRootMotion { get; set; }
