@@ -25,6 +25,10 @@ public static partial class Boot
             foreach (LevelData level in GameData.AllLevels().Where(l => l.levelScene != null))
                 SceneManager.RegisterSceneBuilder(level.levelScene.SceneName, BuildLevelScene);
         new GameObject("DebugTimer").AddComponent<DebugTimer>();
+        // The boot scene's player character sits on its camera rig (the menu moves the rig back on resuming).
+        GameSystems systems = s_Singletons.OfType<GameSystems>().FirstOrDefault();
+        if (systems != null && systems._playerCharacter != null)
+            systems._playerCharacter.transform.SetParent(new GameObject("PlayerRig").AddComponent<FreeRoamCameraTarget>().transform, false);
         if (menu == null) return;
 
         // MainMenu's results screen, with the parts its level-complete routine reaches.
@@ -35,6 +39,22 @@ public static partial class Boot
         results._levelCompleteAnimator.speed = 0f;
         Child<LeaderboardsAndLevelInfo_ListEntry>(results.leaderboardsAndLevelInfoRef.transform, "ListEntry");
         results.gameObject.SetActive(false);
+
+        // MainMenu's pause screen, its buttons wired as the scene's are: resume, restart the level, quit to the title.
+        MenuScreenPause pause = Child<MenuScreenPause>(menu.transform, "screenPause");
+        menu._screenPause = pause;
+        foreach ((string label, UnityEngine.Events.UnityAction onClick) in new (string, UnityEngine.Events.UnityAction)[]
+        {
+            ("Resume", () => menu.PauseGameFromEventSystem(false)),
+            ("Restart Level", () => { menu.OnPressButtonReplayLevel(); Game.Instance.PlayCurrentLevel(); }),
+            ("Quit To Title", () => { menu.OnPressButtonReplayLevel(); Game.Instance.QuitToTitle(); }),
+        })
+        {
+            UnityEngine.UI.Button button = Child<UnityEngine.UI.Button>(pause.transform, label);
+            button.onClick.AddListener(onClick);
+            Child<TMPro.TextMeshProUGUI>(button.transform, "Text").text = label;
+        }
+        pause.gameObject.SetActive(false);
 
         // Each campaign button's holder beside it, as the scene's button prefab holds one.
         foreach (MenuButtonCampaign button in menu._screenCampaign._campaignButtons)

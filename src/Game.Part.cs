@@ -179,12 +179,12 @@ public partial class Game
     {
         if (State.TryPopState(out DialogueMemento memento)) HubRestoreStateFromPlaythrough(memento, true);
     }
-    // The level is set up and its run starts: the menu's screens clear (its loading state, until the
-    // results or the pause show), the run's timer (the results read it) starts and its win is armed.
+    // The level is set up and its run starts: the menu leaves its screens for play (no menu state, from
+    // which it pauses), the run's timer (the results read it) starts and its win is armed.
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void StartLevelRun()
     {
-        if (MainMenu.Instance() != null) MainMenu.Instance().SetState(MainMenu.State.Loading);
+        if (MainMenu.Instance() != null) MainMenu.Instance().SetState(MainMenu.State.None);
         HelperMethods.START_LEVEL();
         winAction = CompleteLevel;
     }

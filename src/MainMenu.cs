@@ -413,6 +413,11 @@ public class MainMenu : MonoBehaviour
 
         switch (newState)
         {
+            case State.None:
+                {
+                    currScreenOption = null;
+                    break;
+                }
             case State.ItemShowcase:
                 {
                     LevelDirector ld = GameSystems.Instance().GetLevelDirector();
@@ -652,7 +657,7 @@ public class MainMenu : MonoBehaviour
 
         _screenInspector.gameObject.SetActive(false);
 
-        currScreenOption.Enable();
+        if (currScreenOption != null) currScreenOption.Enable();
         
         if(newState == State.ItemShowcase)
         {
@@ -1139,7 +1144,7 @@ public class MainMenu : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void PauseGame(bool setPause, bool clearScreens = true,  bool animate = true)
     {
-        if (Instance().GetCurrentState() != GameSystems.Instance().GetLevelDirector().GetInitialMenuState())
+        if (Instance().GetCurrentState() == GameSystems.Instance().GetLevelDirector().GetInitialMenuState())
         {
             return;
         }

@@ -133,6 +133,48 @@ public class PlayLevelTests : EngineTest
         Assert.Null(Game.Instance.GetCurrentLevel());
     }
 
+    static void PressEscape()
+    {
+        InputDriver.Press("Escape");
+        EngineLoop.Frame();
+        InputDriver.Release("Escape");
+        EngineLoop.Frames(5);
+    }
+
+    // Escape pauses a level (the pause screen shows) and resumes it; restart and quit to the title are
+    // the pause screen's buttons. At the title, where the menu starts, Escape doesn't pause.
+    [Fact]
+    public void EscapePausesAndResumesALevelAndThePauseRestartsOrQuits()
+    {
+        MainMenu menu = MainMenu.Instance();
+        PressEscape();
+        Assert.Equal(MainMenu.State.Title, menu.GetCurrentState());
+
+        Game.Instance.PlayLevel("LVL_level_1", true);
+        EngineLoop.RunUntil(() => Game.Instance.winAction != null, 600);
+        Assert.Equal(MainMenu.State.None, menu.GetCurrentState());
+        PressEscape();
+        Assert.Equal(MainMenu.State.Pause, menu.GetCurrentState());
+        Assert.True(menu.GetIsPaused() && menu._screenPause.gameObject.activeInHierarchy);
+        PressEscape();
+        Assert.Equal(MainMenu.State.None, menu.GetCurrentState());
+        Assert.False(menu.GetIsPaused() || menu._screenPause.gameObject.activeInHierarchy);
+
+        PressEscape();
+        menu.OnPressButtonReplayLevel();
+        Game.Instance.PlayCurrentLevel();
+        Assert.False(Game.Instance._levelSetup);
+        Assert.True(EngineLoop.RunUntil(() => Game.Instance._levelSetup, 600));
+        Assert.Equal(MainMenu.State.None, menu.GetCurrentState());
+
+        PressEscape();
+        menu.PauseGameFromEventSystem(false);
+        Game.Instance.QuitToTitle();
+        EngineLoop.Frames(120);
+        Assert.Equal(MainMenu.State.Title, menu.GetCurrentState());
+        Assert.False(menu.GetIsPaused());
+    }
+
     // A level id in no campaign is looked up among the internal missions, which hold none: the lookup throws.
     [Fact]
     public void AnUnknownLevelIdThrows()
