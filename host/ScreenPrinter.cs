@@ -9,6 +9,8 @@ public static class ScreenPrinter
     public static void Print(TextWriter output)
     {
         output.WriteLine("--- screen ---");
+        // Which of the menu's screens is up: the state of its state machine.
+        if (MainMenu.Instance() != null) output.WriteLine("[" + MainMenu.Instance().GetCurrentState() + "]");
         for (int i = 0; i < SceneManager.sceneCount; i++)
             foreach (GameObject root in SceneManager.GetSceneAt(i).GetRootGameObjects())
                 PrintTexts(root.transform, output);
