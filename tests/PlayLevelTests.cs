@@ -53,7 +53,12 @@ public class PlayLevelTests : EngineTest
         Assert.True(results.gameObject.activeInHierarchy);
         Assert.StartsWith("Level: ", results._resultsScreenLevelTime.text);
         Assert.Equal((int)Medals.Gold, results._medalEarned);
-        Assert.Equal("00:00:25", results.leaderboardsAndLevelInfoRef.levelInfoRef._levelBestTime.text);
+        LevelInfo panel = results.leaderboardsAndLevelInfoRef.levelInfoRef;
+        Assert.Equal("00:00:25", panel._levelBestTime.text);
+        // Each medal label shows its own time; the ace's is faded (not earned), the gold's and silver's highlighted.
+        Assert.Equal("<alpha=#40>( 00:00:20 )<alpha=#FF>", panel._aceMedalTime.text);
+        Assert.Contains(">( 00:00:30 )</color>", panel._goldMedalTime.text);
+        Assert.Contains(">( 00:00:45 )</color>", panel._silverMedalTime.text);
         long best = Level1.stats._timeBestMicroseconds;
         Assert.InRange(best, 25500000L, 25500000L + OneFrame);
 
