@@ -33,6 +33,9 @@ public static partial class Boot
 
         // MainMenu's results screen, with the parts its level-complete routine reaches.
         MenuScreenResults results = Child<MenuScreenResults>(menu.transform, "screenResults");
+        // Its buttons as the scene wires them: replay the level, back to the title.
+        results._buttonReplay = ResultsButton(results, "Replay", () => Game.Instance.PlayCurrentLevel());
+        results._buttonReturnToHub = ResultsButton(results, "Return To Title", () => Game.Instance.QuitToTitle());
         Wire(results, 3);
         menu._screenResults = results;
         // The level-complete animation waits paused until the screen plays it.
@@ -66,6 +69,14 @@ public static partial class Boot
         var buttonController = new RuntimeAnimatorController { behaviours = new StateMachineBehaviour[] { ScriptableObject.CreateInstance<StateTracker>() } };
         foreach (MenuButtonHolder holder in menu.GetComponentsInChildren<MenuButtonHolder>(true))
             if (holder.animatorRef != null && holder.animatorRef.runtimeAnimatorController == null) holder.animatorRef.runtimeAnimatorController = buttonController;
+    }
+
+    static MenuButtonHolder ResultsButton(MenuScreenResults results, string label, UnityEngine.Events.UnityAction onClick)
+    {
+        MenuButtonHolder holder = Child<MenuButtonHolder>(results.transform, label);
+        holder.buttonTextRef.text = label;
+        holder.buttonRef.onClick.AddListener(onClick);
+        return holder;
     }
 
     /// <summary>A level's scene: the level itself, where the player starts, and the trigger that wins it.</summary>
