@@ -960,6 +960,7 @@ public partial class Game : Singleton<Game>
         GameCamera.Instance.SetMenuCameras(true);
         PostProcessController.SetTrackingOverlayState(false);
         _gameConsole.SetVisible(false);
+        if(_currentLevel != null && SceneLoaded(_currentLevel.levelScene)) { SceneManager.UnloadSceneAsync(_currentLevel.levelScene); }
         _currentLevel = null;
         playlist.Clear();
         _currentPlaythrough = new LevelPlaythrough();

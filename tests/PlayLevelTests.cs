@@ -136,6 +136,7 @@ public class PlayLevelTests : EngineTest
         Assert.Equal(MainMenu.State.Title, MainMenu.Instance().GetCurrentState());
         Assert.True(MainMenu.Instance()._screenTitle.gameObject.activeInHierarchy);
         Assert.Null(Game.Instance.GetCurrentLevel());
+        Assert.False(SceneManager.GetSceneByName("Level2").isLoaded);
     }
 
     static void PressEscape()
