@@ -1,7 +1,8 @@
 // The scenes a level is played through, as their scene files would hold them: the hub of the menu
 // scene (MenuHolder) that Game's level setup steers, each shipped level's scene (Level1..Level3: the
-// level, a player start and a win trigger), the Enemies scene, and the menu's results screen with
-// the level panel it shows and the run timer it reads.
+// level, a player start and a win trigger), the empty Enemies and Intro scenes; and in the boot scene
+// the menu cameras, the run timer the results read, the player character's rig, the menu's results
+// and pause screens with their buttons, and the controller the menu's button holders animate with.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;

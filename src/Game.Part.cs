@@ -179,6 +179,7 @@ public partial class Game
     {
         if (State.TryPopState(out DialogueMemento memento)) HubRestoreStateFromPlaythrough(memento, true);
     }
+
     // The level is set up and its run starts: the menu leaves its screens for play (no menu state, from
     // which it pauses), the run's timer (the results read it) starts and its win is armed.
     [MethodImpl(MethodImplOptions.NoInlining)]
