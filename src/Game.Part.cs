@@ -1,7 +1,8 @@
 /*
  * The other half of Game: the input player, the playlist runner, the state stack of dialogue
  * mementos, the debug and timing switches Update reads, the loading screen lift, cursor and input
- * bindings, and the menu-side helpers the first half calls.
+ * bindings, the menu-side helpers the first half calls, and a level's run: its start (timer, win
+ * armed) and its win (medal, best time kept and saved, results shown).
  */
 using System;
 using System.Collections;
