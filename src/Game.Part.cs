@@ -1,7 +1,8 @@
 /*
  * The other half of Game: the input player, the playlist runner, the state stack of dialogue
  * mementos, the debug and timing switches Update reads, the loading screen lift, cursor and input
- * bindings, and the menu-side helpers the first half calls.
+ * bindings, the menu-side helpers the first half calls, and a level's run: its start (timer, win
+ * armed) and its win (medal, best time kept and saved, results shown).
  */
 using System;
 using System.Collections;
@@ -179,10 +180,13 @@ public partial class Game
     {
         if (State.TryPopState(out DialogueMemento memento)) HubRestoreStateFromPlaythrough(memento, true);
     }
-    // The level is set up and its run starts: its timer (the results read it) and its win.
+
+    // The level is set up and its run starts: the menu leaves its screens for play (no menu state, from
+    // which it pauses), the run's timer (the results read it) starts and its win is armed.
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void StartLevelRun()
     {
+        if (MainMenu.Instance() != null) MainMenu.Instance().SetState(MainMenu.State.None);
         HelperMethods.START_LEVEL();
         winAction = CompleteLevel;
     }

@@ -401,6 +401,7 @@ public partial class Game : Singleton<Game>
         // Fast-track save the game!
         SaveData.GameData.SetLastLevelID(newLevel.levelID);
         // Set the current level
+        LevelData previousLevel = _currentLevel;
         _currentLevel = newLevel;
         Debug.Log("Game :: LevelSetupRoutine - ENTER");
         Hub.gameObject.SetActive(false);
@@ -507,9 +508,9 @@ public partial class Game : Singleton<Game>
         if(newLevel.levelRequiresLoad)
         {
             // First, check if the current scene is loaded - and if it is, unload it!
-            if(Game.Instance._currentLevel != null)
+            if(previousLevel != null)
             {
-                SceneManager.UnloadSceneAsync(Game.Instance._currentLevel.levelScene);
+                SceneManager.UnloadSceneAsync(previousLevel.levelScene);
             }
             // Then, load the level scene
             AsyncOperation levelOp = SceneManager.LoadSceneAsync(newLevel.levelScene, LoadSceneMode.Additive);
@@ -960,6 +961,7 @@ public partial class Game : Singleton<Game>
         GameCamera.Instance.SetMenuCameras(true);
         PostProcessController.SetTrackingOverlayState(false);
         _gameConsole.SetVisible(false);
+        if(_currentLevel != null && SceneLoaded(_currentLevel.levelScene)) { SceneManager.UnloadSceneAsync(_currentLevel.levelScene); }
         _currentLevel = null;
         playlist.Clear();
         _currentPlaythrough = new LevelPlaythrough();

@@ -151,8 +151,7 @@ public class MenuButtonHolder : MonoBehaviour
 
     public void Awake()
     {
-        // StateTracker is a state machine behaviour, not a component on the button: the button keeps its own.
-        _stateTracker = ScriptableObject.CreateInstance<StateTracker>();
+        _stateTracker = animatorRef.GetBehaviour<StateTracker>();
         isSelected = false;
 
         if (missionRef)
@@ -172,7 +171,7 @@ public class MenuButtonHolder : MonoBehaviour
     public void OnEnable()
     {
         if (_stateTracker == null)
-            _stateTracker = GetComponent<StateTracker>();
+            _stateTracker = animatorRef.GetBehaviour<StateTracker>();
 
         _stateTracker.OnTouchDrag += MouseExitCallback;
     }
