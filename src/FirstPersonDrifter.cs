@@ -45,7 +45,7 @@ public class FirstPersonDrifter : MonoBehaviour
 
     /// <summary>
     /// The Move input walks the body along its own facing on the ground; Jump leaves the ground.
-    /// Forces are added on top, gravity pulls, and the player's mode follows being grounded or
+    /// Forces are added on top, gravity pulls off the ground, and the player's mode follows being grounded or
     /// airborne.
     /// </summary>
     public void FixedUpdate()
@@ -62,7 +62,8 @@ public class FirstPersonDrifter : MonoBehaviour
             if (_controls.Gameplay.Jump.IsPressed())
                 v.y = jumpSpeed;
         }
-        v.y += gravity * dt;
+        if (!grounded)
+            v.y += gravity * dt;
         if (controller)
         {
             controller.Move(v * dt);

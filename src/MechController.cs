@@ -357,6 +357,9 @@ public class MechController : MonoBehaviour
 
         if (ShakeHelper.i != null)
             ShakeHelper.i.shakeAmount = 3f;
+
+        if (RM.ui)
+            RM.ui.RequestDamageIndicator(damageOrigin, damage);
         
         
         
@@ -498,12 +501,16 @@ public class MechController : MonoBehaviour
         currentMode == PlayerMode.MECH_AIRBORNE) // Mech Mode
         {
             this.currentHealth = newHealth;
+            if (RM.ui)
+                RM.ui.SetNewHealth(currentHealth, maxHealth);
         }
     }
 
     public void SetHumanHealth(int newHealth)
     {
         currentHumanHealth = newHealth;
+        if (RM.ui)
+            RM.ui.SetNewHumanHealth(currentHumanHealth, maxHumanHealth);
     }
 
     public void Die(bool restartImmediately = false, bool playRestartSound = false) {
@@ -1331,7 +1338,7 @@ public class MechController : MonoBehaviour
         target.damageable.TriggerExplode();
     }
 
-    // Fires the current card once through every damageable on its line
+    // Fires the current card once, damaging every damageable its hits reach rather than the first
     public void DoPierceAbility() {
         bool multiple = allowSwipeToHitMultipleDamageables;
         allowSwipeToHitMultipleDamageables = true;
@@ -1683,6 +1690,10 @@ public class MechController : MonoBehaviour
                     cardData.OnHitLogic(_defaultHits[k], cardData, new BaseDamageable[] {
                         _damageables[k]
                     });
+                    if (!_damageables[k].GetIsAlive()) {
+                        EventManager.ProcEvent(EventType.GOT_KILL);
+                        EventManager.ProcEvent(EventType.KILL_CONFIRMED);
+                    }
                     
 
 
@@ -1705,6 +1716,9 @@ public class MechController : MonoBehaviour
         _bufferShot = false;
         if (!cardData.autoFire)
             _waitToStopFiring = true;
+
+        if (RM.ui)
+            RM.ui.OnFireCard(card);
 
 
         return true;

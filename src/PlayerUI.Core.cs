@@ -10,6 +10,7 @@ public partial class PlayerUI
 
 	public void Setup()
 	{
+		RM.ui = this;
 		isHuman = true;
 
 		//portrait stuff

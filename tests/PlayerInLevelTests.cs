@@ -120,7 +120,7 @@ public class PlayerInLevelTests : EngineTest
     }
 
     [Fact]
-    public void WalkingIntoACardPickupAddsItsCardAsTheCurrentOne()
+    public void WalkingThroughABoostAndIntoACardPickupFillsTheBoostAndAddsTheCard()
     {
         PlayerCardData shotgun = Resources.Load<PlayerCardData>("Cards/CARD_SHOTGUN");
         BuildLevel(Card(PlayerCardData.DiscardAbility.None), 0, () =>
@@ -129,7 +129,13 @@ public class PlayerInLevelTests : EngineTest
             p.transform.position = new Vector3(0, 1, 3);
             p.AddComponent<CapsuleCollider>().isTrigger = true;
             p.AddComponent<CardPickup>().defaultCard = shotgun;
+            GameObject boost = new GameObject("Boost");
+            boost.transform.position = new Vector3(0, 1, 2);
+            boost.AddComponent<BoxCollider>().isTrigger = true;
+            boost.AddComponent<BoostTrigger>();
+            mech.maxBoost = 5;
         });
+        mech.currentBoost = 0;
         InputDriver.Press("<Keyboard>/w");
         EngineLoop.Frames(40);
         InputDriver.Release("<Keyboard>/w");
@@ -140,6 +146,7 @@ public class PlayerInLevelTests : EngineTest
         Assert.Equal(4, mech.deck.GetHandCount());
         Assert.Same(shotgun, mech.deck.GetCardInHand(0).data);
         Assert.Equal(shotgun.clipSize, mech.deck.GetCardInHand(0).currentAmmo);
+        Assert.Equal(5, mech.currentBoost);
     }
 
     // The level restarts: the scene loads again and the player of the old one is gone.
@@ -198,5 +205,108 @@ public class PlayerInLevelTests : EngineTest
         Assert.True(mech.transform.position.y > 2.5f);
         mech.drifter.gravity = -14;
         Assert.Equal("Main", Restarted());
+    }
+
+    [Fact]
+    public void JumpingLeavesTheGroundAndGravityBringsThePlayerBack()
+    {
+        BuildLevel(Card(PlayerCardData.DiscardAbility.None));
+        InputDriver.Press("<Keyboard>/space");
+        EngineLoop.Frames(2);
+        InputDriver.Release("<Keyboard>/space");
+        EngineLoop.Frames(20);
+        Assert.True(mech.transform.position.y > 1.5f);
+        Assert.Equal(PlayerMode.HUMAN_AIRBORNE, mech.currentMode);
+        EngineLoop.Frames(60);
+        Assert.Equal(1, mech.transform.position.y, 1);
+        Assert.Equal(PlayerMode.HUMAN_GROUNDED, mech.currentMode);
+    }
+
+    [Fact]
+    public void MouseLookTurnsThePlayerAndTiltsTheCamera()
+    {
+        BuildLevel(Card(PlayerCardData.DiscardAbility.None), 0, () =>
+        {
+            mech.gameObject.AddComponent<MouseLook>();
+            mech.playerCamera.gameObject.AddComponent<MouseLook>().axes = MouseLook.RotationAxes.MouseY;
+        });
+        InputDriver.MoveMouse(new Vector2(300, 100));
+        EngineLoop.Frame();
+        Assert.Equal(30, mech.transform.eulerAngles.y, 1);
+        Assert.Equal(350, mech.playerCamera.transform.localEulerAngles.x, 1);
+    }
+
+    [Fact]
+    public void TeleportingToAnIDMovesThePlayerAndGrantsItsCards()
+    {
+        PlayerCardData shotgun = Resources.Load<PlayerCardData>("Cards/CARD_SHOTGUN");
+        BuildLevel(Card(PlayerCardData.DiscardAbility.None), 0, () =>
+        {
+            PlayerTeleport t = new GameObject("Teleport").AddComponent<PlayerTeleport>();
+            t.transform.position = new Vector3(5, 1, -5);
+            t.id = "ROOM";
+            t.grantCardsOnTeleport = new[] { shotgun };
+        });
+        PlayerTeleport.TeleportToID("ROOM");
+        Assert.Equal(new Vector3(5, 1, -5), mech.transform.position);
+        Assert.Same(shotgun, mech.deck.GetCardInHand(0).data);
+    }
+
+    // The HUD as the level's scene holds it: PlayerUI with its card HUD and boss bar, the shared
+    // colours, difficulty, audio and player managers, and the overlay it looks up by name.
+    PlayerUI BuildHud()
+    {
+        GameObject managers = new GameObject("Managers");
+        managers.AddComponent<Database_Colors>();
+        managers.AddComponent<Manager_DifficultyScaling>();
+        managers.AddComponent<Manager_Audio>();
+        managers.AddComponent<Manager_Player>();
+        new GameObject("PlayerOverlayUI").AddComponent<PlayerOverlayUI>();
+        PlayerUI ui = new GameObject("PlayerUI").AddComponent<PlayerUI>();
+        ui.bossUI = new GameObject("BossUI").AddComponent<BossUI>();
+        ui.cardHUDUI = new GameObject("CardHUD").AddComponent<PlayerUICardHUD>();
+        ui.warningLowHealthThreshold = 1;
+        return ui;
+    }
+
+    [Fact]
+    public void TheHudShowsAmmoHealthAndWhereAHitCameFrom()
+    {
+        PlayerUI ui = null;
+        BuildLevel(Card(PlayerCardData.DiscardAbility.None), 0, () => ui = BuildHud());
+        InputDriver.Press("<Mouse>/leftButton");
+        EngineLoop.Frame();
+        InputDriver.Release("<Mouse>/leftButton");
+        Assert.Equal("11", ui.cardHUDUI.textAmmo.text);
+
+        mech.OnHit(1, new Vector3(10, 1, 0));
+        Assert.False(ui.warningLowHealth.activeSelf);
+        EngineLoop.Frames(2);
+        Assert.Equal(90, ui.damageIndicators[0].transform.eulerAngles.y, 1);
+        Assert.True(ui.damageIndicators[0].activeSelf);
+        mech.OnHit(1, new Vector3(10, 1, 0));
+        Assert.True(ui.warningLowHealth.activeSelf);
+    }
+
+    [Fact]
+    public void KillsInOneShotMakeAKillCombo()
+    {
+        PlayerUI ui = null;
+        PlayerCardData card = Card(PlayerCardData.DiscardAbility.Pierce);
+        card.hitCount = 4; // a shot's hits: a plain shot damages only the first
+        BuildLevel(card, 0, () =>
+        {
+            ui = BuildHud();
+            enemy.maxHealth = 10;
+            GameObject e = new GameObject("Enemy2");
+            e.transform.position = new Vector3(0, 1, 15);
+            e.AddComponent<BoxCollider>();
+            e.AddComponent<BaseDamageable>().maxHealth = 10;
+        });
+        AltFire();
+        Assert.True(enemy == null);
+        Assert.Equal(2, ui._kills);
+        Assert.Equal(1, ui._killCombo);
+        Assert.True(ui.killConfirmOverlay.enabled);
     }
 }
