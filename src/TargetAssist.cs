@@ -89,6 +89,9 @@ public class TargetAssist : MonoBehaviour
     {
         MouseLookX = PlayerView.GetComponent<MouseLook>();
         MouseLookY = MouseLookX.child.GetComponent<MouseLook>();
+        _targetsInAngle = new List<TargetValues>();
+        _targetsInView = new List<TargetValues>();
+        _targetsValuePool = new List<TargetValues>();
     }
 
     public void LoadPrefs()

@@ -309,4 +309,35 @@ public class PlayerInLevelTests : EngineTest
         Assert.Equal(1, ui._killCombo);
         Assert.True(ui.killConfirmOverlay.enabled);
     }
+
+    [Fact]
+    public void TargetAssistLocksOntoATargetPointInRangeAndLetsGoOutOfView()
+    {
+        TargetAssist assist = null;
+        PlayerUI ui = null;
+        TargetPoint point = null;
+        BuildLevel(Card(PlayerCardData.DiscardAbility.None), 0, () =>
+        {
+            ui = BuildHud();
+            new GameObject("GameManager").AddComponent<GameManager>().interactableLayers = ~0;
+            mech.gameObject.AddComponent<MouseLook>();
+            assist = mech.gameObject.AddComponent<TargetAssist>();
+            assist.PlayerView = mech.transform;
+            GameObject near = new GameObject("Near");
+            near.transform.position = new Vector3(1, 1, 4);
+            near.AddComponent<BoxCollider>();
+            near.AddComponent<BaseDamageable>();
+            point = near.AddComponent<TargetPoint>();
+            point.agent = near.AddComponent<EnemyType>();
+        });
+        Assert.Same(point, assist.GetLockedOnTarget());
+        Assert.Same(point.GetComponent<BaseDamageable>(), assist.m_damageTarget);
+        Assert.True(assist.m_damageTarget.isTargetedToLockOn);
+        Assert.True(ui._lockOnLocked);
+
+        mech.transform.rotation = Quaternion.Euler(0, 180, 0);
+        EngineLoop.Frames(2);
+        Assert.Null(assist.GetLockedOnTarget());
+        Assert.False(ui._lockOnLocked);
+    }
 }
