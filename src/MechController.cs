@@ -254,6 +254,8 @@ public class MechController : MonoBehaviour
     {
         currentHealth = maxHealth;
         currentBoost = maxBoost;
+        if (CardDatabase.Instance != null && CardDatabase.Instance.GetDeck(deckIndex) != null)
+            this.deck.deckData = CardDatabase.Instance.GetDeck(deckIndex).deckData;
         this.deck.Initialize();
 
 

@@ -49,31 +49,88 @@ public class UIDeckbuilder : MonoBehaviour
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void Start()
     {
-        throw null;
+        dropdownDeck.onValueChanged.AddListener(OnDropdownValueChanged);
+        UpdateDecksDropdown();
+        UpdateCurrentDeck(_currentDeck);
+        UpdateCardLibrary();
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void UpdateDecksDropdown()
     {
-        throw null;
+        dropdownDeck.ClearOptions();
+        List<string> names = new List<string>();
+        for (int i = 0; i < CardDatabase.Instance.GetDeckCount(); i++)
+            names.Add("Deck " + (i + 1));
+        dropdownDeck.AddOptions(names);
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void UpdateCurrentDeck(int deck)
     {
-        throw null;
+        _currentDeck = deck;
+        ClearUICardList(cardDeckList);
+        PlayerCardDeck playerDeck = CardDatabase.Instance.GetDeck(deck);
+        if (playerDeck == null)
+            return;
+
+        // One entry a card, with how many of it the deck holds; pressing it takes one out
+        foreach (PlayerCardData card in playerDeck.deckData)
+        {
+            UICardDeck entry = cardDeckList.Find(e => e.GetCardData() == card);
+            if (entry != null)
+            {
+                entry.SetCardAmount(entry.GetCardAmount() + 1);
+                continue;
+            }
+            entry = Instantiate(cardDeckTemplate, panelDeckCards);
+            entry.gameObject.SetActive(true);
+            entry.SetCardData(card);
+            entry.SetCardAmount(1);
+            entry.onButtonPress = () =>
+            {
+                CardDatabase.Instance.RemoveCard(_currentDeck, card);
+                UpdateCurrentDeck(_currentDeck);
+                UpdateCardLibrary();
+            };
+            cardDeckList.Add(entry);
+        }
+        textDeckCardCount.text = DECK_COUNT_PREFIX + playerDeck.deckData.Count;
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void ClearUICardList(List<UICardDeck> list)
     {
-        throw null;
+        for (int i = 0; i < list.Count; i++)
+            Destroy(list[i].gameObject);
+        list.Clear();
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void UpdateCardLibrary()
     {
-        throw null;
+        ClearUICardList(cardLibraryList);
+
+        // This page of the library, each card with how many are left for the current deck; pressing one adds it
+        List<KeyValuePair<PlayerCardData, int>> cards = new List<KeyValuePair<PlayerCardData, int>>(CardDatabase.Instance.GetAdjustedDeckDB(_currentDeck));
+        for (int i = _currentLibraryPage * LIBRARY_CARDS_PER_PAGE; i < cards.Count && i < (_currentLibraryPage + 1) * LIBRARY_CARDS_PER_PAGE; i++)
+        {
+            PlayerCardData card = cards[i].Key;
+            UICardDeck entry = Instantiate(cardLibraryTemplate, panelLibraryCards);
+            entry.gameObject.SetActive(true);
+            entry.SetCardData(card);
+            entry.SetCardAmount(cards[i].Value);
+            entry.onButtonPress = () =>
+            {
+                if (CardDatabase.Instance.AddCard(_currentDeck, card))
+                {
+                    UpdateCurrentDeck(_currentDeck);
+                    UpdateCardLibrary();
+                }
+            };
+            cardLibraryList.Add(entry);
+        }
+        textLibraryPage.text = LIBRARY_PAGE_PREFIX + (_currentLibraryPage + 1);
     }
 
     /// <summary>
@@ -83,7 +140,8 @@ public class UIDeckbuilder : MonoBehaviour
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void OnDropdownValueChanged(int newDropdownValue)
     {
-        throw null;
+        UpdateCurrentDeck(newDropdownValue);
+        UpdateCardLibrary();
     }
 
     /// <summary>
@@ -93,6 +151,8 @@ public class UIDeckbuilder : MonoBehaviour
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void OnPressCardLibraryPage(bool up)
     {
-        throw null;
+        int pages = Mathf.Max(1, (CardDatabase.Instance.GetAdjustedDeckDB(_currentDeck).Count + LIBRARY_CARDS_PER_PAGE - 1) / LIBRARY_CARDS_PER_PAGE);
+        _currentLibraryPage = Mathf.Clamp(_currentLibraryPage + (up ? 1 : -1), 0, pages - 1);
+        UpdateCardLibrary();
     }
 }
