@@ -31,4 +31,59 @@ public class CardVendor : BaseDamageable
 	public float m_fadeStrength = 0.0f;
 
 	public Action<CardPickup> OnVendAction;
+
+	public new void Start()
+	{
+		base.Start();
+		_startPosition = transform.position;
+		stockText.text = stock.ToString();
+		if (vendOnStart)
+			Vend();
+	}
+
+	/// <summary>
+	/// A hit doesn't hurt the vendor: it starts vending.
+	/// </summary>
+	public override bool OnHit(Vector3 hitPosition, int damage, DamageSource damageSource = DamageSource.Unknown)
+	{
+		Vend();
+		return false;
+	}
+
+	/// <summary>
+	/// Starts vending while stock is left and no vended card waits to be collected.
+	/// </summary>
+	public void Vend()
+	{
+		if (_isVending || _isCardSpawnedAndNotCollected || stock <= 0)
+			return;
+		_isVending = true;
+		_vendingTimer = _vendingTime;
+	}
+
+	/// <summary>
+	/// The vendor shakes while vending; then it spawns its card at the spawn position (local) and
+	/// takes one from its stock.
+	/// </summary>
+	public void Update()
+	{
+		if (!_isVending)
+			return;
+
+		_vendingTimer -= Time.deltaTime;
+		transform.position = _startPosition + transform.right * Mathf.Sin(_vendingTimer * _shakeOmega) * _shakeDist;
+		if (_vendingTimer > 0.0f)
+			return;
+
+		_isVending = false;
+		transform.position = _startPosition;
+		stock--;
+		stockText.text = stock.ToString();
+
+		CardPickup pickup = CardPickup.Spawn(transform.TransformPoint(_cardSpawnPosition), _cardData, false);
+		_isCardSpawnedAndNotCollected = true;
+		pickup._onPickupCollected = () => _isCardSpawnedAndNotCollected = false;
+		if (OnVendAction != null)
+			OnVendAction(pickup);
+	}
 }

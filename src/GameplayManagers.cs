@@ -41,6 +41,8 @@ namespace DarkMatter
             pickup.defaultCard = card;
             pickup._currentCard = card;
             pickup._isPhysical = physical;
+            pickup._collider = go.AddComponent<CapsuleCollider>(); // the pickup's trigger, as on its prefab
+            pickup._collider.isTrigger = true;
             if (physical)
             {
                 pickup._rigidbody = go.AddComponent<Rigidbody>();

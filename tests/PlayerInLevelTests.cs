@@ -1,6 +1,7 @@
 // Jobs "fight with cards" and "move": a small level as its scene would hold it (the player with its
 // controller, camera and card parts on a floor, an enemy ahead, a card pickup, triggers); frames run
 // with the inputs pressed.
+using System.Linq;
 using UnityEngine;
 using UnityEngine.InputSystem;
 using UnityEngine.SceneManagement;
@@ -339,5 +340,86 @@ public class PlayerInLevelTests : EngineTest
         EngineLoop.Frames(2);
         Assert.Null(assist.GetLockedOnTarget());
         Assert.False(ui._lockOnLocked);
+    }
+
+    [Fact]
+    public void ShootingAVendorVendsItsCardOnceUntilItIsCollected()
+    {
+        PlayerCardData shotgun = Resources.Load<PlayerCardData>("Cards/CARD_SHOTGUN");
+        CardVendor vendor = null;
+        BuildLevel(Card(PlayerCardData.DiscardAbility.None), 0, () =>
+        {
+            vendor = new GameObject("Vendor").AddComponent<CardVendor>();
+            vendor.gameObject.AddComponent<BoxCollider>();
+            vendor.transform.position = new Vector3(0, 1, 5);
+            vendor._cardData = shotgun;
+            vendor.stock = 2;
+            vendor.maxHealth = 100;
+            vendor._cardSpawnPosition = new Vector3(0, 0, -2);
+        });
+        InputDriver.Tap("<Mouse>/leftButton");
+        EngineLoop.Frames(110);
+        Assert.Equal("1", vendor.stockText.text);
+        Assert.Equal(100, vendor.currentHealth);
+        CardPickup pickup = Object.FindObjectOfType<CardPickup>();
+        Assert.Equal(new Vector3(0, 1, 3), pickup.transform.position);
+
+        InputDriver.Tap("<Mouse>/leftButton"); // the vended card waits: no vending
+        EngineLoop.Frames(110);
+        Assert.Equal(1, vendor.stock);
+
+        InputDriver.Press("<Keyboard>/w");
+        EngineLoop.Frames(20);
+        InputDriver.Release("<Keyboard>/w");
+        Assert.Same(shotgun, mech.deck.GetCardInHand(0).data);
+        Assert.False(vendor._isCardSpawnedAndNotCollected);
+    }
+
+    [Fact]
+    public void ADeluxeVendorDealsItsHandOnlyToAPlayerInRange()
+    {
+        CardVendorDeluxe vendor = null;
+        BuildLevel(Card(PlayerCardData.DiscardAbility.None), 0, () =>
+        {
+            vendor = new GameObject("Deluxe").AddComponent<CardVendorDeluxe>();
+            vendor.gameObject.AddComponent<BoxCollider>();
+            vendor.transform.position = new Vector3(0, 1, 5);
+            vendor.m_activationRange = 4;
+        });
+        InputDriver.Tap("<Mouse>/leftButton");
+        EngineLoop.Frames(110);
+        Assert.Empty(Object.FindObjectsOfType<CardPickup>());
+
+        vendor.m_activationRange = 10;
+        InputDriver.Tap("<Mouse>/leftButton");
+        EngineLoop.Frames(110);
+        Assert.Equal(3, vendor.m_numDelt);
+        Assert.Equal(new[] { PlayerCard.Elevate, PlayerCard.Purify, PlayerCard.Godspeed },
+            Object.FindObjectsOfType<CardPickup>().Select(p => p._currentCard.cardID).OrderBy(id => id == PlayerCard.Godspeed ? 2 : id == PlayerCard.Purify ? 1 : 0));
+        Assert.Equal("0", vendor.stockText.text);
+    }
+
+    [Fact]
+    public void ARespawnerPutsItsCardBackAfterTheDelay()
+    {
+        PlayerCardData shotgun = Resources.Load<PlayerCardData>("Cards/CARD_SHOTGUN");
+        CardPickupRespawner spot = null;
+        CardPickupRespawner.CARD_RESPAWN_DELAY = 1;
+        BuildLevel(Card(PlayerCardData.DiscardAbility.None), 0, () =>
+        {
+            spot = new GameObject("Respawner").AddComponent<CardPickupRespawner>();
+            spot.transform.position = new Vector3(0, 1, 3);
+            spot.card = shotgun;
+        });
+        InputDriver.Press("<Keyboard>/w");
+        EngineLoop.Frames(30);
+        InputDriver.Release("<Keyboard>/w");
+        Assert.Same(shotgun, mech.deck.GetCardInHand(0).data);
+        Assert.False(spot._renderer.enabled);
+        Assert.Null(spot.GetComponentInChildren<CardPickup>());
+        EngineLoop.Frames(60);
+        Assert.True(spot._renderer.enabled);
+        Assert.NotNull(spot.GetComponentInChildren<CardPickup>());
+        CardPickupRespawner.CARD_RESPAWN_DELAY = 0;
     }
 }
