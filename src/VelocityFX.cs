@@ -59,6 +59,7 @@ public class VelocityFX : MonoBehaviour
 	public void Update()
 	{
 		const float y_smoothness = 11;
+		_springVec.Update();
 		float yValue = (_springVec.goal.y * yMultiplier) / y_smoothness;
 		
 		_springVec.val = new Vector3(_springVec.val.x, yValue, _springVec.val.z);

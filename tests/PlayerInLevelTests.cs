@@ -422,4 +422,53 @@ public class PlayerInLevelTests : EngineTest
         Assert.NotNull(spot.GetComponentInChildren<CardPickup>());
         CardPickupRespawner.CARD_RESPAWN_DELAY = 0;
     }
+
+    // The camera's field of view follows the player's speed (VelocityFX feeding CameraFOVManager).
+    [Fact]
+    public void AMomentumDashWidensTheFieldOfViewUntilThePlayerStops()
+    {
+        CameraFOVManager fov = null;
+        BuildLevel(Card(PlayerCardData.DiscardAbility.MomentumDash), 2, () =>
+        {
+            mech.gameObject.AddComponent<Player>();
+            mech.abilityDashTime = 0.5f;
+            mech.abilityDashSpeed = 20;
+            new GameObject("GameManager").AddComponent<GameManager>().p_CameraTransform = mech.playerCamera.cam.transform;
+            GameObject cam = mech.playerCamera.cam.gameObject;
+            VelocityFX fx = cam.AddComponent<VelocityFX>();
+            fx.opacityByVelocityCurve = AnimationCurve.Linear(0, 0, 20, 1);
+            fx.sphereTransform = new GameObject("VelocitySphere").transform;
+            fov = cam.AddComponent<CameraFOVManager>();
+            fov._cam = mech.playerCamera.cam;
+        });
+        Assert.Equal(70, fov._cam.fieldOfView, 0);
+        AltFire();
+        EngineLoop.Frames(20);
+        Assert.Equal(20, mech.drifter.velocity.z, 0);
+        Assert.True(fov._cam.fieldOfView > 74);
+
+        EngineLoop.Frames(20); // the dash is over: its end velocity (none here) is kept
+        Assert.Equal(0, mech.drifter.velocity.z, 0);
+        EngineLoop.Frames(60);
+        Assert.Equal(70, fov._cam.fieldOfView, 0);
+    }
+
+    [Fact]
+    public void AFireballFliesAlongTheViewForItsTimeThenKeepsItsEndVelocity()
+    {
+        BuildLevel(Card(PlayerCardData.DiscardAbility.Fireball), 2, () =>
+        {
+            mech.abilityFireballTime = 0.5f;
+            mech.abilityFireballSpeed = 30;
+            mech.abilityFireballEndVelocity = 5;
+            mech.abilityFireballVelocityYMultiplier = new Vector2(0.5f, 1); // down, up
+        });
+        mech.playerCamera.transform.localRotation = Quaternion.Euler(-30, 0, 0);
+        AltFire();
+        Assert.True(mech.GetIsInFireball());
+        Assert.Equal(15, mech.drifter.velocity.y, 0);
+        EngineLoop.Frames(40);
+        Assert.False(mech.GetIsInFireball());
+        Assert.Equal(5, mech.drifter.velocity.magnitude, 1);
+    }
 }
