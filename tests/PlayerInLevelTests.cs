@@ -193,6 +193,20 @@ public class PlayerInLevelTests : EngineTest
         Assert.True(mech != null);
     }
 
+    // With a resurrection portal in the level the camera falls first, then the level restarts.
+    [Fact]
+    public void DyingInTheAirWithAPortalDropsTheCameraBeforeTheRestart()
+    {
+        BuildLevel(Card(PlayerCardData.DiscardAbility.None), 2, () =>
+            mech.resurrectionPortal = new GameObject("Portal").AddComponent<ResurrectionPortal>());
+        mech.OnHit(3, enemy.transform.position);
+        EngineLoop.Frames(30);
+        Assert.True(mech.playerCamera.transform.position.y < 2.5f);
+        Assert.True(mech != null);
+        EngineLoop.Frames(50); // most of the fall's 1.5 s
+        Assert.Equal("Main", Restarted());
+    }
+
     [Fact]
     public void FallingIntoADieTriggerRestartsTheLevel()
     {
@@ -397,6 +411,27 @@ public class PlayerInLevelTests : EngineTest
         Assert.Equal(new[] { PlayerCard.Elevate, PlayerCard.Purify, PlayerCard.Godspeed },
             Object.FindObjectsOfType<CardPickup>().Select(p => p._currentCard.cardID).OrderBy(id => id == PlayerCard.Godspeed ? 2 : id == PlayerCard.Purify ? 1 : 0));
         Assert.Equal("0", vendor.stockText.text);
+    }
+
+    [Fact]
+    public void ASpawnerPutsItsCardOutOnStartOffTheGround()
+    {
+        PlayerCardData shotgun = Resources.Load<PlayerCardData>("Cards/CARD_SHOTGUN");
+        CardPickup spawned = null;
+        BuildLevel(Card(PlayerCardData.DiscardAbility.None), 0, () =>
+        {
+            CardPickupSpawner spawner = new GameObject("Spawner").AddComponent<CardPickupSpawner>();
+            spawner.transform.position = new Vector3(0, 0, 3);
+            spawner.card = shotgun;
+            spawner.spawnOnStart = spawner.offsetHeightFromGround = true;
+            spawner.OnSpawnCard = p => spawned = p;
+        });
+        Assert.Equal(new Vector3(0, CardPickupSpawner.GROUND_OFFSET_HEIGHT, 3), spawned.transform.position);
+        InputDriver.Press("<Keyboard>/w");
+        EngineLoop.Frames(30);
+        InputDriver.Release("<Keyboard>/w");
+        Assert.True(spawned == null);
+        Assert.Same(shotgun, mech.deck.GetCardInHand(0).data);
     }
 
     [Fact]
