@@ -1,6 +1,7 @@
 // Jobs "fight with cards" and "move": a small level as its scene would hold it (the player with its
 // controller, camera and card parts on a floor, an enemy ahead, a card pickup, triggers); frames run
 // with the inputs pressed.
+using System.Linq;
 using UnityEngine;
 using UnityEngine.InputSystem;
 using UnityEngine.SceneManagement;
@@ -120,7 +121,7 @@ public class PlayerInLevelTests : EngineTest
     }
 
     [Fact]
-    public void WalkingIntoACardPickupAddsItsCardAsTheCurrentOne()
+    public void WalkingThroughABoostAndIntoACardPickupFillsTheBoostAndAddsTheCard()
     {
         PlayerCardData shotgun = Resources.Load<PlayerCardData>("Cards/CARD_SHOTGUN");
         BuildLevel(Card(PlayerCardData.DiscardAbility.None), 0, () =>
@@ -129,7 +130,13 @@ public class PlayerInLevelTests : EngineTest
             p.transform.position = new Vector3(0, 1, 3);
             p.AddComponent<CapsuleCollider>().isTrigger = true;
             p.AddComponent<CardPickup>().defaultCard = shotgun;
+            GameObject boost = new GameObject("Boost");
+            boost.transform.position = new Vector3(0, 1, 2);
+            boost.AddComponent<BoxCollider>().isTrigger = true;
+            boost.AddComponent<BoostTrigger>();
+            mech.maxBoost = 5;
         });
+        mech.currentBoost = 0;
         InputDriver.Press("<Keyboard>/w");
         EngineLoop.Frames(40);
         InputDriver.Release("<Keyboard>/w");
@@ -140,6 +147,7 @@ public class PlayerInLevelTests : EngineTest
         Assert.Equal(4, mech.deck.GetHandCount());
         Assert.Same(shotgun, mech.deck.GetCardInHand(0).data);
         Assert.Equal(shotgun.clipSize, mech.deck.GetCardInHand(0).currentAmmo);
+        Assert.Equal(5, mech.currentBoost);
     }
 
     // The level restarts: the scene loads again and the player of the old one is gone.
@@ -185,6 +193,20 @@ public class PlayerInLevelTests : EngineTest
         Assert.True(mech != null);
     }
 
+    // With a resurrection portal in the level the camera falls first, then the level restarts.
+    [Fact]
+    public void DyingInTheAirWithAPortalDropsTheCameraBeforeTheRestart()
+    {
+        BuildLevel(Card(PlayerCardData.DiscardAbility.None), 2, () =>
+            mech.resurrectionPortal = new GameObject("Portal").AddComponent<ResurrectionPortal>());
+        mech.OnHit(3, enemy.transform.position);
+        EngineLoop.Frames(30);
+        Assert.True(mech.playerCamera.transform.position.y < 2.5f);
+        Assert.True(mech != null);
+        EngineLoop.Frames(50); // most of the fall's 1.5 s
+        Assert.Equal("Main", Restarted());
+    }
+
     [Fact]
     public void FallingIntoADieTriggerRestartsTheLevel()
     {
@@ -198,5 +220,290 @@ public class PlayerInLevelTests : EngineTest
         Assert.True(mech.transform.position.y > 2.5f);
         mech.drifter.gravity = -14;
         Assert.Equal("Main", Restarted());
+    }
+
+    [Fact]
+    public void JumpingLeavesTheGroundAndGravityBringsThePlayerBack()
+    {
+        BuildLevel(Card(PlayerCardData.DiscardAbility.None));
+        InputDriver.Press("<Keyboard>/space");
+        EngineLoop.Frames(2);
+        InputDriver.Release("<Keyboard>/space");
+        EngineLoop.Frames(20);
+        Assert.True(mech.transform.position.y > 1.5f);
+        Assert.Equal(PlayerMode.HUMAN_AIRBORNE, mech.currentMode);
+        EngineLoop.Frames(60);
+        Assert.Equal(1, mech.transform.position.y, 1);
+        Assert.Equal(PlayerMode.HUMAN_GROUNDED, mech.currentMode);
+    }
+
+    [Fact]
+    public void MouseLookTurnsThePlayerAndTiltsTheCamera()
+    {
+        BuildLevel(Card(PlayerCardData.DiscardAbility.None), 0, () =>
+        {
+            mech.gameObject.AddComponent<MouseLook>();
+            mech.playerCamera.gameObject.AddComponent<MouseLook>().axes = MouseLook.RotationAxes.MouseY;
+        });
+        InputDriver.MoveMouse(new Vector2(300, 100));
+        EngineLoop.Frame();
+        Assert.Equal(30, mech.transform.eulerAngles.y, 1);
+        Assert.Equal(350, mech.playerCamera.transform.localEulerAngles.x, 1);
+    }
+
+    [Fact]
+    public void TeleportingToAnIDMovesThePlayerAndGrantsItsCards()
+    {
+        PlayerCardData shotgun = Resources.Load<PlayerCardData>("Cards/CARD_SHOTGUN");
+        BuildLevel(Card(PlayerCardData.DiscardAbility.None), 0, () =>
+        {
+            PlayerTeleport t = new GameObject("Teleport").AddComponent<PlayerTeleport>();
+            t.transform.position = new Vector3(5, 1, -5);
+            t.id = "ROOM";
+            t.grantCardsOnTeleport = new[] { shotgun };
+        });
+        PlayerTeleport.TeleportToID("ROOM");
+        Assert.Equal(new Vector3(5, 1, -5), mech.transform.position);
+        Assert.Same(shotgun, mech.deck.GetCardInHand(0).data);
+    }
+
+    // The HUD as the level's scene holds it: PlayerUI with its card HUD and boss bar, the shared
+    // colours, difficulty, audio and player managers, and the overlay it looks up by name.
+    PlayerUI BuildHud()
+    {
+        GameObject managers = new GameObject("Managers");
+        managers.AddComponent<Database_Colors>();
+        managers.AddComponent<Manager_DifficultyScaling>();
+        managers.AddComponent<Manager_Audio>();
+        managers.AddComponent<Manager_Player>();
+        new GameObject("PlayerOverlayUI").AddComponent<PlayerOverlayUI>();
+        PlayerUI ui = new GameObject("PlayerUI").AddComponent<PlayerUI>();
+        ui.bossUI = new GameObject("BossUI").AddComponent<BossUI>();
+        ui.cardHUDUI = new GameObject("CardHUD").AddComponent<PlayerUICardHUD>();
+        ui.warningLowHealthThreshold = 1;
+        return ui;
+    }
+
+    [Fact]
+    public void TheHudShowsAmmoHealthAndWhereAHitCameFrom()
+    {
+        PlayerUI ui = null;
+        BuildLevel(Card(PlayerCardData.DiscardAbility.None), 0, () => ui = BuildHud());
+        InputDriver.Press("<Mouse>/leftButton");
+        EngineLoop.Frame();
+        InputDriver.Release("<Mouse>/leftButton");
+        Assert.Equal("11", ui.cardHUDUI.textAmmo.text);
+
+        mech.OnHit(1, new Vector3(10, 1, 0));
+        Assert.False(ui.warningLowHealth.activeSelf);
+        EngineLoop.Frames(2);
+        Assert.Equal(90, ui.damageIndicators[0].transform.eulerAngles.y, 1);
+        Assert.True(ui.damageIndicators[0].activeSelf);
+        mech.OnHit(1, new Vector3(10, 1, 0));
+        Assert.True(ui.warningLowHealth.activeSelf);
+    }
+
+    [Fact]
+    public void KillsInOneShotMakeAKillCombo()
+    {
+        PlayerUI ui = null;
+        PlayerCardData card = Card(PlayerCardData.DiscardAbility.Pierce);
+        card.hitCount = 4; // a shot's hits: a plain shot damages only the first
+        BuildLevel(card, 0, () =>
+        {
+            ui = BuildHud();
+            enemy.maxHealth = 10;
+            GameObject e = new GameObject("Enemy2");
+            e.transform.position = new Vector3(0, 1, 15);
+            e.AddComponent<BoxCollider>();
+            e.AddComponent<BaseDamageable>().maxHealth = 10;
+        });
+        AltFire();
+        Assert.True(enemy == null);
+        Assert.Equal(2, ui._kills);
+        Assert.Equal(1, ui._killCombo);
+        Assert.True(ui.killConfirmOverlay.enabled);
+    }
+
+    [Fact]
+    public void TargetAssistLocksOntoATargetPointInRangeAndLetsGoOutOfView()
+    {
+        TargetAssist assist = null;
+        PlayerUI ui = null;
+        TargetPoint point = null;
+        BuildLevel(Card(PlayerCardData.DiscardAbility.None), 0, () =>
+        {
+            ui = BuildHud();
+            new GameObject("GameManager").AddComponent<GameManager>().interactableLayers = ~0;
+            mech.gameObject.AddComponent<MouseLook>();
+            assist = mech.gameObject.AddComponent<TargetAssist>();
+            assist.PlayerView = mech.transform;
+            GameObject near = new GameObject("Near");
+            near.transform.position = new Vector3(1, 1, 4);
+            near.AddComponent<BoxCollider>();
+            near.AddComponent<BaseDamageable>();
+            point = near.AddComponent<TargetPoint>();
+            point.agent = near.AddComponent<EnemyType>();
+        });
+        Assert.Same(point, assist.GetLockedOnTarget());
+        Assert.Same(point.GetComponent<BaseDamageable>(), assist.m_damageTarget);
+        Assert.True(assist.m_damageTarget.isTargetedToLockOn);
+        Assert.True(ui._lockOnLocked);
+
+        mech.transform.rotation = Quaternion.Euler(0, 180, 0);
+        EngineLoop.Frames(2);
+        Assert.Null(assist.GetLockedOnTarget());
+        Assert.False(ui._lockOnLocked);
+    }
+
+    [Fact]
+    public void ShootingAVendorVendsItsCardOnceUntilItIsCollected()
+    {
+        PlayerCardData shotgun = Resources.Load<PlayerCardData>("Cards/CARD_SHOTGUN");
+        CardVendor vendor = null;
+        BuildLevel(Card(PlayerCardData.DiscardAbility.None), 0, () =>
+        {
+            vendor = new GameObject("Vendor").AddComponent<CardVendor>();
+            vendor.gameObject.AddComponent<BoxCollider>();
+            vendor.transform.position = new Vector3(0, 1, 5);
+            vendor._cardData = shotgun;
+            vendor.stock = 2;
+            vendor.maxHealth = 100;
+            vendor._cardSpawnPosition = new Vector3(0, 0, -2);
+        });
+        InputDriver.Tap("<Mouse>/leftButton");
+        EngineLoop.Frames(110);
+        Assert.Equal("1", vendor.stockText.text);
+        Assert.Equal(100, vendor.currentHealth);
+        CardPickup pickup = Object.FindObjectOfType<CardPickup>();
+        Assert.Equal(new Vector3(0, 1, 3), pickup.transform.position);
+
+        InputDriver.Tap("<Mouse>/leftButton"); // the vended card waits: no vending
+        EngineLoop.Frames(110);
+        Assert.Equal(1, vendor.stock);
+
+        InputDriver.Press("<Keyboard>/w");
+        EngineLoop.Frames(20);
+        InputDriver.Release("<Keyboard>/w");
+        Assert.Same(shotgun, mech.deck.GetCardInHand(0).data);
+        Assert.False(vendor._isCardSpawnedAndNotCollected);
+    }
+
+    [Fact]
+    public void ADeluxeVendorDealsItsHandOnlyToAPlayerInRange()
+    {
+        CardVendorDeluxe vendor = null;
+        BuildLevel(Card(PlayerCardData.DiscardAbility.None), 0, () =>
+        {
+            vendor = new GameObject("Deluxe").AddComponent<CardVendorDeluxe>();
+            vendor.gameObject.AddComponent<BoxCollider>();
+            vendor.transform.position = new Vector3(0, 1, 5);
+            vendor.m_activationRange = 4;
+        });
+        InputDriver.Tap("<Mouse>/leftButton");
+        EngineLoop.Frames(110);
+        Assert.Empty(Object.FindObjectsOfType<CardPickup>());
+
+        vendor.m_activationRange = 10;
+        InputDriver.Tap("<Mouse>/leftButton");
+        EngineLoop.Frames(110);
+        Assert.Equal(3, vendor.m_numDelt);
+        Assert.Equal(new[] { PlayerCard.Elevate, PlayerCard.Purify, PlayerCard.Godspeed },
+            Object.FindObjectsOfType<CardPickup>().Select(p => p._currentCard.cardID).OrderBy(id => id == PlayerCard.Godspeed ? 2 : id == PlayerCard.Purify ? 1 : 0));
+        Assert.Equal("0", vendor.stockText.text);
+    }
+
+    [Fact]
+    public void ASpawnerPutsItsCardOutOnStartOffTheGround()
+    {
+        PlayerCardData shotgun = Resources.Load<PlayerCardData>("Cards/CARD_SHOTGUN");
+        CardPickup spawned = null;
+        BuildLevel(Card(PlayerCardData.DiscardAbility.None), 0, () =>
+        {
+            CardPickupSpawner spawner = new GameObject("Spawner").AddComponent<CardPickupSpawner>();
+            spawner.transform.position = new Vector3(0, 0, 3);
+            spawner.card = shotgun;
+            spawner.spawnOnStart = spawner.offsetHeightFromGround = true;
+            spawner.OnSpawnCard = p => spawned = p;
+        });
+        Assert.Equal(new Vector3(0, CardPickupSpawner.GROUND_OFFSET_HEIGHT, 3), spawned.transform.position);
+        InputDriver.Press("<Keyboard>/w");
+        EngineLoop.Frames(30);
+        InputDriver.Release("<Keyboard>/w");
+        Assert.True(spawned == null);
+        Assert.Same(shotgun, mech.deck.GetCardInHand(0).data);
+    }
+
+    [Fact]
+    public void ARespawnerPutsItsCardBackAfterTheDelay()
+    {
+        PlayerCardData shotgun = Resources.Load<PlayerCardData>("Cards/CARD_SHOTGUN");
+        CardPickupRespawner spot = null;
+        CardPickupRespawner.CARD_RESPAWN_DELAY = 1;
+        BuildLevel(Card(PlayerCardData.DiscardAbility.None), 0, () =>
+        {
+            spot = new GameObject("Respawner").AddComponent<CardPickupRespawner>();
+            spot.transform.position = new Vector3(0, 1, 3);
+            spot.card = shotgun;
+        });
+        InputDriver.Press("<Keyboard>/w");
+        EngineLoop.Frames(30);
+        InputDriver.Release("<Keyboard>/w");
+        Assert.Same(shotgun, mech.deck.GetCardInHand(0).data);
+        Assert.False(spot._renderer.enabled);
+        Assert.Null(spot.GetComponentInChildren<CardPickup>());
+        EngineLoop.Frames(60);
+        Assert.True(spot._renderer.enabled);
+        Assert.NotNull(spot.GetComponentInChildren<CardPickup>());
+        CardPickupRespawner.CARD_RESPAWN_DELAY = 0;
+    }
+
+    // The camera's field of view follows the player's speed (VelocityFX feeding CameraFOVManager).
+    [Fact]
+    public void AMomentumDashWidensTheFieldOfViewUntilThePlayerStops()
+    {
+        CameraFOVManager fov = null;
+        BuildLevel(Card(PlayerCardData.DiscardAbility.MomentumDash), 2, () =>
+        {
+            mech.gameObject.AddComponent<Player>();
+            mech.abilityDashTime = 0.5f;
+            mech.abilityDashSpeed = 20;
+            new GameObject("GameManager").AddComponent<GameManager>().p_CameraTransform = mech.playerCamera.cam.transform;
+            GameObject cam = mech.playerCamera.cam.gameObject;
+            VelocityFX fx = cam.AddComponent<VelocityFX>();
+            fx.opacityByVelocityCurve = AnimationCurve.Linear(0, 0, 20, 1);
+            fx.sphereTransform = new GameObject("VelocitySphere").transform;
+            fov = cam.AddComponent<CameraFOVManager>();
+            fov._cam = mech.playerCamera.cam;
+        });
+        Assert.Equal(70, fov._cam.fieldOfView, 0);
+        AltFire();
+        EngineLoop.Frames(20);
+        Assert.Equal(20, mech.drifter.velocity.z, 0);
+        Assert.True(fov._cam.fieldOfView > 74);
+
+        EngineLoop.Frames(20); // the dash is over: its end velocity (none here) is kept
+        Assert.Equal(0, mech.drifter.velocity.z, 0);
+        EngineLoop.Frames(60);
+        Assert.Equal(70, fov._cam.fieldOfView, 0);
+    }
+
+    [Fact]
+    public void AFireballFliesAlongTheViewForItsTimeThenKeepsItsEndVelocity()
+    {
+        BuildLevel(Card(PlayerCardData.DiscardAbility.Fireball), 2, () =>
+        {
+            mech.abilityFireballTime = 0.5f;
+            mech.abilityFireballSpeed = 30;
+            mech.abilityFireballEndVelocity = 5;
+            mech.abilityFireballVelocityYMultiplier = new Vector2(0.5f, 1); // down, up
+        });
+        mech.playerCamera.transform.localRotation = Quaternion.Euler(-30, 0, 0);
+        AltFire();
+        Assert.True(mech.GetIsInFireball());
+        Assert.Equal(15, mech.drifter.velocity.y, 0);
+        EngineLoop.Frames(40);
+        Assert.False(mech.GetIsInFireball());
+        Assert.Equal(5, mech.drifter.velocity.magnitude, 1);
     }
 }
