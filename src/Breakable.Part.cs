@@ -60,9 +60,20 @@ public partial class Breakable : IExplodeable
         return true;
     }
 
+    /// <summary>
+    /// A blast at position: the bomb damage falls off with the distance to this object (the Damage
+    /// model's falloff over the radius), and a body is pushed away from the blast and upwards.
+    /// </summary>
     public void Explode(float force, Vector3 position, float radius, float upwardsModifier)
     {
-        OnHitBomb((transform.position - position).normalized, BOMB_DAMAGE);
+        var blast = new Damage(BOMB_DAMAGE, force, position) { _sender = transform, _damageSource = DamageSource.Explosion };
+        int damage = Mathf.RoundToInt(blast.ExplosionDamageAmountCalculation(blast, position, radius, true));
+        OnHitBomb((transform.position - position).normalized, damage);
+        var body = GetComponent<Rigidbody>();
+        if (body != null)
+        {
+            body.AddExplosionForce(force, position, radius, upwardsModifier);
+        }
     }
 
     public IEnumerator DestructionRoutine()

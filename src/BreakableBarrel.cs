@@ -44,7 +44,7 @@ public class BreakableBarrel : Breakable
     public override void OnHitBomb(Vector3 direction, int damage)
     {
         bool wasManualBreakOnly = manualBreakOnly;
-        manualBreakOnly = true;
+        manualBreakOnly = false;
         base.OnHitBomb(direction, damage);
         manualBreakOnly = wasManualBreakOnly;
     }

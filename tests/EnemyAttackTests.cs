@@ -6,7 +6,7 @@ using Xunit;
 
 public class EnemyAttackTests : EngineTest
 {
-    const int PlayerLayer = 8;
+    const int PlayerLayer = GameLayers.Player;
     Player player;
     EnemyEncounter encounter;
 
@@ -15,7 +15,6 @@ public class EnemyAttackTests : EngineTest
     // (a ProjectileWeapon held in its head, one shot a burst) and an encounter of one gunner.
     void BuildLevel(Vector3 playerAt, float alertDist)
     {
-        LayerMask.SetLayerName(PlayerLayer, "Player");
         Resources.RegisterPrefab("Test/Shot", () =>
         {
             var go = new GameObject("Shot");

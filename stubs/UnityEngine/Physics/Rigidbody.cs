@@ -65,12 +65,12 @@ namespace UnityEngine
             AddExplosionForce(explosionForce, explosionPosition, explosionRadius, upwardsModifier, ForceMode.Force);
         public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius, float upwardsModifier, ForceMode mode)
         {
-            Vector3 from = explosionPosition - Vector3.up * upwardsModifier;
-            Vector3 d = position - from;
-            float dist = d.magnitude;
+            // The falloff is over the distance to the blast; the upwards modifier only lowers the point the push comes from.
+            float dist = (position - explosionPosition).magnitude;
             if (explosionRadius > 0f && dist > explosionRadius) return;
             float falloff = explosionRadius > 0f ? 1f - dist / explosionRadius : 1f;
-            Vector3 dir = dist > 1e-5f ? d / dist : Vector3.up;
+            Vector3 d = position - (explosionPosition - Vector3.up * upwardsModifier);
+            Vector3 dir = d.magnitude > 1e-5f ? d.normalized : Vector3.up;
             AddForce(dir * (explosionForce * falloff), mode);
         }
 
