@@ -1039,8 +1039,8 @@ public partial class Enemy : BaseDamageable, GameplayAudioManager.IGameplayAudio
 	//a good override for all enemies!
 	public override bool OnHit(Vector3 hitPosition, int damage, DamageSource damageSource = DamageSource.Unknown)
 	{
-        //Optional hit logic method for freeze effects on certain enemies
-        OnHitFreeze(hitPosition, damage);
+        //Optional hit logic method for freeze effects on certain enemies (those with a freeze length)
+        if (freezeLength > 0f) OnHitFreeze(hitPosition, damage);
 
         if(this is EnemyBossBarnacle && damageSource != DamageSource.Damageable)
         {

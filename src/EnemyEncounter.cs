@@ -29,7 +29,7 @@ public partial class EnemyEncounter : MonoBehaviour
 	public void Start() {
 		StageEnvironment.instance._enemyEncounter = this;
 		Setup();
-		StartCoroutine(WaveRoutine());
+		if (_boss == null) StartCoroutine(WaveRoutine());
 	}
 
 	public void Setup() {

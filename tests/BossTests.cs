@@ -1,0 +1,137 @@
+// Job "boss": a BossEncounter as a boss level's scene holds it runs the fight from the shipped boss
+// data (src/Resources/Bosses/BossData.json): hidden, introduction, attacking, a crystal wave while
+// the boss is shielded, a vulnerable spell with the card drops, again, then the death blow and defeat.
+using UnityEngine;
+using UnityEngine.Events;
+using Xunit;
+
+public class BossTests : EngineTest
+{
+    BossEncounter fight;
+    EnemyBoss boss;
+    int waveStarts, vulnerables;
+
+    // The scene: the manager with the Jock prefab for the crystal waves, the level's encounter (its
+    // boss spawner marks it a boss level) with the waves the data names, the boss with its shield
+    // and two card spots on its platform, and the boss events the data triggers.
+    void BuildFight()
+    {
+        Resources.RegisterPrefab("Test/Jock", () =>
+        {
+            var go = new GameObject("Jock");
+            var enemy = go.AddComponent<Enemy>();
+            enemy._collider = go.AddComponent<BoxCollider>();
+            enemy._colliderThing = go.AddComponent<EnemyColliders>();
+            enemy.maxHealth = 1;
+            return go;
+        });
+        var jock = Resources.Load<GameObject>("Test/Jock");
+        EngineLoop.Build(() =>
+        {
+            new GameObject("EnemyManager").AddComponent<EnemyManager>().jock = jock;
+            var encounter = new GameObject("Encounter").AddComponent<EnemyEncounter>();
+            encounter._boss = new GameObject("BossSpawner").AddComponent<EnemySpawner>();
+            foreach (var id in new[] { "CRYSTAL_1", "CRYSTAL_2" })
+            {
+                var wave = new GameObject(id).AddComponent<EnemyWave>();
+                wave.waveID = id;
+                wave.transform.SetParent(encounter.transform);
+                var spawner = new GameObject("Spawner").AddComponent<EnemySpawner>();
+                spawner.transform.SetParent(wave.transform);
+                spawner.validTypes = new[] { Enemy.Type.Jock };
+                wave._enemySpawner.Add(spawner);
+                encounter.waves.Add(wave);
+            }
+
+            var body = new GameObject("Boss");
+            boss = body.AddComponent<EnemyBoss>();
+            boss._collider = body.AddComponent<BoxCollider>();
+            boss._colliderThing = body.AddComponent<EnemyColliders>();
+            boss.platformCardSpawnerLocations = new[] { new GameObject("CardSpotA").transform, new GameObject("CardSpotB").transform };
+
+            fight = new GameObject("BossEncounter").AddComponent<BossEncounter>();
+            fight._boss = boss;
+            fight._bossData = Resources.Load<BossData>("Bosses/BossData");
+            fight._enemyEncounter = encounter;
+            fight._bossEvents = new[] { Event("WAVE_START", 1, () => waveStarts++), Event("VULNERABLE", 1, () => vulnerables++) };
+        });
+    }
+
+    static BossEvent Event(string id, int retriggers, UnityAction action)
+    {
+        var bossEvent = new GameObject(id).AddComponent<BossEvent>();
+        bossEvent.EventID = id;
+        bossEvent.retriggerCount = retriggers;
+        bossEvent.EventsToTrigger = new[] { new UnityEvent() };
+        bossEvent.EventsToTrigger[0].AddListener(action);
+        return bossEvent;
+    }
+
+    void RunTo(BossEncounter.State state) => Assert.True(EngineLoop.RunUntil(() => fight._currentState == state, 60 * 10));
+
+    void ClearCrystalWave()
+    {
+        RunTo(BossEncounter.State.Crystal);
+        Assert.True(EngineLoop.RunUntil(() => fight._attackingEnemyWave != null, 60));
+        Assert.True(boss.GetShield());
+        Enemy guard = fight._attackingEnemyWave.enemies[0].GetSpawnedEnemy();
+        guard.ReceiveDamage(null, 1, 0f, guard.transform.position, Vector3.forward);
+        RunTo(BossEncounter.State.Vulnerable);
+    }
+
+    [Fact]
+    public void TheBossRunsThroughItsPhasesToItsDefeat()
+    {
+        BuildFight();
+        EngineLoop.Frame();
+        Assert.Equal(BossEncounter.State.Hidden, fight._currentState);
+        Assert.False(boss.gameObject.activeSelf);
+        RunTo(BossEncounter.State.Introduction);
+        Assert.True(boss.gameObject.activeSelf);
+        Assert.Equal(100, boss.currentHealth);
+        RunTo(BossEncounter.State.Attacking);
+        Assert.Equal(Enemy.State.Alerted, boss.currentState);
+
+        ClearCrystalWave();
+        Assert.False(boss.GetShield());
+        Assert.Equal(new[] { "CARD_SHOTGUN", "CARD_HEALTH" }, boss._spawnedCards.ConvertAll(c => c._currentCard.cardID));
+        boss.ReceiveDamage(null, 45, 0f, boss.transform.position, Vector3.forward);
+        RunTo(BossEncounter.State.Attacking);
+        Assert.Equal(1, fight._bossDataContainer.currentWaveIndex);
+        Assert.Equal(45, fight._bossDataContainer.currentDamage);
+
+        ClearCrystalWave();
+        boss.ReceiveDamage(null, 30, 0f, boss.transform.position, Vector3.forward); // the second wave's spell ends at 30
+        RunTo(BossEncounter.State.DeathBlow);
+        Assert.True(boss.isInDeathBlowMode);
+        Assert.Equal("CARD_PISTOL", boss.GetDroppedCard()._currentCard.cardID);
+        Assert.Equal((2, 2), (waveStarts, vulnerables));
+
+        boss.ReceiveDamage(null, 25, 0f, boss.transform.position, Vector3.forward);
+        RunTo(BossEncounter.State.Defeated);
+        Assert.False(fight._bossDataContainer.hasWonLevel);
+        EngineLoop.Frames(60 * 2 + 2);
+        Assert.True(fight._bossDataContainer.hasWonLevel);
+        Assert.False(fight._isPlaying);
+    }
+
+    // The shielded boss takes no damage; a spell that runs out of time without enough damage brings
+    // the next attack wave, and a boss event fires only as many times again as it may retrigger.
+    [Fact]
+    public void TheShieldBlocksDamageAndAnUnfinishedSpellTimesOut()
+    {
+        BuildFight();
+        RunTo(BossEncounter.State.Crystal);
+        EngineLoop.Frame();
+        boss.ReceiveDamage(null, 50, 0f, boss.transform.position, Vector3.forward);
+        Assert.Equal(100, boss.currentHealth);
+        ClearCrystalWave();
+        boss.ReceiveDamage(null, 10, 0f, boss.transform.position, Vector3.forward);
+        RunTo(BossEncounter.State.Attacking);
+        Assert.Equal(BossEncounter.State.Vulnerable, fight._lastState);
+        Assert.Equal(90, boss.currentHealth);
+        Assert.Empty(boss._spawnedCards);
+        Assert.False(fight._bossEvents[0].Trigger());
+        Assert.Equal(2, waveStarts);
+    }
+}
