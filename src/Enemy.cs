@@ -1058,6 +1058,9 @@ public partial class Enemy : BaseDamageable, GameplayAudioManager.IGameplayAudio
             base.OnHit(hitPosition, damage, damageSource);
         }
 
+        //a hit that leaves us alive stuns us if we can be stunned
+        if (canBeStunned && GetIsAlive()) SetState(State.Stunned);
+
         KinectDebug.WriteText("B");
 
         return false;

@@ -9,6 +9,7 @@ public class EnemyAttackTests : EngineTest
     const int PlayerLayer = GameLayers.Player;
     Player player;
     EnemyEncounter encounter;
+    bool stunnable;
 
     // The level as its scene holds it: the update manager, the player (tracked by the enemies' knit space, on its own
     // layer), the level's projector with the explosive shot, the manager with the gunner prefab
@@ -40,6 +41,8 @@ public class EnemyAttackTests : EngineTest
             enemy._colliderThing = go.AddComponent<EnemyColliders>();
             enemy.maxHealth = 5;
             enemy.alertDist = alertDist;
+            enemy.canBeStunned = stunnable;
+            enemy.dropsCard = Resources.Load<PlayerCardData>("Cards/CARD_PISTOL");
             enemy.loseTargetDist = 30;
             enemy.head = new GameObject("Head").transform;
             enemy.head.SetParent(go.transform, false);
@@ -116,5 +119,25 @@ public class EnemyAttackTests : EngineTest
         Assert.Equal(Enemy.State.Idle, Gunner().currentState);
         Assert.Null(Object.FindObjectOfType<ProjectileBase>());
         Assert.Equal(100f, player.health);
+    }
+
+    // A hit stuns a stunnable enemy for its stun delay; it then idles and, seeing the player, alerts
+    // again. The hit that kills drops its card where it stood.
+    [Fact]
+    public void AHitStunsAStunnableEnemyAndTheKillDropsItsCard()
+    {
+        stunnable = true;
+        BuildLevel(new Vector3(6, 0, 8), 12f);
+        Enemy gunner = Gunner();
+        gunner.ReceiveDamage(null, 1, 0f, gunner.transform.position, Vector3.forward);
+        Assert.Equal(Enemy.State.Stunned, gunner.currentState);
+        EngineLoop.Frames(20);
+        Assert.Equal(Enemy.State.Stunned, gunner.currentState);
+        EngineLoop.Frames(20); // the 0.5 s stun is over
+        Assert.Equal(Enemy.State.Alerted, gunner.currentState);
+
+        gunner.ReceiveDamage(null, 4, 0f, gunner.transform.position, Vector3.forward);
+        Assert.Equal("CARD_PISTOL", gunner.GetDroppedCard()._currentCard.cardID);
+        Assert.Equal(gunner._collider.bounds.center, gunner.GetDroppedCard().transform.position);
     }
 }
