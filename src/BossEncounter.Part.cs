@@ -4,6 +4,7 @@
  * machine that runs the fight from the boss data: hidden, introduction, then rounds of attacking,
  * a crystal wave (the boss shielded while its enemies and crystals stand) and a vulnerable spell
  * (shield down, cards on the platform) until the boss is low enough for the death blow, then defeat.
+ * From the introduction on, the scene's BossUI shows the boss: name, reward crystals, health bar.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -15,6 +16,7 @@ public partial class BossEncounter
     /// <summary>The state whose entry was handled last; a different current state is entered on the next update.</summary>
     public State _enteredState = State.None;
     public int _vulnerableStartHealth;
+    public BossUI _bossUI;
 
     /// <summary>The base cards of the vulnerable card set, empty slots left out.</summary>
     public PlayerCardData[] Cards
@@ -101,6 +103,12 @@ public partial class BossEncounter
         _stateTimer += Time.deltaTime;
         _stateTimers[_currentState] = _stateTimer;
 
+        // The boss UI's bar follows the boss's health.
+        if (_bossUI != null && _boss != null && _boss.maxHealth > 0)
+        {
+            _bossUI.SetBarAmount((float)_boss.currentHealth / _boss.maxHealth);
+        }
+
         // A boss killed in any state is defeated.
         if (_currentState != State.Defeated && (_boss == null || !_boss.GetIsAlive()))
         {
@@ -166,6 +174,14 @@ public partial class BossEncounter
             case State.Introduction:
                 _boss.gameObject.SetActive(true);
                 _playedIntroTeleportFX = true;
+                Enemy._lastBossEnemySpawned = _boss;
+                _bossUI = FindObjectOfType<BossUI>();
+                if (_bossUI != null)
+                {
+                    _bossUI.SetEnemy(_boss);
+                    _bossUI.isActive = true;
+                    _bossUI.SetCrystalUICount(_boss.awardOnBossDead);
+                }
                 AudioManager.PlayAudio(SFX_VO_DIALOGUE, false);
                 break;
 

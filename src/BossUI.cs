@@ -112,8 +112,8 @@ public class BossUI : MonoBehaviour
 		_barSpring.springConstant = Time.deltaTime * 10f;
 		_flashSpring.springConstant= Time.deltaTime * 10f;
 		_shakeDir = _shakeSpring.GetValue(Vector3.zero);
-		_barHolderStartPosition.y+= (_currentBossEnemy) ? -((1.33f * 0.5f)+ 0.13323f) : 0f;
-		barHolder.localPosition = _barHolderStartPosition + _shakeDir;
+		Vector3 slide = new Vector3(0f, (_currentBossEnemy) ? -((1.33f * 0.5f)+ 0.13323f) : 0f, 0f);
+		barHolder.localPosition = _barHolderStartPosition + slide + _shakeDir;
 
 		if(_currentBossEnemy!=null)
 		{

@@ -134,4 +134,38 @@ public class BossTests : EngineTest
         Assert.False(fight._bossEvents[0].Trigger());
         Assert.Equal(2, waveStarts);
     }
+
+    // The scene's BossUI shows the boss from its introduction: its name, one crystal per reward
+    // point, and a bar that follows its health and flashes when it changes; the bar stays put.
+    [Fact]
+    public void TheBossUIShowsNameCrystalsAndHealth()
+    {
+        BossUI ui = null;
+        EngineLoop.Build(() =>
+        {
+            ui = new GameObject("BossUI").AddComponent<BossUI>();
+            ui.barHolder = new GameObject("BarHolder").transform;
+            ui.crystalUITemplate = new GameObject("Crystal");
+            ui.crystalDisplayHolder = new GameObject("Crystals").transform;
+            ui.avatarRenderer = new GameObject("Avatar").AddComponent<MeshRenderer>();
+            ui.barRenderer = new GameObject("Bar").AddComponent<MeshRenderer>();
+            ui.nameText = new GameObject("Name").AddComponent<TMPro.TextMeshPro>();
+        });
+        BuildFight();
+        boss.enemyNameText = "The Boss";
+        boss.awardOnBossDead = 3;
+        RunTo(BossEncounter.State.Attacking);
+        Assert.True(ui.isActive);
+        Assert.Equal("The Boss", ui.nameText.text);
+        Assert.Equal(3, System.Array.FindAll(ui._crystalUIList, c => c.activeSelf).Length);
+        Assert.Equal(1f, ui._barSpring.value);
+        Vector3 barAt = ui.barHolder.localPosition;
+
+        boss.ReceiveDamage(null, 25, 0f, boss.transform.position, Vector3.forward);
+        EngineLoop.Frames(2);
+        Assert.Equal(0.75f, ui._barSpring.value);
+        Assert.True(ui._flashSpring.CurrentVelocity > 0f);
+        EngineLoop.Frames(60);
+        Assert.True(Vector3.Distance(barAt, ui.barHolder.localPosition) < 0.5f);
+    }
 }
