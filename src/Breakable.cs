@@ -104,7 +104,7 @@ public partial class Breakable : BaseDamageable
         {
             return false;
         }
-        return damageSource != DamageSource.Unknown || OnBreakableHit(hitPosition.normalized, noKnockback: false, damage);
+        return OnBreakableHit(hitPosition.normalized, noKnockback: damageSource != DamageSource.Unknown, damage);
     }
 
     public override void OnHitBomb(Vector3 direction, int damage)

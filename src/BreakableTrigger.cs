@@ -10,7 +10,7 @@ public class BreakableTrigger : MonoBehaviour
     {
         foreach (BaseDamageable.DamageableType type in excludeTypes)
         {
-            if (c.collider.GetType() == type.GetType() && type != 0) return;
+            if (c.collider.GetComponent<BaseDamageable>()?.GetDamageableType() == type && type != 0) return;
         }
 
         BaseDamageable target = c.collider.GetComponent<BaseDamageable>();

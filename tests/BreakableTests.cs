@@ -82,4 +82,106 @@ public class BreakableTests : EngineTest
         b[0].OnHit(b[0].transform.position, 40);
         Assert.Equal(40 - 35, b[1].currentHealth);
     }
+
+    // A crate as a level holds it: a Breakable of 40 health on the fragile environment layer.
+    static Breakable Crate(float x)
+    {
+        var go = new GameObject("Crate");
+        go.layer = GameLayers.FragileEnvironment;
+        go.transform.position = new Vector3(x, 0, 0);
+        var crate = go.AddComponent<Breakable>();
+        crate._collider = go.AddComponent<BoxCollider>();
+        crate.maxHealth = Breakable.BREAKABLE_HEALTH;
+        return crate;
+    }
+
+    // A projectile's explosion (ProjectileBase.Explode) hurts the breakables in its radius by the
+    // falloff: 80 damage over 20 units breaks the crate 5 away (60), leaves the one 15 away at 20.
+    [Fact]
+    public void AnExplosionHurtsBreakablesByTheFalloff()
+    {
+        Breakable near = null, mid = null, far = null;
+        EngineLoop.Build(() =>
+        {
+            new GameObject("ParticleManager").AddComponent<ParticleManager>();
+            near = Crate(5); mid = Crate(15); far = Crate(25);
+        });
+        EngineLoop.Frame();
+        ProjectileBase.Explode(new Collider[0], Vector3.zero, 20f, 80, 1 << GameLayers.FragileEnvironment, ProjectileBase.DamageTarget.Damageable, null);
+        Assert.False(near.GetIsAlive());
+        Assert.Equal(40 - 20, mid.currentHealth);
+        Assert.Equal(40, far.currentHealth);
+    }
+
+    // A breakable trigger (a falling weight with a body) breaks what it lands on with its collision
+    // damage, but leaves the damageable types it excludes.
+    [Fact]
+    public void ABreakableTriggerBreaksWhatItHitsButNotTheExcludedTypes()
+    {
+        Breakable crate = null, platform = null;
+        EngineLoop.Build(() =>
+        {
+            new GameObject("ParticleManager").AddComponent<ParticleManager>();
+            crate = Crate(0);
+            platform = Crate(10);
+            platform._damageableType = BaseDamageable.DamageableType.Platform;
+            foreach (float x in new[] { 0f, 10f })
+            {
+                var weight = new GameObject("Weight");
+                weight.transform.position = new Vector3(x, 3, 0);
+                weight.AddComponent<BoxCollider>();
+                weight.AddComponent<Rigidbody>();
+                var trigger = weight.AddComponent<BreakableTrigger>();
+                trigger._collisionEnterDamage = 40;
+                trigger.excludeTypes = new[] { BaseDamageable.DamageableType.Platform };
+            }
+        });
+        EngineLoop.Frames(2);
+        Assert.True(crate.GetIsAlive());
+        foreach (var trigger in Object.FindObjectsOfType<BreakableTrigger>())
+            trigger.transform.position += Vector3.down * 3;
+        EngineLoop.Frames(4);
+        Assert.False(crate.GetIsAlive());
+        Assert.Equal(40, platform.currentHealth);
+    }
+
+    // A breakable with a fracture effect shatters when it breaks: the whole mesh hides, its chunks
+    // come loose, and each is gone when its lifetime (at most 1.6 s) is over.
+    [Fact]
+    public void ABreakingBreakableShattersIntoChunksThatExpire()
+    {
+        Breakable crate = null;
+        BreakableFractureFX fx = null;
+        Singleton<UpdateManager>.applicationIsQuitting = false;
+        EngineLoop.Build(() =>
+        {
+            new GameObject("UpdateManager").AddComponent<UpdateManager>();
+            new GameObject("ManagerRefs").AddComponent<ManagerRefs>();
+            new GameObject("ParticleManager").AddComponent<ParticleManager>();
+            crate = Crate(0);
+            fx = new GameObject("Fracture").AddComponent<BreakableFractureFX>(); // beside the crate, as its Setup leaves it
+            fx._wholeMesh = new GameObject("Whole");
+            fx._wholeMesh.transform.SetParent(fx.transform, false);
+            fx._chunks = new BreakableFractureChunk[2];
+            for (int i = 0; i < 2; i++)
+            {
+                var chunk = new GameObject("Chunk").AddComponent<BreakableFractureChunk>();
+                chunk.transform.SetParent(fx.transform, false);
+                chunk._collider = chunk.gameObject.AddComponent<BoxCollider>();
+                chunk._renderer = chunk.gameObject.AddComponent<MeshRenderer>();
+                chunk._rigidbody = chunk.gameObject.AddComponent<Rigidbody>();
+                fx._chunks[i] = chunk;
+            }
+            crate._fractureFX = fx;
+        });
+        EngineLoop.Frame();
+        crate.OnHit(crate.transform.position, 40);
+        Assert.False(crate.GetIsAlive());
+        Assert.False(fx._wholeMesh.activeSelf);
+        Assert.All(fx._chunks, c => Assert.True(c.Dislodged && c.gameObject.activeSelf));
+        EngineLoop.Frames(2);
+        Assert.True(fx != null); // the effect outlives the crate it was on
+        EngineLoop.Frames(100);
+        Assert.Empty(fx._chunks);
+    }
 }
