@@ -86,6 +86,11 @@ public class ProjectileWeapon : EnemyWeapon
 					_projectileIndex++;
 				}
                 break;
+            case ProjectileFireData.Pattern.Circular:
+				// the rings turn around the weapon's forward
+				_circularForward = weaponHolder.transform.forward;
+				_circularUp = weaponHolder.transform.up;
+                break;
         }
     }
 

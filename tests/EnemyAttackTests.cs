@@ -9,7 +9,7 @@ public class EnemyAttackTests : EngineTest
     const int PlayerLayer = GameLayers.Player;
     Player player;
     EnemyEncounter encounter;
-    bool stunnable;
+    bool stunnable, circular;
 
     // The level as its scene holds it: the update manager, the player (tracked by the enemies' knit space, on its own
     // layer), the level's projector with the explosive shot, the manager with the gunner prefab
@@ -52,7 +52,9 @@ public class EnemyAttackTests : EngineTest
             gun.weaponHolder = gun.gameObject;
             gun.reloadSpot = null;
             gun.targetRot = Quaternion.identity;
-            gun.fireData.pattern = ProjectileFireData.Pattern.Burst;
+            gun.fireData.pattern = circular ? ProjectileFireData.Pattern.Circular : ProjectileFireData.Pattern.Burst;
+            gun.fireData.projectilesPerBurst = 4;
+            gun.fireData.circleOffsetX = 30f;
             gun.fireData.spread = new[] { Vector2.zero };
             gun.fireData.fireFrequency = 1f;
             gun.fireData.timeToFireAll = 0.1f;
@@ -139,5 +141,24 @@ public class EnemyAttackTests : EngineTest
         gunner.ReceiveDamage(null, 4, 0f, gunner.transform.position, Vector3.forward);
         Assert.Equal("CARD_PISTOL", gunner.GetDroppedCard()._currentCard.cardID);
         Assert.Equal(gunner._collider.bounds.center, gunner.GetDroppedCard().transform.position);
+    }
+
+    // A Circular weapon fires a ring: its shots turned evenly around the aim, each tilted from it
+    // by the ring's offset (30 degrees).
+    [Fact]
+    public void ACircularWeaponFiresARingAroundItsAim()
+    {
+        circular = true;
+        BuildLevel(new Vector3(0, 0, 9), 12f);
+        Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType<ProjectileBase>() != null, 120));
+        var shots = Object.FindObjectsOfType<ProjectileBase>();
+        Assert.Equal(4, shots.Length);
+        Vector3 sum = Vector3.zero;
+        foreach (var shot in shots)
+        {
+            Assert.Equal(30f, Vector3.Angle(shot.Velocity, Vector3.forward), 1);
+            sum += shot.Velocity.normalized;
+        }
+        Assert.True(new Vector2(sum.x, sum.y).magnitude < 0.01f);
     }
 }
