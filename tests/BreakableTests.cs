@@ -184,4 +184,39 @@ public class BreakableTests : EngineTest
         EngineLoop.Frames(100);
         Assert.Empty(fx._chunks);
     }
+
+    // The BookOfLife opens (particles, open sound and drone) when the tracked character comes within
+    // its open distance, closes when it leaves, and a bomb destroys it.
+    [Fact]
+    public void TheBookOfLifeOpensNearTheCharacterAndABombDestroysIt()
+    {
+        BookOfLife book = null;
+        CharacterTracker tracker = null;
+        Singleton<UpdateManager>.applicationIsQuitting = false;
+        EngineLoop.Build(() =>
+        {
+            new GameObject("UpdateManager").AddComponent<UpdateManager>();
+            new GameObject("ManagerRefs").AddComponent<ManagerRefs>();
+            tracker = new GameObject("CharacterTracker").AddComponent<CharacterTracker>();
+            tracker.transform.position = new Vector3(0, 0, 20);
+            book = new GameObject("BookOfLife").AddComponent<BookOfLife>();
+            book._collider = book.gameObject.AddComponent<BoxCollider>();
+            book.soundPlayer = book.gameObject.AddComponent<SoundPlayer>();
+            book.bookOpenDistance = 6f;
+        });
+        EngineLoop.Frames(2);
+        Assert.False(book._bookIsOpen);
+        tracker.transform.position = new Vector3(0, 0, 4);
+        EngineLoop.Frames(2);
+        Assert.True(book._bookIsOpen && book._openParticles.isPlaying && book.bookAnimator.GetBool("IsOpen"));
+        Assert.Contains(BookOfLife.AUDIO_BOOKOFLIFE_DRONE, book.soundPlayer._playing);
+        tracker.transform.position = new Vector3(0, 0, 7);
+        EngineLoop.Frames(2);
+        Assert.False(book._bookIsOpen || book._openParticles.isPlaying);
+        Assert.DoesNotContain(BookOfLife.AUDIO_BOOKOFLIFE_DRONE, book.soundPlayer._playing);
+
+        book.OnHitBomb(Vector3.up, 1);
+        EngineLoop.Frame();
+        Assert.True(book == null);
+    }
 }
