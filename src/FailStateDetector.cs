@@ -144,6 +144,11 @@ public class FailStateDetector : MonoBehaviour
 			return Player.instance.HasCollectedCard(cardPickup.spawnID);
 		}
 
+		public bool TypeIsLevelGateNotUnlocked()
+		{
+			return !Scene.Instance.gateUnlocked;
+		}
+
 		public bool CheckCondition()
 		{
 			switch (conditionType)
@@ -160,6 +165,8 @@ public class FailStateDetector : MonoBehaviour
 					return TypeIsDamageableIsDead();
 				case ConditionType.CardCollected:
 					return TypeIsCardCollected();
+				case ConditionType.LevelGateNotUnlocked:
+					return TypeIsLevelGateNotUnlocked();
 				default:
 					return false;
 			}

@@ -9,13 +9,14 @@ public class FailStateTests : EngineTest
     PlayerUIAlert alert;
     BaseDamageable target;
 
-    // The level: the player, the player UI's alert, the card managers the alert reads, a damageable,
+    // The level: the player, the scene (its gate locked), the player UI's alert, the card managers the alert reads, a damageable,
     // and a detector with the conditions given.
     void BuildLevel(float playerY, params FailStateDetector.FailStateCondition.ConditionType[] types)
     {
         EngineLoop.Build(() =>
         {
             new GameObject("Player").AddComponent<Player>().transform.position = new Vector3(0, playerY, 0);
+            new GameObject("Scene").AddComponent<Scene>();
             var alerts = new GameObject("Alerts").AddComponent<PlayerUIAlertManager>();
             alerts.uiAlertObject = alert = new GameObject("Alert").AddComponent<PlayerUIAlert>();
             new GameObject("Cards").AddComponent<Database_PlayerCards>();
@@ -56,6 +57,20 @@ public class FailStateTests : EngineTest
         EngineLoop.Frames(180);
         Assert.False(alert._isVisible);
         target.OnHit(Vector3.zero, 1);
+        EngineLoop.Frames(31);
+        Assert.True(alert._isVisible);
+    }
+
+    // A fall with the level's gate still locked is a fail state; once the gate is unlocked it isn't.
+    [Fact]
+    public void ALockedLevelGateIsAFailConditionAnUnlockedOneIsNot()
+    {
+        BuildLevel(-20f, FailStateDetector.FailStateCondition.ConditionType.PlayerBelowHeight,
+            FailStateDetector.FailStateCondition.ConditionType.LevelGateNotUnlocked);
+        Scene._SetGateUnlocked(true);
+        EngineLoop.Frames(180);
+        Assert.False(alert._isVisible);
+        Scene._SetGateUnlocked(false);
         EngineLoop.Frames(31);
         Assert.True(alert._isVisible);
     }
