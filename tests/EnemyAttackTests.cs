@@ -6,16 +6,16 @@ using Xunit;
 
 public class EnemyAttackTests : EngineTest
 {
-    const int PlayerLayer = 8;
+    const int PlayerLayer = GameLayers.Player;
     Player player;
     EnemyEncounter encounter;
+    bool stunnable, circular;
 
     // The level as its scene holds it: the update manager, the player (tracked by the enemies' knit space, on its own
     // layer), the level's projector with the explosive shot, the manager with the gunner prefab
     // (a ProjectileWeapon held in its head, one shot a burst) and an encounter of one gunner.
     void BuildLevel(Vector3 playerAt, float alertDist)
     {
-        LayerMask.SetLayerName(PlayerLayer, "Player");
         Resources.RegisterPrefab("Test/Shot", () =>
         {
             var go = new GameObject("Shot");
@@ -41,6 +41,8 @@ public class EnemyAttackTests : EngineTest
             enemy._colliderThing = go.AddComponent<EnemyColliders>();
             enemy.maxHealth = 5;
             enemy.alertDist = alertDist;
+            enemy.canBeStunned = stunnable;
+            enemy.dropsCard = Resources.Load<PlayerCardData>("Cards/CARD_PISTOL");
             enemy.loseTargetDist = 30;
             enemy.head = new GameObject("Head").transform;
             enemy.head.SetParent(go.transform, false);
@@ -50,7 +52,9 @@ public class EnemyAttackTests : EngineTest
             gun.weaponHolder = gun.gameObject;
             gun.reloadSpot = null;
             gun.targetRot = Quaternion.identity;
-            gun.fireData.pattern = ProjectileFireData.Pattern.Burst;
+            gun.fireData.pattern = circular ? ProjectileFireData.Pattern.Circular : ProjectileFireData.Pattern.Burst;
+            gun.fireData.projectilesPerBurst = 4;
+            gun.fireData.circleOffsetX = 30f;
             gun.fireData.spread = new[] { Vector2.zero };
             gun.fireData.fireFrequency = 1f;
             gun.fireData.timeToFireAll = 0.1f;
@@ -117,5 +121,44 @@ public class EnemyAttackTests : EngineTest
         Assert.Equal(Enemy.State.Idle, Gunner().currentState);
         Assert.Null(Object.FindObjectOfType<ProjectileBase>());
         Assert.Equal(100f, player.health);
+    }
+
+    // A hit stuns a stunnable enemy for its stun delay; it then idles and, seeing the player, alerts
+    // again. The hit that kills drops its card where it stood.
+    [Fact]
+    public void AHitStunsAStunnableEnemyAndTheKillDropsItsCard()
+    {
+        stunnable = true;
+        BuildLevel(new Vector3(6, 0, 8), 12f);
+        Enemy gunner = Gunner();
+        gunner.ReceiveDamage(null, 1, 0f, gunner.transform.position, Vector3.forward);
+        Assert.Equal(Enemy.State.Stunned, gunner.currentState);
+        EngineLoop.Frames(20);
+        Assert.Equal(Enemy.State.Stunned, gunner.currentState);
+        EngineLoop.Frames(20); // the 0.5 s stun is over
+        Assert.Equal(Enemy.State.Alerted, gunner.currentState);
+
+        gunner.ReceiveDamage(null, 4, 0f, gunner.transform.position, Vector3.forward);
+        Assert.Equal("CARD_PISTOL", gunner.GetDroppedCard()._currentCard.cardID);
+        Assert.Equal(gunner._collider.bounds.center, gunner.GetDroppedCard().transform.position);
+    }
+
+    // A Circular weapon fires a ring: its shots turned evenly around the aim, each tilted from it
+    // by the ring's offset (30 degrees).
+    [Fact]
+    public void ACircularWeaponFiresARingAroundItsAim()
+    {
+        circular = true;
+        BuildLevel(new Vector3(0, 0, 9), 12f);
+        Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType<ProjectileBase>() != null, 120));
+        var shots = Object.FindObjectsOfType<ProjectileBase>();
+        Assert.Equal(4, shots.Length);
+        Vector3 sum = Vector3.zero;
+        foreach (var shot in shots)
+        {
+            Assert.Equal(30f, Vector3.Angle(shot.Velocity, Vector3.forward), 1);
+            sum += shot.Velocity.normalized;
+        }
+        Assert.True(new Vector2(sum.x, sum.y).magnitude < 0.01f);
     }
 }

@@ -1,0 +1,222 @@
+// Job "breakables": explosive barrels spawned by the level's ObjectSpawners break under the player's
+// hits, and a breaking barrel's blast hurts the breakables around it by the Damage model's falloff,
+// pushes them away, and sets off a barrel it breaks.
+using UnityEngine;
+using Xunit;
+
+public class BreakableTests : EngineTest
+{
+    // The level: the particle manager, the scene's barrel prefab (on the fragile environment layer, with a body) and one
+    // spawner of an explosive barrel at each x.
+    static BreakableBarrel[] BuildBarrels(params float[] xs)
+    {
+        Resources.RegisterPrefab("Test/Barrel", () =>
+        {
+            var go = new GameObject("Barrel");
+            go.layer = GameLayers.FragileEnvironment;
+            var barrel = go.AddComponent<BreakableBarrel>();
+            barrel._collider = go.AddComponent<BoxCollider>();
+            go.AddComponent<Rigidbody>();
+            return go;
+        });
+        var prefab = Resources.Load<GameObject>("Test/Barrel");
+        var spawners = new ObjectSpawner[xs.Length];
+        EngineLoop.Build(() =>
+        {
+            new GameObject("Scene").AddComponent<Scene>().barrelPrefab = prefab;
+            new GameObject("ParticleManager").AddComponent<ParticleManager>();
+            for (int i = 0; i < xs.Length; i++)
+            {
+                spawners[i] = new GameObject("BarrelSpawner").AddComponent<ObjectSpawner>();
+                spawners[i]._objectType = ObjectSpawner.Type.ExplosiveBarrel;
+                spawners[i].spawnOnStart = true;
+                spawners[i].transform.position = new Vector3(xs[i], 0, 0);
+            }
+        });
+        EngineLoop.Frames(2);
+        var barrels = new BreakableBarrel[xs.Length];
+        for (int i = 0; i < xs.Length; i++) barrels[i] = spawners[i]._spawnedObject.GetComponent<BreakableBarrel>();
+        return barrels;
+    }
+
+    [Fact]
+    public void ABarrelBrokenByHitsBlastsItsNeighboursByDistanceAndPushesThem()
+    {
+        var b = BuildBarrels(0, 10, 30);
+        Assert.Equal(Breakable.BREAKABLE_HEALTH, b[1].currentHealth);
+
+        b[0].OnHit(b[0].transform.position, 25);
+        Assert.True(b[0].GetIsAlive());
+        b[0].OnHit(b[0].transform.position, 15);
+        Assert.False(b[0].GetIsAlive());
+        // 40 bomb damage falling off over the 40 radius: 10 away takes 30, 30 away takes 10.
+        Assert.Equal(40 - 30, b[1].currentHealth);
+        Assert.Equal(40 - 10, b[2].currentHealth);
+        Vector3 push = b[1].GetComponent<Rigidbody>().velocity;
+        Assert.True(push.x > 0 && push.y > 0);
+        EngineLoop.Frames(2);
+        Assert.True(b[0] == null);
+        Assert.True(b[1].GetIsAlive());
+    }
+
+    // A barrel left weak enough breaks in the blast and explodes in turn.
+    [Fact]
+    public void ABlastThatBreaksABarrelSetsItOff()
+    {
+        var b = BuildBarrels(0, 10, 30);
+        b[1].OnHit(b[1].transform.position, 10);
+        b[0].OnHit(b[0].transform.position, 40);
+        Assert.False(b[1].GetIsAlive());
+        // The third takes 10 from the first blast and 20 from the second (20 away): 10 left.
+        Assert.Equal(40 - 10 - 20, b[2].currentHealth);
+    }
+
+    // A barrel that only breaks by a direct call ignores hits, but a blast still sets it off.
+    [Fact]
+    public void AManualBreakOnlyBarrelIgnoresHitsButNotBlasts()
+    {
+        var b = BuildBarrels(0, 5);
+        b[1].manualBreakOnly = true;
+        Assert.False(b[1].OnHit(b[1].transform.position, 40));
+        Assert.Equal(40, b[1].currentHealth);
+        b[0].OnHit(b[0].transform.position, 40);
+        Assert.Equal(40 - 35, b[1].currentHealth);
+    }
+
+    // A crate as a level holds it: a Breakable of 40 health on the fragile environment layer.
+    static Breakable Crate(float x)
+    {
+        var go = new GameObject("Crate");
+        go.layer = GameLayers.FragileEnvironment;
+        go.transform.position = new Vector3(x, 0, 0);
+        var crate = go.AddComponent<Breakable>();
+        crate._collider = go.AddComponent<BoxCollider>();
+        crate.maxHealth = Breakable.BREAKABLE_HEALTH;
+        return crate;
+    }
+
+    // A projectile's explosion (ProjectileBase.Explode) hurts the breakables in its radius by the
+    // falloff: 80 damage over 20 units breaks the crate 5 away (60), leaves the one 15 away at 20.
+    [Fact]
+    public void AnExplosionHurtsBreakablesByTheFalloff()
+    {
+        Breakable near = null, mid = null, far = null;
+        EngineLoop.Build(() =>
+        {
+            new GameObject("ParticleManager").AddComponent<ParticleManager>();
+            near = Crate(5); mid = Crate(15); far = Crate(25);
+        });
+        EngineLoop.Frame();
+        ProjectileBase.Explode(new Collider[0], Vector3.zero, 20f, 80, 1 << GameLayers.FragileEnvironment, ProjectileBase.DamageTarget.Damageable, null);
+        Assert.False(near.GetIsAlive());
+        Assert.Equal(40 - 20, mid.currentHealth);
+        Assert.Equal(40, far.currentHealth);
+    }
+
+    // A breakable trigger (a falling weight with a body) breaks what it lands on with its collision
+    // damage, but leaves the damageable types it excludes.
+    [Fact]
+    public void ABreakableTriggerBreaksWhatItHitsButNotTheExcludedTypes()
+    {
+        Breakable crate = null, platform = null;
+        EngineLoop.Build(() =>
+        {
+            new GameObject("ParticleManager").AddComponent<ParticleManager>();
+            crate = Crate(0);
+            platform = Crate(10);
+            platform._damageableType = BaseDamageable.DamageableType.Platform;
+            foreach (float x in new[] { 0f, 10f })
+            {
+                var weight = new GameObject("Weight");
+                weight.transform.position = new Vector3(x, 3, 0);
+                weight.AddComponent<BoxCollider>();
+                weight.AddComponent<Rigidbody>();
+                var trigger = weight.AddComponent<BreakableTrigger>();
+                trigger._collisionEnterDamage = 40;
+                trigger.excludeTypes = new[] { BaseDamageable.DamageableType.Platform };
+            }
+        });
+        EngineLoop.Frames(2);
+        Assert.True(crate.GetIsAlive());
+        foreach (var trigger in Object.FindObjectsOfType<BreakableTrigger>())
+            trigger.transform.position += Vector3.down * 3;
+        EngineLoop.Frames(4);
+        Assert.False(crate.GetIsAlive());
+        Assert.Equal(40, platform.currentHealth);
+    }
+
+    // A breakable with a fracture effect shatters when it breaks: the whole mesh hides, its chunks
+    // come loose, and each is gone when its lifetime (at most 1.6 s) is over.
+    [Fact]
+    public void ABreakingBreakableShattersIntoChunksThatExpire()
+    {
+        Breakable crate = null;
+        BreakableFractureFX fx = null;
+        Singleton<UpdateManager>.applicationIsQuitting = false;
+        EngineLoop.Build(() =>
+        {
+            new GameObject("UpdateManager").AddComponent<UpdateManager>();
+            new GameObject("ManagerRefs").AddComponent<ManagerRefs>();
+            new GameObject("ParticleManager").AddComponent<ParticleManager>();
+            crate = Crate(0);
+            fx = new GameObject("Fracture").AddComponent<BreakableFractureFX>(); // beside the crate, as its Setup leaves it
+            fx._wholeMesh = new GameObject("Whole");
+            fx._wholeMesh.transform.SetParent(fx.transform, false);
+            fx._chunks = new BreakableFractureChunk[2];
+            for (int i = 0; i < 2; i++)
+            {
+                var chunk = new GameObject("Chunk").AddComponent<BreakableFractureChunk>();
+                chunk.transform.SetParent(fx.transform, false);
+                chunk._collider = chunk.gameObject.AddComponent<BoxCollider>();
+                chunk._renderer = chunk.gameObject.AddComponent<MeshRenderer>();
+                chunk._rigidbody = chunk.gameObject.AddComponent<Rigidbody>();
+                fx._chunks[i] = chunk;
+            }
+            crate._fractureFX = fx;
+        });
+        EngineLoop.Frame();
+        crate.OnHit(crate.transform.position, 40);
+        Assert.False(crate.GetIsAlive());
+        Assert.False(fx._wholeMesh.activeSelf);
+        Assert.All(fx._chunks, c => Assert.True(c.Dislodged && c.gameObject.activeSelf));
+        EngineLoop.Frames(2);
+        Assert.True(fx != null); // the effect outlives the crate it was on
+        EngineLoop.Frames(100);
+        Assert.Empty(fx._chunks);
+    }
+
+    // The BookOfLife opens (particles, open sound and drone) when the tracked character comes within
+    // its open distance, closes when it leaves, and a bomb destroys it.
+    [Fact]
+    public void TheBookOfLifeOpensNearTheCharacterAndABombDestroysIt()
+    {
+        BookOfLife book = null;
+        CharacterTracker tracker = null;
+        Singleton<UpdateManager>.applicationIsQuitting = false;
+        EngineLoop.Build(() =>
+        {
+            new GameObject("UpdateManager").AddComponent<UpdateManager>();
+            new GameObject("ManagerRefs").AddComponent<ManagerRefs>();
+            tracker = new GameObject("CharacterTracker").AddComponent<CharacterTracker>();
+            tracker.transform.position = new Vector3(0, 0, 20);
+            book = new GameObject("BookOfLife").AddComponent<BookOfLife>();
+            book._collider = book.gameObject.AddComponent<BoxCollider>();
+            book.soundPlayer = book.gameObject.AddComponent<SoundPlayer>();
+            book.bookOpenDistance = 6f;
+        });
+        EngineLoop.Frames(2);
+        Assert.False(book._bookIsOpen);
+        tracker.transform.position = new Vector3(0, 0, 4);
+        EngineLoop.Frames(2);
+        Assert.True(book._bookIsOpen && book._openParticles.isPlaying && book.bookAnimator.GetBool("IsOpen"));
+        Assert.Contains(BookOfLife.AUDIO_BOOKOFLIFE_DRONE, book.soundPlayer._playing);
+        tracker.transform.position = new Vector3(0, 0, 7);
+        EngineLoop.Frames(2);
+        Assert.False(book._bookIsOpen || book._openParticles.isPlaying);
+        Assert.DoesNotContain(BookOfLife.AUDIO_BOOKOFLIFE_DRONE, book.soundPlayer._playing);
+
+        book.OnHitBomb(Vector3.up, 1);
+        EngineLoop.Frame();
+        Assert.True(book == null);
+    }
+}
