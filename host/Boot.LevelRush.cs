@@ -13,9 +13,10 @@ public static partial class Boot
         (LevelRush.LevelRushType.MikeyRush, "mikey", "MIKEY"),
     };
 
-    /// <summary>Builds the rush parts of the boot scene; called inside Start's Build.</summary>
+    /// <summary>Builds the rush parts of the boot scene (and its Steam part, Boot.Steam.cs); called inside Start's Build.</summary>
     static void BuildLevelRush(MainMenu menu, GameData gameData)
     {
+        BuildSteam();
         // The scene's rush level lists: the white rush holds every level, the red the first two, violet and yellow one each.
         MonkiCampaign campaign = Object.FindObjectOfType<MonkiCampaign>() ?? new GameObject("MonkiCampaign").AddComponent<MonkiCampaign>();
         LevelData[] levels = gameData.campaigns.SelectMany(c => c.missions).SelectMany(m => m.levels).ToArray();

@@ -43,9 +43,16 @@ public static class CharacterStats
         {
             if (pair.Value)
             {
-                SteamAchievements.SetAchievement(pair.Key);
+                SteamAchievements.SetAchievement(AchievementName(pair.Key));
             }
         }
         SteamAchievements.StoreStats();
+    }
+
+    // Achievements keys its progress by name, or by index in its list where the overseer's API gave the
+    // index (SetAchievement, SynAchievementsInternal): Steam is given the name.
+    static string AchievementName(string key)
+    {
+        return int.TryParse(key, out int index) && index >= 0 && index < Achievements.achievementIDs.Count ? Achievements.achievementIDs[index] : key;
     }
 }
