@@ -51,9 +51,12 @@ public class GameController : MonoBehaviour
     public void Update()
     {
         missionSelectData.totalPlaySeconds += Time.unscaledDeltaTime;
-        // One timer runs through every level of a level rush.
+        // One timer runs through every level of a level rush; the run's level timer runs in each level.
         if (state == InternalState.Level)
+        {
             LevelRush.UpdateLevelRushTimerMicroseconds(LevelRush.GetCurrentLevelRushTimerMicroseconds() + (long)(Time.deltaTime * 1000000f));
+            RunManager.Instance.speedrunLevelTimer += Time.deltaTime;
+        }
     }
 
     // The planet's saved level rush progress, or null past the last planet.
@@ -102,7 +105,7 @@ public class GameController : MonoBehaviour
     }
 
     // The level's scene loads beside the boot and menu scenes, in place of the level played before,
-    // and becomes the active scene (as Game's own level setup loads levels).
+    // and becomes the active scene (as Game's own level setup loads levels); the level timer starts then.
     public void LoadLevel(LevelData newLevel)
     {
         if (levelData != null && SceneManager.GetSceneByName(levelData.levelScene.SceneName).isLoaded)
@@ -112,7 +115,11 @@ public class GameController : MonoBehaviour
         environmentIndex = 0;
         state = InternalState.Level;
         string sceneName = newLevel.levelScene.SceneName;
-        SceneManager.LoadSceneAsync(sceneName, LoadSceneMode.Additive).completed += op => SceneManager.SetActiveScene(SceneManager.GetSceneByName(sceneName));
+        SceneManager.LoadSceneAsync(sceneName, LoadSceneMode.Additive).completed += op =>
+        {
+            SceneManager.SetActiveScene(SceneManager.GetSceneByName(sceneName));
+            RunManager.Instance.speedrunLevelTimer = 0f;
+        };
     }
 
     public void ReplayLevel()

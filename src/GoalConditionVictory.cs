@@ -1,5 +1,6 @@
 /*
- * The level's win condition; SimulateWinning ends the level as won, with the given medal.
+ * The level's win condition; SimulateWinning ends the level as won, with the given medal, and
+ * uploads the level's score to its leaderboard.
  */
 public static class GoalConditionVictory
 {
@@ -14,6 +15,8 @@ public static class GoalConditionVictory
             Game.Instance.winAction = null;
             win();
         }
+        if (GameController.Instance != null && GameController.Instance.levelData != null)
+            LeaderboardIntegrationSteam.UploadScore(GameController.Instance.levelData, null);
         if (LevelRush.IsLevelRush())
             LevelRush.instance.OnLevelWon();
     }

@@ -208,7 +208,7 @@ public partial class LeaderboardIntegrationSteam
     public static void SetupLeaderboardForGlobalRankings(Leaderboards newRef, LeaderboardLoadedCallback newCallback = null)
     {
         if (MainModeSelectScreen.SelectedDifficulty == null || MainModeSelectScreen.SelectedDifficulty < MainModeSelectScreen.DifficultyMode.Easy
-            && MainModeSelectScreen.SelectedDifficulty > MainModeSelectScreen.DifficultyMode.Hard)
+            || MainModeSelectScreen.SelectedDifficulty > MainModeSelectScreen.DifficultyMode.Hard)
         {
             onLeaderboardLoadingCompleteCallback?.Invoke(false, false);
             return;
@@ -301,6 +301,10 @@ public partial class LeaderboardIntegrationSteam
             int globalRank = leaderboardEntry.m_nGlobalRank;
 
             previousUserRanking = globalRank;
+
+            // The user is on the board: its global and friends entries load next (the second to arrive completes the load).
+            DownloadScoresGlobalRange(1, leaderboardsRef != null ? leaderboardsRef.simultaneousScoreCount : 10);
+            DownloadEntries(0, 0, true, globalNeonRankingsRequest);
         }
         else
         {
@@ -452,7 +456,7 @@ public partial class LeaderboardIntegrationSteam
     public static void UploadScore_GlobalNeonRank(Leaderboards newRef, LeaderboardLoadedCallback newCallback = null)
     {
         if (MainModeSelectScreen.SelectedDifficulty == null || MainModeSelectScreen.SelectedDifficulty < MainModeSelectScreen.DifficultyMode.Easy
-            && MainModeSelectScreen.SelectedDifficulty > MainModeSelectScreen.DifficultyMode.Hard)
+            || MainModeSelectScreen.SelectedDifficulty > MainModeSelectScreen.DifficultyMode.Hard)
         {
             onLeaderboardLoadingCompleteCallback?.Invoke(false, false);
             return;
@@ -565,7 +569,7 @@ public partial class LeaderboardIntegrationSteam
             }
 
             Networking.Leaderboard_uploadScoreWithDetails(steamLeaderboard, score, new int[] { scoreParam },
-                2, out leaderboardScoreUploadedResult2,
+                1, out leaderboardScoreUploadedResult2,
                 OnLeaderboardScoreUploaded2);
 
             loadingLeaderboard = true;

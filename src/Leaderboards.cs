@@ -611,6 +611,7 @@ public partial class Leaderboards : MonoBehaviour {
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void OnGlobalButtonPressed()
     {
+        friendsFilter = false;
 
         if(m_levelRushType != LevelRush.LevelRushType.NONE)
         {
@@ -632,6 +633,7 @@ public partial class Leaderboards : MonoBehaviour {
     [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
     public void OnFriendsButtonPressed()
     {
+        friendsFilter = true;
         DisableAllButtons();
         ClearScores();
 

@@ -21,9 +21,10 @@ public static class Networking
         return result;
     }
 
-    public static void Leaderboard_uploadScoreWithDetails(SteamLeaderboard_t board, int score, int[] details, int uploadMethod, out CallResult<LeaderboardScoreUploaded_t> result, CallResult<LeaderboardScoreUploaded_t>.APIDispatchDelegate onUploaded)
+    // Uploads the score (kept only when it beats the user's best) with the first detailCount details.
+    public static void Leaderboard_uploadScoreWithDetails(SteamLeaderboard_t board, int score, int[] details, int detailCount, out CallResult<LeaderboardScoreUploaded_t> result, CallResult<LeaderboardScoreUploaded_t>.APIDispatchDelegate onUploaded)
     {
         result = CallResult<LeaderboardScoreUploaded_t>.Create(onUploaded);
-        result.Set(SteamUserStats.UploadLeaderboardScore(board, (ELeaderboardUploadScoreMethod)uploadMethod, score, details, details.Length));
+        result.Set(SteamUserStats.UploadLeaderboardScore(board, ELeaderboardUploadScoreMethod.k_ELeaderboardUploadScoreMethodKeepBest, score, details, detailCount));
     }
 }
