@@ -1,6 +1,7 @@
 // The level rush part of the boot and menu scenes: the campaign's rush level lists (MonkiCampaign),
 // the progress and menu managers the rush screen calls, and the rush screen's children: one button
-// and image per rush, the info text, the leaderboard panel it slides in and out.
+// and image per rush, the info text, the leaderboard panel it slides in and out; the tutorial's text
+// and the complete screen's rush name and banner.
 using System.Linq;
 using UnityEngine;
 
@@ -26,6 +27,9 @@ public static partial class Boot
         campaign.yellowRush = levels.Skip(2).Take(1).ToArray();
         if (Object.FindObjectOfType<GameProgress>() == null) new GameObject("GameProgress").AddComponent<GameProgress>();
         if (Object.FindObjectOfType<MenuManager>() == null) new GameObject("MenuManager").AddComponent<MenuManager>();
+        // The rush tutorial's text.
+        Localized(Child<TMPro.TextMeshProUGUI>(menu._screenLevelRushTutorial.transform, "Text"), "Interface/RUSH_TUTORIAL").text =
+            "Level Rush: play a rush's levels in a row on one timer.";
         // The rush complete screen's rush name and its "cleared" banner.
         MenuScreenLevelRushComplete complete = menu._screenLevelRushComplete;
         complete._rushName = Localized(Child<TMPro.TextMeshProUGUI>(complete.transform, "RushName"), "").GetComponent<TorvaBexLocalizedText>();

@@ -1103,7 +1103,7 @@ public class MainMenu : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void OnPressButtonLevelRush()
     {
-        SetState(State.LevelRush);
+        SetState(LevelRush.GetLevelRushDataByType(LevelRush.LevelRushType.RedRush).seenHellRushHint ? State.LevelRush : State.LevelRushTutorial);
     }
     
     [MethodImpl(MethodImplOptions.NoInlining)]

@@ -2,6 +2,15 @@ using UnityEngine;
 
 public class MenuScreenLevelRushTutorial : MenuScreen
 {
+    // Shown the first time Level Rush is opened: once seen, the menu goes to the rush screen itself.
+    public override void OnSetVisible(bool animate)
+    {
+        base.OnSetVisible(animate);
+
+        LevelRush.GetLevelRushDataByType(LevelRush.LevelRushType.RedRush).seenHellRushHint = true;
+        SaveManager.SaveGame();
+    }
+
     public void OnPressStart()
     {
         LevelRush.instance.SetShuffle(true);

@@ -1,5 +1,5 @@
-// Job "level rush" from the start: the title's Level Rush button opens the rush screen, which lists the
-// unlocked rushes; choosing one shows its text and starting it plays its first level.
+// Job "level rush" from the start: the title's Level Rush button opens the tutorial the first time, then
+// the rush screen, which lists the unlocked rushes; choosing one shows its text and starting it plays its first level.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -7,14 +7,23 @@ using Xunit;
 
 public class LevelRushMenuTests : EngineTest
 {
+    // Opens Level Rush from the title: the first time shows the tutorial, and back on the title, the rush screen.
     static MenuScreenLevelRush OpenRushScreen()
     {
         Boot.Start();
         EngineLoop.RunUntil(() => Game.Instance.Initialized, 300);
         EngineLoop.Frames(60);
-        MainMenu.Instance().OnPressButtonLevelRush();
+        MainMenu menu = MainMenu.Instance();
+        menu.OnPressButtonLevelRush();
         EngineLoop.Frames(30);
-        return MainMenu.Instance()._screenLevelRush;
+        Assert.Equal(MainMenu.State.LevelRushTutorial, menu.GetCurrentState());
+        Assert.True(menu._screenLevelRushTutorial.gameObject.activeInHierarchy);
+        menu.OnPressBackButton();
+        EngineLoop.Frames(30);
+        menu.OnPressButtonLevelRush();
+        EngineLoop.Frames(30);
+        Assert.Equal(MainMenu.State.LevelRush, menu.GetCurrentState());
+        return menu._screenLevelRush;
     }
 
     static string[] Listed(MenuScreenLevelRush screen) =>
@@ -36,9 +45,10 @@ public class LevelRushMenuTests : EngineTest
         Assert.Equal("Level1", SceneManager.GetActiveScene().name);
     }
 
-    // A rush unlocked later (as the code unlocks one) is listed the next time the screen shows.
+    // A rush unlocked later (as the code unlocks one) is listed the next time the screen shows; the
+    // tutorial, once seen, isn't shown again after a restart.
     [Fact]
-    public void AnUnlockedRushIsListedOnTheNextVisit()
+    public void AnUnlockedRushIsListedOnTheNextVisitAndTheTutorialOnlyOnce()
     {
         MenuScreenLevelRush screen = OpenRushScreen();
         LevelRush.UnlockLevelRush(LevelRush.LevelRushType.WhiteRush);
@@ -47,5 +57,14 @@ public class LevelRushMenuTests : EngineTest
         MainMenu.Instance().OnPressButtonLevelRush();
         EngineLoop.Frames(30);
         Assert.Equal(new[] { "Red Rush", "White Rush" }, Listed(screen));
+
+        EngineLoop.Reset();
+        ResetGameStatics();
+        Boot.Start();
+        EngineLoop.RunUntil(() => Game.Instance.Initialized, 300);
+        EngineLoop.Frames(60);
+        MainMenu.Instance().OnPressButtonLevelRush();
+        EngineLoop.Frames(30);
+        Assert.Equal(MainMenu.State.LevelRush, MainMenu.Instance().GetCurrentState());
     }
 }
