@@ -69,7 +69,14 @@ public partial class LeaderboardIntegrationSteam
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static void ClearAllScores()
     {
-        Debug.Log("<color=red>TODO: CLEAR ALL SCORES</color>");
+        // Forgets the downloaded entries and the player's rank: the next load starts afresh.
+        Instance.scoreEntries.Clear();
+        Instance.friendScoreEntries.Clear();
+        currentLeaderboardEntriesGlobal = new SteamLeaderboardEntries_t();
+        currentLeaderboardEntriesFriends = new SteamLeaderboardEntries_t();
+        globalScoresLoaded = false;
+        friendsScoresLoaded = false;
+        previousUserRanking = -1;
     }
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -621,8 +628,16 @@ public partial class LeaderboardIntegrationSteam
             yield break;
         }
 
+        // The request waiting for the board being loaded loads once that is done.
+        LeaderboardRequest request = nextRequest.Value;
+        while (loadingLeaderboard)
+        {
+            yield return null;
+        }
         nextRequest = null;
         yield return null;
+        Instance.LoadLeaderboardForLevelAsync(request);
+        currentRequestRoutine = null;
     }
 
     //
