@@ -69,7 +69,14 @@ public partial class LeaderboardIntegrationSteam
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public static void ClearAllScores()
     {
-        Debug.Log("<color=red>TODO: CLEAR ALL SCORES</color>");
+        // Forgets the downloaded entries and the player's rank: the next load starts afresh.
+        Instance.scoreEntries.Clear();
+        Instance.friendScoreEntries.Clear();
+        currentLeaderboardEntriesGlobal = new SteamLeaderboardEntries_t();
+        currentLeaderboardEntriesFriends = new SteamLeaderboardEntries_t();
+        globalScoresLoaded = false;
+        friendsScoresLoaded = false;
+        previousUserRanking = -1;
     }
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -208,7 +215,7 @@ public partial class LeaderboardIntegrationSteam
     public static void SetupLeaderboardForGlobalRankings(Leaderboards newRef, LeaderboardLoadedCallback newCallback = null)
     {
         if (MainModeSelectScreen.SelectedDifficulty == null || MainModeSelectScreen.SelectedDifficulty < MainModeSelectScreen.DifficultyMode.Easy
-            && MainModeSelectScreen.SelectedDifficulty > MainModeSelectScreen.DifficultyMode.Hard)
+            || MainModeSelectScreen.SelectedDifficulty > MainModeSelectScreen.DifficultyMode.Hard)
         {
             onLeaderboardLoadingCompleteCallback?.Invoke(false, false);
             return;
@@ -301,6 +308,10 @@ public partial class LeaderboardIntegrationSteam
             int globalRank = leaderboardEntry.m_nGlobalRank;
 
             previousUserRanking = globalRank;
+
+            // The user is on the board: its global and friends entries load next (the second to arrive completes the load).
+            DownloadScoresGlobalRange(1, leaderboardsRef != null ? leaderboardsRef.simultaneousScoreCount : 10);
+            DownloadEntries(0, 0, true, globalNeonRankingsRequest);
         }
         else
         {
@@ -452,7 +463,7 @@ public partial class LeaderboardIntegrationSteam
     public static void UploadScore_GlobalNeonRank(Leaderboards newRef, LeaderboardLoadedCallback newCallback = null)
     {
         if (MainModeSelectScreen.SelectedDifficulty == null || MainModeSelectScreen.SelectedDifficulty < MainModeSelectScreen.DifficultyMode.Easy
-            && MainModeSelectScreen.SelectedDifficulty > MainModeSelectScreen.DifficultyMode.Hard)
+            || MainModeSelectScreen.SelectedDifficulty > MainModeSelectScreen.DifficultyMode.Hard)
         {
             onLeaderboardLoadingCompleteCallback?.Invoke(false, false);
             return;
@@ -565,7 +576,7 @@ public partial class LeaderboardIntegrationSteam
             }
 
             Networking.Leaderboard_uploadScoreWithDetails(steamLeaderboard, score, new int[] { scoreParam },
-                2, out leaderboardScoreUploadedResult2,
+                1, out leaderboardScoreUploadedResult2,
                 OnLeaderboardScoreUploaded2);
 
             loadingLeaderboard = true;
@@ -617,8 +628,16 @@ public partial class LeaderboardIntegrationSteam
             yield break;
         }
 
+        // The request waiting for the board being loaded loads once that is done.
+        LeaderboardRequest request = nextRequest.Value;
+        while (loadingLeaderboard)
+        {
+            yield return null;
+        }
         nextRequest = null;
         yield return null;
+        Instance.LoadLeaderboardForLevelAsync(request);
+        currentRequestRoutine = null;
     }
 
     //
