@@ -58,6 +58,7 @@ public static partial class Boot
             MainMenu menu = created.OfType<MainMenu>().FirstOrDefault();
             if (menu != null) BuildMenuScreens(menu);
             if (menu != null) BuildCredits(menu);
+            if (menu != null) BuildRelationships(menu);
             Game game = created.OfType<Game>().FirstOrDefault();
             if (game != null)
             {
@@ -66,6 +67,7 @@ public static partial class Boot
                 if (gameData != null && menu != null) BuildCampaignButtons(menu._screenCampaign, gameData);
             }
         });
+        AfterRelationshipsAwake();
     }
 
     /// <summary>Wires each null reference of c to one of the game's components: the live one of that

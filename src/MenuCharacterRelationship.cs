@@ -322,6 +322,7 @@ public class MenuCharacterRelationship : MenuScreen
 		if (rewardDisplay != null)
 		{
 			rewardDisplay.gameObject.SetActive(value: true);
+			rewardDisplay._currentActor = actor;
 			rewardDisplay.SetupTimeline(actorLevel, actorXp);
 		}
 		Color backgroundColor = actor.backgroundColor;
@@ -453,7 +454,8 @@ public class MenuCharacterRelationship : MenuScreen
 		{
 			yield return new WaitForSecondsRealtime(0.5f);
 		}
-		base.gameObject.SetActive(value: false);
+		// Stays on when shown again during the exit (SetActor hides and shows the screen at once).
+		base.gameObject.SetActive(value: _isVisible);
 	}
 
 	public void UpdateButtonsPrompt()

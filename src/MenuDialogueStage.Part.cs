@@ -160,13 +160,17 @@ public partial class MenuDialogueStage
         }
     }
 
-    // Spends the gifts the story gives.
+    // Spends the gifts the story gives: each one adds the active actor's relationship XP (RelationshipStats.GiveGift); the spend saves.
     public class GiftPopup
     {
         public MenuDialogueStage _stage;
         public void ExecuteGift(int count)
         {
-            for (int i = 0; i < count; i++) GameDataManager.OnGiftSpend(_stage.activeActorID);
+            for (int i = 0; i < count; i++)
+            {
+                TorvaBexSaveManager.current?.GetActorStats(_stage.activeActorID)?.GiveGift();
+                GameDataManager.OnGiftSpend(_stage.activeActorID);
+            }
         }
     }
 

@@ -11,9 +11,10 @@ public class RelationshipData : ScriptableObject
 {
     /// <summary>
     /// Static, so it belongs to the type rather than to any one asset and is never part of an
-    /// asset's serialized data.
+    /// asset's serialized data. The XP each level starts at: the relationship table of
+    /// Resources/XPRelationshipData, which the relationship XP bar reads too.
     /// </summary>
-    public static readonly int[] RELATIONSHIP_LEVELS = { 0, 100, 250, 450, 700, 1000 };
+    public static readonly int[] RELATIONSHIP_LEVELS = PublicData.JsonHelper.GetPrimitiveArray<int>(PublicData.DataUtil.ReadJson("XPRelationshipData"), "Relationship").ToArray();
 
     public int[] relationshipXP; // Amount of XP to reach the next relationship level, then cap out
     public List<RelationshipReward> relationshipRewards;  // Zipped with XP to determine what type of thing is to be unlocked at each level
@@ -47,18 +48,40 @@ public class RelationshipData : ScriptableObject
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public int[] GetSidequestCount()
     {
-        throw null;
+        // The sidequests among the rewards: { completed, in all }.
+        int completed = 0;
+        int total = 0;
+        foreach (RelationshipReward reward in relationshipRewards)
+        {
+            if (!reward.IsSidequest())
+                continue;
+            total++;
+            if (reward.rewardSidequest != null && reward.rewardSidequest.HasBeenCompleted())
+                completed++;
+        }
+        return new[] { completed, total };
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public bool CompletedAllSideQuests()
     {
-        throw null;
+        int[] count = GetSidequestCount();
+        return count[0] >= count[1];
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public int[] GetRewardCount(string actorID)
     {
-        throw null;
+        // The rewards the actor's relationship XP has reached: { unlocked, in all }.
+        int xp = 0;
+        if (GameDataManager.relationships != null && GameDataManager.relationships.TryGetValue(actorID, out RelationshipStats stats))
+            xp = stats.relationshipXP;
+        int unlocked = 0;
+        foreach (RelationshipReward reward in relationshipRewards)
+        {
+            if (reward.xpValue <= xp)
+                unlocked++;
+        }
+        return new[] { unlocked, relationshipRewards.Count };
     }
 }

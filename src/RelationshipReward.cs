@@ -46,42 +46,49 @@ public class RelationshipReward
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public bool UsesDialogue()
     {
-        throw null;
+        return !string.IsNullOrEmpty(rewardDialogue);
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public bool IsDialogue()
     {
-        throw null;
+        return reward == RewardType.Dialogue;
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public bool IsSidequest()
     {
-        throw null;
+        return reward == RewardType.Sidequest;
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public bool IsRazReward()
     {
-        throw null;
+        return reward == RewardType.RazReward;
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public bool IsMikeyReward()
     {
-        throw null;
+        return reward == RewardType.MikeyReward;
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public bool IsMemory()
     {
-        throw null;
+        return reward == RewardType.Memory;
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public string GetDisplayText()
     {
-        throw null;
+        // The name of what the reward unlocks: the sidequest's level, the character's item, else its reference.
+        if (IsSidequest() && rewardSidequest != null)
+            return rewardSidequest.levelDisplayName;
+        if (IsRazReward() && razRewardItem != null)
+            return razRewardItem.GetName();
+        if (IsMikeyReward() && mikeyRewardItem != null)
+            return mikeyRewardItem.GetName();
+        return refID;
     }
 }

@@ -1,7 +1,8 @@
 /*
  * The save state of the hub and relationships: the current location and spawn point, story
- * state flags, and each actor's relationship XP, gifts given and whether the player has met
- * them. An actor's relationship level follows from its XP.
+ * state flags, and each actor's relationship XP, gifts to give and whether the player has met
+ * them. XP and gifts are the actor's RelationshipStats in GameDataManager.relationships, kept in
+ * the save data; an actor's relationship level follows from its XP.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -14,8 +15,6 @@ public class TorvaBexSaveManager : MonoBehaviour
 	public string location = "";
 	public string spawnPoint = "";
 	public Dictionary<string, bool> stateBools = new Dictionary<string, bool>();
-	public Dictionary<string, int> actorXp = new Dictionary<string, int>();
-	public Dictionary<string, int> actorGiftCount = new Dictionary<string, int>();
 	public HashSet<string> metActors = new HashSet<string>();
 
 	private void Awake()
@@ -44,19 +43,30 @@ public class TorvaBexSaveManager : MonoBehaviour
 		return stateBools.TryGetValue(key, out bool value) && value;
 	}
 
+	// The actor's saved relationship stats, or null before the save holds any.
+	public RelationshipStats GetActorStats(string actorID)
+	{
+		RelationshipStats stats = null;
+		GameDataManager.relationships?.TryGetValue(actorID, out stats);
+		return stats;
+	}
+
 	public int GetActorXp(string actorID)
 	{
-		return actorXp.TryGetValue(actorID, out int xp) ? xp : 0;
+		RelationshipStats stats = GetActorStats(actorID);
+		return stats == null ? 0 : stats.relationshipXP;
 	}
 
 	public int GetActorLevel(string actorID)
 	{
-		return RelationshipData.GetLevelForXP(GetActorXp(actorID), actorID);
+		RelationshipStats stats = GetActorStats(actorID);
+		return stats == null ? 0 : stats.GetRelationshipLevel();
 	}
 
 	public int GetActorGiftCount(string actorID)
 	{
-		return actorGiftCount.TryGetValue(actorID, out int count) ? count : 0;
+		RelationshipStats stats = GetActorStats(actorID);
+		return stats == null ? 0 : stats.giftsAvailable;
 	}
 
 	public bool HasActorBeenMet(string actorID)

@@ -149,7 +149,8 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        internal Sprite() { rect = new Rect(0f, 0f, 2f, 2f); pivot = new Vector2(1f, 1f); pixelsPerUnit = 100f; }
+        // A blank sprite (as the loader makes one) draws a blank 2x2 texture, as every sprite has its texture.
+        internal Sprite() { texture = new Texture2D(2, 2); rect = new Rect(0f, 0f, 2f, 2f); pivot = new Vector2(1f, 1f); pixelsPerUnit = 100f; }
 
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
