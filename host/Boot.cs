@@ -59,6 +59,7 @@ public static partial class Boot
             if (menu != null) BuildMenuScreens(menu);
             if (menu != null) BuildCredits(menu);
             if (menu != null) BuildRelationships(menu);
+            if (menu != null) BuildInventory(menu);
             Game game = created.OfType<Game>().FirstOrDefault();
             if (game != null)
             {

@@ -1,7 +1,7 @@
 /*
  * The scene's game manager: the one live instance (Instance), the game and play states, the camera
  * and UI roots other scripts position against, the player's save slot and the level stats it loads,
- * and the player's owned and equipped items.
+ * and the player's owned and equipped items (bought with the save's money, kept in its item bits).
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -65,10 +65,19 @@ public class GameManager : MonoBehaviour
         hasLoaded = true;
     }
 
-    public void BuyItem(ItemData item) { if (!ownedItems.Contains(item)) ownedItems.Add(item); }
-    public void PlayerEquip(ItemData item) { if (!equippedItems.Contains(item)) equippedItems.Add(item); }
-    public void PlayerUnEquip(ItemData item) => equippedItems.Remove(item);
-    public void CharacterUnEquip(ItemData item) => equippedItems.Remove(item);
+    /// <summary>Buys the item with the player's money (the save's): nothing happens when it costs more than they have.
+    /// The item is then purchased and owned, and the game saved.</summary>
+    public void BuyItem(ItemData item)
+    {
+        if (GameDataManager.saveData._money < item._cost) return;
+        GameDataManager.saveData._money -= item._cost;
+        item.SetPurchased();
+        if (!ownedItems.Contains(item)) ownedItems.Add(item);
+        GameDataManager.SaveGame();
+    }
+    public void PlayerEquip(ItemData item) { if (!equippedItems.Contains(item)) equippedItems.Add(item); item.SetEquipped(true); }
+    public void PlayerUnEquip(ItemData item) { equippedItems.Remove(item); item.SetEquipped(false); }
+    public void CharacterUnEquip(ItemData item) { equippedItems.Remove(item); item.SetEquipped(false); }
     public void PlayerEquipCard(PlayerCardData card) { if (!equippedCards.Contains(card)) equippedCards.Add(card); }
 
     /// <summary>The name of the first owned item, newest first, other than exclude; "" when none.</summary>

@@ -46,4 +46,15 @@ public class ItemData : ScriptableObject {
     public bool IsItemEquipped() => HasFlag(EQUIPPED);
     public bool IsPlayerOwned() => HasFlag(OWNED);
     public bool ShouldShowInStore() => showInStore && !GetPurchased();
+
+    // Buying sets the purchased and owned bits; equipping sets or clears the equipped bit.
+    public void SetPurchased() => SetFlag(PURCHASED | OWNED, true);
+    public void SetEquipped(bool equipped) => SetFlag(EQUIPPED, equipped);
+
+    void SetFlag(int flag, bool on)
+    {
+        GameDataManager.hubVariables ??= new System.Collections.Generic.Dictionary<string, int>();
+        GameDataManager.hubVariables.TryGetValue("ITEM_" + id, out int bits);
+        GameDataManager.hubVariables["ITEM_" + id] = on ? bits | flag : bits & ~flag;
+    }
 }

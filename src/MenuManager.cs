@@ -1,7 +1,8 @@
 /*
  * Moves between the front end's screens (home, level select, modifiers, select): ChangeScreen
  * hides the current screen and shows the wanted one, remembering the way back when asked;
- * EscapeHierarchy goes back one screen; ReloadInventory rebuilds the inventory screen's items.
+ * EscapeHierarchy goes back one screen; the inventory screens are set up once the save is loaded and
+ * ReloadInventory rebuilds the inventory screen's items.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -51,10 +52,21 @@ public class MenuManager : MonoBehaviour
             ChangeScreen(_history.Pop(), true, false);
     }
 
+    // The inventory screens are set up once the game has loaded the save (MenuScreenInventory.Setup).
+    public System.Collections.IEnumerator Start()
+    {
+        yield return new WaitUntil(() => Game.Instance.Initialized);
+        foreach (MenuScreenInventory inventory in FindObjectsOfType<MenuScreenInventory>(true))
+            inventory.Setup();
+    }
+
     public void ReloadInventory()
     {
         MenuScreenInventory inventory = FindObjectOfType<MenuScreenInventory>(true);
         if (inventory != null)
+        {
+            inventory.ResetButtons();
             inventory.Setup();
+        }
     }
 }

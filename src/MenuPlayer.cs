@@ -1,5 +1,5 @@
 /*
- * The menu's player: the card the player has selected (equipped) for play, and their money.
+ * The menu's player: the card the player has selected (equipped) for play, and their money (the save's).
  */
 using UnityEngine;
 
@@ -14,6 +14,6 @@ public class MenuPlayer : MonoBehaviour
 
     public int GetMoney()
     {
-        return PlayerInventory.Instance.money;
+        return GameDataManager.saveData._money;
     }
 }

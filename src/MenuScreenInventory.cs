@@ -450,7 +450,7 @@ public class MenuScreenInventory : MenuScreen
         bool price = itemData.GetPurchased() || itemData.IsPlayerOwned() || _player.GetMoney() < itemData._cost;
         _buyButton.GetComponent<Button>().interactable = !itemData.GetPurchased();
         _moneyText.text = _player.GetMoney().ToString();
-        _moneyText.color = (price) ? Color.white : Color.red;
+        _moneyText.color = (price) ? Color.red : Color.white; // red when it can't be bought
 
         Button button2 = _buyButton.GetComponent<Button>();
         button2.onClick.RemoveAllListeners();

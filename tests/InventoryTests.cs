@@ -1,0 +1,70 @@
+// Job "inventory and store": the inventory screen (MainMenu.OnPressButtonInventory) lists the player's unlocked cards
+// and items from the default save; buying an item spends the save's money and makes it the player's, equipping sets
+// it; in the store mode what costs more than the player has shows its money in red and can't be bought.
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class InventoryTests : EngineTest
+{
+    readonly MainMenu menu;
+
+    public InventoryTests()
+    {
+        Boot.Start();
+        EngineLoop.RunUntil(() => Game.Instance.Initialized, 300);
+        EngineLoop.Frames(30);
+        menu = MainMenu.Instance();
+    }
+
+    static ItemData Item(string id) => DataManager.instance._itemData.First(i => i.id == id);
+
+    // A click on the item's button, as the player makes it.
+    static void Select(MenuScreenInventory screen, string title) =>
+        screen._itemButtons.First(b => b._title == title)._button.onClick.Invoke();
+
+    [Fact]
+    public void TheInventoryListsTheOwnedThingsAndBuysAndEquipsAnItem()
+    {
+        menu.OnPressButtonInventory();
+        EngineLoop.Frames(5);
+        var screen = (MenuScreenInventory)menu._screenInventory;
+        Assert.Equal(new[] { "Pistol", "Boots", "Medkit", "???", "???" }, screen._itemButtons.Select(b => b._title));
+        Assert.Equal("Inventory", screen._titleText.text);
+        Assert.Equal("20", screen._moneyText.text);
+
+        Select(screen, "Medkit");
+        Assert.False(screen._equipButton.activeSelf); // not the player's yet
+        screen.OnPressBuyButton();
+        Assert.Equal(10, GameDataManager.saveData._money);
+        Assert.True(Item("Medkit").GetPurchased() && Item("Medkit").IsPlayerOwned());
+        Select(screen, "Medkit");
+        Assert.Equal("Equip", screen._equipText.text);
+        screen.OnPressButtonEquip();
+        Assert.True(Item("Medkit").IsItemEquipped());
+        Assert.Equal("Unequip", screen._equipText.text);
+    }
+
+    // The store lists what isn't bought yet; an item dearer than the money shows red and isn't bought; a demo hides
+    // the buy button; a store level is owned only when the store says so (it doesn't).
+    [Fact]
+    public void TheStoreShowsWhatCantBeAffordedAndKeepsItsPurchaseChecks()
+    {
+        MenuScreenInventory store = null;
+        EngineLoop.Build(() => store = Boot.InventoryScreen(menu.transform, "Store", MenuScreenInventory.Mode.Store));
+        store.Setup();
+        store.gameObject.SetActive(true);
+        Assert.Equal(new[] { "Medkit", "???", "???" }, store._itemButtons.Select(b => b._title));
+        GameDataManager.saveData._money = 5;
+        Select(store, "Medkit");
+        Assert.Equal(Color.red, store._moneyText.color);
+        store.OnPressBuyButton();
+        Assert.Equal(5, GameDataManager.saveData._money);
+        Assert.False(Item("Medkit").GetPurchased());
+
+        DataManager.instance._currentDemoState = DemoState.Demo;
+        Select(store, "Medkit");
+        Assert.False(store._buyButton.activeSelf);
+        Assert.False(OwnershipData.ContextLevel("Levels/Bonus").EvaluateBool().value);
+    }
+}
