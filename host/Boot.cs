@@ -58,6 +58,8 @@ public static partial class Boot
             MainMenu menu = created.OfType<MainMenu>().FirstOrDefault();
             if (menu != null) BuildMenuScreens(menu);
             if (menu != null) BuildCredits(menu);
+            if (menu != null) BuildRelationships(menu);
+            if (menu != null) BuildInventory(menu);
             Game game = created.OfType<Game>().FirstOrDefault();
             if (game != null)
             {
@@ -69,6 +71,7 @@ public static partial class Boot
             BuildPlayLevel(game, menu);
         });
         EngineLoop.Build(BuildConsole);
+        AfterRelationshipsAwake();
     }
 
     /// <summary>Wires each null reference of c to one of the game's components: the live one of that
