@@ -34,10 +34,19 @@ namespace Global
 
         public class LocationSystem
         {
-            // Holds the story while the cutscene plays: its fades, then its clip's length.
+            // Holds the story while the cutscene plays: the scene's LocationCutscene of that data, its
+            // contents shown while it plays; without one, its fades, then its clip's length.
             public IEnumerator PausedLocationRoutine(LocationCutsceneData cutscene)
             {
                 if (cutscene == null) yield break;
+                LocationCutscene locationCutscene = LocationCutscene.FindCutscene(cutscene);
+                if (locationCutscene != null)
+                {
+                    locationCutscene.SetContentsActive();
+                    yield return locationCutscene.CutsceneRoutine();
+                    locationCutscene.ResetCutscene();
+                    yield break;
+                }
                 double clip = double.IsInfinity(cutscene.duration) ? 0.0 : cutscene.duration;
                 yield return new WaitForSeconds(cutscene.fadeInDuration + (float)clip + cutscene.fadeOutDuration);
                 cutscene.hasPlayed = true;

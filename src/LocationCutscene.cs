@@ -27,6 +27,8 @@ public class LocationCutscene : MonoBehaviour
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void Start()
     {
+        // The contents show only while the cutscene plays.
+        ResetCutscene();
     }
     
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -16,6 +16,9 @@ public class LocationCutsceneData : PlayableAsset {
     public static float bossTimeScale = 1f;
     // Set once the cutscene has played through; a played cutscene can be skipped.
     public bool hasPlayed;
+    // The timeline's length in seconds (what the director plays to).
+    public float timelineLength;
+    public override double duration => timelineLength;
 
     public bool IsSkipValid() {
         return hasPlayed && Input.anyKeyDown;
