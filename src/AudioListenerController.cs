@@ -1,3 +1,7 @@
+/*
+ * Sits on the audio listener: each frame it moves the gameplay sounds on for the game's time and the
+ * listener's position (GameplayAudioManager).
+ */
 using UnityEngine;
 using System.Runtime.CompilerServices;
 
@@ -8,10 +12,14 @@ public class AudioListenerController : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void Start()
 	{
+		if (GetComponent<AudioListener>())
+			_listener = GetComponent<AudioListener>();
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void Update()
 	{
+		GameplayAudioManager.UpdateTime();
+		GameplayAudioManager.UpdateDistance();
 	}
 }

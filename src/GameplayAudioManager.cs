@@ -1,3 +1,9 @@
+/*
+ * The looping gameplay sounds of the level (ambiences and the like) registered as instances: each
+ * frame (AudioListenerController) they play at the game's time scale as pitch, and at their target
+ * volume faded by their distance from the listener over their source's range. Unregistering takes
+ * effect at the next time update.
+ */
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using ClockStone;
@@ -33,26 +39,73 @@ public static class GameplayAudioManager
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public static void RegisterGameplayAudioInstance(IGameplayAudioInstance instance)
 	{
+		if (s_audioInstances == null)
+			s_audioInstances = new HashSet<IGameplayAudioInstance>();
+		s_audioInstancesToRemove.Remove(instance);
+		if (s_audioInstances.Add(instance))
+			s_audioInstancesList.Add(instance);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public static void UnregisterGameplayAudioInstance(IGameplayAudioInstance instance)
 	{
+		if (s_audioInstances != null && s_audioInstances.Contains(instance))
+			s_audioInstancesToRemove.Add(instance);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public static void UpdateTime()
 	{
+		foreach (IGameplayAudioInstance instance in s_audioInstancesToRemove)
+		{
+			s_audioInstances.Remove(instance);
+			s_audioInstancesList.Remove(instance);
+		}
+		s_audioInstancesToRemove.Clear();
+
+		foreach (IGameplayAudioInstance instance in s_audioInstancesList)
+		{
+			AudioObject audioObject = instance.AudioObject;
+			if (audioObject && audioObject.primaryAudioSource)
+				audioObject.primaryAudioSource.pitch = Time.timeScale;
+		}
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public static void UpdateDistance()
 	{
+		AudioListener listener = Object.FindObjectOfType<AudioListener>();
+		foreach (IGameplayAudioInstance instance in s_audioInstancesList)
+		{
+			AudioObject audioObject = instance.AudioObject;
+			if (!audioObject)
+				continue;
+			float volume = instance.TargetVolume;
+			AudioSource source = audioObject.primaryAudioSource;
+			if (listener && source && source.maxDistance > 0f)
+				volume *= 1f - Mathf.Clamp01(Vector3.Distance(listener.transform.position, audioObject.transform.position) / source.maxDistance);
+			audioObject.volume = volume;
+		}
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
+	// Plays the sound looping on the parent, its range set to overrideRadius when one is given;
+	// startVolume becomes the volume it plays at (times the item's own volume).
 	public static AudioObject SpawnGameplayAudioObject(string ambientSFX, Transform parentTransform, float overrideRadius, ref float startVolume)
 	{
-		return null;
+		if (string.IsNullOrEmpty(ambientSFX))
+			return null;
+		AudioObject audioObject = ClockStone.AudioController.Play(ambientSFX, parentTransform, startVolume);
+		if (audioObject == null)
+			return null;
+		AudioSource source = audioObject.primaryAudioSource;
+		if (source)
+		{
+			source.loop = true;
+			if (overrideRadius > 0f)
+				source.maxDistance = overrideRadius;
+		}
+		startVolume = audioObject.volume;
+		return audioObject;
 	}
 }

@@ -1,0 +1,84 @@
+// Job "music and sound", the level's side: ambient sounds as gameplay audio instances that the
+// listener's controller plays at the game's time scale and fades with distance.
+using UnityEngine;
+using Xunit;
+
+public class GameplayAudioTests : EngineTest
+{
+    public GameplayAudioTests()
+    {
+        Singleton<UpdateManager>.applicationIsQuitting = false;
+        GameplayAudioManager.s_audioInstances?.Clear();
+        GameplayAudioManager.s_audioInstancesList.Clear();
+        GameplayAudioManager.s_audioInstancesToRemove.Clear();
+        GameplayAudioManager.s_muted = false;
+    }
+
+    // As a level's scene holds them: the update manager, the camera's listener with its controller,
+    // and an ambience 10 units in front of it with a range of 20.
+    static AudioObjectAmbience BuildLevel()
+    {
+        AudioObjectAmbience ambience = null;
+        EngineLoop.Build(() =>
+        {
+            new GameObject("UpdateManager").AddComponent<UpdateManager>();
+            var camera = new GameObject("Camera");
+            camera.AddComponent<AudioListener>();
+            camera.AddComponent<AudioListenerController>();
+            var go = new GameObject("Waterfall");
+            go.transform.position = new Vector3(0f, 0f, 10f);
+            ambience = go.AddComponent<AudioObjectAmbience>();
+            ambience._ambientSFX = "AMB_WATERFALL";
+            ambience._ambientSFXStartVol = 0.8f;
+            ambience._ambientSFXRadiusOverride = 20f;
+            // The sound is made at run time: the scene holds none.
+            ambience._ambientAudioObject = null;
+        });
+        EngineLoop.Frame();
+        return ambience;
+    }
+
+    [Fact]
+    public void AnAmbienceLoopsAtItsVolumeFadedByDistanceAndPitchedByTheTimeScale()
+    {
+        AudioObjectAmbience ambience = BuildLevel();
+        ClockStone.AudioObject sound = ambience.AudioObject;
+        Assert.Equal("AMB_WATERFALL", sound.audioID);
+        Assert.Same(ambience.transform, sound.transform.parent);
+        Assert.True(sound.primaryAudioSource.loop);
+        Assert.Equal(0.4f, sound.volume, 3);
+
+        Time.timeScale = 0.5f;
+        GameplayAudioManager.s_muted = true;
+        EngineLoop.Frame();
+        Assert.Equal(0.5f, sound.primaryAudioSource.pitch);
+        Assert.Equal(0f, sound.volume);
+        Time.timeScale = 1f;
+
+        ambience.enabled = false;
+        EngineLoop.Frames(2);
+        Assert.False(sound);
+        Assert.Empty(GameplayAudioManager.s_audioInstancesList);
+    }
+
+    [Fact]
+    public void TheRangeTheSettingsAndAStoppedSoundAreFollowed()
+    {
+        AudioObjectAmbience ambience = BuildLevel();
+        ambience.UpdateSFXRadiusOverride(40f);
+        AudioSettings.GlobalSoundEffectsVol = 0.5f;
+        EngineLoop.Frame();
+        AudioSettings.GlobalSoundEffectsVol = 1f;
+        Assert.Equal(0.8f * 0.5f * 0.75f, ambience.AudioObject.volume, 3);
+
+        ambience.transform.position = new Vector3(0f, 0f, 50f);
+        EngineLoop.Frame();
+        Assert.Equal(0f, ambience.AudioObject.volume);
+
+        ClockStone.AudioObject first = ambience.AudioObject;
+        ClockStone.AudioController.StopAll();
+        EngineLoop.Frames(3);
+        Assert.False(first);
+        Assert.True(ambience.AudioObject.IsPlaying());
+    }
+}
