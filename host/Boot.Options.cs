@@ -61,6 +61,12 @@ public static partial class Boot
             panel._possibleFrameCaps = new List<int> { 30, 60, 144 };
             panels.Insert(index, new OptionsMenuTabManager.OptionsMenuPanel { panel = panel });
         }
+        // The audio and language panel spawns its column (src/Resources/Options/Audio.json) below the scene's
+        // language selector and music slider; apply sets the volumes on the audio scene's mix controller.
+        audioPanel._sliderPrefab = slider;
+        audioPanel._settingsColumn.transform.SetAsLastSibling();
+        audioPanel._PCSettingsInformation = Resources.Load<OptionsMenuPanelInformation>("Options/Audio");
+        new GameObject("AudioMixController").AddComponent<AudioMixController>();
         // The footer's revert-to-defaults button (the pause and start actions click it): each panel's defaults.
         MenuButtonHolder revert = Child<MenuButtonHolder>(Child<CanvasGroup>(options.transform, "Footer").transform, "RevertToDefaults");
         revert.ShouldBeInteractable = true;

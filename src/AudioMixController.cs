@@ -75,6 +75,14 @@ public class AudioMixController : Singleton<AudioMixController>
 		if (snapshot != Snapshot.Pause && snapshot != Snapshot.LastAssignedState) m_lastAssignedSnapshot = target;
 	}
 
+	// A volume (0 to 1, as the options' sliders give it) on the mixer's exposed parameter of that name, in decibels.
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void SetVolume(string parameter, float volume)
+	{
+		Initialize();
+		m_audioMixer.SetFloat(parameter, Mathf.Log10(Mathf.Max(volume, 0.0001f)) * 20f);
+	}
+
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public AudioMixerSnapshot GetSnapshot(Snapshot snapshotEnum)
 	{

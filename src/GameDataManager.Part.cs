@@ -36,14 +36,13 @@ public partial class GameDataManager
             UnityEngine.InputSystem.InputActionRebindingExtensions.LoadBindingOverridesFromJson(input.actions, prefs.controlOverrideJson ?? "");
     }
 
-    // The language chosen in the options (kept in the prefs) on the localization lord and every label.
+    // The language chosen in the options (kept in the prefs; none chosen is the default, English) on the
+    // localization lord and every label.
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static void ApplyLanguagePrefs()
     {
-        if (string.IsNullOrEmpty(prefs.language))
-            return;
         TorvaBexLocalizedTextLord lord = TorvaBexLocalizedTextLord.i;
-        lord.currentLanguage = prefs.language;
+        lord.currentLanguage = string.IsNullOrEmpty(prefs.language) ? TorvaBexLocalizedTextLord.ENGLISH : prefs.language;
         lord.langIndex = lord.GetLangIndex(lord.currentLanguage);
         lord.OnLanguageSet();
     }

@@ -49,6 +49,18 @@ public class LanguageTests : EngineTest
         Assert.Equal("Music Volume 1", panel._musicVolumeSlider.GetComponentInChildren<TextMeshProUGUI>().text);
     }
 
+    // Revert before anything was saved (no prefs.dat) puts the default language back on every label.
+    [Fact]
+    public void RevertWithNoSavedPrefsSwitchesTheLanguageBack()
+    {
+        MenuScreenOptionsPanel panel = OpenLanguagePanel();
+        panel._languageSelector.SetSelectionIndex(1);
+        panel.RevertChanges();
+        Assert.Equal(TorvaBexLocalizedTextLord.ENGLISH, TorvaBexLocalizedTextLord.i.currentLanguage);
+        Assert.Equal("MAIN MENU", MainMenu.Instance()._screenTitle.transform.Find("Heading").GetComponent<TextMeshProUGUI>().text);
+        Assert.Equal(0, panel._languageSelector.GetCurrentSelectionIndex());
+    }
+
     static MenuScreenOptionsPanel OpenLanguagePanel()
     {
         Boot.Start();

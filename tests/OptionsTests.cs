@@ -132,4 +132,47 @@ public class OptionsTests : EngineTest
         Assert.Equal(60, GameDataManager.prefs.frameRateCap);
         Assert.True(gameplay.IsDirty);
     }
+
+    // Apply puts the volumes on the mixer (in decibels), the mouse sensitivity on the player's mouse
+    // looks (0.1 at sensitivity 1) and lock-on on the HUD toggle that target assist loads.
+    [Fact]
+    public void ApplySetsTheVolumesSensitivityAndLockOnWhereTheyAreRead()
+    {
+        Singleton<AudioMixController>.applicationIsQuitting = false;
+        Boot.Start();
+        EngineLoop.RunUntil(() => Game.Instance.Initialized, 300);
+        EngineLoop.Frames(120);
+        MouseLook look = null;
+        TargetAssist assist = null;
+        EngineLoop.Build(() =>
+        {
+            look = new GameObject("PlayerView").AddComponent<MouseLook>();
+            assist = new GameObject("TargetAssist").AddComponent<TargetAssist>();
+            RM.ui = new GameObject("PlayerUI").AddComponent<PlayerUI>();
+        });
+        MainMenu.Instance().OnPressButtonOptions();
+        EngineLoop.Frames(30);
+        OptionsMenuTabManager options = MainMenu.Instance()._screenOptions;
+        options.OnSelectPanel(1);
+        MenuScreenOptionsPanel audio = options.transform.Find("Panel").GetComponent<MenuScreenOptionsPanel>();
+        Assert.Equal("Master Volume 1.00", audio._masterVolumeSlider.GetComponentInChildren<TMPro.TextMeshProUGUI>().text);
+        audio._masterVolumeSlider.OnSliderChanged(10);
+        audio._musicVolumeSlider.OnSliderChanged(0.1f);
+        options.OnSelectPanel(0);
+        MenuScreenOptionsPanel gameplay = options.transform.Find("Gameplay").GetComponent<MenuScreenOptionsPanel>();
+        gameplay._mouseSensitivitySlider.OnSliderChanged(19);
+        Assert.False(assist.LockOnToggle);
+        options.OnApplyChanges();
+
+        UnityEngine.Audio.AudioMixer mixer = AudioMixController.Instance.m_audioMixer;
+        Assert.True(mixer.GetFloat("MasterVolume", out float master));
+        Assert.Equal(-6.02f, master, 2);
+        mixer.GetFloat("MusicVolume", out float music);
+        Assert.Equal(-20f, music, 2);
+        mixer.GetFloat("SFXVolume", out float sfx);
+        Assert.Equal(0f, sfx, 2);
+        Assert.Equal(0.2f, look.sensitivity, 3);
+        Assert.True(RM.ui.lockOnTargetToggle.value);
+        Assert.True(assist.LockOnToggle);
+    }
 }
