@@ -63,6 +63,8 @@ public static partial class Boot
         MenuScreenManager screens = s_Singletons.OfType<MenuScreenManager>().FirstOrDefault();
         if (screens != null)
         {
+            // The manager's screens (the incoming call, the popups) sit on a canvas of their own.
+            if (screens.GetComponent<Canvas>() == null) screens.gameObject.AddComponent<Canvas>();
             screens.screenDialogueOfflinePopup = Child<MenuScreen>(menu.transform, "OfflinePopup");
             screens.screenDialogueOfflinePopup.gameObject.SetActive(false);
         }

@@ -22,7 +22,7 @@ public class CreditsTests : EngineTest
         root.GetComponentsInChildren<TMPro.TextMeshProUGUI>().Select(t => t.text).Where(t => t != "").ToArray();
 
     [Fact]
-    public void TheCreditsPopEachRoleThenThePatronsAndEndOnTheOfflinePopup()
+    public void TheCreditsPopEachRoleThenThePatronsAndEndOnTheIncomingCall()
     {
         menu.GoToCredits();
         Assert.Equal(MainMenu.State.Credits, menu.GetCurrentState());
@@ -32,7 +32,8 @@ public class CreditsTests : EngineTest
         Assert.Equal(new[] { "Design", "Rei Tanaka", "Programming", "Ada Moreno", "Programming", "Sam Okafor", "Community", "Workshop Curators" },
             Texts(screen.creditsContent));
 
-        MenuScreen popup = MenuScreenManager.Instance.screenDialogueOfflinePopup;
+        // Steam runs (the start starts it), so the credits end on the incoming call, not the offline popup.
+        MenuScreen popup = MenuScreenManager.Instance.screenDialogueIncomingVideoCall;
         Assert.True(EngineLoop.RunUntil(() => popup.GetIsVisible(), 2400));
         Assert.False(screen.creditsContent.gameObject.activeSelf);
         Assert.Equal(new[] { "Lin Park", "Jo Brandt" }, Texts(screen.finalLogo));
