@@ -838,7 +838,7 @@ public partial class Game : Singleton<Game>
         {
             times = 5f;
         }
-        Time.timeScale = muteAll ? 2f : (fastForwardLevel ? 1000f : times * 1f);
+        Time.timeScale = muteAll ? 2f : (fastForwardLevel ? 1000f : times * (MainMenu.Instance() != null && MainMenu.Instance().GetIsPaused() ? 0f : 1f));
         if(Instance != null && winAction != null && player.GetButtonDown("F_Custom_2"))
         {
             fastForwardLevel = false;

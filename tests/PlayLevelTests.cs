@@ -162,7 +162,13 @@ public class PlayLevelTests : EngineTest
         PressEscape();
         Assert.Equal(MainMenu.State.Pause, menu.GetCurrentState());
         Assert.True(menu.GetIsPaused() && menu._screenPause.gameObject.activeInHierarchy);
+        // The level's time stands still while paused.
+        float timer = Game.Instance._currentPlaythrough.timer;
+        EngineLoop.Frames(60);
+        Assert.Equal(timer, Game.Instance._currentPlaythrough.timer);
         PressEscape();
+        EngineLoop.Frames(60);
+        Assert.True(Game.Instance._currentPlaythrough.timer > timer + 0.5f);
         Assert.Equal(MainMenu.State.None, menu.GetCurrentState());
         Assert.False(menu.GetIsPaused() || menu._screenPause.gameObject.activeInHierarchy);
 
