@@ -485,7 +485,7 @@ public class MechController : MonoBehaviour
 
     public void HealToMax()
     {
-        
+        currentHealth = maxHealth;
         regen = 0;
     }
 

@@ -182,14 +182,20 @@ public class PlayerInLevelTests : EngineTest
     }
 
     // On the ground the human's death hands over to the mech (the code's Die): a mech with no
-    // health left is knocked out.
+    // health left is knocked out and healed back to full.
     [Fact]
     public void AtZeroHealthOnTheGroundTheMechTakesOverOrIsKnockedOut()
     {
-        BuildLevel(Card(PlayerCardData.DiscardAbility.None), 0, () => new GameObject("Knockout").AddComponent<OnAd1mKnockout>());
+        BuildLevel(Card(PlayerCardData.DiscardAbility.None), 0, () =>
+        {
+            new GameObject("Knockout").AddComponent<OnAd1mKnockout>();
+            mech.maxHealth = 5;
+        });
+        mech.currentHealth = 0;
         mech.OnHit(3, enemy.transform.position);
         Assert.Equal(PlayerMode.MECH_GROUNDED, mech.currentMode);
         Assert.Equal(1, OnAd1mKnockout.i.activations);
+        Assert.Equal(5, mech.currentHealth);
         Assert.True(mech != null);
     }
 
