@@ -1,7 +1,8 @@
 /*
- * Mouse look on one axis: the X look turns its object about the up axis, the Y look tilts it within
- * a pitch range. xValueDelta is the pitch's place in that range, 0 at the bottom and 1 at the top.
- * child is the object holding the other axis' look.
+ * Look on one axis, read from the Look input (the mouse or the right stick): the X look turns its
+ * object about the up axis, the Y look tilts it within a pitch range. xValueDelta is the pitch's
+ * place in that range, 0 at the bottom and 1 at the top. child is the object holding the other
+ * axis' look.
  */
 using UnityEngine;
 using UnityEngine.InputSystem;
@@ -22,10 +23,17 @@ public class MouseLook : MonoBehaviour
 
     public float rotationY;
     public float xValueDelta;
+    public NWControls _controls;
+
+    public void Awake()
+    {
+        _controls = new NWControls();
+        _controls.Gameplay.Enable();
+    }
 
     public void Update()
     {
-        Vector2 delta = Mouse.current != null ? Mouse.current.delta.ReadValue() : Vector2.zero;
+        Vector2 delta = _controls.Gameplay.Look.ReadValue<Vector2>();
         if (axes == RotationAxes.MouseX)
         {
             transform.Rotate(0f, delta.x * sensitivity, 0f);
