@@ -1,7 +1,7 @@
 // The options screen's part of the menu scene: the panel prefabs (slider, toggle, list selector,
-// button, spacer, sub-heading), the tip window, the CRT effect on the main camera, and the two panels
+// button, spacer, sub-heading), the tip window, the CRT effect on the main camera, and the three panels
 // whose settings columns come from the information assets in src/Resources/Options (Gameplay before
-// the scene's audio and language panel, Video after it).
+// the scene's audio and language panel, Video and Controls after it).
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -48,7 +48,7 @@ public static partial class Boot
 
         var panels = (List<OptionsMenuTabManager.OptionsMenuPanel>)typeof(OptionsMenuTabManager)
             .GetField("_panels", AnyField).GetValue(options);
-        foreach ((string name, int index) in new[] { ("Gameplay", 0), ("Video", 2) })
+        foreach ((string name, int index) in new[] { ("Gameplay", 0), ("Video", 2), ("Controls", 3) })
         {
             MenuScreenOptionsPanel panel = Child<MenuScreenOptionsPanel>(options.transform, name);
             panel._sliderPrefab = slider;
