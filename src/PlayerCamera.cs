@@ -3,8 +3,8 @@
  * Whenever the component is enabled, it also puts the camera into the first empty slot of the
  * shared Reflection.cams array. Callers run FadeRoutine as a coroutine; it caches the shader
  * property ID that SetFaderOpacity then writes through. Setup sets a one-time flag, LoadPrefs also
- * takes the field of view from the prefs, and the static helper calls LoadPrefs on every PlayerCamera,
- * inactive ones included.
+ * takes the field of view from the prefs (as its FOV manager's base too), and the static helper calls
+ * LoadPrefs on every PlayerCamera, inactive ones included.
  */
 using System.Collections;
 using UnityEngine;
@@ -157,6 +157,7 @@ public class PlayerCamera : MonoBehaviour
      {
           Setup();
           SetPerspectiveFOV(GameDataManager.prefs.fieldOfView);
+          if (camFOVManager != null) camFOVManager.SetBaseFOV(GameDataManager.prefs.fieldOfView);
      }
 
      /// <summary>

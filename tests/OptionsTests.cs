@@ -96,6 +96,11 @@ public class OptionsTests : EngineTest
         {
             camera = new GameObject("PlayerCamera").AddComponent<PlayerCamera>();
             camera.cam = camera.gameObject.AddComponent<Camera>();
+            // The level's camera rig: its FOV manager sets the camera's field of view each frame.
+            new GameObject("GameManager").AddComponent<GameManager>().p_CameraTransform = camera.transform;
+            camera.gameObject.AddComponent<VelocityFX>();
+            camera.camFOVManager = camera.gameObject.AddComponent<CameraFOVManager>();
+            camera.camFOVManager._cam = camera.cam;
         });
         MainMenu.Instance().OnPressButtonOptions();
         EngineLoop.Frames(30);
@@ -106,13 +111,14 @@ public class OptionsTests : EngineTest
         Assert.Equal("Field of View 90", gameplay._FovSlider.GetComponentInChildren<TMPro.TextMeshProUGUI>().text);
         Assert.Equal("How wide the camera sees.", gameplay._TipWindow.textWindowDescription.textMeshProUGUI.text);
 
-        gameplay._FovSlider.OnSliderChanged(2);
-        Assert.Equal(70f, GameDataManager.prefs.fieldOfView);
+        gameplay._FovSlider.OnSliderChanged(4);
+        Assert.Equal(80f, GameDataManager.prefs.fieldOfView);
         Assert.True(options.GetIsDirty());
         options.OnApplyChanges();
-        Assert.Equal(70f, camera.cam.fieldOfView);
+        EngineLoop.Frames(2);
+        Assert.Equal(80f, camera.cam.fieldOfView, 1);
         string saved = StringCipher.Decrypt(File.ReadAllText(GameDataManager.GetPlayerSavePrefsPath()), StringCipher.SaveDataEncryptionKey);
-        Assert.Equal(70f, JsonConvert.DeserializeObject<PlayerSavePrefs>(saved).fieldOfView);
+        Assert.Equal(80f, JsonConvert.DeserializeObject<PlayerSavePrefs>(saved).fieldOfView);
 
         options.OnSelectPanel(2);
         MenuScreenOptionsPanel video = options.transform.Find("Video").GetComponent<MenuScreenOptionsPanel>();
