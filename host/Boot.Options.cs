@@ -62,7 +62,7 @@ public static partial class Boot
             panels.Insert(index, new OptionsMenuTabManager.OptionsMenuPanel { panel = panel });
         }
         // The audio and language panel spawns its column (src/Resources/Options/Audio.json) below the scene's
-        // language selector and music slider; apply sets the volumes on the audio scene's mix controller.
+        // language selector and music slider; apply sets the volumes on the mix controller (built here with the boot objects).
         audioPanel._sliderPrefab = slider;
         audioPanel._settingsColumn.transform.SetAsLastSibling();
         audioPanel._PCSettingsInformation = Resources.Load<OptionsMenuPanelInformation>("Options/Audio");
