@@ -83,13 +83,14 @@ public partial class GameDataManager
         saveData.cardShowcase?.Load(cardShowcase);
         saveData.hubVariables?.Load(hubVariables);
         saveData.relationships?.Load(relationships);
-        // Each level's saved stats (best time, medal) back on its level, with its insight and personal ghost switches.
+        // Each level's saved stats (best time, medal) back on its level, with its insight xp and its insight and personal ghost switches.
         foreach (LevelData level in GameData.AllLevels())
             if (level != null && levelStats.TryGetValue(level.levelID, out LevelStats saved) && saved != null)
             {
                 level.stats = saved;
                 level.insightEnabled = saved._insightEnabled;
                 level.personalGhostEnabled = saved._personalGhostEnabled;
+                level.insightXp = saved._insightXp;
             }
         // The level rushes' unlocks and best times, in LevelRushType order (White to Mikey).
         if (saveData.levelRushes != null && saveData.levelRushes.Length == 5 && GameData.instance != null)
@@ -114,6 +115,7 @@ public partial class GameDataManager
                 levelStats[level.levelID] = stats = level.stats ?? new LevelStats();
             stats._insightEnabled = level.insightEnabled;
             stats._personalGhostEnabled = level.personalGhostEnabled;
+            stats._insightXp = level.insightXp;
         }
         (saveData.campaignStats ??= new SerializableDictionary<string, CampaignStats>()).Save(campaignStats ?? new Dictionary<string, CampaignStats>());
         (saveData.missionStats ??= new SerializableDictionary<string, MissionStats>()).Save(missionStats ?? new Dictionary<string, MissionStats>());

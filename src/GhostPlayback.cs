@@ -121,18 +121,23 @@ public class GhostPlayback : MonoBehaviour
 			playbackSpeed = 1f;
 		if (m_ghostActor != null)
 			m_ghostActor.gameObject.SetActive(false);
-		// The personal ghost plays only when the level has it turned on.
-		if (ghostType == GhostUtils.GhostType.PersonalGhost && !FORCESHOW)
+		// The personal ghost plays only when the level has it turned on (or it is forced to show).
+		if (ghostType == GhostUtils.GhostType.PersonalGhost)
 		{
 			LevelData level = Game.Instance != null ? Game.Instance.GetCurrentLevel() : null;
-			if (level == null || !level.personalGhostEnabled)
+			if (level == null || (!level.personalGhostEnabled && !FORCESHOW))
 				return;
 			Init(GhostUtils.LoadGhost(ghostType, level.levelID));
 			return;
 		}
-		// A level hint or an actor's run is shipped by its save id and waits for its trigger.
+		// A level hint or an actor's run is shipped by its save id and waits for its trigger; the level's hints
+		// show only while its insight games are on (InsightInfo.ToggleInsight).
 		if (ghostType == GhostUtils.GhostType.LevelHint || ghostType == GhostUtils.GhostType.Actor)
 		{
+			LevelData level = Game.Instance != null ? Game.Instance.GetCurrentLevel() : null;
+			m_save_loadingCache = null;
+			if (ghostType == GhostUtils.GhostType.LevelHint && level != null && !level.insightEnabled && !FORCESHOW)
+				return;
 			m_save_loadingCache = GhostUtils.LoadGhost(ghostType, saveId.ToString(GhostUtils.Culture));
 			if (ghostActorTriggerRegion != null)
 				m_actorTriggerRegion = OBB.FromTransform(ghostActorTriggerRegion);
@@ -170,7 +175,7 @@ public class GhostPlayback : MonoBehaviour
 		}
 	}
 
-	// The trigger fired: the actor appears at the run's first frame and, unless it starts running, plays its
+	// The trigger fired: its start bark plays, the actor appears at the run's first frame and, unless it starts running, plays its
 	// start-up (teleport) for its flash duration before the run plays.
 	public void Trigger()
 	{
@@ -179,11 +184,12 @@ public class GhostPlayback : MonoBehaviour
 		if (!m_init)
 			return;
 		if (!string.IsNullOrEmpty(startBark))
-			Debug.Log(startBark);
+			ClockStone.AudioController.Play(startBark, m_ghostActor != null ? m_ghostActor.transform : transform);
 		if (runningStart || m_ghostActor == null)
 			return;
 		m_ghostActorState = GhostActorState.PlayingStartUpAnimation;
-		m_ghostActor.SetFrame(m_save.frames[m_playbackIndex], m_save.frames[m_playbackIndex].pos, m_save.frames[m_playbackIndex].angle);
+		GhostFrame first = m_save.frames[m_playbackIndex];
+		m_ghostActor.SetFrame(first, m_offsetingPosition ? editPos + editRot * first.pos : first.pos, first.angle + (m_offsetingPosition ? editRot.eulerAngles.y : 0f));
 		if (m_ghostActor.teleportParticles != null)
 			m_ghostActor.teleportParticles.Play();
 		m_lastplaybackTime = 0f;
@@ -220,6 +226,8 @@ public class GhostPlayback : MonoBehaviour
 		if (m_ghostActor != null)
 		{
 			m_ghostActor.gameObject.SetActive(true);
+			if (scaleMult > 0f)
+				m_ghostActor.transform.localScale = Vector3.one * scaleMult;
 			m_ghostActor.Init(this);
 		}
 		if (enableObjectOnStart != null)
@@ -229,6 +237,14 @@ public class GhostPlayback : MonoBehaviour
 	// A shot in the recording: a clone of the bullet flies from the ghost to where the shot hit.
 	public void FireTrigger(GhostTrigger trigger)
 	{
+		// A discard: a copy of the playback's card (held inactive under it) appears where the ghost stands.
+		if (trigger.type >= (int)GhostFrame.GhostFrameTriggerType.DiscardType && trigger.type < (int)GhostFrame.GhostFrameTriggerType.BulletHitType)
+		{
+			GhostCard card = GetComponentInChildren<GhostCard>(true);
+			if (card != null)
+				Instantiate(card).Init(m_ghostActor != null ? m_ghostActor.transform.position : trigger.frame.pos, m_ghostActor != null ? m_ghostActor.transform.rotation : Quaternion.identity);
+			return;
+		}
 		if (trigger.type < (int)GhostFrame.GhostFrameTriggerType.FiredType || trigger.type >= (int)GhostFrame.GhostFrameTriggerType.DiscardType || m_cloneBullet == null)
 			return;
 		Vector3 start = m_ghostActor != null ? m_ghostActor.transform.position : trigger.frame.pos;
@@ -255,7 +271,7 @@ public class GhostPlayback : MonoBehaviour
 		if (!m_firstUpdate)
 		{
 			m_lastplaybackTime = m_playbackTime;
-			m_playbackTime += Time.deltaTime * playbackSpeed;
+			m_playbackTime = Mathf.Min(m_playbackTime + Time.deltaTime * playbackSpeed, maxLength);
 		}
 		m_firstUpdate = false;
 		GhostFrame[] frames = m_save.frames;
@@ -274,8 +290,16 @@ public class GhostPlayback : MonoBehaviour
 				FireTrigger(trigger);
 			}
 		}
+		Vector3 pos = Vector3.Lerp(a.pos, b.pos, t);
+		float angle = Mathf.LerpAngle(a.angle, b.angle, t);
+		// A run placed elsewhere in the level: moved by the edit position and turned by the edit rotation.
+		if (m_offsetingPosition)
+		{
+			pos = editPos + editRot * pos;
+			angle += editRot.eulerAngles.y;
+		}
 		if (m_ghostActor != null)
-			m_ghostActor.SetFrame(a, Vector3.Lerp(a.pos, b.pos, t), Mathf.LerpAngle(a.angle, b.angle, t));
+			m_ghostActor.SetFrame(a, pos, angle);
 		if (m_playbackTime >= maxLength)
 		{
 			m_ghostActorState = GhostActorState.Done;

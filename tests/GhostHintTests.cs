@@ -68,6 +68,29 @@ public class GhostHintTests : EngineTest
     }
 
     [Fact]
+    public void TheRecorderMarksAJumpAndItsLandingFromThePlayersController()
+    {
+        BoxCollider ground = new GameObject("Ground").AddComponent<BoxCollider>();
+        ground.size = new Vector3(100f, 1f, 100f);
+        ground.transform.position = new Vector3(0f, -0.5f, 0f);
+        GameObject player = new GameObject("Player");
+        player.transform.position = new Vector3(0f, 1f, 0f);
+        CharacterController controller = player.AddComponent<CharacterController>();
+        GhostRecorder recorder = player.AddComponent<GhostRecorder>();
+        // On the ground, up for 15 frames, down for 15, on the ground again.
+        for (int i = 0; i < 70; i++)
+        {
+            float up = i >= 20 && i < 35 ? 0.1f : i >= 35 && i < 50 ? -0.1f : 0f;
+            controller.Move(new Vector3(0f, up, 0.1f));
+            EngineLoop.Frame();
+        }
+        GhostFrame[] frames = System.Array.FindAll(recorder.m_recordingFrames, f => f != null && f.triggerEvent != 0);
+        Assert.Equal(new[] { (int)GhostFrame.GhostFrameTriggerType.Jump, (int)GhostFrame.GhostFrameTriggerType.Land }, System.Array.ConvertAll(frames, f => f.triggerEvent));
+        Assert.InRange(frames[1].time - frames[0].time, 0.45f, 0.55f);
+        Assert.False(recorder.m_recordingFrames[15].grounded);
+    }
+
+    [Fact]
     public void AHintPlaysWhenThePlayerWakesItsOriginAndAgainAfterItsReset()
     {
         GhostPlayback hint = null;
@@ -109,6 +132,10 @@ public class GhostHintTests : EngineTest
         EngineLoop.Build(() =>
         {
             byZone = Playback(GhostUtils.GhostType.LevelHint, 1001, GhostPlayback.GhostActorTriggerType.Event);
+            byZone.scaleMult = 2f;
+            byZone.m_offsetingPosition = true;
+            byZone.editPos = new Vector3(100f, 0f, 0f);
+            byZone.editRot = Quaternion.Euler(0f, 90f, 0f);
             Zone("Zone", new Vector3(20f, 0f, 0f)).gameObject.AddComponent<TriggerGhostPlayback>().ghostPlayback = byZone;
             byTime = Playback(GhostUtils.GhostType.LevelHint, 1001, GhostPlayback.GhostActorTriggerType.Time);
             byTime.ghostActorTriggerTime = 0.5f;
@@ -134,6 +161,10 @@ public class GhostHintTests : EngineTest
         player.transform.position = new Vector3(20f, 0f, 0f);
         EngineLoop.Frames(3);
         Assert.NotEqual(GhostPlayback.GhostActorState.WaitingToTrigger, byZone.m_ghostActorState);
+        // Placed by its edit offset: the run (along +z) goes along +x from x = 100, at twice the size.
+        EngineLoop.Frames(40);
+        Assert.InRange(byZone.m_ghostActor.transform.position.x, 101f, 106.01f);
+        Assert.Equal(Vector3.one * 2f, byZone.m_ghostActor.transform.localScale);
         Assert.Equal(GhostPlayback.GhostActorState.WaitingToTrigger, byRegion.m_ghostActorState);
         player.transform.position = new Vector3(-21f, 0f, 1f);
         EngineLoop.Frames(2);
@@ -141,7 +172,7 @@ public class GhostHintTests : EngineTest
     }
 
     [Fact]
-    public void AHintWithNoShippedRunNeverStarts()
+    public void AHintWithNoShippedRunOrWithInsightOffNeverStarts()
     {
         GhostPlayback missing = null;
         EngineLoop.Build(() => missing = Playback(GhostUtils.GhostType.LevelHint, 99, GhostPlayback.GhostActorTriggerType.Time));
@@ -149,5 +180,12 @@ public class GhostHintTests : EngineTest
         Assert.Null(missing.m_save_loadingCache);
         Assert.False(missing.m_init);
         Assert.Equal(GhostPlayback.GhostActorState.WaitingToTrigger, missing.m_ghostActorState);
+
+        game.GetCurrentLevel().insightEnabled = false;
+        GhostPlayback off = null;
+        EngineLoop.Build(() => off = Playback(GhostUtils.GhostType.LevelHint, 1001, GhostPlayback.GhostActorTriggerType.Time));
+        EngineLoop.Frames(10);
+        Assert.Null(off.m_save_loadingCache);
+        Assert.False(off.m_ghostActor.gameObject.activeSelf);
     }
 }
