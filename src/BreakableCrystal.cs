@@ -79,7 +79,7 @@ public partial class BreakableCrystal : Breakable
         _beamMat.SetVector("_BeamColor", new Vector4(0.8f, 1.8f, 8f, 1f));
         _beamMat.SetVector("_BeamDir", new Vector3(0f, 1f, 0f));
         _beamMat.SetFloat("_PosMaxDist", 50f);
-        Vector3 from = base.transform.localToWorldMatrix.MultiplyPoint(_collider.GetBounds().Center());
+        Vector3 from = _collider.GetBounds().Center();
         Vector3 to = CrystalLineGoal;
         float distance = Vector3.Distance(from, to);
         float num3 = distance - gradii[0] - gradii[1];

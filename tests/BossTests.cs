@@ -71,12 +71,17 @@ public class BossTests : EngineTest
 
     void ClearCrystalWave()
     {
+        ClearCrystalWaveEnemies();
+        RunTo(BossEncounter.State.Vulnerable);
+    }
+
+    void ClearCrystalWaveEnemies()
+    {
         RunTo(BossEncounter.State.Crystal);
         Assert.True(EngineLoop.RunUntil(() => fight._attackingEnemyWave != null, 60));
         Assert.True(boss.GetShield());
         Enemy guard = fight._attackingEnemyWave.enemies[0].GetSpawnedEnemy();
         guard.ReceiveDamage(null, 1, 0f, guard.transform.position, Vector3.forward);
-        RunTo(BossEncounter.State.Vulnerable);
     }
 
     [Fact]
@@ -167,5 +172,34 @@ public class BossTests : EngineTest
         Assert.True(ui._flashSpring.CurrentVelocity > 0f);
         EngineLoop.Frames(60);
         Assert.True(Vector3.Distance(barAt, ui.barHolder.localPosition) < 0.5f);
+    }
+
+    // A crystal of the crystal wave keeps the boss shielded until it is broken too; its beam runs
+    // from the crystal to the boss, clear of both ends.
+    [Fact]
+    public void TheCrystalWaveNeedsItsCrystalsBroken()
+    {
+        BuildFight();
+        BreakableCrystal crystal = null;
+        EngineLoop.Build(() =>
+        {
+            new GameObject("ParticleManager").AddComponent<ParticleManager>();
+            crystal = new GameObject("Crystal").AddComponent<BreakableCrystal>();
+            crystal.transform.position = new Vector3(8, 0, 0);
+            crystal._collider = crystal.gameObject.AddComponent<BoxCollider>();
+            crystal.beam = crystal.gameObject.AddComponent<LineRenderer>();
+            crystal.maxHealth = Breakable.BREAKABLE_HEALTH;
+            crystal.SetLineGoal(boss.transform);
+        });
+        fight._crystals.Add(crystal);
+        ClearCrystalWaveEnemies();
+        Assert.Equal(new Vector3(8, 0, 0) + Vector3.right * -BreakableCrystal.BEAM_START_GRADIUS, crystal.beam.GetPosition(0));
+        Assert.Equal(boss.transform.position + Vector3.right * BreakableCrystal.BEAM_END_GRADIUS, crystal.beam.GetPosition(19));
+        EngineLoop.Frames(60);
+        Assert.Equal(BossEncounter.State.Crystal, fight._currentState);
+        Assert.True(boss.GetShield());
+        crystal.OnHit(crystal.transform.position, 40);
+        RunTo(BossEncounter.State.Vulnerable);
+        Assert.True(crystal == null);
     }
 }
