@@ -9,7 +9,7 @@ public class EnemyAttackTests : EngineTest
     const int PlayerLayer = GameLayers.Player;
     Player player;
     EnemyEncounter encounter;
-    bool stunnable, circular;
+    bool stunnable, circular, summoner;
 
     // The level as its scene holds it: the update manager, the player (tracked by the enemies' knit space, on its own
     // layer), the level's projector with the explosive shot, the manager with the gunner prefab
@@ -46,6 +46,24 @@ public class EnemyAttackTests : EngineTest
             enemy.loseTargetDist = 30;
             enemy.head = new GameObject("Head").transform;
             enemy.head.SetParent(go.transform, false);
+            if (summoner)
+            {
+                // A DemonSpawnerWeapon whose template spawner stands 2 ahead: demons of the
+                // DemonBall type, one a second, at most two alive.
+                var staff = new GameObject("Staff").AddComponent<DemonSpawnerWeapon>();
+                staff.transform.SetParent(enemy.head, false);
+                staff.enemySpawner = new GameObject("DemonSpawner").AddComponent<EnemySpawner>();
+                staff.enemySpawner.transform.SetParent(go.transform, false);
+                staff.enemySpawner.transform.localPosition = new Vector3(0, 0, 2);
+                staff.enemyType = Enemy.Type.DemonBall;
+                staff.enemySpawnDelay = 1f;
+                staff.maxEnemiesAtOnce = 2;
+                staff.weaponHolder = staff.gameObject;
+                staff.reloadSpot = null;
+                staff.targetRot = Quaternion.identity;
+                enemy.weapons.Add(staff);
+                return go;
+            }
             var gun = new GameObject("Gun").AddComponent<ProjectileWeapon>();
             gun.transform.SetParent(enemy.head, false);
             gun.transform.localPosition = new Vector3(0, 0, 1);
@@ -59,6 +77,16 @@ public class EnemyAttackTests : EngineTest
             gun.fireData.fireFrequency = 1f;
             gun.fireData.timeToFireAll = 0.1f;
             enemy.weapons.Add(gun);
+            return go;
+        });
+        Resources.RegisterPrefab("Test/Demon", () =>
+        {
+            var go = new GameObject("Demon");
+            var demon = go.AddComponent<Enemy>();
+            demon._collider = go.AddComponent<BoxCollider>();
+            demon._colliderThing = go.AddComponent<EnemyColliders>();
+            demon._enemyType = Enemy.Type.DemonBall;
+            demon.maxHealth = 1;
             return go;
         });
         ProjectilePoolIndex.current.projectors = new[] { Resources.Load<GameObject>("Test/Shot") };
@@ -76,7 +104,9 @@ public class EnemyAttackTests : EngineTest
             body.AddComponent<KnitSpaceTrackedObject>();
             new GameObject("PlayerInput").AddComponent<PlayerInput>().player = body.AddComponent<PlayerCharacter>();
 
-            new GameObject("EnemyManager").AddComponent<EnemyManager>().jock = gunner;
+            var manager = new GameObject("EnemyManager").AddComponent<EnemyManager>();
+            manager.jock = gunner;
+            manager.demonBall = Resources.Load<GameObject>("Test/Demon");
             encounter = new GameObject("Encounter").AddComponent<EnemyEncounter>();
             var wave = new GameObject("Wave A").AddComponent<EnemyWave>();
             wave.transform.SetParent(encounter.transform);
@@ -90,7 +120,7 @@ public class EnemyAttackTests : EngineTest
         EngineLoop.Frames(140); // the wave spawns after 2.25 s
     }
 
-    static Enemy Gunner() => Object.FindObjectOfType<Enemy>();
+    static Enemy Gunner() => System.Array.Find(Object.FindObjectsOfType<Enemy>(), e => e._enemyType != Enemy.Type.DemonBall);
 
     [Fact]
     public void TheGunnerSeesThePlayerAttacksAndItsShotHurtsThePlayer()
@@ -160,5 +190,27 @@ public class EnemyAttackTests : EngineTest
             sum += shot.Velocity.normalized;
         }
         Assert.True(new Vector2(sum.x, sum.y).magnitude < 0.01f);
+    }
+
+    static Enemy[] Demons() => System.Array.FindAll(Object.FindObjectsOfType<Enemy>(), e => e._enemyType == Enemy.Type.DemonBall);
+
+    // A summoner's DemonSpawnerWeapon spawns demons while it attacks, one each spawn delay, never
+    // more than its most at once alive: a killed demon makes room for the next.
+    [Fact]
+    public void ASummonerSpawnsDemonsUpToItsMostAtOnce()
+    {
+        summoner = true;
+        BuildLevel(new Vector3(6, 0, 8), 12f);
+        Assert.True(EngineLoop.RunUntil(() => Demons().Length == 1, 120));
+        Assert.Equal(Enemy.State.Attacking, Gunner().currentState);
+        Assert.Equal(new Vector3(0, 0, 2), Demons()[0].transform.position);
+        EngineLoop.Frames(61);
+        Assert.Equal(2, Demons().Length);
+        EngineLoop.Frames(120);
+        Assert.Equal(2, Demons().Length);
+        Demons()[0].ReceiveDamage(null, 1, 0f, Vector3.zero, Vector3.forward);
+        EngineLoop.Frames(61);
+        Assert.Equal(2, Demons().Length);
+        Assert.Equal(3, Gunner().weapons[0].GetComponent<DemonSpawnerWeapon>()._currentWaveSpawnIndex);
     }
 }
