@@ -21,7 +21,8 @@ public class MenuScreenLevelRushComplete : MenuScreen
         timeText.text = "";
     }
 
-    // Shows the rush just completed: its name, its total time (none when it failed) and the best time kept for it.
+    // Shows the rush just completed: its name, its total time (none when it failed) and the best time kept
+    // for it; a completed rush's time is uploaded to its leaderboard.
     public override void OnSetVisible(bool animate)
     {
         base.OnSetVisible(animate);
@@ -35,6 +36,8 @@ public class MenuScreenLevelRushComplete : MenuScreen
         if (!failed)
             timeText.text = Game.GetTimerFormatted(stats.currentTimerMicroseconds);
         bestTimeText.text = data.levelRushComplete ? Game.GetTimerFormatted(-data.levelRushCompleytedTime) : "";
+        if (!failed)
+            LeaderboardIntegrationSteam.UploadScore_LevelRush(stats.levelRushType, stats.heavenRush, _leaderboardsRef);
     }
 
     public void OnBackButtonPressed()

@@ -16,8 +16,18 @@ public class RunManager
     public GameMode gameMode { get { return CurrentGameMode; } }
     public LevelRush currentLevelRush { get { return LevelRush.instance; } }
     public int numCurrentLevelRushLevelsCompleted { get { return LevelRush.GetCurrentLevelRushLevelIndex(); } }
-    // The run's time in seconds: the level rush timer while a rush runs, else the level timer.
-    public float SpeedrunTimer { get { return LevelRush.IsLevelRush() ? LevelRush.GetCurrentLevelRushTimerMicroseconds() / 1000000f : speedrunLevelTimer; } }
+    // The run's time in seconds: the level rush timer while a rush runs, the total of the rush just
+    // completed (until another starts), else the level timer.
+    public float SpeedrunTimer
+    {
+        get
+        {
+            if (LevelRush.IsLevelRush())
+                return LevelRush.GetCurrentLevelRushTimerMicroseconds() / 1000000f;
+            LevelRushStats completed = LevelRush.GetCompletedLevelRushStats();
+            return completed != null ? completed.currentTimerMicroseconds / 1000000f : speedrunLevelTimer;
+        }
+    }
 
     public RunData GetCurrentRunData() { return currentRunData; }
 }

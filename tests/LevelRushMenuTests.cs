@@ -1,6 +1,7 @@
 // Job "level rush" from the start: the title's Level Rush button opens the tutorial the first time, then
 // the rush screen, which lists the unlocked rushes; choosing one shows its text and starting it plays its first level.
 using System.Linq;
+using Steamworks;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -30,8 +31,15 @@ public class LevelRushMenuTests : EngineTest
         screen.m_levelRushImages.Where(i => i.button.gameObject.activeInHierarchy).Select(i => i.button.buttonTextRef.text).ToArray();
 
     [Fact]
-    public void TheRushScreenListsTheUnlockedRushAndStartsIt()
+    public void TheRushScreenListsTheUnlockedRushStartsItAndItsTimeReachesTheBoard()
     {
+        // The level scenes hold the player and the backlog the best run is filed under.
+        foreach (string scene in new[] { "Level1", "Level2" })
+            SceneManager.RegisterSceneBuilder(scene, () =>
+            {
+                new GameObject("Player").AddComponent<PlayerLocation>();
+                new GameObject("Backlog").AddComponent<BacklogManager>().backlogID = "ARCHIVE";
+            });
         MenuScreenLevelRush screen = OpenRushScreen();
         Assert.Equal(new[] { "Red Rush" }, Listed(screen));
 
@@ -43,6 +51,35 @@ public class LevelRushMenuTests : EngineTest
         Assert.Equal(LevelRush.LevelRushType.RedRush, LevelRush.GetCurrentLevelRushType());
         Assert.True(LevelRush.IsHellRush());
         Assert.Equal("Level1", SceneManager.GetActiveScene().name);
+
+        // Winning both of its levels completes it; its total time goes to the red rush's board.
+        for (int level = 0; level < 2; level++)
+        {
+            EngineLoop.Frames(60);
+            GoalConditionVictory.SimulateWinning();
+        }
+        EngineLoop.Frames(5);
+        Assert.Equal(MainMenu.State.LevelRushComplete, MainMenu.Instance().GetCurrentState());
+        long total = LevelRush.GetCompletedLevelRushStats().currentTimerMicroseconds;
+        Assert.Equal((int)System.Math.Round(total / 1000.0), BoardScore("LR_30Up"));
+    }
+
+    // The player's score on the named board of the Steamworks stand-in.
+    static int BoardScore(string board)
+    {
+        int score = -1;
+        var find = CallResult<LeaderboardFindResult_t>.Create((found, failed) =>
+        {
+            var download = CallResult<LeaderboardScoresDownloaded_t>.Create((entries, f) =>
+            {
+                SteamUserStats.GetDownloadedLeaderboardEntry(entries.m_hSteamLeaderboardEntries, 0, out LeaderboardEntry_t entry, null, 0);
+                score = entry.m_nScore;
+            });
+            download.Set(SteamUserStats.DownloadLeaderboardEntries(found.m_hSteamLeaderboard, ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobalAroundUser, 0, 0));
+        });
+        find.Set(SteamUserStats.FindLeaderboard(board));
+        EngineLoop.Frames(3);
+        return score;
     }
 
     // A rush unlocked later (as the code unlocks one) is listed the next time the screen shows; the
