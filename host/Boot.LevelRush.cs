@@ -25,6 +25,14 @@ public static partial class Boot
         campaign.redRush = levels.Take(2).ToArray();
         campaign.violetRush = levels.Skip(1).Take(1).ToArray();
         campaign.yellowRush = levels.Skip(2).Take(1).ToArray();
+        // A level scene holds the player's location and the backlog a rush's best run is filed under:
+        // where the scene as built has none, they are added when it loads.
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) =>
+        {
+            if (!levels.Any(l => l.levelScene.SceneName == scene.name)) return;
+            if (PlayerLocation.instance == null) new GameObject("Player").AddComponent<PlayerLocation>();
+            if (BacklogManager.instance == null) new GameObject("Backlog").AddComponent<BacklogManager>().backlogID = "ARCHIVE";
+        };
         if (Object.FindObjectOfType<GameProgress>() == null) new GameObject("GameProgress").AddComponent<GameProgress>();
         if (Object.FindObjectOfType<MenuManager>() == null) new GameObject("MenuManager").AddComponent<MenuManager>();
         // The rush tutorial's text.

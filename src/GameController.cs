@@ -105,7 +105,8 @@ public class GameController : MonoBehaviour
     }
 
     // The level's scene loads beside the boot and menu scenes, in place of the level played before,
-    // and becomes the active scene (as Game's own level setup loads levels); the level timer starts then.
+    // and becomes the active scene (as Game's own level setup loads levels); the level timer starts then,
+    // and the level's win action is registered.
     public void LoadLevel(LevelData newLevel)
     {
         if (levelData != null && SceneManager.GetSceneByName(levelData.levelScene.SceneName).isLoaded)
@@ -119,6 +120,9 @@ public class GameController : MonoBehaviour
         {
             SceneManager.SetActiveScene(SceneManager.GetSceneByName(sceneName));
             RunManager.Instance.speedrunLevelTimer = 0f;
+            // The level in progress is won through Game's win key (its winAction).
+            if (Game.Instance != null)
+                Game.Instance.winAction = () => GoalConditionVictory.SimulateWinning();
         };
     }
 

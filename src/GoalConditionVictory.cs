@@ -14,6 +14,7 @@ public static class GoalConditionVictory
             System.Action win = Game.Instance.winAction;
             Game.Instance.winAction = null;
             win();
+            return;
         }
         if (GameController.Instance != null && GameController.Instance.levelData != null)
             LeaderboardIntegrationSteam.UploadScore(GameController.Instance.levelData, null);

@@ -33,13 +33,6 @@ public class LevelRushMenuTests : EngineTest
     [Fact]
     public void TheRushScreenListsTheUnlockedRushStartsItAndItsTimeReachesTheBoard()
     {
-        // The level scenes hold the player and the backlog the best run is filed under.
-        foreach (string scene in new[] { "Level1", "Level2" })
-            SceneManager.RegisterSceneBuilder(scene, () =>
-            {
-                new GameObject("Player").AddComponent<PlayerLocation>();
-                new GameObject("Backlog").AddComponent<BacklogManager>().backlogID = "ARCHIVE";
-            });
         MenuScreenLevelRush screen = OpenRushScreen();
         Assert.Equal(new[] { "Red Rush" }, Listed(screen));
 
@@ -52,14 +45,20 @@ public class LevelRushMenuTests : EngineTest
         Assert.True(LevelRush.IsHellRush());
         Assert.Equal("Level1", SceneManager.GetActiveScene().name);
 
-        // Winning both of its levels completes it; its total time goes to the red rush's board.
+        // Winning both of its levels (Game's win key) completes it: the complete screen shows its total
+        // time, and the time goes to the red rush's board.
         for (int level = 0; level < 2; level++)
         {
             EngineLoop.Frames(60);
-            GoalConditionVictory.SimulateWinning();
+            UnityEngine.InputSystem.InputDriver.Press("F2");
+            EngineLoop.Frame();
+            UnityEngine.InputSystem.InputDriver.Release("F2");
         }
         EngineLoop.Frames(5);
         Assert.Equal(MainMenu.State.LevelRushComplete, MainMenu.Instance().GetCurrentState());
+        MenuScreenLevelRushComplete complete = MainMenu.Instance()._screenLevelRushComplete;
+        Assert.Equal("Red Rush", complete._rushName.textMeshProUGUI.text);
+        Assert.Equal("00:00:02", complete.timeText.text);
         long total = LevelRush.GetCompletedLevelRushStats().currentTimerMicroseconds;
         Assert.Equal((int)System.Math.Round(total / 1000.0), BoardScore("LR_30Up"));
     }
