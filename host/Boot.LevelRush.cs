@@ -33,6 +33,9 @@ public static partial class Boot
             if (PlayerLocation.instance == null) new GameObject("Player").AddComponent<PlayerLocation>();
             if (BacklogManager.instance == null) new GameObject("Backlog").AddComponent<BacklogManager>().backlogID = "ARCHIVE";
         };
+        // The heaven red rush's levels (as many as the red rush's).
+        TheBigFinale finale = Object.FindObjectOfType<TheBigFinale>() ?? new GameObject("TheBigFinale").AddComponent<TheBigFinale>();
+        finale.topPerformerAndBig = levels.Skip(1).Take(2).ToArray();
         if (Object.FindObjectOfType<GameProgress>() == null) new GameObject("GameProgress").AddComponent<GameProgress>();
         if (Object.FindObjectOfType<MenuManager>() == null) new GameObject("MenuManager").AddComponent<MenuManager>();
         // The rush tutorial's text.

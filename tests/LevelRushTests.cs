@@ -100,6 +100,7 @@ public class LevelRushTests : EngineTest
     }
 
     // Heaven mode has ten hits and one miracle less, and completing it unlocks the hell rush; hell mode has one hit.
+    // The heaven red rush has levels of its own.
     [Fact]
     public void HeavenAndHellRushesDifferInHealthMiraclesAndUnlock()
     {
@@ -117,6 +118,12 @@ public class LevelRushTests : EngineTest
         Assert.False(HeavenRushManager.Instance.CurrentHeavenRushExists());
         Assert.Equal(1, LevelRush.GetHellRushHealth());
         Assert.Equal(miracles, LevelRush.MiraclesLeft());
+
+        // The heaven red rush plays the finale's levels instead of the red ones.
+        LevelRush.instance.SetLevelRushType(LevelRush.LevelRushType.RedRush, true);
+        LevelRush.instance.StartRush();
+        Assert.Same(TheBigFinale.instance.topPerformerAndBig[0], GameController.Instance.levelData);
+        Assert.NotSame(MonkiCampaign.instance.redRush[0], GameController.Instance.levelData);
     }
 
     // A shuffled rush still plays every level once.
