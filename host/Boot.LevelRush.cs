@@ -14,6 +14,18 @@ public static partial class Boot
         (LevelRush.LevelRushType.MikeyRush, "mikey", "MIKEY"),
     };
 
+    static MainMenu s_RushMenu;
+    static LevelData[] s_RushLevels;
+
+    /// <summary>A level scene holds the player's location and the backlog a rush's best run is filed under:
+    /// where the scene as built has none, they are added when it loads (while this start's menu lives).</summary>
+    static void AddLevelParts(UnityEngine.SceneManagement.Scene scene, UnityEngine.SceneManagement.LoadSceneMode mode)
+    {
+        if (s_RushMenu == null || !s_RushLevels.Any(l => l.levelScene.SceneName == scene.name)) return;
+        if (PlayerLocation.instance == null) new GameObject("Player").AddComponent<PlayerLocation>();
+        if (BacklogManager.instance == null) new GameObject("Backlog").AddComponent<BacklogManager>().backlogID = "ARCHIVE";
+    }
+
     /// <summary>Builds the rush parts of the boot scene (and its Steam part, Boot.Steam.cs); called inside Start's Build.</summary>
     static void BuildLevelRush(MainMenu menu, GameData gameData)
     {
@@ -25,14 +37,10 @@ public static partial class Boot
         campaign.redRush = levels.Take(2).ToArray();
         campaign.violetRush = levels.Skip(1).Take(1).ToArray();
         campaign.yellowRush = levels.Skip(2).Take(1).ToArray();
-        // A level scene holds the player's location and the backlog a rush's best run is filed under:
-        // where the scene as built has none, they are added when it loads.
-        UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) =>
-        {
-            if (!levels.Any(l => l.levelScene.SceneName == scene.name)) return;
-            if (PlayerLocation.instance == null) new GameObject("Player").AddComponent<PlayerLocation>();
-            if (BacklogManager.instance == null) new GameObject("Backlog").AddComponent<BacklogManager>().backlogID = "ARCHIVE";
-        };
+        s_RushMenu = menu;
+        s_RushLevels = levels;
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded -= AddLevelParts;
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded += AddLevelParts;
         // The heaven red rush's levels (as many as the red rush's).
         TheBigFinale finale = Object.FindObjectOfType<TheBigFinale>() ?? new GameObject("TheBigFinale").AddComponent<TheBigFinale>();
         finale.topPerformerAndBig = levels.Skip(1).Take(2).ToArray();
