@@ -147,7 +147,7 @@ namespace Ink.Runtime
         }
 
         // Runs to the end of the next line (and on past any content that outputs nothing, so choices that follow the
-        // last line are ready and canContinue turns false).
+        // last line are ready and canContinue turns false; an external call stops it).
         public string Continue()
         {
             if (!canContinue)
@@ -158,7 +158,7 @@ namespace Ink.Runtime
             _lineTags = new List<string>();
             try
             {
-                while (_frames.Count > 0 && !(LineEnded && WouldOutput()))
+                while (_frames.Count > 0 && !(LineEnded && (WouldOutput() || AtExternalCall())))
                 {
                     Step();
                 }
@@ -365,6 +365,14 @@ namespace Ink.Runtime
         // Running
 
         private bool LineEnded => _line.Length > 0 && _line[_line.Length - 1] == '\n';
+
+        // Whether the next element calls an external function: once a line has ended, the call waits for the next
+        // Continue (the runtime's look-ahead past a line never runs external functions).
+        private bool AtExternalCall()
+        {
+            var f = _frames[_frames.Count - 1];
+            return f.I < f.C.Content.Count && f.C.Content[f.I] is JObject j && j["x()"] != null;
+        }
 
         // Whether the next element would add to the visible line (text, "out", a value or a tag in content mode).
         private bool WouldOutput()

@@ -1,0 +1,52 @@
+// Job "dialogue" (stage commands): the shipped story `gift` (src/Resources/Dialogue) shows an item on the stage
+// (SHOW_ITEM), sets a hub variable (SET_HUB_VAR) and branches on it through the GETHUBVAR function the screen binds.
+using Global;
+using UnityEngine;
+using Xunit;
+
+public class DialogueCommandsTests : EngineTest
+{
+    [Fact]
+    public void AStoryShowsAnItemSetsAHubVariableAndReadsItBack()
+    {
+        Boot.Start();
+        EngineLoop.RunUntil(() => Game.Instance.Initialized, 300);
+        DialogueData dialogueData = Resources.Load<DialogueData>("Dialogue/DialogueData");
+        dialogueData.Initialize();
+        PlayerPrefs.SetInt("CAMPAIGN", 0);
+        MenuScreenDialogue screen = null;
+        MenuDialogueStage stage = null;
+        EngineLoop.Build(() =>
+        {
+            new GameObject("Hub").AddComponent<Hub>();
+            screen = new GameObject("Dialogue").AddComponent<MenuScreenDialogue>();
+            screen.pillarBox = new GameObject("PillarBox").AddComponent<UIPillarBox>();
+            stage = new GameObject("Stage").AddComponent<MenuDialogueStage>();
+            screen._stage = stage;
+            stage._screenDialogue = screen;
+            MenuDialogueBox box = new GameObject("DialogueBox").AddComponent<MenuDialogueBox>();
+            box.transform.SetParent(stage.transform);
+            box._dialogueText = box.gameObject.AddComponent<TMPro.TextMeshProUGUI>();
+            box._textAnimator = box.gameObject.AddComponent<Febucci.UI.TextAnimator>();
+            box._textAnimatorPlayer = box.gameObject.AddComponent<NWTextAnimatorPlayer>();
+            stage.dialogueBoxes = new[] { box };
+            stage._currentDialogueBox = box;
+            foreach (string slot in new[] { "Left", "Left_Alt", "Right", "Right_Alt" })
+            {
+                MenuScreenDialogueActor actor = new GameObject(slot).AddComponent<MenuScreenDialogueActor>();
+                actor.transform.SetParent(stage.transform);
+                actor.emoteFX = actor.gameObject.AddComponent<MenuScreenActorEmoteFX>();
+                typeof(MenuDialogueStage).GetField("_actor" + slot).SetValue(stage, actor);
+            }
+            stage.shownItemPanel = new GameObject("ShownItem").AddComponent<MenuScreenDialogueShownItem>();
+            stage.shownItemPanel.transform.SetParent(stage.transform);
+        });
+
+        screen.PlayStory(dialogueData.GetStoryJSON("gift"));
+        Assert.True(EngineLoop.RunUntil(() => stage._currentDialogueBox._dialogueText.text == "Here, take this.", 60));
+        Assert.True(EngineLoop.RunUntil(() => !screen.GetIsStoryRunning(), 300));
+        Assert.Equal("Medkit", stage.shownItemPanel._currentItem.id);
+        Assert.Equal(1, GameDataManager.hubVariables["VAR_GOT_MEDKIT"]);
+        Assert.Equal("Keep it close.", stage._currentDialogueBox._dialogueText.text);
+    }
+}
