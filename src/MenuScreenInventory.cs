@@ -395,7 +395,7 @@ public class MenuScreenInventory : MenuScreen
 
     public void OnClickButton(MenuButtonInventoryItem b)
     {
-        if(b._title.ToUpper() == "?")
+        if(b._title.ToUpper() == "???") // the placeholders' title
         {
             return;
         }
@@ -489,7 +489,7 @@ public class MenuScreenInventory : MenuScreen
     public void OnPressButtonEquip()
     {
         // Check if card
-        if (_currentButton._title != "?")
+        if (_currentButton._title != "???")
         {
             PlayerCardData playerCard = DataManager.instance._playerCards.Find(x => x.cardName == _currentButton._title);
             if (playerCard != null)
