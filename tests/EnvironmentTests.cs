@@ -145,4 +145,35 @@ public class EnvironmentTests : EngineTest
         Assert.Equal(0f, CameraFadeManager.instance.opacity);
         Assert.False(fader._r.enabled);
     }
+
+    // Particle culling: the effect plays while its sphere is in the main camera's view and pauses when
+    // the camera turns away.
+    [Fact]
+    public void ParticlesPauseOutOfTheCamerasViewAndPlayAgainInIt()
+    {
+        Camera camera = null;
+        ParticleSystem particles = null;
+        EngineLoop.Build(() =>
+        {
+            camera = new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+            var go = new GameObject("Waterfall FX");
+            go.transform.position = new Vector3(0f, 0f, 10f);
+            particles = go.AddComponent<ParticleSystem>();
+            ParticleCulling culling = go.AddComponent<ParticleCulling>();
+            culling.target = particles;
+            culling.cullRadius = 2f;
+            culling.cullDistance = 50f;
+            // The camera is found at run time (Camera.main): the scene holds none.
+            culling.m_MainCamera = null;
+        });
+        EngineLoop.Frame();
+        Assert.True(particles.isPlaying);
+
+        camera.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
+        EngineLoop.Frame();
+        Assert.True(particles.isPaused);
+        camera.transform.rotation = Quaternion.Euler(0f, 30f, 0f);
+        EngineLoop.Frame();
+        Assert.True(particles.isPlaying);
+    }
 }

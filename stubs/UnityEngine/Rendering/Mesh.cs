@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Mesh, MeshFilter, TextMesh, LODGroup, Terrain and CullingGroup (engine): plain data holders; mesh bounds are computed from the vertices.
+// Stand-in for UnityEngine.Mesh, MeshFilter, TextMesh, LODGroup, Terrain and CullingGroup (engine): plain data holders; mesh bounds are computed from the vertices; a culling group culls its spheres against its camera each frame.
 using System;
 using System.Collections.Generic;
 
@@ -177,12 +177,20 @@ namespace UnityEngine
         public bool hasBecomeInvisible => !isVisible && wasVisible;
     }
 
-    /// <summary>No culling: every sphere counts as visible and in the nearest distance band; the settings are kept.</summary>
+    /// <summary>Culls its spheres against the target camera's view volume (a sphere counts as visible when it
+    /// reaches into it) and puts each in a distance band (how many of the bounding distances its surface is at or
+    /// beyond from the reference point; band 0 without distances). Each frame, before the Updates, a sphere
+    /// whose visibility or band changed raises onStateChanged.</summary>
     public class CullingGroup : IDisposable
     {
         public delegate void StateChanged(CullingGroupEvent sphere);
 
+        private static readonly List<CullingGroup> s_Live = new List<CullingGroup>();
         private BoundingSphere[] m_Spheres = new BoundingSphere[0];
+        private bool[] m_Visible = new bool[0];
+        private int[] m_Band = new int[0];
+
+        public CullingGroup() { s_Live.Add(this); }
 
         public StateChanged onStateChanged { get; set; }
         public Camera targetCamera { get; set; }
@@ -191,13 +199,63 @@ namespace UnityEngine
         public float[] boundingDistances { get; private set; } = new float[0];
         public Vector3 distanceReferencePoint { get; private set; }
 
-        public void SetBoundingSpheres(BoundingSphere[] array) { m_Spheres = array ?? new BoundingSphere[0]; boundingSphereCount = m_Spheres.Length; }
-        public void SetBoundingSphereCount(int count) => boundingSphereCount = count;
+        public void SetBoundingSpheres(BoundingSphere[] array)
+        {
+            // Moved spheres keep their last state, so the next evaluation reports what changed.
+            int known = m_Visible.Length;
+            m_Spheres = array ?? new BoundingSphere[0];
+            boundingSphereCount = m_Spheres.Length;
+            Array.Resize(ref m_Visible, m_Spheres.Length);
+            Array.Resize(ref m_Band, m_Spheres.Length);
+            for (int i = known; i < m_Spheres.Length; i++) { m_Visible[i] = IsVisible(i); m_Band[i] = GetDistance(i); }
+        }
+        public void SetBoundingSphereCount(int count) => boundingSphereCount = Math.Min(count, m_Spheres.Length);
         public void SetBoundingDistances(float[] distances) => boundingDistances = distances ?? new float[0];
         public void SetDistanceReferencePoint(Vector3 point) => distanceReferencePoint = point;
         public void SetDistanceReferencePoint(Transform transform) => distanceReferencePoint = transform != null ? transform.position : Vector3.zero;
-        public bool IsVisible(int index) => true;
-        public int GetDistance(int index) => 0;
-        public void Dispose() { onStateChanged = null; m_Spheres = new BoundingSphere[0]; }
+
+        public bool IsVisible(int index)
+        {
+            BoundingSphere s = m_Spheres[index];
+            Camera cam = targetCamera;
+            if (cam == null) return true;
+            Vector3 v = cam.worldToCameraMatrix.MultiplyPoint(s.position);
+            float depth = -v.z;
+            if (depth + s.radius < cam.nearClipPlane || depth - s.radius > cam.farClipPlane) return false;
+            float halfHeight = cam.orthographic ? cam.orthographicSize : Mathf.Max(depth, 0f) * Mathf.Tan(cam.fieldOfView * 0.5f * Mathf.Deg2Rad);
+            return Mathf.Abs(v.x) <= halfHeight * cam.aspect + s.radius && Mathf.Abs(v.y) <= halfHeight + s.radius;
+        }
+
+        public int GetDistance(int index)
+        {
+            BoundingSphere s = m_Spheres[index];
+            float distance = Vector3.Distance(s.position, distanceReferencePoint) - s.radius;
+            int band = 0;
+            while (band < boundingDistances.Length && distance >= boundingDistances[band]) band++;
+            return band;
+        }
+
+        public void Dispose() { onStateChanged = null; m_Spheres = new BoundingSphere[0]; boundingSphereCount = 0; s_Live.Remove(this); }
+
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void HookFrames() => EngineLoop.BeforeUpdate += Evaluate;
+
+        private static void Evaluate()
+        {
+            foreach (CullingGroup group in s_Live.ToArray())
+            {
+                if (!group.enabled) continue;
+                for (int i = 0; i < group.boundingSphereCount; i++)
+                {
+                    bool visible = group.IsVisible(i);
+                    int band = group.GetDistance(i);
+                    if (visible == group.m_Visible[i] && band == group.m_Band[i]) continue;
+                    var e = new CullingGroupEvent { index = i, isVisible = visible, wasVisible = group.m_Visible[i], currentDistance = band, previousDistance = group.m_Band[i] };
+                    group.m_Visible[i] = visible;
+                    group.m_Band[i] = band;
+                    group.onStateChanged?.Invoke(e);
+                }
+            }
+        }
     }
 }
