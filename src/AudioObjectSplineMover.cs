@@ -83,12 +83,13 @@ public class AudioObjectSplineMover : MonoBehaviour
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		get
 		{
-			return null;
+			return m_audioID;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		set
 		{
+			m_audioID = value;
 		}
 	}
 

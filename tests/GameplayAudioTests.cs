@@ -81,4 +81,24 @@ public class GameplayAudioTests : EngineTest
         Assert.False(first);
         Assert.True(ambience.AudioObject.IsPlaying());
     }
+
+    // As TripwireBeam drives it: the beam's hum plays on an emitter kept at the point of the beam
+    // closest to the camera, and stops when the beam dies.
+    [Fact]
+    public void ABeamsHumFollowsThePointClosestToTheListener()
+    {
+        var mover = new AudioObjectSplineMover(new Vector3(5f, 0f, 3f), TripwireBeam.k_beamAudioID);
+        mover.SetSpline(Vector3.zero, Vector3.zero, new Vector3(10f, 0f, 0f), Vector3.zero);
+        mover.InitializeAudio(mover.AudioID);
+        ClockStone.AudioObject hum = ClockStone.AudioController.GetPlayingAudioObjects(TripwireBeam.k_beamAudioID)[0];
+        Assert.True(hum.primaryAudioSource.loop);
+        Assert.Equal(new Vector3(5f, 0f, 0f), hum.transform.position);
+
+        mover.UpdateSplinePoints(new Vector3(20f, 0f, -4f), Vector3.zero, Vector3.zero);
+        EngineLoop.Frame();
+        Assert.Equal(new Vector3(10f, 0f, 0f), hum.transform.position);
+        mover.OnAudioFinished();
+        EngineLoop.Frame();
+        Assert.False(hum);
+    }
 }
