@@ -176,4 +176,36 @@ public class EnvironmentTests : EngineTest
         EngineLoop.Frame();
         Assert.True(particles.isPlaying);
     }
+
+    // The dialogue screen's letterbox: the bars slide out while the fast-forward overlay shows and
+    // come back when it hides.
+    [Fact]
+    public void TheDialogueLetterboxSlidesOutWithTheFastForwardOverlayAndBack()
+    {
+        UIPillarBox box = null;
+        GameObject overlay = null;
+        EngineLoop.Build(() =>
+        {
+            MenuScreenDialogue screen = new GameObject("Dialogue").AddComponent<MenuScreenDialogue>();
+            box = new GameObject("PillarBox").AddComponent<UIPillarBox>();
+            box.inCurve = AnimationCurve.Linear(0f, 1f, 0.5f, 0f);
+            box.outCurve = AnimationCurve.Linear(0f, 0f, 0.5f, 1f);
+            screen.pillarBox = box;
+            overlay = screen.ffOverlay = new GameObject("FastForwardOverlay");
+            overlay.SetActive(false);
+        });
+        EngineLoop.Frames(40);
+        Assert.Equal(new Vector2(0f, -400f), box.topSideLetterBox.anchoredPosition);
+        Assert.Equal(new Vector2(0f, 400f), box.bottomSideLetterBox.anchoredPosition);
+
+        overlay.SetActive(true);
+        EngineLoop.Frames(40);
+        Assert.True(box.HasFadedOut());
+        Assert.Equal(new Vector2(0f, -800f), box.topSideLetterBox.anchoredPosition);
+
+        overlay.SetActive(false);
+        EngineLoop.Frames(40);
+        Assert.False(box.HasFadedOut());
+        Assert.Equal(new Vector2(0f, 400f), box.bottomSideLetterBox.anchoredPosition);
+    }
 }
