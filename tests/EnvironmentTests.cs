@@ -145,4 +145,67 @@ public class EnvironmentTests : EngineTest
         Assert.Equal(0f, CameraFadeManager.instance.opacity);
         Assert.False(fader._r.enabled);
     }
+
+    // Particle culling: the effect plays while its sphere is in the main camera's view and pauses when
+    // the camera turns away.
+    [Fact]
+    public void ParticlesPauseOutOfTheCamerasViewAndPlayAgainInIt()
+    {
+        Camera camera = null;
+        ParticleSystem particles = null;
+        EngineLoop.Build(() =>
+        {
+            camera = new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+            var go = new GameObject("Waterfall FX");
+            go.transform.position = new Vector3(0f, 0f, 10f);
+            particles = go.AddComponent<ParticleSystem>();
+            ParticleCulling culling = go.AddComponent<ParticleCulling>();
+            culling.target = particles;
+            culling.cullRadius = 2f;
+            culling.cullDistance = 50f;
+            // The camera is found at run time (Camera.main): the scene holds none.
+            culling.m_MainCamera = null;
+        });
+        EngineLoop.Frame();
+        Assert.True(particles.isPlaying);
+
+        camera.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
+        EngineLoop.Frame();
+        Assert.True(particles.isPaused);
+        camera.transform.rotation = Quaternion.Euler(0f, 30f, 0f);
+        EngineLoop.Frame();
+        Assert.True(particles.isPlaying);
+    }
+
+    // The dialogue screen's letterbox: the bars slide out while the fast-forward overlay shows and
+    // come back when it hides.
+    [Fact]
+    public void TheDialogueLetterboxSlidesOutWithTheFastForwardOverlayAndBack()
+    {
+        UIPillarBox box = null;
+        GameObject overlay = null;
+        EngineLoop.Build(() =>
+        {
+            MenuScreenDialogue screen = new GameObject("Dialogue").AddComponent<MenuScreenDialogue>();
+            box = new GameObject("PillarBox").AddComponent<UIPillarBox>();
+            box.inCurve = AnimationCurve.Linear(0f, 1f, 0.5f, 0f);
+            box.outCurve = AnimationCurve.Linear(0f, 0f, 0.5f, 1f);
+            screen.pillarBox = box;
+            overlay = screen.ffOverlay = new GameObject("FastForwardOverlay");
+            overlay.SetActive(false);
+        });
+        EngineLoop.Frames(40);
+        Assert.Equal(new Vector2(0f, -400f), box.topSideLetterBox.anchoredPosition);
+        Assert.Equal(new Vector2(0f, 400f), box.bottomSideLetterBox.anchoredPosition);
+
+        overlay.SetActive(true);
+        EngineLoop.Frames(40);
+        Assert.True(box.HasFadedOut());
+        Assert.Equal(new Vector2(0f, -800f), box.topSideLetterBox.anchoredPosition);
+
+        overlay.SetActive(false);
+        EngineLoop.Frames(40);
+        Assert.False(box.HasFadedOut());
+        Assert.Equal(new Vector2(0f, 400f), box.bottomSideLetterBox.anchoredPosition);
+    }
 }
