@@ -1,5 +1,6 @@
-// Job "dialogue" (stage commands): the shipped story `gift` (src/Resources/Dialogue) shows an item on the stage
-// (SHOW_ITEM), sets a hub variable (SET_HUB_VAR) and branches on it through the GETHUBVAR function the screen binds.
+// Job "dialogue" (stage commands): the shipped story `gift` (src/Resources/Dialogue) moves the stage's background to
+// a location (location tag), shows an item on the stage (SHOW_ITEM), sets a hub variable (SET_HUB_VAR) and branches
+// on it through the GETHUBVAR function the screen binds.
 using Global;
 using UnityEngine;
 using Xunit;
@@ -7,7 +8,7 @@ using Xunit;
 public class DialogueCommandsTests : EngineTest
 {
     [Fact]
-    public void AStoryShowsAnItemSetsAHubVariableAndReadsItBack()
+    public void AStoryMovesToALocationShowsAnItemSetsAHubVariableAndReadsItBack()
     {
         Boot.Start();
         EngineLoop.RunUntil(() => Game.Instance.Initialized, 300);
@@ -43,8 +44,9 @@ public class DialogueCommandsTests : EngineTest
         });
 
         screen.PlayStory(dialogueData.GetStoryJSON("gift"));
-        Assert.True(EngineLoop.RunUntil(() => stage._currentDialogueBox._dialogueText.text == "Here, take this.", 60));
+        Assert.True(EngineLoop.RunUntil(() => stage._currentDialogueBox._dialogueText.text == "Here, take this.", 300));
         Assert.True(EngineLoop.RunUntil(() => !screen.GetIsStoryRunning(), 300));
+        Assert.Equal("store", MainMenu.Instance()._currentLocation.locationID);
         Assert.Equal("Medkit", stage.shownItemPanel._currentItem.id);
         Assert.Equal(1, GameDataManager.hubVariables["VAR_GOT_MEDKIT"]);
         Assert.Equal("Keep it close.", stage._currentDialogueBox._dialogueText.text);
