@@ -1,6 +1,6 @@
 // Job "dialogue" (stage commands): the shipped story `gift` (src/Resources/Dialogue) moves the stage's background to
 // a location (location tag), shows an item on the stage (SHOW_ITEM), sets a hub variable (SET_HUB_VAR) and branches
-// on it through the GETHUBVAR function the screen binds.
+// on it through the GETHUBVAR function the screen binds; its GIFT tag gives the speaker a gift (the relationships job).
 using Global;
 using UnityEngine;
 using Xunit;
@@ -8,7 +8,7 @@ using Xunit;
 public class DialogueCommandsTests : EngineTest
 {
     [Fact]
-    public void AStoryMovesToALocationShowsAnItemSetsAHubVariableAndReadsItBack()
+    public void AStoryMovesToALocationShowsAnItemSetsAHubVariableReadsItBackAndGivesAGift()
     {
         Boot.Start();
         EngineLoop.RunUntil(() => Game.Instance.Initialized, 300);
@@ -50,5 +50,6 @@ public class DialogueCommandsTests : EngineTest
         Assert.Equal("Medkit", stage.shownItemPanel._currentItem.id);
         Assert.Equal(1, GameDataManager.hubVariables["VAR_GOT_MEDKIT"]);
         Assert.Equal("Keep it close.", stage._currentDialogueBox._dialogueText.text);
+        Assert.Equal(100, TorvaBexSaveManager.current.GetActorXp("Violet")); // its GIFT tag gives Violet one gift
     }
 }
