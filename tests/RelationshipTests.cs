@@ -30,6 +30,7 @@ public class RelationshipTests : EngineTest
         Assert.Equal(MainMenu.State.RelationshipStatus, menu.GetCurrentState());
         Assert.Equal(new[] { "Violet", "Runs the store." }, Texts(screen).Take(2));
         Assert.Equal("2", screen.giftCounter.countText.text);
+        Assert.Same(violet.GetPreviewCharacterFace(), screen.characterPortrait.sprite);
         Assert.Equal(new[] { "Violet: Store Talk", "PH100", "Relationship GUI Sidequest Default", "2", "Violet: Old Friends", "3" }, Texts(screen.rewardDisplay));
 
         MenuDialogueStage stage = new GameObject("Stage").AddComponent<MenuDialogueStage>();
