@@ -11,6 +11,10 @@ public class AirstrikeBomb : ProjectileBase
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void OnSpawn(Vector3 origin, Vector3 forward)
     {
-        throw null;
+        // The strike lands where the bomb appears: it sounds, explodes there at once and is spent.
+        base.OnSpawn(origin, forward);
+        AudioManager.PlayAudio(airstrikeSFXID, false);
+        OnExplode(null);
+        Die();
     }
 }

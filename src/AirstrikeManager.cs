@@ -15,18 +15,54 @@ public class AirstrikeManager : MonoBehaviour
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void OnValidate()
     {
-        throw null;
+        zones = GetComponentsInChildren<AirstrikeZone>();
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public Vector3[] GetViablePositions(int numPositions)
     {
-        throw null;
+        // Strikes around the player: in the subzones of the player's zone (of every zone when the
+        // player is in none) that the player is not in.
+        AirstrikeZone playerZone = GetPlayerZone();
+        var candidates = new System.Collections.Generic.List<AirstrikeSubzone>();
+        foreach (AirstrikeZone zone in zones)
+        {
+            if (playerZone != null && zone != playerZone)
+            {
+                continue;
+            }
+            foreach (AirstrikeSubzone subzone in zone.subzones)
+            {
+                if (!subzone.ContainsPlayer())
+                {
+                    candidates.Add(subzone);
+                }
+            }
+        }
+        var positions = new Vector3[candidates.Count > 0 ? numPositions : 0];
+        for (int i = 0; i < positions.Length; i++)
+        {
+            positions[i] = candidates[Random.Range(0, candidates.Count)].GetViablePosition();
+        }
+        return positions;
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public AirstrikeZone GetPlayerZone()
     {
-        throw null;
+        AirstrikeZone found = null;
+        foreach (AirstrikeZone zone in zones)
+        {
+            zone._containsPlayer = false;
+            foreach (AirstrikeSubzone subzone in zone.subzones)
+            {
+                zone._containsPlayer |= subzone.ContainsPlayer();
+            }
+            if (zone._containsPlayer && found == null)
+            {
+                found = zone;
+            }
+        }
+        return found;
     }
 }

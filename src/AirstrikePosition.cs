@@ -11,6 +11,6 @@ public class AirstrikePosition : MonoBehaviour
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void OnDrawGizmos()
     {
-        throw null;
+        Gizmos.DrawWireSphere(transform.position, gizmoRadius);
     }
 }

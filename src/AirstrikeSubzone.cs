@@ -21,13 +21,15 @@ public class AirstrikeSubzone : MonoBehaviour
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void OnValidate()
     {
-        throw null;
+        _boxCollider = GetComponent<BoxCollider>();
+        _boxCollider.isTrigger = true;
+        airstrikePositions = GetComponentsInChildren<AirstrikePosition>();
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public bool ContainsPlayer()
     {
-        throw null;
+        return _containsPlayer;
     }
 
     /// <summary>
@@ -37,7 +39,10 @@ public class AirstrikeSubzone : MonoBehaviour
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void OnTriggerEnter(Collider other)
     {
-        throw null;
+        if (IsPlayer(other))
+        {
+            _containsPlayer = true;
+        }
     }
 
     /// <summary>
@@ -47,19 +52,32 @@ public class AirstrikeSubzone : MonoBehaviour
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void OnTriggerExit(Collider other)
     {
-        throw null;
+        if (IsPlayer(other))
+        {
+            _containsPlayer = false;
+        }
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public Vector3 GetViablePosition()
     {
-        throw null;
+        // One of the box's strike markers at random; a box without markers gives a random point in it.
+        if (airstrikePositions.Length > 0)
+        {
+            return airstrikePositions[Random.Range(0, airstrikePositions.Length)].transform.position;
+        }
+        Bounds bounds = BCollider.bounds;
+        return new Vector3(Random.Range(bounds.min.x, bounds.max.x), bounds.min.y, Random.Range(bounds.min.z, bounds.max.z));
     }
 
     public BoxCollider BCollider {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get {
-            throw null;
+            if (_boxCollider == null)
+            {
+                _boxCollider = GetComponent<BoxCollider>();
+            }
+            return _boxCollider;
         }
     }
 
@@ -69,6 +87,12 @@ public class AirstrikeSubzone : MonoBehaviour
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void OnDrawGizmos()
     {
-        throw null;
+        Gizmos.DrawWireCube(BCollider.bounds.center, BCollider.bounds.size);
+    }
+
+    /// <summary>Whether the collider is the player's: tagged Player itself or by its body.</summary>
+    public static bool IsPlayer(Collider other)
+    {
+        return other.CompareTag(Tags.Player) || (other.attachedRigidbody != null && other.attachedRigidbody.CompareTag(Tags.Player));
     }
 }

@@ -35,7 +35,11 @@ public class AirstrikeWeapon : EnemyWeapon
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get
         {
-            throw null;
+            if (_manager == null)
+            {
+                _manager = FindObjectOfType<AirstrikeManager>();
+            }
+            return _manager;
         }
     }
 
@@ -48,36 +52,72 @@ public class AirstrikeWeapon : EnemyWeapon
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void WeaponStart()
     {
-        throw null;
+        _manager = Manager;
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void WeaponUpdate()
     {
-        throw null;
+        // The strikes run in AttackRoutine; meanwhile a tracking weapon turns to its owner's target.
+        if (trackTarget && Owner != null)
+        {
+            TrackTarget(Owner.attackTarget);
+        }
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void StartAttack()
     {
-        throw null;
+        base.StartAttack();
+        if (_attackRoutine != null)
+        {
+            StopCoroutine(_attackRoutine);
+        }
+        _attackRoutine = StartCoroutine(AttackRoutine());
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public IEnumerator AttackRoutine()
     {
-        throw null;
+        // The strikes are marked now and land after the delay: one on the ground under the player
+        // (or at the player, with no ground within the check distance), the others at the
+        // manager's viable positions around.
+        var targets = new List<Vector3>();
+        Vector3 playerPosition = global::Player.instance.transform.position;
+        if (Physics.Raycast(playerPosition, Vector3.down, out RaycastHit ground, PLAYER_STRIKE_UNDER_CHECK_DIST, playerStrikeLayerMask))
+        {
+            playerPosition = ground.point;
+        }
+        targets.Add(playerPosition);
+        if (Manager != null)
+        {
+            targets.AddRange(Manager.GetViablePositions(numNonPlayerAirstrikes));
+        }
+
+        yield return new WaitForSeconds(airstrikeDelay);
+
+        foreach (Vector3 target in targets)
+        {
+            SpawnAirstrikeBomb(target);
+        }
+        _attackRoutine = null;
+        StopAttack();
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void SpawnAirstrikeBomb(Vector3 position)
     {
-        throw null;
+        ProjectileBase.CreateProjectile(prefab, position, Vector3.down, null);
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public override void StopAttack()
     {
-        throw null;
+        base.StopAttack();
+        if (_attackRoutine != null)
+        {
+            StopCoroutine(_attackRoutine);
+            _attackRoutine = null;
+        }
     }
 }

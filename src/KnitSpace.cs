@@ -34,10 +34,10 @@ public class KnitSpace : MonoBehaviour
         return !Physics.Linecast(from, to, out RaycastHit _, mask);
     }
 
-    /// <summary>Whether nothing but the tracked object itself stands between the eye and it.</summary>
+    /// <summary>Whether nothing solid but the tracked object itself stands between the eye and it (trigger zones don't block the view).</summary>
     public static bool SeesTracked(Vector3 eye, Transform tracked)
     {
-        return !Physics.Linecast(eye, tracked.position, out RaycastHit hit, Physics.DefaultRaycastLayers) || hit.collider.transform.IsChildOf(tracked);
+        return !Physics.Linecast(eye, tracked.position, out RaycastHit hit, Physics.DefaultRaycastLayers, QueryTriggerInteraction.Ignore) || hit.collider.transform.IsChildOf(tracked);
     }
 
     public void Register(KnitSpaceTrackedObject tracked)

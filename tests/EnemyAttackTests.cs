@@ -9,12 +9,12 @@ public class EnemyAttackTests : EngineTest
     const int PlayerLayer = GameLayers.Player;
     Player player;
     EnemyEncounter encounter;
-    bool stunnable, circular, summoner;
+    bool stunnable, circular, summoner, airstrike;
 
     // The level as its scene holds it: the update manager, the player (tracked by the enemies' knit space, on its own
     // layer), the level's projector with the explosive shot, the manager with the gunner prefab
     // (a ProjectileWeapon held in its head, one shot a burst) and an encounter of one gunner.
-    void BuildLevel(Vector3 playerAt, float alertDist)
+    void BuildLevel(Vector3 playerAt, float alertDist, System.Action scene = null)
     {
         Resources.RegisterPrefab("Test/Shot", () =>
         {
@@ -46,6 +46,18 @@ public class EnemyAttackTests : EngineTest
             enemy.loseTargetDist = 30;
             enemy.head = new GameObject("Head").transform;
             enemy.head.SetParent(go.transform, false);
+            if (airstrike)
+            {
+                // An AirstrikeWeapon: after a second, a bomb under the player and two around.
+                var radio = new GameObject("Radio").AddComponent<AirstrikeWeapon>();
+                radio.transform.SetParent(enemy.head, false);
+                radio.numNonPlayerAirstrikes = 2;
+                radio.airstrikeDelay = 1f;
+                radio.playerStrikeLayerMask = 1 << GameLayers.Ground;
+                radio.prefab = Resources.Load<GameObject>("Test/Bomb");
+                enemy.weapons.Add(radio);
+                return go;
+            }
             if (summoner)
             {
                 // A DemonSpawnerWeapon whose template spawner stands 2 ahead: demons of the
@@ -89,6 +101,19 @@ public class EnemyAttackTests : EngineTest
             demon.maxHealth = 1;
             return go;
         });
+        Resources.RegisterPrefab("Test/Bomb", () =>
+        {
+            var go = new GameObject("Bomb");
+            var bomb = go.AddComponent<AirstrikeBomb>();
+            bomb._c = go.AddComponent<SphereCollider>();
+            bomb._r = go.AddComponent<Rigidbody>();
+            bomb._hitType = ProjectileBase.HitType.Explosion;
+            bomb._damageTarget = bomb._initialDamageTarget = ProjectileBase.DamageTarget.Player;
+            bomb._explosionLayerMask = 1 << PlayerLayer;
+            bomb._explosionDamage = 30;
+            bomb._explosionRadius = 3;
+            return go;
+        });
         ProjectilePoolIndex.current.projectors = new[] { Resources.Load<GameObject>("Test/Shot") };
         var gunner = Resources.Load<GameObject>("Test/Gunner");
         Singleton<UpdateManager>.applicationIsQuitting = false;
@@ -116,6 +141,7 @@ public class EnemyAttackTests : EngineTest
             wave._enemySpawner.Add(spawner);
             encounter.waves.Add(wave);
             new GameObject("Stage").AddComponent<StageManager>();
+            scene?.Invoke();
         });
         EngineLoop.Frames(140); // the wave spawns after 2.25 s
     }
@@ -212,5 +238,51 @@ public class EnemyAttackTests : EngineTest
         EngineLoop.Frames(61);
         Assert.Equal(2, Demons().Length);
         Assert.Equal(3, Gunner().weapons[0].GetComponent<DemonSpawnerWeapon>()._currentWaveSpawnIndex);
+    }
+
+    static AirstrikeSubzone Subzone(Vector3 center, Vector3 size, params Vector3[] marks)
+    {
+        var box = new GameObject("Subzone").AddComponent<BoxCollider>();
+        box.isTrigger = true;
+        box.transform.position = center;
+        box.size = size;
+        var subzone = box.gameObject.AddComponent<AirstrikeSubzone>();
+        subzone.airstrikePositions = System.Array.ConvertAll(marks, m =>
+        {
+            var mark = new GameObject("Mark").AddComponent<AirstrikePosition>();
+            mark.transform.position = m;
+            return mark;
+        });
+        return subzone;
+    }
+
+    // An AirstrikeWeapon marks its strikes when it attacks and a second later they land: on the
+    // ground under the player (whose blast, 1 below, takes 30 × (1 − 1/3) = 20) and at marks of the
+    // airstrike zone's other subzone, away from the player.
+    [Fact]
+    public void AnAirstrikeLandsUnderThePlayerAndAroundIt()
+    {
+        airstrike = true;
+        BuildLevel(new Vector3(6, 0, 8), 12f, () =>
+        {
+            var ground = new GameObject("Ground").AddComponent<BoxCollider>();
+            ground.gameObject.layer = GameLayers.Ground;
+            ground.transform.position = new Vector3(0, -1.5f, 0);
+            ground.size = new Vector3(100, 1, 100);
+            player.gameObject.AddComponent<Rigidbody>();
+            var zone = new GameObject("Zone").AddComponent<AirstrikeZone>();
+            zone.subzones = new[]
+            {
+                Subzone(new Vector3(6, 0, 8), Vector3.one * 4),
+                Subzone(new Vector3(-10, 0, 3), new Vector3(4, 4, 10), new Vector3(-10, -1, 0), new Vector3(-10, -1, 5)),
+            };
+            new GameObject("AirstrikeManager").AddComponent<AirstrikeManager>().zones = new[] { zone };
+        });
+        Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType<AirstrikeBomb>() != null, 240));
+        var bombs = Object.FindObjectsOfType<AirstrikeBomb>();
+        Assert.Equal(3, bombs.Length);
+        Assert.Single(bombs, b => b._initialPosition == new Vector3(6, -1, 8));
+        Assert.Equal(2, System.Array.FindAll(bombs, b => b._initialPosition.x == -10f).Length);
+        Assert.Equal(100f - 20, player.health);
     }
 }
