@@ -43,8 +43,23 @@ public class Exploder : MonoBehaviour
 	{
 	}
 
+	// Fills the type's pool with count switched-off copies, so the effects spawn without instantiating.
 	public void PrewarmParticlePool(ExploderPooledParticleType type, int count)
 	{
+		ParticlePoolable template = GetParticlePoolable(type);
+		if (template == null)
+		{
+			return;
+		}
+		var copies = new ParticlePoolable[count];
+		for (int i = 0; i < count; i++)
+		{
+			copies[i] = SpawnParticlePoolable(template.gameObject, base.transform.position);
+		}
+		foreach (ParticlePoolable copy in copies)
+		{
+			copy.gameObject.SetActive(false);
+		}
 	}
 
 	public void ForcefieldEscapeParticles(Vector3 pos, Vector3 forward)
@@ -262,8 +277,33 @@ public class Exploder : MonoBehaviour
 		return SpawnParticlePoolable(template, position, Quaternion.identity);
 	}
 
+	// The effect template of a pooled type.
 	public ParticlePoolable GetParticlePoolable(ExploderPooledParticleType type)
 	{
+		switch (type)
+		{
+			case ExploderPooledParticleType.Smoke: return smokeParticles;
+			case ExploderPooledParticleType.Spark: return sparkParticles;
+			case ExploderPooledParticleType.HitRing: return hitRingParticles;
+			case ExploderPooledParticleType.SpecialHit: return specialHitParticles;
+			case ExploderPooledParticleType.BulletImpact: return bulletImpactParticles;
+			case ExploderPooledParticleType.Landing: return landingParticles;
+			case ExploderPooledParticleType.LiftOff: return liftoffParticles;
+			case ExploderPooledParticleType.Explosion: return explosionParticles;
+			case ExploderPooledParticleType.ExplosionFire: return explosionFireParticles;
+			case ExploderPooledParticleType.ExplosionTripwire: return explosionTripwireParticles;
+			case ExploderPooledParticleType.ExplosionRocket: return explosionRocketParticles;
+			case ExploderPooledParticleType.LightBeamDeath: return lightBeamDeathParticles;
+			case ExploderPooledParticleType.SpecialGroundImpact: return specialGroundImpactParticles;
+			case ExploderPooledParticleType.CharacterTeleport: return characterTeleportParticles;
+			case ExploderPooledParticleType.Pop: return popParticles;
+			case ExploderPooledParticleType.Spawn: return spawnParticles;
+			case ExploderPooledParticleType.SpawnIntro: return spawnIntroParticles;
+			case ExploderPooledParticleType.DemonDie: return demonDieParticles;
+			case ExploderPooledParticleType.Rapture: return raptureParticles;
+			case ExploderPooledParticleType.Shocker: return shockerParticles;
+			case ExploderPooledParticleType.BulletParry: return bulletParryParticles;
+		}
 		return null;
 	}
 

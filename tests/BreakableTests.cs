@@ -219,4 +219,29 @@ public class BreakableTests : EngineTest
         EngineLoop.Frame();
         Assert.True(book == null);
     }
+
+    // The Exploder's explosion takes its effect from the type's pool, prewarmed with switched-off
+    // copies, places it at the blast and shakes the camera by the explosion's impulse (0.5).
+    [Fact]
+    public void TheExploderSpawnsItsEffectFromThePrewarmedPoolAndShakes()
+    {
+        Resources.RegisterPrefab("Test/Blast", () => new GameObject("Blast").AddComponent<ParticlePoolable>().gameObject);
+        Exploder exploder = null;
+        EngineLoop.Build(() =>
+        {
+            exploder = new GameObject("Exploder").AddComponent<Exploder>();
+            exploder.explosionParticles = Resources.Load<GameObject>("Test/Blast").GetComponent<ParticlePoolable>();
+        });
+        exploder.PrewarmParticlePool(Exploder.ExploderPooledParticleType.Explosion, 3);
+        var pool = PoolFactory._pools[exploder.explosionParticles.gameObject];
+        Assert.Equal(3, pool.Count);
+        Assert.All(pool, copy => Assert.False(copy.activeSelf));
+
+        exploder.Explode(new Vector3(1, 2, 3));
+        Assert.Equal(3, pool.Count);
+        var blast = pool.Find(copy => copy.activeSelf);
+        Assert.Equal(new Vector3(1, 2, 3), blast.transform.position);
+        Assert.Equal(0.5f, GameCamera.Get()._shake);
+        Assert.Null(exploder.GetParticlePoolable(Exploder.ExploderPooledParticleType.Smoke)); // no smoke effect set
+    }
 }
