@@ -29,10 +29,10 @@ public static partial class Boot
 
     public static void Start()
     {
-        // The scenes Game's initialization loads additively: what the menu and audio need is already in
-        // the boot scene, so they load empty.
+        // The scenes Game's initialization loads additively: what the menu needs is already in the boot
+        // scene, so it loads empty; the audio scene holds Audio (Boot.Audio.cs).
         SceneManager.RegisterSceneBuilder(Game.MENU_SCENE_NAME, () => { });
-        SceneManager.RegisterSceneBuilder(Game.AUDIO_SCENE_NAME, () => { });
+        SceneManager.RegisterSceneBuilder(Game.AUDIO_SCENE_NAME, BuildAudioScene);
         EngineLoop.Build(() =>
         {
             var created = s_Singletons;

@@ -124,6 +124,8 @@ public partial class Game
                 StartCoroutine(LoadThenSetState(LoadSceneAdditive(AUDIO_SCENE_NAME, false), InitializationState.AdditionalScenesLoaded));
                 break;
             case InitializationState.AdditionalScenesLoaded:
+                // The audio scene's Audio takes up its controllers once that scene is in.
+                if (Audio.Instance != null) Audio.Instance.Initialize();
                 SetInitializationState(InitializationState.Complete);
                 OnInitializationComplete?.Invoke();
                 break;

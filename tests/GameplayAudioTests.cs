@@ -8,6 +8,7 @@ public class GameplayAudioTests : EngineTest
     public GameplayAudioTests()
     {
         Singleton<UpdateManager>.applicationIsQuitting = false;
+        Singleton<Audio>.applicationIsQuitting = false;
         GameplayAudioManager.s_audioInstances?.Clear();
         GameplayAudioManager.s_audioInstancesList.Clear();
         GameplayAudioManager.s_audioInstancesToRemove.Clear();
@@ -100,5 +101,18 @@ public class GameplayAudioTests : EngineTest
         mover.OnAudioFinished();
         EngineLoop.Frame();
         Assert.False(hum);
+    }
+
+    [Fact]
+    public void TheStartLoadsTheAudioSceneAndInitializesAudio()
+    {
+        Boot.Start();
+        EngineLoop.RunUntil(() => Game.Instance.Initialized, 300);
+        Audio audio = Audio.Instance;
+        Assert.True(audio._initialized);
+        Assert.Equal(Game.AUDIO_SCENE_NAME, audio.gameObject.scene.name);
+        Assert.Same(ClockStone.AudioController.DoesInstanceExist(), audio.MasterAudioController);
+        audio.PlayMusic("music_title", Audio.AudioMusicPlaybackMode.PlayFromStart);
+        Assert.Equal("music_title", ClockStone.AudioController.GetCurrentMusic().audioID);
     }
 }
