@@ -24,6 +24,8 @@ public abstract class EngineTest : IDisposable
     protected static void ResetGameStatics()
     {
         Singleton<Game>.applicationIsQuitting = false;
+        Singleton<Audio>.applicationIsQuitting = false;
+        Singleton<AudioMixController>.applicationIsQuitting = false;
         GameDataManager.m_initializedSaveData = false;
         GameDataManager.m_initializedPrefs = false;
         GameDataManager.powerPrefs = null;
