@@ -101,4 +101,17 @@ public class GameplayAudioTests : EngineTest
         EngineLoop.Frame();
         Assert.False(hum);
     }
+
+    [Fact]
+    public void TheStartLoadsTheAudioSceneAndInitializesAudio()
+    {
+        Boot.Start();
+        EngineLoop.RunUntil(() => Game.Instance.Initialized, 300);
+        Audio audio = Audio.Instance;
+        Assert.True(audio._initialized);
+        Assert.Equal(Game.AUDIO_SCENE_NAME, audio.gameObject.scene.name);
+        Assert.Same(ClockStone.AudioController.DoesInstanceExist(), audio.MasterAudioController);
+        audio.PlayMusic("music_title", Audio.AudioMusicPlaybackMode.PlayFromStart);
+        Assert.Equal("music_title", ClockStone.AudioController.GetCurrentMusic().audioID);
+    }
 }
