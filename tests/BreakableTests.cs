@@ -244,4 +244,30 @@ public class BreakableTests : EngineTest
         Assert.Equal(0.5f, GameCamera.Get()._shake);
         Assert.Null(exploder.GetParticlePoolable(Exploder.ExploderPooledParticleType.Smoke)); // no smoke effect set
     }
+
+    // A broken crate drops the card it holds; a lore collectible, even one set to break only by a
+    // direct call, breaks under hits once set up and drops none.
+    [Fact]
+    public void ABrokenCrateDropsItsCardALoreCollectibleNone()
+    {
+        Breakable crate = null;
+        BreakableLoreCollectible lore = null;
+        var card = Resources.Load<PlayerCardData>("Cards/CARD_HEALTH");
+        EngineLoop.Build(() =>
+        {
+            new GameObject("ParticleManager").AddComponent<ParticleManager>();
+            crate = Crate(0);
+            crate.dropsCard = card;
+            lore = new GameObject("Lore").AddComponent<BreakableLoreCollectible>();
+            lore._collider = lore.gameObject.AddComponent<BoxCollider>();
+            lore.manualBreakOnly = true;
+            lore.dropsCard = card;
+        });
+        lore.Setup();
+        crate.OnHit(crate.transform.position, 40);
+        lore.OnHit(lore.transform.position, 40);
+        Assert.False(lore.GetIsAlive());
+        Assert.Equal("CARD_HEALTH", crate.GetDroppedCard()._currentCard.cardID);
+        Assert.Null(lore.GetDroppedCard());
+    }
 }
