@@ -102,6 +102,7 @@ public partial class Game
 
     // Steps the initialization each frame: prefs, then the menu scene, then the save data (and the power
     // prefs, whose lock states count its medals), then the audio scene; each step starts once the one before is done.
+    // Once all is in, the saved settings are applied (the volumes on the mixer of the menu scene).
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void UpdateInitializationState()
     {
@@ -126,6 +127,7 @@ public partial class Game
                 break;
             case InitializationState.AdditionalScenesLoaded:
                 SetInitializationState(InitializationState.Complete);
+                UpdateManager.UpdateSettings();
                 OnInitializationComplete?.Invoke();
                 break;
         }

@@ -534,6 +534,7 @@ public partial class Game : Singleton<Game>
             // Just set the level scene as active...
             SceneManager.SetActiveScene(SceneManager.GetSceneAt(1));
         }
+        UpdateManager.UpdateSettings();
 
         bool isFirstLevel = _currentLevel.levelID == "LVL_level_1";
 

@@ -47,6 +47,26 @@ public partial class GameDataManager
         lord.OnLanguageSet();
     }
 
+    // The prefs where the game reads them: the player cameras' field of view, the volumes on the mixer,
+    // the mouse sensitivity on the player's mouse looks (their own 0.1 is sensitivity 1) and lock-on on
+    // the HUD toggle that target assist loads.
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public static void ApplyPlayerPrefs()
+    {
+        PlayerCamera.LoadPrefsForAllPlayerCameras();
+        if (AudioMixController.Instance != null)
+        {
+            AudioMixController.Instance.SetVolume("MasterVolume", prefs.volMaster);
+            AudioMixController.Instance.SetVolume("MusicVolume", prefs.volMusic);
+            AudioMixController.Instance.SetVolume("SFXVolume", prefs.volSFX);
+        }
+        foreach (MouseLook look in Object.FindObjectsOfType<MouseLook>(true))
+            look.sensitivity = 0.1f * prefs.mouseSensitivity;
+        if (RM.ui) RM.ui.lockOnTargetToggle.value = prefs.lockOnEnabled;
+        foreach (TargetAssist assist in Object.FindObjectsOfType<TargetAssist>(true))
+            assist.LoadPrefs();
+    }
+
     // The prefs keep no accessibility option yet, so the accessible-text switch
     // (UpdateManager.AccessibilityText) keeps the value the options screen gave it.
     [MethodImpl(MethodImplOptions.NoInlining)]

@@ -624,6 +624,7 @@ public partial class GameDataManager
         ApplyInputControlType((ControlType)GameDataManager.prefs.e_controlType);
         HandheldRadioUI.HANDHELD_RADIO_ALLOWED = GameDataManager.prefs.a_handheldRadio > 0;
         ApplyShadowPrefs();
+        ApplyPlayerPrefs();
     }
     
     [MethodImpl(MethodImplOptions.NoInlining)]

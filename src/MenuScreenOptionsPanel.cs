@@ -220,20 +220,6 @@ public class MenuScreenOptionsPanel : MonoBehaviour
         GameDataManager.SavePrefs();
         UpdateManager.UpdateSettings();
         ApplyCRTEffect(GameDataManager.prefs.crt);
-        PlayerCamera.LoadPrefsForAllPlayerCameras();
-        // The volumes go to the mixer, the mouse sensitivity to the player's mouse looks (their own 0.1
-        // is sensitivity 1) and lock-on to the HUD toggle that target assist loads.
-        if (AudioMixController.Instance != null)
-        {
-            AudioMixController.Instance.SetVolume("MasterVolume", GameDataManager.prefs.volMaster);
-            AudioMixController.Instance.SetVolume("MusicVolume", GameDataManager.prefs.volMusic);
-            AudioMixController.Instance.SetVolume("SFXVolume", GameDataManager.prefs.volSFX);
-        }
-        foreach (MouseLook look in FindObjectsOfType<MouseLook>(true))
-            look.sensitivity = 0.1f * GameDataManager.prefs.mouseSensitivity;
-        if (RM.ui) RM.ui.lockOnTargetToggle.value = GameDataManager.prefs.lockOnEnabled;
-        foreach (TargetAssist assist in FindObjectsOfType<TargetAssist>(true))
-            assist.LoadPrefs();
         _isDirty = false;
     }
 

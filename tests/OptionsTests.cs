@@ -181,4 +181,53 @@ public class OptionsTests : EngineTest
         Assert.True(RM.ui.lockOnTargetToggle.value);
         Assert.True(assist.LockOnToggle);
     }
+
+    // The applied settings take effect at the next start: the mixer has the saved volumes once the game
+    // is initialized, and a level's player (its mouse look, camera and target assist) gets the saved
+    // sensitivity, field of view and lock-on when the level is set up.
+    [Fact]
+    public void TheAppliedSettingsTakeEffectAtTheNextStartAndInANewLevel()
+    {
+        Singleton<AudioMixController>.applicationIsQuitting = false;
+        Boot.Start();
+        EngineLoop.RunUntil(() => Game.Instance.Initialized, 300);
+        MainMenu.Instance().OnPressButtonOptions();
+        EngineLoop.Frames(30);
+        OptionsMenuTabManager options = MainMenu.Instance()._screenOptions;
+        options.OnSelectPanel(1);
+        options.transform.Find("Panel").GetComponent<MenuScreenOptionsPanel>()._musicVolumeSlider.OnSliderChanged(0.25f);
+        options.OnSelectPanel(0);
+        MenuScreenOptionsPanel gameplay = options.transform.Find("Gameplay").GetComponent<MenuScreenOptionsPanel>();
+        gameplay._mouseSensitivitySlider.OnSliderChanged(19);
+        gameplay._FovSlider.OnSliderChanged(2);
+        GameDataManager.prefs.lockOnEnabled = true;
+        options.OnApplyChanges();
+
+        EngineLoop.Reset();
+        ResetGameStatics();
+        Singleton<AudioMixController>.applicationIsQuitting = false;
+        Boot.Start();
+        Assert.True(EngineLoop.RunUntil(() => Game.Instance.Initialized, 300));
+        EngineLoop.Frame();
+        AudioMixController.Instance.m_audioMixer.GetFloat("MusicVolume", out float music);
+        Assert.Equal(-12.04f, music, 2);
+
+        MouseLook look = null;
+        PlayerCamera camera = null;
+        TargetAssist assist = null;
+        EngineLoop.Build(() =>
+        {
+            look = new GameObject("PlayerView").AddComponent<MouseLook>();
+            camera = new GameObject("PlayerCamera").AddComponent<PlayerCamera>();
+            camera.cam = camera.gameObject.AddComponent<Camera>();
+            assist = new GameObject("TargetAssist").AddComponent<TargetAssist>();
+            RM.ui = new GameObject("PlayerUI").AddComponent<PlayerUI>();
+        });
+        Assert.Equal(0.1f, look.sensitivity);
+        Game.Instance.PlayLevel("LVL_level_1", true);
+        Assert.True(EngineLoop.RunUntil(() => Game.Instance.winAction != null, 600));
+        Assert.Equal(0.2f, look.sensitivity, 3);
+        Assert.Equal(70f, camera.cam.fieldOfView, 1);
+        Assert.True(assist.LockOnToggle);
+    }
 }
