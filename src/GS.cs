@@ -441,6 +441,7 @@ public static class GS
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static void Damage(int dmg)
     {
+        if (Player.instance != null) Player.instance.health -= dmg;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

@@ -51,6 +51,12 @@ public class ConsoleTests : EngineTest
         Assert.True(CheatDetection.CheatsEnabled());
         Assert.True(console.RunCommand("unlocklevels false"));
         Assert.False(CheatDetection.CheatsEnabled());
+        Player player = new GameObject("Player").AddComponent<Player>();
+        new GameObject("PlayerDamage").AddComponent<PlayerDamage>();
+        Assert.True(console.RunCommand("Damage 30"));
+        Assert.Equal(70f, player.health);
+        Assert.True(console.RunCommand("Kill"));
+        Assert.True(player.IsDead());
 
         InputDriver.TypeText("Save");
         EngineLoop.Frame();
