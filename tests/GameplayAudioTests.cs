@@ -114,4 +114,28 @@ public class GameplayAudioTests : EngineTest
         audio.PlayMusic("music_title", Audio.AudioMusicPlaybackMode.PlayFromStart);
         Assert.Equal("music_title", ClockStone.AudioController.GetCurrentMusic().audioID);
     }
+
+    // A one-shot placed in the level plays when enabled, after its delay; an animation's footstep event
+    // plays the footstep on the animated object.
+    [Fact]
+    public void AOneShotPlaysAfterItsDelayAndAFootstepEventPlaysOnItsObject()
+    {
+        AudioPlayOneShot oneShot = null;
+        AudioAnimationEvent legs = null;
+        EngineLoop.Build(() =>
+        {
+            oneShot = new GameObject("DoorSlam").AddComponent<AudioPlayOneShot>();
+            oneShot.playOnEnable = true;
+            oneShot.audioRef = "SFX_DOOR_SLAM";
+            oneShot.delay = 0.5f;
+            legs = new GameObject("MechLegs").AddComponent<AudioAnimationEvent>();
+        });
+        EngineLoop.Frames(20);
+        Assert.False(ClockStone.AudioController.IsPlaying("SFX_DOOR_SLAM"));
+        EngineLoop.Frames(15);
+        Assert.Same(oneShot.transform, ClockStone.AudioController.GetPlayingAudioObjects("SFX_DOOR_SLAM")[0].transform.parent);
+
+        legs.OnFootstep();
+        Assert.Same(legs.transform, ClockStone.AudioController.GetPlayingAudioObjects(AudioAnimationEvent.ID_FOOTSTEP)[0].transform.parent);
+    }
 }
