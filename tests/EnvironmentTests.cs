@@ -208,4 +208,27 @@ public class EnvironmentTests : EngineTest
         Assert.False(box.HasFadedOut());
         Assert.Equal(new Vector2(0f, 400f), box.bottomSideLetterBox.anchoredPosition);
     }
+
+    // UI motion: a swaying panel is pushed off its rest position while its source turns and springs
+    // back when it stops.
+    [Fact]
+    public void ASwayFollowsItsSourcesTurnAndSettles()
+    {
+        UISway sway = null;
+        Transform source = null;
+        EngineLoop.Build(() =>
+        {
+            source = new GameObject("CameraPivot").transform;
+            sway = new GameObject("Panel").AddComponent<UISway>();
+            sway.transform.localPosition = new Vector3(10f, 20f, 0f);
+            sway.rotationSourceX = source;
+        });
+        EngineLoop.Frame();
+        for (int i = 0; i < 10; i++) { source.localEulerAngles = new Vector3(0f, 0f, 3f * i); EngineLoop.Frame(); }
+        Assert.True(sway.transform.localPosition.y < 20f);
+        Assert.Equal(10f, sway.transform.localPosition.x, 3);
+
+        EngineLoop.Frames(120);
+        Assert.Equal(20f, sway.transform.localPosition.y, 2);
+    }
 }
