@@ -207,6 +207,7 @@ public partial class Game
 
         LevelStats stats = level.stats ?? (level.stats = new LevelStats());
         int previousMedal = stats._medalAchieved;
+        int oldRank = Singleton<GameData>.Instance.GetNeonRank();
         stats._timeLastMicroseconds = time;
         stats._newBest = stats._timeBestMicroseconds <= 0 || time < stats._timeBestMicroseconds;
         if (stats._newBest) stats._timeBestMicroseconds = time;
@@ -224,7 +225,7 @@ public partial class Game
         if (GameController.Instance != null) GameController.Instance.levelData = level;
         // The level's mentor starts at the first rank until one is recorded.
         if (!level.mentorDictionary.ContainsKey(level.currentMentor)) level.mentorDictionary[level.currentMentor] = new LevelData.MentorInfo { mentorLevel = 1 };
-        results.SetMedal(medal, 0, stats._insightXp, 0, 0, previousMedal, nearMiss);
+        results.SetMedal(medal, 0, stats._insightXp, oldRank, Singleton<GameData>.Instance.GetNeonRank(), previousMedal, nearMiss);
         results.SetMode(GetIsCurrentLevelStandalone() ? MenuScreenResults.Mode.WonStandaloneLevel : MenuScreenResults.Mode.WonStoryLevel);
         menu.SetState(MainMenu.State.Results);
         results.leaderboardsAndLevelInfoRef.levelInfoRef.SetLevel(level, false, stats._newBest, false);

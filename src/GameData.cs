@@ -592,7 +592,8 @@ public partial class GameData : ScriptableObject
     [MethodImpl(MethodImplOptions.NoInlining)]
     public int[] GetMedalData(string missionID = "")
     {
-        CampaignData campaignData = campaigns[PlayerPrefs.GetInt("CAMPAIGN", 0)];
+        int campaign = Mathf.Max(PlayerPrefs.GetInt("CAMPAIGN", 0), 0);
+        CampaignData campaignData = campaigns[campaign];
 
         List<int> medals = new List<int>() { 0, 0, 0, 0 };
 
@@ -604,8 +605,8 @@ public partial class GameData : ScriptableObject
 
             for (int j = 0; j < missionData.levels.Length; j++)
             {
-                int medalIndex = GameDataManager.saveData.level[PlayerPrefs.GetInt("CAMPAIGN", 0)].missions[i].medals[j];
-                medals[medalIndex]++;
+                int medalIndex = GameDataManager.saveData.level[campaign].missions[i].medals[j];
+                if (medalIndex > 0) medals[medalIndex - 1]++;
             }
         }
 

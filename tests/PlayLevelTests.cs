@@ -115,6 +115,20 @@ public class PlayLevelTests : EngineTest
         Assert.True(Level1.HasBeenCompleted());
     }
 
+    // The neon rank counts the campaign's gold medals (an ace is its own count), also on a fresh save with
+    // no campaign chosen; the results get the rank before and after the win.
+    [Fact]
+    public void TheResultsGetTheNeonRankFromTheMedalsCounted()
+    {
+        PlayAndWin(19f);
+        Game.Instance.PlayNextArchiveLevel();
+        WinAfter(30f, "Level2");
+        Assert.Equal(new[] { 0, 0, 1, 1 }, GameData.instance.GetMedalData());
+        var results = (MenuScreenResults)MainMenu.Instance()._screenResults;
+        Assert.Equal((0, 0), (results._oldRank, results._newRank));
+        Assert.Equal((0, 1, 7), (GameData.instance.GetNeonRank(1), GameData.instance.GetNeonRank(4), GameData.instance.GetNeonRank(40)));
+    }
+
     // From the results: restart plays the same level again, next plays the following level in place
     // of this one, and quitting goes back to the title.
     [Fact]
