@@ -7,12 +7,16 @@ public class Manager_Cards : MonoBehaviour
 {
     public static Manager_Cards instance;
 
-    public PlayerCardDeck playerDeck;
+    // The deck of the player in the level, once MechController has started; else the one set here.
+    public PlayerCardDeck playerDeck
+    {
+        get { return RM.mechController != null ? RM.mechController.deck : _playerDeck; }
+        set { _playerDeck = value; }
+    }
+    PlayerCardDeck _playerDeck;
 
     public void Awake()
     {
         instance = this;
-        if (playerDeck == null && RM.mechController != null)
-            playerDeck = RM.mechController.deck;
     }
 }

@@ -287,6 +287,7 @@ public class MechController : MonoBehaviour
                 }
                 
                 this.deck.discardPile.Add(card);
+                this.deck.deck.Add(card);
             }
         }
         
@@ -298,6 +299,8 @@ public class MechController : MonoBehaviour
 
         yield return null;
 
+        if (RM.ui)
+            RM.ui.SetupUICards(this.deck);
         this.currentMode = PlayerMode.HUMAN_GROUNDED;
 
         yield return this.StartCoroutine(this.ReloadWeapon(ReloadType.CardDraw));
@@ -697,6 +700,8 @@ public class MechController : MonoBehaviour
             deck.DrawCard();
             SetPlayerCards();
         }
+
+        UpdateCards();
     }
 
     #region Boost

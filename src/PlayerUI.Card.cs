@@ -60,8 +60,7 @@ public partial class PlayerUI
 
     public void SetUICardDeckPosition(UICard uic, int index)
     {
-        uic.currentTransform.position = uiCardDeckPosition.position + Vector3.up * uiCardDeckElementHeight * index;    //Vector3.up is the face of the card
-        uic.currentTransform.rotation = uiCardDeckPosition.rotation;
+        uic.SetTargetTransform(uiCardDeckPosition.position + Vector3.up * uiCardDeckElementHeight * index, uiCardDeckPosition.rotation, uiCardDeckPosition.localScale);    //Vector3.up is the face of the card
     }
 
     public void UpdateCardAmmo(PlayerCard card, bool updateHUD = true)
@@ -95,14 +94,13 @@ public partial class PlayerUI
             }
 
             UICard uic = uiCards[card];
-            uic.currentTransform.position = uiCardHandPositions[i].position;
-            uic.currentTransform.rotation = uiCardHandPositions[i].rotation;
+            uic.SetTargetTransform(uiCardHandPositions[i]);
         }
 
         //deck
-        for (int i = 0; i < deck.deck.Count; i++)
+        for (int i = 0; i < deck.currentDeck.Count; i++)
         {
-            PlayerCard card = deck.deck[i];
+            PlayerCard card = deck.currentDeck[i];
 
             if (card == null || uiCards.ContainsKey(card) == false)
             {
@@ -123,8 +121,7 @@ public partial class PlayerUI
             }
 
             UICard uic = uiCards[card];
-            uic.currentTransform.position = uiCardDiscardPosition.position + Vector3.up * uiCardDeckElementHeight * i;
-            uic.currentTransform.rotation = uiCardDiscardPosition.rotation;
+            uic.SetTargetTransform(uiCardDiscardPosition.position + Vector3.up * uiCardDeckElementHeight * i, uiCardDiscardPosition.rotation, uiCardDiscardPosition.localScale);
         }
     }
 

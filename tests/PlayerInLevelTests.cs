@@ -282,10 +282,12 @@ public class PlayerInLevelTests : EngineTest
         managers.AddComponent<Manager_DifficultyScaling>();
         managers.AddComponent<Manager_Audio>();
         managers.AddComponent<Manager_Player>();
+        managers.AddComponent<Manager_Cards>();
         new GameObject("PlayerOverlayUI").AddComponent<PlayerOverlayUI>();
         PlayerUI ui = new GameObject("PlayerUI").AddComponent<PlayerUI>();
         ui.bossUI = new GameObject("BossUI").AddComponent<BossUI>();
         ui.cardHUDUI = new GameObject("CardHUD").AddComponent<PlayerUICardHUD>();
+        Boot.BuildCardHand(ui);
         ui.warningLowHealthThreshold = 1;
         return ui;
     }
