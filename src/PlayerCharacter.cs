@@ -62,11 +62,14 @@ public class PlayerCharacter : MonoBehaviour
     public bool checkpointDone;
     public string checkpointLevel;
 
-    // A hit on the character takes its damage from the player's health.
+    // A hit on the character takes its damage from the player's health; in a level the hit goes to
+    // the player's MechController, from where the damage came.
     public void Damage(Damage damage)
     {
         if (Player.instance != null)
             Player.instance.health -= damage._damage;
+        if (RM.mechController != null)
+            RM.mechController.OnHit(damage._damage, damage._point);
     }
 
     // A push from a blast: the velocity it gives (added to, or replacing, the push under way) moves

@@ -173,6 +173,20 @@ public class PlayerInLevelTests : EngineTest
         Assert.Equal(1, mech.currentHumanHealth);
     }
 
+    // An enemy shot's blast hurts the player through the player character (PlayerInput's), as it would any
+    // player: in a level the hit reaches MechController, 10 * (1 - 9/10) from a blast 9 away.
+    [Fact]
+    public void AnEnemyBlastLowersThePlayersHealth()
+    {
+        BuildLevel(Card(PlayerCardData.DiscardAbility.None), 0, () =>
+        {
+            mech.tag = "Player";
+            new GameObject("PlayerInput").AddComponent<PlayerInput>().player = mech.gameObject.AddComponent<PlayerCharacter>();
+        });
+        ProjectileBase.Explode(new Collider[64], new Vector3(9, 1, 0), 10, 10, ~0, ProjectileBase.DamageTarget.Player, enemy.gameObject, false);
+        Assert.Equal(2, mech.currentHumanHealth);
+    }
+
     [Fact]
     public void AtZeroHealthInTheAirThePlayerDiesAndTheLevelRestarts()
     {
