@@ -996,9 +996,10 @@ public class MechController : MonoBehaviour
 
         // Valid Normal
         Vector3 b;
-        if (PhysicsUtils.Raycast(this.playerCamera.GetCurrentCamera().GetForwardCast(0.5f), out b, MechController.ZIPLINE_MAX_DIST, this.ziplineLayerMask)) {
-            
-            float dot = Vector3.Dot(b, Vector3.up);
+        RaycastHit hit;
+        if (Physics.Raycast(this.playerCamera.GetCurrentCamera().GetForwardCast(0.5f), this.playerCamera.GetCurrentCamera().transform.forward, out hit, MechController.ZIPLINE_MAX_DIST, this.ziplineLayerMask)) {
+            b = hit.point;
+            float dot = Vector3.Dot(hit.normal, Vector3.up);
             if (dot >= 0.5f || dot <= -0.5f) {
                 b = Vector3.zero;
             }
@@ -1010,7 +1011,7 @@ public class MechController : MonoBehaviour
 
         if (b.sqrMagnitude > 0)
         {
-            point.point = b + b.normalized * 0.75f;
+            point.point = b + hit.normal * 0.75f;
             point.distance = Vector3.Distance(this.playerCamera.GetPosition(), point.point);
             point.damageable = null;
             point.isNewPoint = false;

@@ -528,4 +528,29 @@ public class PlayerInLevelTests : EngineTest
         Assert.False(mech.GetIsInFireball());
         Assert.Equal(5, mech.drifter.velocity.magnitude, 1);
     }
+
+    // The zipline hooks onto a wall ahead (its face not turned up or down), at any height, and pulls the
+    // player to 0.75 off its face; a floor is no zipline point.
+    [Fact]
+    public void AZiplineCarriesThePlayerToTheWallAheadButNotToAFloor()
+    {
+        BuildLevel(Card(PlayerCardData.DiscardAbility.Zipline), 2, () =>
+        {
+            mech.ziplineLayerMask = 1 << 12;
+            GameObject wall = new GameObject("Wall");
+            wall.layer = 12;
+            wall.transform.position = new Vector3(0, 3, 20);
+            wall.AddComponent<BoxCollider>().size = new Vector3(40, 40, 1);
+        });
+        AltFire();
+        Assert.True(mech._lastZiplinePointWasValid);
+        Assert.Equal(new Vector3(0, 3, 18.75f), mech.transform.position);
+
+        GameObject.Find("Wall").transform.SetPositionAndRotation(new Vector3(0, -10, 18.75f), Quaternion.identity);
+        GameObject.Find("Wall").GetComponent<BoxCollider>().size = new Vector3(40, 1, 40);
+        mech.playerCamera.transform.localRotation = Quaternion.Euler(90, 0, 0);
+        AltFire();
+        Assert.False(mech._lastZiplinePointWasValid);
+        Assert.Equal(new Vector3(0, 3, 18.75f), mech.transform.position);
+    }
 }
