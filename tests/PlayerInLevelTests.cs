@@ -173,6 +173,20 @@ public class PlayerInLevelTests : EngineTest
         Assert.Equal(1, mech.currentHumanHealth);
     }
 
+    // An enemy shot's blast hurts the player through the player character (PlayerInput's), as it would any
+    // player: in a level the hit reaches MechController, 10 * (1 - 9/10) from a blast 9 away.
+    [Fact]
+    public void AnEnemyBlastLowersThePlayersHealth()
+    {
+        BuildLevel(Card(PlayerCardData.DiscardAbility.None), 0, () =>
+        {
+            mech.tag = "Player";
+            new GameObject("PlayerInput").AddComponent<PlayerInput>().player = mech.gameObject.AddComponent<PlayerCharacter>();
+        });
+        ProjectileBase.Explode(new Collider[64], new Vector3(9, 1, 0), 10, 10, ~0, ProjectileBase.DamageTarget.Player, enemy.gameObject, false);
+        Assert.Equal(2, mech.currentHumanHealth);
+    }
+
     [Fact]
     public void AtZeroHealthInTheAirThePlayerDiesAndTheLevelRestarts()
     {
@@ -282,10 +296,12 @@ public class PlayerInLevelTests : EngineTest
         managers.AddComponent<Manager_DifficultyScaling>();
         managers.AddComponent<Manager_Audio>();
         managers.AddComponent<Manager_Player>();
+        managers.AddComponent<Manager_Cards>();
         new GameObject("PlayerOverlayUI").AddComponent<PlayerOverlayUI>();
         PlayerUI ui = new GameObject("PlayerUI").AddComponent<PlayerUI>();
         ui.bossUI = new GameObject("BossUI").AddComponent<BossUI>();
         ui.cardHUDUI = new GameObject("CardHUD").AddComponent<PlayerUICardHUD>();
+        Boot.BuildCardHand(ui);
         ui.warningLowHealthThreshold = 1;
         return ui;
     }
@@ -511,5 +527,30 @@ public class PlayerInLevelTests : EngineTest
         EngineLoop.Frames(40);
         Assert.False(mech.GetIsInFireball());
         Assert.Equal(5, mech.drifter.velocity.magnitude, 1);
+    }
+
+    // The zipline hooks onto a wall ahead (its face not turned up or down), at any height, and pulls the
+    // player to 0.75 off its face; a floor is no zipline point.
+    [Fact]
+    public void AZiplineCarriesThePlayerToTheWallAheadButNotToAFloor()
+    {
+        BuildLevel(Card(PlayerCardData.DiscardAbility.Zipline), 2, () =>
+        {
+            mech.ziplineLayerMask = 1 << 12;
+            GameObject wall = new GameObject("Wall");
+            wall.layer = 12;
+            wall.transform.position = new Vector3(0, 3, 20);
+            wall.AddComponent<BoxCollider>().size = new Vector3(40, 40, 1);
+        });
+        AltFire();
+        Assert.True(mech._lastZiplinePointWasValid);
+        Assert.Equal(new Vector3(0, 3, 18.75f), mech.transform.position);
+
+        GameObject.Find("Wall").transform.SetPositionAndRotation(new Vector3(0, -10, 18.75f), Quaternion.identity);
+        GameObject.Find("Wall").GetComponent<BoxCollider>().size = new Vector3(40, 1, 40);
+        mech.playerCamera.transform.localRotation = Quaternion.Euler(90, 0, 0);
+        AltFire();
+        Assert.False(mech._lastZiplinePointWasValid);
+        Assert.Equal(new Vector3(0, 3, 18.75f), mech.transform.position);
     }
 }
