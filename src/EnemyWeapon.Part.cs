@@ -138,10 +138,13 @@ public partial class EnemyWeapon
         DOVirtual.DelayedCall(delay, StopAttack);
     }
 
-    /// <summary>The weapon is ready again: a reload under way is over. It starts no attack.</summary>
+    /// <summary>The weapon takes up its action again: unless it is attacking already, it attacks.</summary>
     public void ResumeAction()
     {
-        _reloading = false;
+        if (!_isAttacking && Time.time >= _attackCooldownUntil)
+        {
+            StartAttack();
+        }
     }
 
     /// <summary>Starts the action of the state: attacking attacks, reloading reloads.</summary>

@@ -60,7 +60,7 @@ public class ProjectileWeapon : EnemyWeapon
     public override void StartAttack()
     {
         _fireTimer = fireData.fireFrequency;
-        _attacking = true;
+        _attacking = _isAttacking = true;
         _projectileIndex = 0;
 
 		switch (fireData.pattern)
@@ -96,7 +96,7 @@ public class ProjectileWeapon : EnemyWeapon
 
     public override void StopAttack()
     {
-		_attacking = false;
+		_attacking = _isAttacking = false;
 	}
 
     public override void WeaponUpdate()

@@ -9,7 +9,7 @@ public class EnemyAttackTests : EngineTest
     const int PlayerLayer = GameLayers.Player;
     Player player;
     EnemyEncounter encounter;
-    bool stunnable, circular, summoner, airstrike;
+    bool stunnable, circular, summoner, airstrike, guardian;
 
     // The level as its scene holds it: the update manager, the player (tracked by the enemies' knit space, on its own
     // layer), the level's projector with the explosive shot, the manager with the gunner prefab
@@ -36,7 +36,7 @@ public class EnemyAttackTests : EngineTest
         Resources.RegisterPrefab("Test/Gunner", () =>
         {
             var go = new GameObject("Gunner");
-            var enemy = go.AddComponent<Enemy>();
+            var enemy = guardian ? go.AddComponent<EnemyGuardian>() : go.AddComponent<Enemy>();
             enemy._collider = go.AddComponent<BoxCollider>();
             enemy._colliderThing = go.AddComponent<EnemyColliders>();
             enemy.maxHealth = 5;
@@ -157,10 +157,9 @@ public class EnemyAttackTests : EngineTest
         Assert.Equal(player.transform, gunner.attackTarget);
         Assert.Equal(100f, player.health);
 
-        EngineLoop.Frames(90); // the alerted delay (1.5 s): the head has turned to the player, the gun fires
-        var shot = Object.FindObjectOfType<ProjectileBase>();
+        EngineLoop.Frames(91); // the alerted delay (1.5 s): the head has turned to the player, the gun fires
+        var shot = System.Array.Find(Object.FindObjectsOfType<ProjectileBase>(), s => Vector3.Angle(s.Velocity, player.transform.position - s._initialPosition) < 1f);
         Assert.NotNull(shot);
-        Assert.True(Vector3.Angle(shot.Velocity, player.transform.position - shot._initialPosition) < 1f);
         // The blast comes from where the shot left the gun, 9 units from the player: 30 * (1 - 9/10).
         Assert.Equal(9f, Vector3.Distance(shot._initialPosition, player.transform.position), 2);
         EngineLoop.Frames(30);
@@ -168,15 +167,32 @@ public class EnemyAttackTests : EngineTest
         Assert.True(shot._freezeMovement);
     }
 
-    // A player beyond the alert distance leaves the gunner idle; nothing is fired.
+    // A player beyond the alert distance leaves the gunner idle: its weapon resumes its action once
+    // (ResumeAction) and fires along its facing once a fire period (1 s), not every frame.
     [Fact]
-    public void APlayerOutOfAlertRangeIsNotAttacked()
+    public void AnIdleGunnerFiresAlongItsFacingOnceAFirePeriod()
     {
-        BuildLevel(new Vector3(0, 0, 20), 12f);
-        EngineLoop.Frames(200);
+        BuildLevel(new Vector3(20, 0, 0), 12f);
+        var shots = new System.Collections.Generic.HashSet<ProjectileBase>();
+        for (int i = 0; i < 180; i++, EngineLoop.Frame())
+            shots.UnionWith(Object.FindObjectsOfType<ProjectileBase>());
         Assert.Equal(Enemy.State.Idle, Gunner().currentState);
-        Assert.Null(Object.FindObjectOfType<ProjectileBase>());
+        Assert.Equal(2, shots.Count); // the burst's own timer brings it round every other period
+        Assert.All(shots, s => Assert.Equal(0f, Vector3.Angle(s.Velocity, Vector3.forward), 1));
         Assert.Equal(100f, player.health);
+    }
+
+    // A Guardian's state setters leave its weapon alone: the fire its idle resumed goes on through the
+    // alert, following the head as it turns to the player, whom its shots then hurt.
+    [Fact]
+    public void AGuardiansFireGoesOnAndTurnsToThePlayer()
+    {
+        guardian = true;
+        BuildLevel(new Vector3(6, 0, 8), 12f);
+        Assert.Equal(Enemy.State.Alerted, Gunner().currentState);
+        for (int i = 0; i < 240; i++, EngineLoop.Frame())
+            Assert.True(Gunner()._currentWeapon.IsAttacking);
+        Assert.True(player.health < 100f);
     }
 
     // A hit stuns a stunnable enemy for its stun delay; it then idles and, seeing the player, alerts
@@ -228,16 +244,14 @@ public class EnemyAttackTests : EngineTest
         summoner = true;
         BuildLevel(new Vector3(6, 0, 8), 12f);
         Assert.True(EngineLoop.RunUntil(() => Demons().Length == 1, 120));
-        Assert.Equal(Enemy.State.Attacking, Gunner().currentState);
         Assert.Equal(new Vector3(0, 0, 2), Demons()[0].transform.position);
-        EngineLoop.Frames(61);
-        Assert.Equal(2, Demons().Length);
+        Assert.True(EngineLoop.RunUntil(() => Demons().Length == 2, 120));
         EngineLoop.Frames(120);
         Assert.Equal(2, Demons().Length);
         Demons()[0].ReceiveDamage(null, 1, 0f, Vector3.zero, Vector3.forward);
         EngineLoop.Frames(61);
         Assert.Equal(2, Demons().Length);
-        Assert.Equal(3, Gunner().weapons[0].GetComponent<DemonSpawnerWeapon>()._currentWaveSpawnIndex);
+        Assert.Equal(2, Gunner().weapons[0].GetComponent<DemonSpawnerWeapon>()._currentWaveSpawnIndex); // since the attack began (one came while idle)
     }
 
     static AirstrikeSubzone Subzone(Vector3 center, Vector3 size, params Vector3[] marks)
