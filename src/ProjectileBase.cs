@@ -392,7 +392,7 @@ public partial class ProjectileBase : BaseDamageable, IManagedFixedUpdateBehavio
         _currentLifetime = _lifetime;
 
         Die();
-        if (_hitType == HitType.Bullet)
+        if (_hitType == HitType.Explosion)
             OnExplode(projectileHit);
     }
 

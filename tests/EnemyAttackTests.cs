@@ -162,8 +162,8 @@ public class EnemyAttackTests : EngineTest
         Assert.NotNull(shot);
         // The blast comes from where the shot left the gun, 9 units from the player: 30 * (1 - 9/10).
         Assert.Equal(9f, Vector3.Distance(shot._initialPosition, player.transform.position), 2);
-        EngineLoop.Frames(30);
-        Assert.Equal(100f - 3, player.health);
+        EngineLoop.Frames(30); // and the shot fired while idle, its 2 s over, blows where it left the gun (9.2 away: 2)
+        Assert.Equal(100f - 3 - 2, player.health);
         Assert.True(shot._freezeMovement);
     }
 
