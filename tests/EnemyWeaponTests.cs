@@ -47,4 +47,67 @@ public class EnemyWeaponTests : EngineTest
         Assert.Equal(100f - 18, player.health);
         Assert.False(mine.IsProjectileAlive);
     }
+
+    // A PlayerHealth body (Rigidbody and collider) at `at`, as the player's prefab holds it.
+    static PlayerHealth Body(Vector3 at)
+    {
+        var go = new GameObject("Body");
+        go.transform.position = at;
+        go.AddComponent<BoxCollider>();
+        var health = go.AddComponent<PlayerHealth>();
+        health._rigidbody = go.AddComponent<Rigidbody>();
+        return health;
+    }
+
+    // A melee weapon whose action is taken up (ResumeAction) hurts the body its trigger meets: its
+    // damage off the health and a push away; a blade at rest, or cooling down, does nothing.
+    [Fact]
+    public void AMeleeWeaponHurtsWhatItsTriggerMeetsOnlyWhileAttacking()
+    {
+        EnemyWeaponMelee blade = null;
+        PlayerHealth body = null;
+        BuildPlayer(new Vector3(0, 0, 50), () =>
+        {
+            blade = new GameObject("Blade").AddComponent<EnemyWeaponMelee>();
+            blade.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+            blade.weaponDamage = 1;
+            blade.knockbackForce = 5;
+            blade.weaponCooldown = 1;
+            body = Body(new Vector3(0, 0, 10));
+        });
+        body.transform.position = Vector3.zero; // at rest: met, but no harm
+        EngineLoop.Frames(5);
+        body.transform.position = new Vector3(0, 0, 10);
+        EngineLoop.Frames(5);
+        Assert.Equal(3, body.health);
+
+        blade.ResumeAction();
+        body.transform.position = Vector3.zero;
+        EngineLoop.Frames(5);
+        Assert.Equal(2, body.health);
+        Assert.True(blade._weaponCooldownTimer > 0);
+    }
+
+    // A particle weapon's spray hurts what its particles hit only while attacking, once its delay is over.
+    [Fact]
+    public void AParticleWeaponsSprayHurtsAfterItsDelay()
+    {
+        BuildPlayer(Vector3.zero);
+        var body = Body(Vector3.zero);
+        var sprayer = new GameObject("Sprayer").AddComponent<ParticleWeapon>();
+        sprayer.weaponDamage = 1;
+        sprayer.delay = 0.5f;
+        EngineLoop.Frame();
+        sprayer.OnParticleCollision(body.gameObject);
+        Assert.Equal(3, body.health);
+        sprayer.ResumeAction();
+        sprayer.OnParticleCollision(body.gameObject);
+        Assert.Equal(3, body.health);
+        EngineLoop.Frames(60);
+        sprayer.OnParticleCollision(body.gameObject);
+        Assert.Equal(2, body.health);
+        sprayer.StopAction(false);
+        sprayer.OnParticleCollision(body.gameObject);
+        Assert.Equal(2, body.health);
+    }
 }
