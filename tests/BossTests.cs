@@ -28,6 +28,7 @@ public class BossTests : EngineTest
         var jock = Resources.Load<GameObject>("Test/Jock");
         EngineLoop.Build(() =>
         {
+            LevelUI.Build();
             new GameObject("EnemyManager").AddComponent<EnemyManager>().jock = jock;
             var encounter = new GameObject("Encounter").AddComponent<EnemyEncounter>();
             encounter._boss = new GameObject("BossSpawner").AddComponent<EnemySpawner>();

@@ -129,6 +129,7 @@ public class EnemyAttackTests : EngineTest
             body.AddComponent<KnitSpaceTrackedObject>();
             new GameObject("PlayerInput").AddComponent<PlayerInput>().player = body.AddComponent<PlayerCharacter>();
 
+            LevelUI.Build();
             var manager = new GameObject("EnemyManager").AddComponent<EnemyManager>();
             manager.jock = gunner;
             manager.demonBall = Resources.Load<GameObject>("Test/Demon");

@@ -26,6 +26,7 @@ public class EnemyEncounterTests : EngineTest
         var prefab = Resources.Load<GameObject>("Test/Jock");
         EngineLoop.Build(() =>
         {
+            LevelUI.Build();
             new GameObject("EnemyManager").AddComponent<EnemyManager>().jock = prefab;
             gate = new GameObject("Gate").AddComponent<Gate>();
             var stage = new GameObject("Stage").AddComponent<StageManager>();
