@@ -216,6 +216,9 @@ public partial class Game
         if (GameDataManager.levelStats != null) GameDataManager.levelStats[level.levelID] = stats;
         GameDataManager.SaveLevelStats();
         GameDataManager.SaveGame();
+        // The run's score goes to the level's board (the level timer is the run's time).
+        RunManager.Instance.speedrunLevelTimer = seconds;
+        LeaderboardIntegrationSteam.UploadScore(level, null);
         Debug.Log("Game :: level " + level.levelID + " complete in " + GetTimerFormatted(time) + ", medal " + (Medals)medal + (stats._newBest ? " (new best)" : ""));
 
         MainMenu menu = MainMenu.Instance();
@@ -227,7 +230,7 @@ public partial class Game
         results.SetMedal(medal, 0, stats._insightXp, 0, 0, previousMedal, nearMiss);
         results.SetMode(GetIsCurrentLevelStandalone() ? MenuScreenResults.Mode.WonStandaloneLevel : MenuScreenResults.Mode.WonStoryLevel);
         menu.SetState(MainMenu.State.Results);
-        results.leaderboardsAndLevelInfoRef.levelInfoRef.SetLevel(level, false, stats._newBest, false);
+        results.leaderboardsAndLevelInfoRef.SetLevel(level, false, stats._newBest, false, false);
         results._levelCompleteRoutine = results.StartCoroutine(results.LevelCompleteRoutine());
     }
 }

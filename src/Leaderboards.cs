@@ -731,7 +731,7 @@ public partial class Leaderboards : MonoBehaviour {
     public void OnConnectToLeaderboardsPressed()
     {
 
-        if (LevelRush.Instance.CurrentLevelRushExists() == false && ScoreAttack.Instance.CurrentScoreAttackExists() == false && HeavenRushManager.Instance.CurrentHeavenRushExists() == false)
+        if (currentLevelData == null && LevelRush.Instance.CurrentLevelRushExists() == false && ScoreAttack.Instance.CurrentScoreAttackExists() == false && HeavenRushManager.Instance.CurrentHeavenRushExists() == false)
         {
             Debug.Log("SHOW connectionRequiresInputMessage");
             ShowMessage(connectionRequiresInputMessage);
