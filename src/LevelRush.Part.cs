@@ -65,6 +65,8 @@ public partial class LevelRush
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void RestartRush()
     {
+        // The menu goes back to the rush screen it plays under, so the rush's end shows its complete screen afresh.
+        if (MainMenu.Instance() != null) MainMenu.Instance().SetState(MainMenu.State.LevelRush);
         StartRush();
     }
 

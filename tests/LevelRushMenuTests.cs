@@ -47,20 +47,34 @@ public class LevelRushMenuTests : EngineTest
 
         // Winning both of its levels (Game's win key) completes it: the complete screen shows its total
         // time, and the time goes to the red rush's board.
-        for (int level = 0; level < 2; level++)
-        {
-            EngineLoop.Frames(60);
-            UnityEngine.InputSystem.InputDriver.Press("F2");
-            EngineLoop.Frame();
-            UnityEngine.InputSystem.InputDriver.Release("F2");
-        }
-        EngineLoop.Frames(5);
+        WinBothLevels(60);
         Assert.Equal(MainMenu.State.LevelRushComplete, MainMenu.Instance().GetCurrentState());
         MenuScreenLevelRushComplete complete = MainMenu.Instance()._screenLevelRushComplete;
         Assert.Equal("Red Rush", complete._rushName.textMeshProUGUI.text);
         Assert.Equal("00:00:02", complete.timeText.text);
         long total = LevelRush.GetCompletedLevelRushStats().currentTimerMicroseconds;
         Assert.Equal((int)System.Math.Round(total / 1000.0), BoardScore("LR_30Up"));
+
+        // The restart button plays the rush again, and its end shows the complete screen afresh (the best kept).
+        complete.OnRestartButtonPressed();
+        Assert.Equal(MainMenu.State.LevelRush, MainMenu.Instance().GetCurrentState());
+        WinBothLevels(120);
+        Assert.Equal(MainMenu.State.LevelRushComplete, MainMenu.Instance().GetCurrentState());
+        Assert.Equal("00:00:04", complete.timeText.text);
+        Assert.Equal("00:00:02", complete.bestTimeText.text);
+    }
+
+    // Wins the red rush's two levels with Game's win key, each after the given frames.
+    static void WinBothLevels(int frames)
+    {
+        for (int level = 0; level < 2; level++)
+        {
+            EngineLoop.Frames(frames);
+            UnityEngine.InputSystem.InputDriver.Press("F2");
+            EngineLoop.Frame();
+            UnityEngine.InputSystem.InputDriver.Release("F2");
+        }
+        EngineLoop.Frames(5);
     }
 
     // The player's score on the named board of the Steamworks stand-in.
