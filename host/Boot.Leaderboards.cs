@@ -14,22 +14,14 @@ public static partial class Boot
         if (Object.FindObjectOfType<IngameUI>() == null) new GameObject("IngameUI").AddComponent<IngameUI>().neonExposureUI.neonRankingPanel.SetActive(false);
         GameManager manager = Object.FindObjectOfType<GameManager>() ?? new GameObject("GameManager").AddComponent<GameManager>();
         if (manager.MedalSprites == null || manager.MedalSprites.Length == 0) manager.MedalSprites = new Sprite[4];
-        Leaderboards panel = results.leaderboardsAndLevelInfoRef.leaderboardsRef;
-        if (panel == null) panel = results.leaderboardsAndLevelInfoRef.leaderboardsRef = Child<Leaderboards>(results.leaderboardsAndLevelInfoRef.transform, "Leaderboards");
-        panel.simultaneousScoreCount = 10;
-        // The score row prefab (kept off screen under an inactive holder; its copies show under the score holder).
-        GameObject prefabs = new GameObject("Prefabs");
-        prefabs.SetActive(false);
-        panel.scoreObject = Child<LeaderboardScore>(prefabs.transform, "Score").gameObject;
-        panel.messageText.transform.SetParent(panel.messageHolder.transform, false);
-        panel.messageText_Localized = panel.messageText.gameObject.AddComponent<TorvaBexLocalizedText>();
-        panel.messageText_Localized.textMeshProUGUI = panel.messageText;
-        panel._connectionRequiresInputReplacementPair = new TorvaBexReplacementPair { textToBeReplaced = "{KEY}" };
-        panel.loadingMessage = "LEADERBOARD_LOADING";
-        panel.errorMessage = "LEADERBOARD_ERROR";
-        panel.offlineMessage = "LEADERBOARD_OFFLINE";
-        panel.noscoresMessage = "LEADERBOARD_NO_SCORES";
-        panel.connectionRequiresInputMessage = "LEADERBOARD_CONNECT";
+        BuildLeaderboardsPanel(results.leaderboardsAndLevelInfoRef.leaderboardsRef);
+        // The rush screen's panel, with its level info.
+        LeaderboardsAndLevelInfo rushPanel = menu._screenLevelRush.leaderboardsRef;
+        var madeBefore = new System.Collections.Generic.List<Component>(s_Parts);
+        s_Parts.Clear();
+        Wire(rushPanel, 2);
+        s_Parts.AddRange(madeBefore);
+        BuildLeaderboardsPanel(rushPanel.leaderboardsRef);
         // The panel's insight part: its bar's eye icon and marks template (one divider), its labels.
         InsightInfo insight = results.leaderboardsAndLevelInfoRef.insightInfoRef;
         if (insight == null) return;
@@ -44,5 +36,23 @@ public static partial class Boot
             label.textMeshProUGUI = label.gameObject.AddComponent<TMPro.TextMeshProUGUI>();
             Set(insight, name, label);
         }
+    }
+
+    static void BuildLeaderboardsPanel(Leaderboards panel)
+    {
+        panel.simultaneousScoreCount = 10;
+        // The score row prefab (kept off screen under an inactive holder; its copies show under the score holder).
+        GameObject prefabs = new GameObject("Prefabs");
+        prefabs.SetActive(false);
+        panel.scoreObject = Child<LeaderboardScore>(prefabs.transform, "Score").gameObject;
+        panel.messageText.transform.SetParent(panel.messageHolder.transform, false);
+        panel.messageText_Localized = panel.messageText.gameObject.AddComponent<TorvaBexLocalizedText>();
+        panel.messageText_Localized.textMeshProUGUI = panel.messageText;
+        panel._connectionRequiresInputReplacementPair = new TorvaBexReplacementPair { textToBeReplaced = "{KEY}" };
+        panel.loadingMessage = "LEADERBOARD_LOADING";
+        panel.errorMessage = "LEADERBOARD_ERROR";
+        panel.offlineMessage = "LEADERBOARD_OFFLINE";
+        panel.noscoresMessage = "LEADERBOARD_NO_SCORES";
+        panel.connectionRequiresInputMessage = "LEADERBOARD_CONNECT";
     }
 }

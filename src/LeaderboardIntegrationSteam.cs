@@ -202,11 +202,7 @@ public partial class LeaderboardIntegrationSteam
                     }
                 }
 
-                OnFoundLevelLeaderboardForInitalLevelSetup((new LeaderboardFindResult_t
-                {
-                    m_bLeaderboardFound = 1,
-                    m_hSteamLeaderboard = currentLeaderboard
-                }), false);
+                foundLevelLeaderboardForInitalLevelSetupResult = Networking.Leaderboard_findLeaderboard(boardName, out currentLeaderboard, OnFoundLevelLeaderboardForInitalLevelSetup);
             }
         }
     }
