@@ -216,6 +216,13 @@ public partial class Game
         if (GameDataManager.levelStats != null) GameDataManager.levelStats[level.levelID] = stats;
         GameDataManager.SaveLevelStats();
         GameDataManager.SaveGame();
+        // A new ace medal counts in the achievements' stats; its sync grants the ace medal achievements, kept in Steam.
+        if (medal == (int)Medals.Ace && previousMedal != (int)Medals.Ace)
+        {
+            Achievements.IncrementAceMedals(storeStats: true);
+            Achievements.SyncAceMedalAchievements(true);
+            CharacterStats.StoreStats();
+        }
         // The run's score goes to the level's board (the level timer is the run's time).
         RunManager.Instance.speedrunLevelTimer = seconds;
         LeaderboardIntegrationSteam.UploadScore(level, null);

@@ -67,5 +67,6 @@ public class LeaderboardPanelTests : EngineTest
         LeaderboardScore row = FirstRow(info.leaderboardsRef);
         Assert.Equal("Player", row._username.text);
         Assert.Equal("00:01.000", row._scoreValue.text);
+        LevelRush.ClearLevelRushStats();
     }
 }
