@@ -70,6 +70,7 @@ public static partial class Boot
             }
             BuildPlayLevel(game, menu);
             BuildPlayer(game);
+            if (menu != null) BuildLeaderboards(menu);
         });
         EngineLoop.Build(BuildConsole);
         AfterRelationshipsAwake();

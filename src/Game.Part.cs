@@ -221,6 +221,16 @@ public partial class Game
         if (GameDataManager.levelStats != null) GameDataManager.levelStats[level.levelID] = stats;
         GameDataManager.SaveLevelStats();
         GameDataManager.SaveGame();
+        // A new ace medal counts in the achievements' stats; its sync grants the ace medal achievements, kept in Steam.
+        if (medal == (int)Medals.Ace && previousMedal != (int)Medals.Ace)
+        {
+            Achievements.IncrementAceMedals(storeStats: true);
+            Achievements.SyncAceMedalAchievements(true);
+            CharacterStats.StoreStats();
+        }
+        // The run's score goes to the level's board (the level timer is the run's time).
+        RunManager.Instance.speedrunLevelTimer = seconds;
+        LeaderboardIntegrationSteam.UploadScore(level, null);
         Debug.Log("Game :: level " + level.levelID + " complete in " + GetTimerFormatted(time) + ", medal " + (Medals)medal + (stats._newBest ? " (new best)" : ""));
 
         MainMenu menu = MainMenu.Instance();
@@ -232,7 +242,7 @@ public partial class Game
         results.SetMedal(medal, 0, stats._insightXp, oldRank, Singleton<GameData>.Instance.GetNeonRank(), previousMedal, nearMiss);
         results.SetMode(GetIsCurrentLevelStandalone() ? MenuScreenResults.Mode.WonStandaloneLevel : MenuScreenResults.Mode.WonStoryLevel);
         menu.SetState(MainMenu.State.Results);
-        results.leaderboardsAndLevelInfoRef.levelInfoRef.SetLevel(level, false, stats._newBest, false);
+        results.leaderboardsAndLevelInfoRef.SetLevel(level, false, stats._newBest, false, false);
         results._levelCompleteRoutine = results.StartCoroutine(results.LevelCompleteRoutine());
     }
 }
