@@ -68,6 +68,7 @@ public static partial class Boot
                 if (gameData != null && menu != null) BuildCampaignButtons(menu._screenCampaign, gameData);
                 if (gameData != null && menu != null) BuildLevelRush(menu, gameData);
             }
+            if (menu != null) BuildDialogue(menu, game);
             BuildPlayLevel(game, menu);
         });
         EngineLoop.Build(BuildConsole);

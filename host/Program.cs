@@ -82,13 +82,13 @@ public static class Program
         string[] args = parts.Skip(1).ToArray();
         MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance)
             .Where(m => m.Name == methodName && m.GetParameters().Length >= args.Length
-                && m.GetParameters().Skip(args.Length).All(p => p.IsOptional))
+                && m.GetParameters().Skip(args.Length).All(p => p.IsOptional || typeof(Delegate).IsAssignableFrom(p.ParameterType)))
             // An overload whose arguments are plain values before one that looks up a live object.
             .OrderBy(m => m.GetParameters().Take(args.Length).Count(p => typeof(UnityEngine.Object).IsAssignableFrom(p.ParameterType)))
             .ThenBy(m => m.GetParameters().Length).FirstOrDefault();
         if (method == null) { Console.WriteLine($"click: {typeName} has no public {methodName} taking {args.Length} argument(s)"); return; }
         ParameterInfo[] ps = method.GetParameters();
-        // Parameters left out take their defaults, as the scene's button passes none for them.
+        // Parameters left out take their defaults (a callback none), as the scene's button passes none for them.
         object[] values = ps.Select(p => p.IsOptional ? p.DefaultValue : null).ToArray();
         for (int i = 0; i < args.Length; i++)
             values[i] = Convert(args[i], ps[i].ParameterType);

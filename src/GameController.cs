@@ -89,6 +89,7 @@ public class GameController : MonoBehaviour
     public void StartCampaign(CampaignData campaign)
     {
         currentCampaign = campaign;
+        PlayerPrefs.SetInt("CAMPAIGN", GameData.instance.campaigns.IndexOf(campaign)); // the campaign being played, which the hub reads
         startingLevel = campaign.missionData.Count > 0 ? Enumerable.FirstOrDefault(campaign.missionData[0].levels) : null;
         if (startingLevel != null)
             StartLevel();

@@ -68,6 +68,16 @@ public class LevelDirector : MonoBehaviour
         OnAttackComplete = null;
     }
 
-    public void LoadDialogueObject(Object dialogueObject) => _dialogueObject = dialogueObject;
+    // The loaded dialogue (a story asset) plays on the menu's dialogue screen, shown over the level; its end completes the cutscene system's dialogue.
+    public void LoadDialogueObject(Object dialogueObject)
+    {
+        _dialogueObject = dialogueObject;
+        if (dialogueObject is TextAsset story)
+        {
+            MenuScreenDialogue screen = MainMenu.Instance()._screenDialogue;
+            screen.Enable();
+            screen.PlayStory(story.text, "", GameSystems.Instance().GetCutsceneSystem().Complete);
+        }
+    }
     public void UnloadDialogueObject() => _dialogueObject = null;
 }

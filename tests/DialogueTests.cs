@@ -79,6 +79,30 @@ public class DialogueTests : EngineTest
         Assert.Empty(stage._choiceButtons);
     }
 
+    // From the start: the campaign's level plays, the menu plays the story `main` (MainMenu.PlayDialogue) on its
+    // dialogue screen, the chosen button continues it, and its end returns the menu to the location screen.
+    [Fact]
+    public void TheMenuPlaysADialogueInTheCampaignsLevelAndItsEndReturnsToTheLocation()
+    {
+        Boot.Start();
+        EngineLoop.RunUntil(() => Game.Instance.Initialized, 300);
+        MainMenu menu = MainMenu.Instance();
+        menu.OnPressButtonStartGame();
+        EngineLoop.Frames(30);
+        menu._screenCampaign._campaignButtons[0].DoPlayCampaign();
+        EngineLoop.Frames(200);
+
+        Assert.True(menu.PlayDialogue(StoryEngine.MAIN_INK_ID, null));
+        MenuDialogueStage stage = menu._screenDialogue._stage;
+        Assert.True(EngineLoop.RunUntil(() => stage._choiceButtons.Count == 2, 300));
+        Assert.Equal("You have 20 credits.", stage._currentDialogueBox._dialogueText.text);
+        stage.OnDialogueChoiceIntroAnimationComplete();
+        stage._choiceButtons[0].OnPressButton();
+        Assert.True(EngineLoop.RunUntil(() => stage._currentDialogueBox._dialogueText.text == "Good. The job is yours.", 60));
+        Assert.True(EngineLoop.RunUntil(() => menu.GetCurrentState() == MainMenu.State.Location, 300));
+        Assert.False(menu.PlayDialogue("missing", null)); // no such story: nothing plays
+    }
+
     [Fact]
     public void TheMainStoryPlaysWithTheHubsMoneyAndTheChosenBranchContinues()
     {
