@@ -1,5 +1,5 @@
 // The dialogue screen as the menu scene holds it: the screen's pillar box, the stage with its dialogue box (text,
-// text animator and typewriter), the four actor slots, the shown-item panel and the choice panel with its button
+// text animator and typewriter), the four actor slots (each with its portrait image), the shown-item panel and the choice panel with its button
 // template; the dialogue background behind it, the level director and cutscene system the menu plays dialogue
 // through, the screen effects it resets, the story engine and the dialogue data (src/Resources/Dialogue) on Game.
 using UnityEngine;
@@ -34,6 +34,7 @@ public static partial class Boot
         {
             MenuScreenDialogueActor actor = Child<MenuScreenDialogueActor>(stage.transform, slot);
             actor.emoteFX = actor.gameObject.AddComponent<MenuScreenActorEmoteFX>();
+            actor._actorImage = actor.gameObject.AddComponent<UnityEngine.UI.Image>();
             typeof(MenuDialogueStage).GetField("_actor" + slot).SetValue(stage, actor);
         }
         stage.shownItemPanel = Child<MenuScreenDialogueShownItem>(stage.transform, "ShownItem");

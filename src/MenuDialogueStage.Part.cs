@@ -252,9 +252,15 @@ public partial class MenuDialogueStage
         else yield return FadeOutFullscreenBlack(EaseType.EaseInOutQuad);
     }
 
-    // Shows each actor of the line with its emotion and, where the modes match the actors, its mode.
+    // Puts the line's cast on the stage, each actor on the slot of its side variant (the others cleared), then shows
+    // each with its emotion and, where the modes match the actors, its mode.
     public void DisplayActors(List<string> actorIDs, List<Emotion> emotes, List<string> modes, bool modesValid)
     {
+        string[] slots = new[] { "Left", "Left_Alt", "Right", "Right_Alt" }
+            .Select(variant => actorIDs.FirstOrDefault(id => id != "" && ActorData.ByName(id)?.variant == variant) ?? "none").ToArray();
+        MenuScreenDialogueActor.Mode speaker = MenuScreenDialogueActor.Mode.Speaker;
+        if (slots.Any(id => id != "none"))
+            StartCoroutine(SetActors(slots[0], slots[1], slots[2], slots[3], speaker, speaker, speaker, speaker));
         for (int i = 0; i < actorIDs.Count; i++)
         {
             if (actorIDs[i] == "") continue;

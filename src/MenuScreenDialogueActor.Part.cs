@@ -166,10 +166,12 @@ public partial class MenuScreenDialogueActor
         transform.SetSiblingIndex(_defaultSiblingIndex);
     }
 
-    // Loads the actor's standing sprite of the given outfit from the folder and fades it in.
+    // Loads the actor's standing sprite of the given outfit from the folder and fades it in; its portraits by
+    // emotion are the ones the slot's emotes show.
     public IEnumerator RoutineStart(string actorID, string folder, string variationType, bool isLeft)
     {
         _currentActorID = actorID;
+        emotionSprites = ActorData.ByName(actorID)._sprites;
         isLeftActor = isLeft;
         isActive = true;
         Sprite sprite = CatalogSwitchboard.DynamicRequest<Sprite>(actorID, folder, variationType);

@@ -37,15 +37,20 @@ public class DialogueCommandsTests : EngineTest
                 MenuScreenDialogueActor actor = new GameObject(slot).AddComponent<MenuScreenDialogueActor>();
                 actor.transform.SetParent(stage.transform);
                 actor.emoteFX = actor.gameObject.AddComponent<MenuScreenActorEmoteFX>();
+                actor._actorImage = actor.gameObject.AddComponent<UnityEngine.UI.Image>();
                 typeof(MenuDialogueStage).GetField("_actor" + slot).SetValue(stage, actor);
             }
             stage.shownItemPanel = new GameObject("ShownItem").AddComponent<MenuScreenDialogueShownItem>();
             stage.shownItemPanel.transform.SetParent(stage.transform);
         });
 
+        Sprite smile = Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero);
+        ActorData.ByName("Violet")._sprites = new Sprite[] { null, null, smile }; // her portraits by emotion
         screen.PlayStory(dialogueData.GetStoryJSON("gift"));
         Assert.True(EngineLoop.RunUntil(() => stage._currentDialogueBox._dialogueText.text == "Here, take this.", 300));
         Assert.True(EngineLoop.RunUntil(() => !screen.GetIsStoryRunning(), 300));
+        Assert.Equal("Violet", stage._actorLeft.GetCurrentActorID()); // her cast tag puts her on her side's slot
+        Assert.Same(smile, stage._actorLeft._actorImage.sprite); // the last line's emote tag shows her portrait of it
         Assert.Equal("store", MainMenu.Instance()._currentLocation.locationID);
         Assert.Equal("Medkit", stage.shownItemPanel._currentItem.id);
         Assert.Equal(1, GameDataManager.hubVariables["VAR_GOT_MEDKIT"]);

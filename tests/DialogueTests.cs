@@ -112,7 +112,7 @@ public class DialogueTests : EngineTest
         Story story = engine._story;
 
         Assert.Equal("Welcome back.\n", story.Continue());
-        Assert.Contains("cast: rei", story.currentTags);
+        Assert.Contains("cast: Raz", story.currentTags);
         Assert.Equal("You have 42 credits.\n", story.Continue());
         Assert.False(story.canContinue);
         Assert.Equal(new[] { "Take the job", "Not today" }, story.currentChoices.ConvertAll(c => c.text).ToArray());
