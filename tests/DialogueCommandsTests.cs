@@ -42,6 +42,9 @@ public class DialogueCommandsTests : EngineTest
             }
             stage.shownItemPanel = new GameObject("ShownItem").AddComponent<MenuScreenDialogueShownItem>();
             stage.shownItemPanel.transform.SetParent(stage.transform);
+            stage.miniCGPanel = new GameObject("MiniCG").AddComponent<MenuScreenDialogueStageMiniCG>();
+            stage.miniCGPanel.canvasGroup = stage.miniCGPanel.gameObject.AddComponent<CanvasGroup>();
+            stage.miniCGPanel.miniCGImage = stage.miniCGPanel.gameObject.AddComponent<UnityEngine.UI.Image>();
         });
 
         Sprite smile = Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero);
@@ -53,6 +56,8 @@ public class DialogueCommandsTests : EngineTest
         Assert.Same(smile, stage._actorLeft._actorImage.sprite); // the last line's emote tag shows her portrait of it
         Assert.Equal("store", MainMenu.Instance()._currentLocation.locationID);
         Assert.Equal("Medkit", stage.shownItemPanel._currentItem.id);
+        Assert.Equal("MCG_MEDKIT", stage.miniCGPanel._currentMiniCG.imageID); // SHOW_MINICG fades it in over its time
+        Assert.True(EngineLoop.RunUntil(() => stage.miniCGPanel.canvasGroup.alpha == 1f, 200));
         Assert.Equal(1, GameDataManager.hubVariables["VAR_GOT_MEDKIT"]);
         Assert.Equal("Keep it close.", stage._currentDialogueBox._dialogueText.text);
         Assert.Equal(100, TorvaBexSaveManager.current.GetActorXp("Violet")); // its GIFT tag gives Violet one gift
