@@ -60,6 +60,7 @@ public static partial class Boot
             if (menu != null) BuildCredits(menu);
             if (menu != null) BuildRelationships(menu);
             if (menu != null) BuildInventory(menu);
+            if (menu != null) BuildMenuPaths(menu);
             Game game = created.OfType<Game>().FirstOrDefault();
             if (game != null)
             {

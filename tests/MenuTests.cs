@@ -53,4 +53,39 @@ public class MenuTests : EngineTest
         Assert.Equal(MainMenu.State.Title, menu.GetCurrentState());
         Assert.False(menu._screenMission.gameObject.activeInHierarchy);
     }
+
+    static void Win()
+    {
+        EngineLoop.Frames(60);
+        UnityEngine.InputSystem.InputDriver.Press("F2");
+        EngineLoop.Frame();
+        UnityEngine.InputSystem.InputDriver.Release("F2");
+        EngineLoop.Frames(5);
+    }
+
+    // Back from the rush complete screen goes to the location screen (the back state the rush's levels
+    // left), which comes up with its action templates hidden; back again shows the campaigns.
+    [Fact]
+    public void BackFromTheRushCompleteScreenShowsTheLocationThenTheCampaigns()
+    {
+        MainMenu menu = MainMenu.Instance();
+        Click(menu._screenTitle, "Level Rush");
+        menu.OnPressBackButton();
+        Click(menu._screenTitle, "Level Rush");
+        menu._screenLevelRush.OnSelectRush(LevelRush.LevelRushType.RedRush);
+        menu._screenLevelRush.StartLevelRush();
+        Win();
+        Win();
+        Assert.Equal(MainMenu.State.LevelRushComplete, menu.GetCurrentState());
+
+        menu.OnPressBackButton();
+        EngineLoop.Frames(30);
+        Assert.Equal(MainMenu.State.Location, menu.GetCurrentState());
+        Assert.True(menu._screenLocation.gameObject.activeInHierarchy);
+        Assert.False(menu._screenLocation._menuButtonActionTemplateBig.gameObject.activeSelf);
+        menu.OnPressBackButton();
+        EngineLoop.Frames(30);
+        Assert.Equal(MainMenu.State.Campaign, menu.GetCurrentState());
+        Assert.False(menu._screenLocation.gameObject.activeInHierarchy);
+    }
 }
