@@ -69,6 +69,7 @@ public static partial class Boot
                 if (gameData != null && menu != null) BuildLevelRush(menu, gameData);
             }
             BuildPlayLevel(game, menu);
+            BuildGhosts();
         });
         EngineLoop.Build(BuildConsole);
         AfterRelationshipsAwake();

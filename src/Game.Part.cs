@@ -199,6 +199,7 @@ public partial class Game
         LevelData level = _currentLevel;
         if (level == null) return;
         long time = GetCurrentLevelTimerMicroseconds();
+        GhostRecorder.OnLevelComplete();
         float seconds = time / 1000000f;
         int medal = seconds <= level.timeAce ? (int)Medals.Ace : seconds <= level.timeGold ? (int)Medals.Gold : seconds <= level.timeSilver ? (int)Medals.Silver : (int)Medals.Bronze;
         // Missed the next medal by less than the near-miss time.

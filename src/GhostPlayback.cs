@@ -128,6 +128,8 @@ public class GhostPlayback : MonoBehaviour
 			if (level == null || (!level.personalGhostEnabled && !FORCESHOW))
 				return;
 			Init(GhostUtils.LoadGhost(ghostType, level.levelID));
+			if (m_init)
+				Debug.Log("GhostPlayback :: personal ghost of " + level.levelID + " playing, " + m_save.frames.Length + " frames");
 			return;
 		}
 		// A level hint or an actor's run is shipped by its save id and waits for its trigger; the level's hints
@@ -303,6 +305,8 @@ public class GhostPlayback : MonoBehaviour
 		if (m_playbackTime >= maxLength)
 		{
 			m_ghostActorState = GhostActorState.Done;
+			if (ghostType == GhostUtils.GhostType.PersonalGhost)
+				Debug.Log("GhostPlayback :: personal ghost done at " + m_playbackTime.ToString("0.00", GhostUtils.Culture) + " s");
 			if (m_ghostActor != null)
 				m_ghostActor.Hide();
 			if (enableObjectOnComplete != null)

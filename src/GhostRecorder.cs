@@ -118,6 +118,7 @@ public class GhostRecorder : MonoBehaviour
 		save.frames = new GhostFrame[m_recordingIndex];
 		System.Array.Copy(m_recordingFrames, save.frames, m_recordingIndex);
 		GhostUtils.SaveGhost(GhostUtils.GhostType.PersonalGhost, save);
+		Debug.Log("GhostRecorder :: personal ghost of " + levelName + " saved, " + m_recordingIndex + " frames");
 		return true;
 	}
 

@@ -786,6 +786,7 @@ public class MechController : MonoBehaviour
 
             m_lastDiscardAbility = pCard.GetData().discardAbility;
             DoDiscardAbility(pCard.GetData().discardAbility);
+            if (RM.ghostRecorder != null) RM.ghostRecorder.SaveTrigger(GhostFrame.GhostFrameTriggerType.DiscardType + (int)pCard.GetData().discardAbility);
             returnF = true;
 
             if (discardOnSuccess) { // Only use last ability is this is set to normal usage
@@ -1721,6 +1722,7 @@ public class MechController : MonoBehaviour
 
         if (RM.ui)
             RM.ui.OnFireCard(card);
+        if (RM.ghostRecorder != null) RM.ghostRecorder.SaveTrigger(GhostFrame.GhostFrameTriggerType.FiredType + (int)(cardData.muzzleFlashType == MuzzleFlashController.FlashType.Fist ? GhostBullet.GhostBulletType.Swipe : cardData.burstCount > 1 ? GhostBullet.GhostBulletType.Scatter : GhostBullet.GhostBulletType.SingleShot), ++_bulletId, cardData.NormalHitUsesHitscan && _defaultHits.Count > 0 ? _defaultHits[0].point : playerCamera.transform.position + playerCamera.transform.forward * HITSCAN_MAX_DIST);
 
 
         return true;
