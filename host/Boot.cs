@@ -73,6 +73,7 @@ public static partial class Boot
             BuildPlayLevel(game, menu);
             BuildPlayer(game);
             if (menu != null) BuildLeaderboards(menu);
+            BuildGhosts();
         });
         EngineLoop.Build(BuildConsole);
         AfterRelationshipsAwake();
