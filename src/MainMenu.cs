@@ -1440,7 +1440,7 @@ public class MainMenu : MonoBehaviour
         }
 
         CutsceneSystem cs = GameSystems.Instance().GetCutsceneSystem();
-        cs.SetCompleteCallback(OnDialogueEnd);
+        cs.SetCompleteCallback((Action)OnDialogueEnd + onCompleteCallback);
 
         LevelDirector ld = GameSystems.Instance().GetLevelDirector();
 

@@ -80,7 +80,8 @@ public class DialogueTests : EngineTest
     }
 
     // From the start: the campaign's level plays, the menu plays the story `main` (MainMenu.PlayDialogue) on its
-    // dialogue screen, the chosen button continues it, and its end returns the menu to the location screen.
+    // dialogue screen, the chosen button continues it, and its end returns the menu to the location screen and
+    // calls back the one who asked for it.
     [Fact]
     public void TheMenuPlaysADialogueInTheCampaignsLevelAndItsEndReturnsToTheLocation()
     {
@@ -92,7 +93,10 @@ public class DialogueTests : EngineTest
         menu._screenCampaign._campaignButtons[0].DoPlayCampaign();
         EngineLoop.Frames(200);
 
-        Assert.True(menu.PlayDialogue(StoryEngine.MAIN_INK_ID, null));
+        // The level's ending dialogue plays through the menu; its end lets the mission complete.
+        DialogueController ending = new GameObject("DialogueController").AddComponent<DialogueController>();
+        ending.StartEndingDialogue(StoryEngine.MAIN_INK_ID);
+        Assert.False(DialogueController.ReadyToEscape);
         MenuDialogueStage stage = menu._screenDialogue._stage;
         Assert.True(EngineLoop.RunUntil(() => stage._choiceButtons.Count == 2, 300));
         Assert.Equal("You have 20 credits.", stage._currentDialogueBox._dialogueText.text);
@@ -100,6 +104,7 @@ public class DialogueTests : EngineTest
         stage._choiceButtons[0].OnPressButton();
         Assert.True(EngineLoop.RunUntil(() => stage._currentDialogueBox._dialogueText.text == "Good. The job is yours.", 60));
         Assert.True(EngineLoop.RunUntil(() => menu.GetCurrentState() == MainMenu.State.Location, 300));
+        Assert.True(DialogueController.ReadyToEscape);
         Assert.False(menu.PlayDialogue("missing", null)); // no such story: nothing plays
     }
 
