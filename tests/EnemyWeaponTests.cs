@@ -110,4 +110,36 @@ public class EnemyWeaponTests : EngineTest
         sprayer.OnParticleCollision(body.gameObject);
         Assert.Equal(2, body.health);
     }
+
+    // A beam taken up tracks the player for its tracking time, holds its aim for its cancel time as
+    // a warning, then fires once along it: the player still in its line takes its damage, one who
+    // stepped out meanwhile doesn't.
+    [Fact]
+    public void ABeamTracksWarnsAndFiresAlongItsHeldAim()
+    {
+        BuildPlayer(new Vector3(5, 0, 10));
+        var beam = new GameObject("Beam").AddComponent<BeamWeapon>();
+        beam.weaponDamage = 10;
+        beam._trackingTime = 1f;
+        beam._cancelTime = 0.5f;
+        beam._weaponLayerMask = 1 << GameLayers.Player;
+        EngineLoop.Frame();
+        beam.ResumeAction();
+        EngineLoop.Frames(30);
+        Assert.Equal(BeamWeapon.Status.TRACKING, beam.status);
+        player.transform.position = new Vector3(0, 0, 10);
+        EngineLoop.Frames(40);
+        Assert.Equal(eBeamAIMode.warning, beam.AImode);
+        Assert.Equal(0f, Vector3.Angle(beam.transform.forward, Vector3.forward), 1);
+        EngineLoop.Frames(40);
+        Assert.Equal(BeamWeapon.Status.INACTIVE, beam.status);
+        Assert.Equal(90f, player.health);
+
+        beam.ResumeAction();
+        EngineLoop.Frames(70);
+        player.transform.position = new Vector3(-5, 0, 10);
+        EngineLoop.Frames(40);
+        Assert.False(beam.IsAttacking);
+        Assert.Equal(90f, player.health);
+    }
 }
