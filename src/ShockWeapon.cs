@@ -60,6 +60,91 @@ public class ShockWeapon : EnemyWeapon
 
 	public Coroutine _shockRoutine;
 
+	// The attack, unless disarmed: the petals glow while the shock charges over the attack length,
+	// then the shock goes off and the petals dim.
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public override void StartAttack()
+	{
+		if (m_disarmed)
+		{
+			return;
+		}
+		base.StartAttack();
+		if (_shockRoutine != null)
+		{
+			StopCoroutine(_shockRoutine);
+		}
+		_shockRoutine = StartCoroutine(ShockRoutine());
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public override void StopAttack()
+	{
+		base.StopAttack();
+		if (_shockRoutine != null)
+		{
+			StopCoroutine(_shockRoutine);
+		}
+		_shockRoutine = null;
+	}
+
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public IEnumerator ShockRoutine()
+	{
+		VolumeBurstChecker.PlaySFXAtPoint(SFX_CHARGE, transform.position, 1f);
+		foreach (ShockerWeaponPetal petal in shockerPetals)
+		{
+			petal.Initialize();
+			petal.GlowCoroutine = StartCoroutine(petal.SetGlow(true));
+		}
+		for (float t = 0f; t < attackLength; t += Time.deltaTime)
+		{
+			yield return null;
+		}
+		Shock();
+		foreach (ShockerWeaponPetal petal in shockerPetals)
+		{
+			petal.GlowCoroutine = StartCoroutine(petal.SetGlow(false));
+		}
+		_shockRoutine = null;
+		StopAttack();
+	}
+
+	// The shock reaches the shock distance around its origin: the player within it (and within the
+	// height difference, unless close enough to ignore it), with nothing of the line-of-sight mask
+	// between, takes the weapon's damage and is thrown away and up; damageables within it are hurt
+	// when the shock hurts damageables.
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	public void Shock()
+	{
+		Vector3 origin = (_shockOrigin != null ? _shockOrigin : transform).position;
+		VolumeBurstChecker.PlaySFXAtPoint(SFX_FIRE, origin, 1f);
+		if (_shockHurtsPlayer && Player.instance != null)
+		{
+			Vector3 toPlayer = Player.instance.transform.position - origin;
+			Vector3 flat = new Vector3(toPlayer.x, 0f, toPlayer.z);
+			bool withinHeight = Mathf.Abs(toPlayer.y) <= shockHeightDifference || flat.magnitude <= shockDistanceToIgnoreHeightDifference;
+			if (flat.magnitude <= shockDistance && withinHeight && !Physics.Linecast(origin, Player.instance.transform.position, out RaycastHit blocker, shockLineOfSightMask))
+			{
+				PlayerInput.instance.player.Damage(new Damage(weaponDamage, shockPlayerForce, origin) { _fromObject = gameObject, _damageSource = BaseDamageable.DamageSource.Damageable });
+				PlayerInput.instance.player.Pushback(flat.normalized * shockPlayerForce + Vector3.up * shockPlayerUpForce, false);
+			}
+		}
+		if (_shockHurtsDamageables)
+		{
+			_colliderHits = Physics.OverlapSphere(origin, shockDistance);
+			var hurt = new HashSet<object>();
+			foreach (Collider hit in _colliderHits)
+			{
+				var damageable = Utility.GetDamageable(hit);
+				if (damageable != null && (object)damageable != Owner && hurt.Add(damageable))
+				{
+					damageable.Damage(new Damage(weaponDamage, 0f, origin) { _fromObject = gameObject, _damageSource = BaseDamageable.DamageSource.Damageable });
+				}
+			}
+		}
+	}
+
 	[Serializable]
 	public class ShockerWeaponPetal
 	{

@@ -142,4 +142,39 @@ public class EnemyWeaponTests : EngineTest
         Assert.False(beam.IsAttacking);
         Assert.Equal(90f, player.health);
     }
+
+    // A shock taken up charges over its attack length, then hurts the player within its reach (and
+    // throws them away and up); a player above its height difference is spared; disarmed, it
+    // doesn't attack at all.
+    [Fact]
+    public void AShockHurtsThePlayerWithinItsReachAfterItsCharge()
+    {
+        BuildPlayer(new Vector3(3, 0, 0));
+        var shocker = new GameObject("Shocker").AddComponent<ShockWeapon>();
+        shocker.weaponDamage = 10;
+        shocker.attackLength = 0.5f;
+        shocker.shockDistance = 4f;
+        shocker.shockHeightDifference = 1f;
+        shocker.shockDistanceToIgnoreHeightDifference = 1.5f;
+        shocker.shockPlayerForce = 6f;
+        shocker.shockPlayerUpForce = 2f;
+        shocker._shockHurtsPlayer = true;
+        EngineLoop.Frame();
+        shocker.ResumeAction();
+        EngineLoop.Frames(20);
+        Assert.Equal(100f, player.health);
+        EngineLoop.Frames(20);
+        Assert.Equal(90f, player.health);
+        Assert.True(player.transform.position.x > 3 && player.transform.position.y > 0);
+        Assert.False(shocker.IsAttacking);
+
+        player.transform.position = new Vector3(3, 3, 0);
+        shocker.ResumeAction();
+        EngineLoop.Frames(40);
+        Assert.Equal(90f, player.health);
+
+        shocker.m_disarmed = true;
+        shocker.ResumeAction();
+        Assert.False(shocker.IsAttacking);
+    }
 }
