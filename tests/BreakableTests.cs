@@ -270,4 +270,39 @@ public class BreakableTests : EngineTest
         Assert.Equal("CARD_HEALTH", crate.GetDroppedCard()._currentCard.cardID);
         Assert.Null(lore.GetDroppedCard());
     }
+
+    // A level's explosive crystal (outside a boss fight), its beam drawn to its line goal, breaks
+    // under its health's worth of hits: bodies within 12 are pushed away and
+    // the fractured crystal set beside it shows up broken.
+    [Fact]
+    public void AnExplosiveCrystalBreaksAndPushes()
+    {
+        BreakableCrystal crystal = null;
+        Rigidbody box = null;
+        BreakableFractureFX shards = null;
+        EngineLoop.Build(() =>
+        {
+            new GameObject("ParticleManager").AddComponent<ParticleManager>();
+            crystal = new GameObject("Crystal").AddComponent<BreakableCrystal>();
+            crystal._collider = crystal.gameObject.AddComponent<BoxCollider>();
+            crystal.beam = crystal.gameObject.AddComponent<LineRenderer>();
+            crystal.maxHealth = Breakable.BREAKABLE_HEALTH;
+            crystal.isExplosive = true;
+            crystal.SetLineGoal(new GameObject("Goal").transform);
+            crystal._crystalLineGoal.position = new Vector3(0, 10, 0);
+            shards = new GameObject("Shards").AddComponent<BreakableFractureFX>();
+            shards.gameObject.SetActive(false);
+            crystal._additionalBreakable = shards;
+            box = new GameObject("Box").AddComponent<Rigidbody>();
+            box.gameObject.AddComponent<BoxCollider>();
+            box.transform.position = new Vector3(6, 0, 0);
+        });
+        EngineLoop.Frame();
+        Assert.Equal(new Vector3(0, 9.5f, 0), crystal.beam.GetPosition(19));
+        crystal.OnHit(crystal.transform.position, Breakable.BREAKABLE_HEALTH);
+        Assert.False(crystal.GetIsAlive());
+        Assert.True(box.velocity.x > 0);
+        Assert.True(shards.gameObject.activeSelf);
+        Assert.Equal(1f, shards.FractureAmount);
+    }
 }
