@@ -110,4 +110,71 @@ public class EnemyWeaponTests : EngineTest
         sprayer.OnParticleCollision(body.gameObject);
         Assert.Equal(2, body.health);
     }
+
+    // A beam taken up tracks the player for its tracking time, holds its aim for its cancel time as
+    // a warning, then fires once along it: the player still in its line takes its damage, one who
+    // stepped out meanwhile doesn't.
+    [Fact]
+    public void ABeamTracksWarnsAndFiresAlongItsHeldAim()
+    {
+        BuildPlayer(new Vector3(5, 0, 10));
+        var beam = new GameObject("Beam").AddComponent<BeamWeapon>();
+        beam.weaponDamage = 10;
+        beam._trackingTime = 1f;
+        beam._cancelTime = 0.5f;
+        beam._weaponLayerMask = 1 << GameLayers.Player;
+        EngineLoop.Frame();
+        beam.ResumeAction();
+        EngineLoop.Frames(30);
+        Assert.Equal(BeamWeapon.Status.TRACKING, beam.status);
+        player.transform.position = new Vector3(0, 0, 10);
+        EngineLoop.Frames(40);
+        Assert.Equal(eBeamAIMode.warning, beam.AImode);
+        Assert.Equal(0f, Vector3.Angle(beam.transform.forward, Vector3.forward), 1);
+        EngineLoop.Frames(40);
+        Assert.Equal(BeamWeapon.Status.INACTIVE, beam.status);
+        Assert.Equal(90f, player.health);
+
+        beam.ResumeAction();
+        EngineLoop.Frames(70);
+        player.transform.position = new Vector3(-5, 0, 10);
+        EngineLoop.Frames(40);
+        Assert.False(beam.IsAttacking);
+        Assert.Equal(90f, player.health);
+    }
+
+    // A shock taken up charges over its attack length, then hurts the player within its reach (and
+    // throws them away and up); a player above its height difference is spared; disarmed, it
+    // doesn't attack at all.
+    [Fact]
+    public void AShockHurtsThePlayerWithinItsReachAfterItsCharge()
+    {
+        BuildPlayer(new Vector3(3, 0, 0));
+        var shocker = new GameObject("Shocker").AddComponent<ShockWeapon>();
+        shocker.weaponDamage = 10;
+        shocker.attackLength = 0.5f;
+        shocker.shockDistance = 4f;
+        shocker.shockHeightDifference = 1f;
+        shocker.shockDistanceToIgnoreHeightDifference = 1.5f;
+        shocker.shockPlayerForce = 6f;
+        shocker.shockPlayerUpForce = 2f;
+        shocker._shockHurtsPlayer = true;
+        EngineLoop.Frame();
+        shocker.ResumeAction();
+        EngineLoop.Frames(20);
+        Assert.Equal(100f, player.health);
+        EngineLoop.Frames(20);
+        Assert.Equal(90f, player.health);
+        Assert.True(player.transform.position.x > 3 && player.transform.position.y > 0);
+        Assert.False(shocker.IsAttacking);
+
+        player.transform.position = new Vector3(3, 3, 0);
+        shocker.ResumeAction();
+        EngineLoop.Frames(40);
+        Assert.Equal(90f, player.health);
+
+        shocker.m_disarmed = true;
+        shocker.ResumeAction();
+        Assert.False(shocker.IsAttacking);
+    }
 }
