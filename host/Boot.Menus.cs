@@ -1,12 +1,21 @@
 // The menu scene's screens that the back button and the campaign's choices lead to, with the parts
 // the scene holds under them: the location screen's two action-button templates (big and small),
-// which its Start hides until it copies them for a location's actions.
+// which its Start hides until it copies them for a location's actions; the level select screen's
+// level-button template (a button with its label, kept off) and the row it copies it into; and the
+// boot scene's LevelSelectManager over the game data's campaigns, where the level screen finds a mission.
 using UnityEngine;
 
 public static partial class Boot
 {
-    static void BuildMenuPaths(MainMenu menu)
+    static void BuildMenuPaths(MainMenu menu, GameData gameData)
     {
         Wire(menu._screenLocation, 1);
+        MenuScreenLevel level = menu._screenLevel;
+        level._menuButtonHolderParent = Child<RectTransform>(level.transform, "Levels");
+        level._levelButtonTemplate = Child<MenuButtonHolder>(level.transform, "LevelButtonTemplate");
+        level._levelButtonTemplate.gameObject.AddComponent<UnityEngine.UI.Button>();
+        level._levelButtonTemplate.buttonTextRef = Child<TMPro.TextMeshProUGUI>(level._levelButtonTemplate.transform, "Text");
+        level._levelButtonTemplate.gameObject.SetActive(false);
+        if (gameData != null) new GameObject("LevelSelectManager").AddComponent<LevelSelectManager>()._campaigns = gameData.campaigns;
     }
 }

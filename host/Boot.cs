@@ -60,7 +60,6 @@ public static partial class Boot
             if (menu != null) BuildCredits(menu);
             if (menu != null) BuildRelationships(menu);
             if (menu != null) BuildInventory(menu);
-            if (menu != null) BuildMenuPaths(menu);
             Game game = created.OfType<Game>().FirstOrDefault();
             if (game != null)
             {
@@ -70,6 +69,7 @@ public static partial class Boot
                 if (gameData != null && menu != null) BuildLevelRush(menu, gameData);
             }
             BuildPlayLevel(game, menu);
+            if (menu != null && game != null) BuildMenuPaths(menu, game._gameData);
         });
         EngineLoop.Build(BuildConsole);
         AfterRelationshipsAwake();

@@ -54,6 +54,26 @@ public class MenuTests : EngineTest
         Assert.False(menu._screenMission.gameObject.activeInHierarchy);
     }
 
+    // Selecting a mission shows the level select screen with a button per level of the mission and a
+    // locked one for the levels to come; back goes to the campaigns.
+    [Fact]
+    public void SelectingAMissionListsItsLevelsAndBackShowsTheCampaigns()
+    {
+        MainMenu menu = MainMenu.Instance();
+        Click(menu._screenTitle, "Continue");
+        menu.SelectMission("M_01");
+        EngineLoop.Frames(30);
+        Assert.Equal(MainMenu.State.Level, menu.GetCurrentState());
+        Assert.True(menu._screenLevel.gameObject.activeInHierarchy);
+        Assert.Equal(new[] { "Level 1", "Level 2", "Level 3", "????????????????????" }, menu._screenLevel._levelButtons.Select(b => b.buttonText));
+        Assert.False(menu._screenLevel._levelButtons[3].ButtonRef.interactable);
+
+        menu.OnPressBackButton();
+        EngineLoop.Frames(30);
+        Assert.Equal(MainMenu.State.Campaign, menu.GetCurrentState());
+        Assert.False(menu._screenLevel.gameObject.activeInHierarchy);
+    }
+
     static void Win()
     {
         EngineLoop.Frames(60);
