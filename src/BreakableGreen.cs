@@ -49,9 +49,15 @@ public class BreakableGreen : Breakable
     {
     }
 
+    // The green teleports in: its parts stay hidden while the teleport particles play for the
+    // leader's actor teleport time, then the teleport ends and they show.
     public IEnumerator SpawnRoutine()
     {
-        yield break;
+        if (hideBeforeTeleport != null) hideBeforeTeleport.SetActive(false);
+        if (teleportParticles != null) teleportParticles.Play();
+        float teleportTime = CharacterTracker.Instance?.Leader is CharacterBase character ? character.CharacterUpdate.actorTeleportTime : 0f;
+        yield return new WaitForSeconds(teleportTime);
+        EndTeleport();
     }
 
     // The teleport that killed this one is over: its particles stop and the hidden parts show.

@@ -305,4 +305,29 @@ public class BreakableTests : EngineTest
         Assert.True(shards.gameObject.activeSelf);
         Assert.Equal(1f, shards.FractureAmount);
     }
+
+    // A green teleports in (its parts hidden for the leader's actor teleport time, 0.5 s), then
+    // breaks under a hit of its health (none left), its death told to the reflections.
+    [Fact]
+    public void AGreenTeleportsInThenBreaks()
+    {
+        BreakableGreen green = null;
+        EngineLoop.Build(() =>
+        {
+            new GameObject("ParticleManager").AddComponent<ParticleManager>();
+            new GameObject("Tracker").AddComponent<CharacterTracker>().Leader = new GameObject("Leader").AddComponent<CharacterBase>();
+            green = new GameObject("Green").AddComponent<BreakableGreen>();
+            green._collider = green.gameObject.AddComponent<BoxCollider>();
+            green.maxHealth = Breakable.BREAKABLE_HEALTH;
+            green.hideBeforeTeleport = new GameObject("Body");
+        });
+        green.Setup();
+        EngineLoop.Frames(20);
+        Assert.False(green.hideBeforeTeleport.activeSelf);
+        EngineLoop.Frames(20);
+        Assert.True(green.hideBeforeTeleport.activeSelf);
+        green.OnHit(green.transform.position, Breakable.BREAKABLE_HEALTH);
+        Assert.Equal(0, green.currentHealth);
+        Assert.Contains(green, ReflectionManager.Instance._dead);
+    }
 }
