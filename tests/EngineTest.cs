@@ -29,6 +29,8 @@ public abstract class EngineTest : IDisposable
         GameDataManager.m_initializedSaveData = false;
         GameDataManager.m_initializedPrefs = false;
         GameDataManager.powerPrefs = null;
+        // A rush left running by the last start would make the next level a rush's.
+        LevelRush.ClearLevelRushStats();
         // The actor assets the registry loaded went with the last engine.
         typeof(GameActorRegistry).GetField("s_actors", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
     }
