@@ -1,6 +1,7 @@
 // The menu scene's screens that the back button and the campaign's choices lead to, with the parts
 // the scene holds under them: the location screen's two action-button templates (big and small),
-// which its Start hides until it copies them for a location's actions; the level select screen's
+// which its Start hides until it copies them for a location's actions; the mission screen's
+// mission-button template (its index and name labels); the level select screen's
 // level-button template (a button with its label, kept off) and the row it copies it into; and the
 // boot scene's LevelSelectManager over the game data's campaigns, where the level screen finds a mission.
 using UnityEngine;
@@ -10,12 +11,22 @@ public static partial class Boot
     static void BuildMenuPaths(MainMenu menu, GameData gameData)
     {
         Wire(menu._screenLocation, 1);
+        MenuScreenMission mission = menu._screenMission;
+        mission._missionMenuButtonTemplate = Child<MenuButtonHolder>(Child<RectTransform>(mission.transform, "Missions"), "MissionButtonTemplate");
+        MenuButtonMission missionButton = mission._missionMenuButtonTemplate.gameObject.AddComponent<MenuButtonMission>();
+        missionButton._textMissionIndex = Child<TMPro.TextMeshProUGUI>(missionButton.transform, "Index");
+        missionButton._textMissionName = Child<TMPro.TextMeshProUGUI>(missionButton.transform, "Name");
+        mission._missionMenuButtonTemplate.gameObject.SetActive(false);
         MenuScreenLevel level = menu._screenLevel;
         level._menuButtonHolderParent = Child<RectTransform>(level.transform, "Levels");
         level._levelButtonTemplate = Child<MenuButtonHolder>(level.transform, "LevelButtonTemplate");
         level._levelButtonTemplate.gameObject.AddComponent<UnityEngine.UI.Button>();
         level._levelButtonTemplate.buttonTextRef = Child<TMPro.TextMeshProUGUI>(level._levelButtonTemplate.transform, "Text");
         level._levelButtonTemplate.gameObject.SetActive(false);
+        // The button holders animate through the button controller, whose states carry a StateTracker.
+        var buttonController = new RuntimeAnimatorController { behaviours = new StateMachineBehaviour[] { ScriptableObject.CreateInstance<StateTracker>() } };
+        foreach (MenuButtonHolder template in new[] { mission._missionMenuButtonTemplate, level._levelButtonTemplate })
+            template.animatorRef.runtimeAnimatorController = buttonController;
         if (gameData != null) new GameObject("LevelSelectManager").AddComponent<LevelSelectManager>()._campaigns = gameData.campaigns;
     }
 }

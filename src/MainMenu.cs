@@ -880,6 +880,8 @@ public class MainMenu : MonoBehaviour
         }
         else
         {
+            _screenMission.ResetButtons();
+            _screenMission.Setup(GameData.instance.campaigns.Find(c => c.campaignID == campaignID));
             _screenMission.DefaultSetupSelectMission("");
             _screenCampaign.DefaultSetupSelectCampaign(campaignID);
             SetState(State.Mission, false);

@@ -355,6 +355,7 @@ public class MenuButtonHolder : MonoBehaviour
     {
         missionRef = GetComponent<MenuButtonMission>();
         missionRef._missionData = d;
+        missionRef._levelData = System.Linq.Enumerable.FirstOrDefault(d.levels);
         displayIndex++;
         missionRef._textMissionIndex.text = ("0" + displayIndex).Substring(("0" + displayIndex).Length - 2);
         missionRef._textMissionName.text = missionRef._missionData.missionDisplayName;

@@ -54,6 +54,26 @@ public class MenuTests : EngineTest
         Assert.False(menu._screenMission.gameObject.activeInHierarchy);
     }
 
+    // Selecting a campaign shows the mission screen with a button per mission of the campaign (numbered,
+    // named); back goes to the campaigns.
+    [Fact]
+    public void SelectingACampaignListsItsMissionsAndBackShowsTheCampaigns()
+    {
+        MainMenu menu = MainMenu.Instance();
+        Click(menu._screenTitle, "Continue");
+        menu.SelectCampaign("C_MAINQUEST");
+        EngineLoop.Frames(30);
+        Assert.Equal(MainMenu.State.Mission, menu.GetCurrentState());
+        MenuButtonMission button = menu._screenMission._missionButtons.Single().missionRef;
+        Assert.True(button.gameObject.activeInHierarchy);
+        Assert.Equal(("01", "First Job", "LVL_level_1"), (button._textMissionIndex.text, button._textMissionName.text, button._levelData.levelID));
+
+        menu.OnPressBackButton();
+        EngineLoop.Frames(30);
+        Assert.Equal(MainMenu.State.Campaign, menu.GetCurrentState());
+        Assert.False(menu._screenMission.gameObject.activeInHierarchy);
+    }
+
     // Selecting a mission shows the level select screen with a button per level of the mission and a
     // locked one for the levels to come; back goes to the campaigns.
     [Fact]
