@@ -31,6 +31,8 @@ public abstract class EngineTest : IDisposable
         GameDataManager.powerPrefs = null;
         // A rush left running by the last start would make the next level a rush's.
         LevelRush.ClearLevelRushStats();
+        // The level cheats (unlocklevels) are a session's: left on, they keep achievements' stats from counting.
+        GS.unlockLevels = false;
         // The actor assets the registry loaded went with the last engine.
         typeof(GameActorRegistry).GetField("s_actors", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
     }
