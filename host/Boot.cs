@@ -73,6 +73,7 @@ public static partial class Boot
             BuildPlayer(game);
             if (menu != null) BuildLeaderboards(menu);
             BuildGhosts();
+            BuildEnemies();
             if (menu != null && game != null) BuildMenuPaths(menu, game._gameData);
         });
         EngineLoop.Build(BuildConsole);
