@@ -162,6 +162,7 @@ public partial class Game
     {
         if (_currentLevel == null) return;
         if (_currentLevel.music != _lastMusicID) { _lastMusicID = _currentLevel.music; _lastMusicTime = 0f; }
+        if (Audio.Instance != null && !string.IsNullOrEmpty(_currentLevel.music)) Audio.Instance.PlayMusic(_currentLevel.music, Audio.AudioMusicPlaybackMode.PlayFromStartIfNotAlreadyPlaying);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

@@ -403,6 +403,7 @@ public partial class Game : Singleton<Game>
         // Set the current level
         LevelData previousLevel = _currentLevel;
         _currentLevel = newLevel;
+        if (Audio.Instance != null) Audio.Instance.OnLoadMission(newLevel is MissionData mission ? mission.missionID : newLevel.missionData?.missionID);
         Debug.Log("Game :: LevelSetupRoutine - ENTER");
         Hub.gameObject.SetActive(false);
         bool liftedScreen = false;

@@ -102,8 +102,10 @@ public class GameplayAudioTests : EngineTest
         Assert.False(hum);
     }
 
+    // A level played from the start plays its music (LevelData.music); the next level naming the same
+    // track keeps it playing.
     [Fact]
-    public void TheStartLoadsTheAudioSceneAndInitializesAudio()
+    public void TheStartLoadsTheAudioSceneAndALevelPlaysItsMusic()
     {
         Boot.Start();
         EngineLoop.RunUntil(() => Game.Instance.Initialized, 300);
@@ -111,8 +113,20 @@ public class GameplayAudioTests : EngineTest
         Assert.True(audio._initialized);
         Assert.Equal(Game.AUDIO_SCENE_NAME, audio.gameObject.scene.name);
         Assert.Same(ClockStone.AudioController.DoesInstanceExist(), audio.MasterAudioController);
-        audio.PlayMusic("music_title", Audio.AudioMusicPlaybackMode.PlayFromStart);
-        Assert.Equal("music_title", ClockStone.AudioController.GetCurrentMusic().audioID);
+        Assert.Null(ClockStone.AudioController.GetCurrentMusic());
+
+        Game.Instance.PlayLevel("LVL_level_1", true);
+        Assert.True(EngineLoop.RunUntil(() => ClockStone.AudioController.GetCurrentMusic() != null, 600));
+        ClockStone.AudioObject music = ClockStone.AudioController.GetCurrentMusic();
+        Assert.Equal("music_level", music.audioID);
+        Assert.True(music.IsPlaying());
+        EngineLoop.Frames(30);
+
+        Game.Instance.PlayLevel("LVL_level_2", true);
+        Assert.True(EngineLoop.RunUntil(() => Game.Instance._currentLevel.levelID == "LVL_level_2" && Game.Instance._levelSetup, 600));
+        EngineLoop.Frames(30);
+        Assert.Same(music, ClockStone.AudioController.GetCurrentMusic());
+        Assert.True(music.IsPlaying());
     }
 
     // A one-shot placed in the level plays when enabled, after its delay; an animation's footstep event
