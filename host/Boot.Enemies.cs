@@ -34,18 +34,29 @@ public static partial class Boot
         GameObject start = roots.FirstOrDefault(r => r.name == "PlayerStart");
         Vector3 ahead = (start != null ? start.transform.position : Vector3.zero) + new Vector3(0f, 0f, 20f);
         var prefab = Resources.Load<GameObject>(JockPrefabPath);
+        // The parts sit under the level's root, so they go with the level's scene when it unloads.
+        Transform level = (roots.FirstOrDefault(r => r.GetComponent<Scene>() != null) ?? roots[0]).transform;
         EngineLoop.Build(() =>
         {
             var ui = new GameObject("UIManager").AddComponent<UIManager>();
+            ui.transform.SetParent(level, true);
             new GameObject("WorldProgressBar").AddComponent<ProgressBar>().transform.SetParent(ui.transform, false);
-            if (Object.FindObjectOfType<EnemyManager>() == null) new GameObject("EnemyManager").AddComponent<EnemyManager>().jock = prefab;
+            if (Object.FindObjectOfType<EnemyManager>() == null)
+            {
+                var manager = new GameObject("EnemyManager").AddComponent<EnemyManager>();
+                manager.jock = prefab;
+                manager.transform.SetParent(level, true);
+            }
             var gate = new GameObject("Gate").AddComponent<Gate>();
+            gate.transform.SetParent(level, true);
             gate.transform.position = ahead + new Vector3(0f, 0f, 10f);
             gate.gateTextMesh = Child<TextMesh>(gate.transform, "GateText");
             var stage = new GameObject("Stage").AddComponent<StageManager>();
+            stage.transform.SetParent(level, true);
             stage.GateNexus.gates.Add(gate);
             stage.exitGates.Add(new StageManager.GateWithZoneExitIndex { gate = gate });
             var encounter = new GameObject("Encounter").AddComponent<EnemyEncounter>();
+            encounter.transform.SetParent(level, true);
             stage.encounter = encounter;
             var wave = new GameObject("Wave 1").AddComponent<EnemyWave>();
             wave.transform.SetParent(encounter.transform);
