@@ -46,6 +46,8 @@ public static partial class Boot
         finale.topPerformerAndBig = levels.Skip(1).Take(2).ToArray();
         if (Object.FindObjectOfType<GameProgress>() == null) new GameObject("GameProgress").AddComponent<GameProgress>();
         if (Object.FindObjectOfType<MenuManager>() == null) new GameObject("MenuManager").AddComponent<MenuManager>();
+        // The sound manager the failed rush's screen moves the mix with.
+        if (Object.FindObjectOfType<SoundManager>() == null) new GameObject("SoundManager").AddComponent<SoundManager>();
         // The rush tutorial's text.
         Localized(Child<TMPro.TextMeshProUGUI>(menu._screenLevelRushTutorial.transform, "Text"), "Interface/RUSH_TUTORIAL").text =
             "Level Rush: play a rush's levels in a row on one timer.";

@@ -70,11 +70,11 @@ public partial class LevelRush
         StartRush();
     }
 
-    // Keeps the finished rush's score as the best one of its kind when it beats it.
+    // Keeps the finished rush's score as the best one of its kind when it beats it (a failed rush, no health left, keeps none).
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void UpdateLevelRushRank()
     {
-        if (m_completedLevelRushStats == null)
+        if (m_completedLevelRushStats == null || m_completedLevelRushStats.healthLeft <= 0)
         {
             return;
         }
@@ -88,18 +88,24 @@ public partial class LevelRush
 
     // A level of the running rush was won: past its last level the rush completes (keeping its time)
     // and the menu shows the rush complete screen,
-    // otherwise its next level plays; a rush that advancing ended (no health left) stops here.
+    // otherwise its next level plays; a rush that advancing ended (no health left) failed: the complete screen shows it failed.
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void OnLevelWon()
     {
         AdvanceCurrentLevelRushMission();
         if (!IsLevelRush())
         {
+            if (m_completedLevelRushStats != null)
+            {
+                MainMenu.Instance()._screenLevelRushComplete.Failed();
+                MainMenu.Instance().SetState(MainMenu.State.LevelRushCompleteFailed);
+            }
             return;
         }
         if (HasBeatenFinalLevelRushLevel())
         {
             OnLevelRushComplete();
+            MainMenu.Instance()._screenLevelRushComplete.failed = false;
             MainMenu.Instance().SetState(MainMenu.State.LevelRushComplete);
         }
         else

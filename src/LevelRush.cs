@@ -177,13 +177,13 @@ public partial class LevelRush
             return;
         }
         // unlock next level rush
-        if(m_completedLevelRushStats.heavenRush)
+        if(m_completedLevelRushStats.heavenRush && m_completedLevelRushStats.healthLeft > 0)
         {
             data.unlockedHellRush = true;
             DebugService.Log(DebugLogChannel.LevelRush, "LevelRush.OnLevelRushComplete() - unlocking hell rush: " + currentType);
         }
 
-        if (IsCurrentLevelRushScoreBetter(data))
+        if (m_completedLevelRushStats.healthLeft > 0 && IsCurrentLevelRushScoreBetter(data))
         {
             DebugService.Log(DebugLogChannel.LevelRush, "LevelRush.OnLevelRushComplete() - new best time: " + TimeSpan.FromMilliseconds(m_completedLevelRushStats.currentTimerMicroseconds / 1000.0d).ToString());
             FilePositionData positionData = new FilePositionData();

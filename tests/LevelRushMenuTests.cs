@@ -64,10 +64,39 @@ public class LevelRushMenuTests : EngineTest
         Assert.Equal("00:00:02", complete.bestTimeText.text);
     }
 
-    // Wins the red rush's two levels with Game's win key, each after the given frames.
-    static void WinBothLevels(int frames)
+    // A rush whose health reaches zero (one hit in the hell rush) fails when its level is won: the complete
+    // screen shows it failed (no time, no CLEARED), nothing is kept as its best or uploaded; the next run clears again.
+    [Fact]
+    public void ARushWithNoHealthLeftShowsTheFailedScreenAndKeepsNoBest()
     {
-        for (int level = 0; level < 2; level++)
+        MenuScreenLevelRush screen = OpenRushScreen();
+        LevelRush.UnlockLevelRush(LevelRush.LevelRushType.VioletRush); // one level: its own board, LR_45Up
+        screen.OnSelectRush(LevelRush.LevelRushType.VioletRush);
+        screen.StartLevelRush();
+        EngineLoop.Frames(2);
+        LevelRush.SetHellRushHealth(0);
+        WinBothLevels(60, 1);
+        Assert.Equal(MainMenu.State.LevelRushCompleteFailed, MainMenu.Instance().GetCurrentState());
+        MenuScreenLevelRushComplete complete = MainMenu.Instance()._screenLevelRushComplete;
+        Assert.True(complete.gameObject.activeInHierarchy);
+        Assert.Equal("", complete.timeText.text);
+        Assert.Equal("", complete.bestTimeText.text);
+        Assert.False(complete.clearedText.activeSelf);
+        Assert.False(GameData.instance.violetRush.levelRushComplete);
+        Assert.False(LevelRush.IsLevelRush());
+        Assert.Equal(0, BoardScore("LR_45Up")); // no entry on the board
+
+        complete.OnRestartButtonPressed();
+        WinBothLevels(120, 1);
+        Assert.Equal(MainMenu.State.LevelRushComplete, MainMenu.Instance().GetCurrentState());
+        Assert.True(complete.clearedText.activeSelf);
+        Assert.Equal("00:00:01", complete.timeText.text);
+    }
+
+    // Wins the rush's levels (two unless told) with Game's win key, each after the given frames.
+    static void WinBothLevels(int frames, int levels = 2)
+    {
+        for (int level = 0; level < levels; level++)
         {
             EngineLoop.Frames(frames);
             UnityEngine.InputSystem.InputDriver.Press("F2");
