@@ -70,8 +70,8 @@ public class LevelRushMenuTests : EngineTest
     public void ARushWithNoHealthLeftShowsTheFailedScreenAndKeepsNoBest()
     {
         MenuScreenLevelRush screen = OpenRushScreen();
-        LevelRush.UnlockLevelRush(LevelRush.LevelRushType.VioletRush); // one level: its own board, LR_45Up
-        screen.OnSelectRush(LevelRush.LevelRushType.VioletRush);
+        LevelRush.UnlockLevelRush(LevelRush.LevelRushType.YellowRush); // one level: its own board, LR_60Up
+        screen.OnSelectRush(LevelRush.LevelRushType.YellowRush);
         screen.StartLevelRush();
         EngineLoop.Frames(2);
         LevelRush.SetHellRushHealth(0);
@@ -82,9 +82,9 @@ public class LevelRushMenuTests : EngineTest
         Assert.Equal("", complete.timeText.text);
         Assert.Equal("", complete.bestTimeText.text);
         Assert.False(complete.clearedText.activeSelf);
-        Assert.False(GameData.instance.violetRush.levelRushComplete);
+        Assert.False(GameData.instance.yellowRush.levelRushComplete);
         Assert.False(LevelRush.IsLevelRush());
-        Assert.Equal(0, BoardScore("LR_45Up")); // no entry on the board
+        Assert.Equal(0, BoardScore("LR_60Up")); // no entry on the board
 
         complete.OnRestartButtonPressed();
         WinBothLevels(120, 1);

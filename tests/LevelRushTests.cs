@@ -99,12 +99,17 @@ public class LevelRushTests : EngineTest
         Assert.Equal(best, GameData.instance.whiteRush.levelRushCompleytedTime);
     }
 
-    // Heaven mode has ten hits and one miracle less, and completing it unlocks the hell rush; hell mode has one hit.
-    // The heaven red rush has levels of its own.
+    // Heaven mode has ten hits and one miracle less, and completing it unlocks the hell rush (failing it, no
+    // health left, unlocks nothing and keeps no best); hell mode has one hit. The heaven red rush has levels of its own.
     [Fact]
     public void HeavenAndHellRushesDifferInHealthMiraclesAndUnlock()
     {
         int miracles = MonkiCampaign.instance.numMiraclesPerMission;
+        StartRush(heaven: true, shuffle: false);
+        LevelRush.SetHellRushHealth(0);
+        GoalConditionVictory.SimulateWinning();
+        LevelRush.instance.UpdateLevelRushRank();
+        Assert.False(GameData.instance.whiteRush.unlockedHellRush || GameData.instance.whiteRush.levelRushComplete);
         StartRush(heaven: true, shuffle: false);
         Assert.False(LevelRush.IsHellRush());
         Assert.True(HeavenRushManager.Instance.CurrentHeavenRushExists());
