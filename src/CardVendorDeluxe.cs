@@ -46,7 +46,7 @@ public class CardVendorDeluxe : BaseDamageable
     /// </summary>
     public override bool OnHit(Vector3 hitPosition, int damage, DamageSource damageSource = DamageSource.Unknown)
     {
-        MechController mech = FindObjectOfType<MechController>();
+        MechController mech = RM.mechController;
         if (mech != null && Vector3.Distance(mech.transform.position, transform.position) <= m_activationRange)
             Vend();
         return false;

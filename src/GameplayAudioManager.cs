@@ -71,10 +71,15 @@ public static class GameplayAudioManager
 		}
 	}
 
+	// The scene's active listener, looked up again once it is gone or switched off.
+	static AudioListener s_listener;
+
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public static void UpdateDistance()
 	{
-		AudioListener listener = Object.FindObjectOfType<AudioListener>();
+		if (!s_listener || !s_listener.isActiveAndEnabled)
+			s_listener = Object.FindObjectOfType<AudioListener>();
+		AudioListener listener = s_listener;
 		foreach (IGameplayAudioInstance instance in s_audioInstancesList)
 		{
 			AudioObject audioObject = instance.AudioObject;

@@ -317,7 +317,7 @@ public class PlayerCardData : ScriptableObject
     /// </summary>
     public static void GrantCard(PlayerCardData data)
     {
-        MechController mech = FindObjectOfType<MechController>();
+        MechController mech = RM.mechController;
         if (mech != null && data != null)
             mech.OnPickupCard(data);
     }
@@ -327,14 +327,14 @@ public class PlayerCardData : ScriptableObject
     /// </summary>
     public void WhenEquipped()
     {
-        MechController mech = FindObjectOfType<MechController>();
+        MechController mech = RM.mechController;
         if (mech != null)
             mech.currentPassiveAbility = passiveAbility;
     }
 
     public void WhenUnequipped()
     {
-        MechController mech = FindObjectOfType<MechController>();
+        MechController mech = RM.mechController;
         if (mech != null && mech.currentPassiveAbility == passiveAbility)
             mech.currentPassiveAbility = PlayerCardData.PassiveAbility.None;
     }
