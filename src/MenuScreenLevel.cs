@@ -22,6 +22,7 @@ public class MenuScreenLevel : MenuScreen
             levelButton.gameObject.SetActive(true);
             levelButton.buttonText = levels[i].levelDisplayName;
             levelButton._description = "";
+            levelButton.SetLevelData(levels[i], i);
             SetupButton(levelButton, () =>
             {
                 MenuManager.instance.ChangeScreen(MenuManager.Screens.Modifiers, true, true);

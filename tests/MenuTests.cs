@@ -94,6 +94,24 @@ public class MenuTests : EngineTest
         Assert.False(menu._screenLevel.gameObject.activeInHierarchy);
     }
 
+    // A level button shows its level's name and number; its click (MenuButtonLevel.DoPlayLevel) plays that level.
+    [Fact]
+    public void ALevelButtonOnTheLevelSelectPlaysItsLevel()
+    {
+        MainMenu menu = MainMenu.Instance();
+        Click(menu._screenTitle, "Continue");
+        menu.SelectMission("M_01");
+        EngineLoop.Frames(30);
+        MenuButtonLevel button = menu._screenLevel._levelButtons[1].levelRef;
+        Assert.Equal(("Level 2", "02"), (button._textLevelName.text, button._textLevelIndex.text));
+        button.DoPlayLevel();
+        Assert.True(EngineLoop.RunUntil(() => Game.Instance.winAction != null, 600));
+        Assert.True(UnityEngine.SceneManagement.SceneManager.GetSceneByName("Level2").isLoaded);
+        Win();
+        Assert.Equal(MainMenu.State.Results, menu.GetCurrentState());
+        Assert.True(GameData.TryGetLevelData("LVL_level_2").HasBeenCompleted());
+    }
+
     static void Win()
     {
         EngineLoop.Frames(60);
