@@ -32,6 +32,10 @@ public static partial class Boot
         foreach (MenuButtonHolder template in new[] { mission._missionMenuButtonTemplate, level._levelButtonTemplate })
             template.animatorRef.runtimeAnimatorController = buttonController;
         if (gameData != null) new GameObject("LevelSelectManager").AddComponent<LevelSelectManager>()._campaigns = gameData.campaigns;
+        // The hub's map location (the map screen lists the hub's locations): its button enters the hub's map.
+        MapLocation hubMap = new GameObject("MapLocation_HUB_MAP").AddComponent<MapLocation>();
+        hubMap._locationData = Resources.Load<LocationData>("Locations/HUB_MAP");
+        menu._screenMap._mapLocations = new[] { hubMap };
         // The boot scene's GameController references the game data (the level buttons read their levels' records there).
         GameController controller = s_Singletons.OfType<GameController>().FirstOrDefault();
         if (controller != null && controller.gameData == null) controller.gameData = gameData;

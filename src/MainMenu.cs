@@ -193,6 +193,7 @@ public class MainMenu : MonoBehaviour
         _screenLevelRushTutorial.Disable();
         _screenCustomization.Disable();
         _screenLocation.Disable();
+        _screenMap.Disable();
         _screenInventory.Disable();
         _screenDialogue.Disable();
         _screenLoading.Disable();

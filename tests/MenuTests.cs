@@ -94,6 +94,24 @@ public class MenuTests : EngineTest
         Assert.False(menu._screenLevel.gameObject.activeInHierarchy);
     }
 
+    // The hub's map location (HUB_MAP) enters the map screen; back returns to the screen it was entered from.
+    [Fact]
+    public void TheHubsMapLocationShowsTheMapAndBackReturns()
+    {
+        MainMenu menu = MainMenu.Instance();
+        Object.FindObjectOfType<MapLocation>().OnPressedButton();
+        EngineLoop.Frames(30);
+        Assert.Equal(MainMenu.State.Map, menu.GetCurrentState());
+        Assert.Equal("HUB_MAP", menu.GetCurrentLocation().locationID);
+        Assert.True(menu._screenMap.gameObject.activeInHierarchy);
+        Assert.False(menu._screenTitle.gameObject.activeInHierarchy);
+
+        menu.OnPressBackButton();
+        EngineLoop.Frames(30);
+        Assert.Equal(MainMenu.State.Title, menu.GetCurrentState());
+        Assert.False(menu._screenMap.gameObject.activeInHierarchy);
+    }
+
     // A level button shows its level's name and number; its click (MenuButtonLevel.DoPlayLevel) plays that level.
     [Fact]
     public void ALevelButtonOnTheLevelSelectPlaysItsLevel()
