@@ -17,6 +17,10 @@ public static partial class Boot
         new GameObject("GameManager").AddComponent<GameManager>();
         new GameObject("MenuManager").AddComponent<MenuManager>();
         menu._screenInventory = InventoryScreen(menu.transform, "screenInventory", MenuScreenInventory.Mode.Inventory);
+        // The store screen (the location's buy button shows it): the inventory screen in Store mode, with MenuScreenStore,
+        // which reports the purchase history as it starts.
+        menu._screenStore = InventoryScreen(menu.transform, "screenStore", MenuScreenInventory.Mode.Store);
+        menu._screenStore.gameObject.AddComponent<MenuScreenStore>();
     }
 
     public static MenuScreenInventory InventoryScreen(Transform parent, string name, MenuScreenInventory.Mode mode)

@@ -48,6 +48,7 @@ public class MainMenu : MonoBehaviour
     public MenuScreen _screenCustomization;
     public MenuScreenLocation _screenLocation;
     public MenuScreen _screenInventory;
+    public MenuScreen _screenStore;
     public MenuScreenDialogue _screenDialogue;
 
     public MenuScreenMap _screenMap;
@@ -194,6 +195,7 @@ public class MainMenu : MonoBehaviour
         _screenCustomization.Disable();
         _screenLocation.Disable();
         _screenInventory.Disable();
+        _screenStore.Disable();
         _screenDialogue.Disable();
         _screenLoading.Disable();
         _bgFadeInGame.SetActive(false);
@@ -534,6 +536,12 @@ public class MainMenu : MonoBehaviour
             case State.Inventory:
                 {
                     currScreenOption = _screenInventory;
+                    gameState = GameState.InMenu;
+                    break;
+                }
+            case State.Store:
+                {
+                    currScreenOption = _screenStore;
                     gameState = GameState.InMenu;
                     break;
                 }

@@ -2,7 +2,7 @@
  * Moves between the front end's screens (home, level select, modifiers, select): ChangeScreen
  * hides the current screen and shows the wanted one, remembering the way back when asked;
  * EscapeHierarchy goes back one screen; the inventory screens are set up once the save is loaded and
- * ReloadInventory rebuilds the inventory screen's items.
+ * ReloadInventory rebuilds the inventory screens' items (the inventory's and the store's).
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -62,8 +62,7 @@ public class MenuManager : MonoBehaviour
 
     public void ReloadInventory()
     {
-        MenuScreenInventory inventory = FindObjectOfType<MenuScreenInventory>(true);
-        if (inventory != null)
+        foreach (MenuScreenInventory inventory in FindObjectsOfType<MenuScreenInventory>(true))
         {
             inventory.ResetButtons();
             inventory.Setup();

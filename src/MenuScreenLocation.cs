@@ -257,6 +257,7 @@ public class MenuScreenLocation : MenuScreen
 		{
 			return;
 		}
+		MainMenu.Instance().SetState(MainMenu.State.Store);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]

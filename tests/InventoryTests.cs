@@ -1,6 +1,6 @@
 // Job "inventory and store": the inventory screen (MainMenu.OnPressButtonInventory) lists the player's unlocked cards
 // and items from the default save; buying an item spends the save's money and makes it the player's, equipping sets
-// it; in the store mode what costs more than the player has shows its money in red and can't be bought.
+// it; the location's buy button opens the store, where what costs more than the player has shows its money in red and can't be bought.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -45,16 +45,34 @@ public class InventoryTests : EngineTest
         Assert.Equal("Unequip", screen._equipText.text);
     }
 
-    // The store lists what isn't bought yet; an item dearer than the money shows red and isn't bought; a demo hides
-    // the buy button; a store level is owned only when the store says so (it doesn't).
+    // The location's buy button opens the store (the start's store screen: the inventory screen in Store mode); it
+    // lists what isn't bought yet and buys what the money affords; the inventory lists the bought item.
+    [Fact]
+    public void TheLocationsBuyButtonOpensTheStoreWhichBuysAnItem()
+    {
+        menu._screenLocation.OnPressBuyWeapons();
+        EngineLoop.Frames(5);
+        var store = (MenuScreenInventory)menu._screenStore;
+        Assert.Equal(MainMenu.State.Store, menu.GetCurrentState());
+        Assert.True(store.gameObject.activeSelf);
+        Assert.Equal("Store", store._titleText.text);
+        Assert.Equal(new[] { "Medkit", "???", "???" }, store._itemButtons.Select(b => b._title));
+        Select(store, "Medkit");
+        Assert.Equal(Color.white, store._moneyText.color);
+        store.OnPressBuyButton();
+        EngineLoop.Frames(1);
+        Assert.Equal(10, GameDataManager.saveData._money);
+        Assert.Equal(new[] { "???", "???" }, store._itemButtons.Select(b => b._title));
+        Assert.Equal("Medkit", ((MenuScreenInventory)menu._screenInventory)._itemButtons.Last(b => b._title != "???")._title);
+    }
+
+    // The store: an item dearer than the money shows red and isn't bought; a demo hides the buy button; a store
+    // level is owned only when the store says so (it doesn't).
     [Fact]
     public void TheStoreShowsWhatCantBeAffordedAndKeepsItsPurchaseChecks()
     {
-        MenuScreenInventory store = null;
-        EngineLoop.Build(() => store = Boot.InventoryScreen(menu.transform, "Store", MenuScreenInventory.Mode.Store));
-        store.Setup();
-        store.gameObject.SetActive(true);
-        Assert.Equal(new[] { "Medkit", "???", "???" }, store._itemButtons.Select(b => b._title));
+        menu._screenLocation.OnPressBuyWeapons();
+        var store = (MenuScreenInventory)menu._screenStore;
         GameDataManager.saveData._money = 5;
         Select(store, "Medkit");
         Assert.Equal(Color.red, store._moneyText.color);
