@@ -45,7 +45,7 @@ public static partial class Boot
         TheBigFinale finale = Object.FindObjectOfType<TheBigFinale>() ?? new GameObject("TheBigFinale").AddComponent<TheBigFinale>();
         finale.topPerformerAndBig = levels.Skip(1).Take(2).ToArray();
         if (Object.FindObjectOfType<GameProgress>() == null) new GameObject("GameProgress").AddComponent<GameProgress>();
-        if (Object.FindObjectOfType<MenuManager>() == null) new GameObject("MenuManager").AddComponent<MenuManager>();
+        if (Object.FindObjectOfType<MenuManager>(true) == null) new GameObject("MenuManager").AddComponent<MenuManager>();
         // The sound manager the failed rush's screen moves the mix with.
         if (Object.FindObjectOfType<SoundManager>() == null) new GameObject("SoundManager").AddComponent<SoundManager>();
         // The rush tutorial's text.

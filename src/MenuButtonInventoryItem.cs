@@ -171,10 +171,10 @@ public class MenuButtonInventoryItem : MenuButtonLockable
         switch (_buttonInventoryType)
         {
             case Type.Sidearm:
-                GameController.Instance.MenuController().MenuInventoryPickCard(transform.parent.GetSiblingIndex());
+                GameController.Instance.MenuController().MenuInventoryPickCard(transform.GetSiblingIndex());
                 break;
             case Type.Sidequest:
-                GameController.Instance.MenuController().MenuInventoryPickSidequest(transform.parent.GetSiblingIndex());
+                GameController.Instance.MenuController().MenuInventoryPickSidequest(transform.GetSiblingIndex());
                 break;
         }
     }

@@ -1,7 +1,7 @@
 /*
  * Menu-side controller reached by the game controller and the screens: it turns every menu
  * screen's input on or off at once, says when the menus have loaded, and forwards an inventory
- * pick (by slot index) to the inventory screen.
+ * pick (by slot index) to the inventory screen, showing a picked card on the menu's inspector panel.
  */
 using UnityEngine;
 
@@ -51,13 +51,20 @@ public class MenuController : MonoBehaviour
         PickInventorySlot(slotIndex);
     }
 
+    // The button in that slot of the shown inventory screen's list is clicked; a card's is shown on the menu's
+    // inspector panel.
     void PickInventorySlot(int slotIndex)
     {
         MenuScreenInventory inventory = FindObjectOfType<MenuScreenInventory>();
-        if (inventory == null)
+        if (inventory == null || slotIndex < 0 || slotIndex >= inventory._menuButtonHolderParent.childCount)
             return;
-        MenuButtonInventoryItem[] items = inventory.GetComponentsInChildren<MenuButtonInventoryItem>();
-        if (slotIndex >= 0 && slotIndex < items.Length)
-            inventory.OnClickButton(items[slotIndex]);
+        MenuButtonInventoryItem item = inventory._menuButtonHolderParent.GetChild(slotIndex).GetComponent<MenuButtonInventoryItem>();
+        inventory.OnClickButton(item);
+        MenuPanelInventoryItem inspector = MainMenu.Instance()._screenInspector;
+        if (item.GetCardData() != null && inspector != null)
+        {
+            inspector.SetVisible(true, false);
+            inspector.SetCard(item.GetCardData());
+        }
     }
 }

@@ -89,6 +89,7 @@ public class MenuScreenInventory : MenuScreen
                     button.isSidequest = false;
 
                     button.SetIconImage(playerCard.cardSprite);
+                    button.SetCard(playerCard, _currentMode);
 
                     // Add to list
                     _itemButtons.Add(button);

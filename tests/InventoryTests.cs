@@ -45,6 +45,28 @@ public class InventoryTests : EngineTest
         Assert.Equal("Unequip", screen._equipText.text);
     }
 
+    // Opened from the pause screen (as in a level), a card's button carries the card's name; pressing a button picks
+    // the one in its slot, and a card's shows on the menu's inspector panel (name, text, stats).
+    [Fact]
+    public void PressingACardsButtonShowsTheCardOnTheInspector()
+    {
+        menu._isGamePaused = true;
+        menu.OnPressButtonInventory();
+        EngineLoop.Frames(5);
+        var screen = (MenuScreenInventory)menu._screenInventory;
+        Assert.Equal(MainMenu.State.Inventory, menu.GetCurrentState());
+        MenuButtonInventoryItem pistol = screen._itemButtons.First(b => b._title == "Pistol");
+        Assert.Equal("Pistol", pistol._cardNameText.text);
+        pistol.OnPressButton();
+        Assert.Same(pistol, screen._currentButton);
+        Assert.True(menu._screenInspector.gameObject.activeSelf);
+        Assert.Equal(new[] { "Pistol", "A plain sidearm.", "10" }, new[] { menu._screenInspector._cardNameText.text,
+            menu._screenInspector._cardDescriptionText.text, menu._screenInspector._statsTextDamage.text });
+        MenuButtonInventoryItem medkit = screen._itemButtons.First(b => b._title == "Medkit");
+        medkit.OnPressButton();
+        Assert.Same(medkit, screen._currentButton);
+    }
+
     // The location's buy button opens the store (the start's store screen: the inventory screen in Store mode); it
     // lists what isn't bought yet and buys what the money affords; the inventory lists the bought item.
     [Fact]
