@@ -65,6 +65,10 @@ public partial class PlayerUI
 
     public void UpdateCardAmmo(PlayerCard card, bool updateHUD = true)
     {
+        if (card != null && uiCards.ContainsKey(card))
+            foreach (UICardAesthetics aesthetics in uiCards[card].UICards)
+                aesthetics.SetCard(card, false);
+
         if (card == null || updateHUD == false)
         {
             return;

@@ -359,6 +359,7 @@ public partial class PlayerUI
 
 	public void OnFireCard(PlayerCard card)
 	{
+		UpdateCardAmmo(card);
 		if (card.data.clipSize != CardFunctionRequirement.LIMITLESS)
 		{
 			switch (card.data.weaponType)

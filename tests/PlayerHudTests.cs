@@ -38,6 +38,7 @@ public class PlayerHudTests : EngineTest
         PlayerCard current = mech.deck.GetCardInHand(0);
         Assert.Equal(current.data.clipSize - 1, current.currentAmmo);
         Assert.Equal(current.currentAmmo.ToString(), ui.cardHUDUI.textAmmo.text);
+        Assert.Equal(current.currentAmmo.ToString(), ui.uiCards[current].UICards[0].textAmmo.text);
     }
 
     // Firing an empty card discards it and draws the next: on the next frame the UI cards follow, the drawn
