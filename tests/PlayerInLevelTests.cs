@@ -553,4 +553,41 @@ public class PlayerInLevelTests : EngineTest
         Assert.False(mech._lastZiplinePointWasValid);
         Assert.Equal(new Vector3(0, 3, 18.75f), mech.transform.position);
     }
+
+    // Area hurts what stands within the stomp radius, on the ground too (stomp needs the air); backfire
+    // costs the player one health.
+    [Fact]
+    public void AreaHurtsWhatIsAroundThePlayerAndBackfireHurtsThePlayer()
+    {
+        BaseDamageable near = null;
+        BuildLevel(Card(PlayerCardData.DiscardAbility.Area), 0, () =>
+        {
+            GameObject n = new GameObject("Near");
+            n.transform.position = new Vector3(1.5f, 1, 0);
+            n.AddComponent<BoxCollider>();
+            near = n.AddComponent<BaseDamageable>();
+            near.maxHealth = 100;
+        });
+        AltFire();
+        Assert.Equal(70, near.currentHealth);
+        Assert.Equal(100, enemy.currentHealth);
+
+        mech.deck.GetCardInHand(0).data.discardAbility = PlayerCardData.DiscardAbility.Backfire;
+        AltFire();
+        Assert.Equal(2, mech.currentHumanHealth);
+    }
+
+    // The HUD's crosshair starts as the human's (white; the mech's takes the indicator colour); a picked up
+    // card puts its crosshair texture on the muzzle flash's crosshair.
+    [Fact]
+    public void TheCrosshairIsTheHumansAndTakesAPickedUpCardsTexture()
+    {
+        PlayerUI ui = null;
+        PlayerCardData shotgun = Resources.Load<PlayerCardData>("Cards/CARD_SHOTGUN");
+        BuildLevel(Card(PlayerCardData.DiscardAbility.None), 0, () => ui = BuildHud());
+        Assert.Equal(Color.white, ui.crosshairMat.GetColor("_Color"));
+
+        mech.OnPickupCard(shotgun);
+        Assert.Same(shotgun.crosshairTexture, mech.muzzleFlashController._crosshairMat.GetTexture("_BaseMap"));
+    }
 }
