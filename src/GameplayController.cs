@@ -66,6 +66,12 @@ public class GameplayController : MonoBehaviour
     public void RestartCurrentScene(bool immediate = false, bool playRestartSound = false)
     {
         Time.timeScale = 1f;
+        // A level that Game plays is loaded afresh by Game (as the pause's restart does); a lone scene reloads.
+        if (Game.Instance != null && Game.Instance.GetCurrentLevel() != null)
+        {
+            Game.Instance.PlayCurrentLevel();
+            return;
+        }
         SceneManager.LoadScene(SceneManager.GetActiveScene().name);
     }
 }

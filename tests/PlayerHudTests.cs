@@ -57,4 +57,18 @@ public class PlayerHudTests : EngineTest
         Assert.Equal(At(ui.uiCardHandPositions[0]), UICardAt(mech.deck.GetCardInHand(0)));
         Assert.Empty(mech.deck.currentDeck);
     }
+
+    // At zero health in the air the player dies and Game plays the level afresh (GameplayController's restart):
+    // its scene loads again with a new player, who draws a new hand.
+    [Fact]
+    public void DyingInTheAirPlaysTheLevelAgain()
+    {
+        mech.transform.position += Vector3.up * 20;
+        EngineLoop.Frames(5);
+        Assert.Equal(PlayerMode.HUMAN_AIRBORNE, mech.currentMode);
+        mech.OnHit(mech.currentHumanHealth, Vector3.zero);
+        Assert.True(EngineLoop.RunUntil(() => RM.mechController != mech && RM.mechController.deck.GetHandCount() == 3, 600));
+        Assert.True(mech == null);
+        Assert.Equal("LVL_level_1", Game.Instance.GetCurrentLevel().levelID);
+    }
 }
