@@ -233,6 +233,7 @@ public partial class PlayerUI : MonoBehaviour
 
 	public void OnDestroy()
 	{
+		DeleteUICards();
 	}
 
     public Camera Cam

@@ -59,7 +59,7 @@ public class PlayerHudTests : EngineTest
     }
 
     // At zero health in the air the player dies and Game plays the level afresh (GameplayController's restart):
-    // its scene loads again with a new player, who draws a new hand.
+    // its scene loads again with a new player, who draws a new hand, and a new HUD.
     [Fact]
     public void DyingInTheAirPlaysTheLevelAgain()
     {
@@ -67,8 +67,9 @@ public class PlayerHudTests : EngineTest
         EngineLoop.Frames(5);
         Assert.Equal(PlayerMode.HUMAN_AIRBORNE, mech.currentMode);
         mech.OnHit(mech.currentHumanHealth, Vector3.zero);
-        Assert.True(EngineLoop.RunUntil(() => RM.mechController != mech && RM.mechController.deck.GetHandCount() == 3, 600));
+        Assert.True(EngineLoop.RunUntil(() => RM.mechController != mech && RM.mechController.deck.GetHandCount() == 3 && RM.ui.uiCards.Count == 4, 600));
         Assert.True(mech == null);
         Assert.Equal("LVL_level_1", Game.Instance.GetCurrentLevel().levelID);
+        Assert.Equal(4, Object.FindObjectsOfType<UICard>().Length); // the old HUD took its UI cards with it
     }
 }
