@@ -38,6 +38,7 @@ public class PlayerHudTests : EngineTest
         PlayerCard current = mech.deck.GetCardInHand(0);
         Assert.Equal(current.data.clipSize - 1, current.currentAmmo);
         Assert.Equal(current.currentAmmo.ToString(), ui.cardHUDUI.textAmmo.text);
+        Assert.Equal(current.currentAmmo.ToString(), ui.uiCards[current].UICards[0].textAmmo.text);
     }
 
     // Firing an empty card discards it and draws the next: on the next frame the UI cards follow, the drawn
@@ -55,5 +56,20 @@ public class PlayerHudTests : EngineTest
         Assert.Equal(At(ui.uiCardDiscardPosition), UICardAt(empty));
         Assert.Equal(At(ui.uiCardHandPositions[0]), UICardAt(mech.deck.GetCardInHand(0)));
         Assert.Empty(mech.deck.currentDeck);
+    }
+
+    // At zero health in the air the player dies and Game plays the level afresh (GameplayController's restart):
+    // its scene loads again with a new player, who draws a new hand, and a new HUD.
+    [Fact]
+    public void DyingInTheAirPlaysTheLevelAgain()
+    {
+        mech.transform.position += Vector3.up * 20;
+        EngineLoop.Frames(5);
+        Assert.Equal(PlayerMode.HUMAN_AIRBORNE, mech.currentMode);
+        mech.OnHit(mech.currentHumanHealth, Vector3.zero);
+        Assert.True(EngineLoop.RunUntil(() => RM.mechController != mech && RM.mechController.deck.GetHandCount() == 3 && RM.ui.uiCards.Count == 4, 600));
+        Assert.True(mech == null);
+        Assert.Equal("LVL_level_1", Game.Instance.GetCurrentLevel().levelID);
+        Assert.Equal(4, Object.FindObjectsOfType<UICard>().Length); // the old HUD took its UI cards with it
     }
 }
