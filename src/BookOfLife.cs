@@ -16,6 +16,7 @@ public class BookOfLife : BaseDamageable
 
     public void Start()
     {
+        base.Start();
         _distanceIndicatorParticles.transform.localScale = GetRadiusVector3(bookOpenDistance + 0.5f) + new Vector3(0.2f, 0.2f, 0.2f); // Original + Extra Radius for particles
         _initialOffset = _collider.bounds.center - base.transform.position;
         SetupGainedReflectionLevel();

@@ -71,6 +71,7 @@ public class BreakableGreen : Breakable
     public override void Die(DamageSource damageSource = DamageSource.Unknown)
     {
         _health = 0;
+        _isDead = true;
         if (m_killedByTouch == false) ReflectionManager.Instance.NotifyOfDeath(this);
         if (telefragged == false) DieFX();
 

@@ -616,6 +616,14 @@ public partial class Enemy : BaseDamageable, GameplayAudioManager.IGameplayAudio
 		{
 			_fractureFX.Fracture(transform);
 		}
+
+		//our ice block freezes around us
+		if (_iceBlock)
+		{
+			leftIceBlock = _iceBlock;
+			_iceBlock.SetupEnemy(this);
+			_iceBlock.SetState(IceBlock.IceBlockState.Frozen, force: false);
+		}
 	}
 
 	public virtual void OnUnFrozen()

@@ -328,6 +328,96 @@ public class BreakableTests : EngineTest
         Assert.True(green.hideBeforeTeleport.activeSelf);
         green.OnHit(green.transform.position, Breakable.BREAKABLE_HEALTH);
         Assert.Equal(0, green.currentHealth);
-        Assert.Contains(green, ReflectionManager.Instance._dead);
+        Assert.False(green.GetIsAlive());
+        Assert.Single(ReflectionManager.Instance._dead, green); // told once: the break doesn't kill it again
+    }
+
+    // A hit squashes the BookOfLife from its own scale (recorded on Start) and back; a hit of its
+    // health destroys it.
+    [Fact]
+    public void TheBookOfLifeSquashesUnderAHitAndBreaksAtItsHealth()
+    {
+        BookOfLife book = null;
+        EngineLoop.Build(() =>
+        {
+            book = new GameObject("BookOfLife").AddComponent<BookOfLife>();
+            book._collider = book.gameObject.AddComponent<BoxCollider>();
+            book.maxHealth = 20;
+        });
+        EngineLoop.Frame();
+        book.OnHit(book.transform.position, 5);
+        EngineLoop.Frame();
+        Assert.True(book.transform.localScale.y > 0.5f);
+        EngineLoop.Frames(60);
+        Assert.Equal(Vector3.one, book.transform.localScale);
+        book.OnHit(book.transform.position, 15);
+        EngineLoop.Frame();
+        Assert.True(book == null);
+    }
+
+    // Glass over a breakable platform: the player stepping into its trigger mounts the platform,
+    // which breaks.
+    [Fact]
+    public void ThePlayerSteppingOnGlassBreaksItsPlatform()
+    {
+        BreakablePlatform platform = null;
+        GameObject player = null;
+        EngineLoop.Build(() =>
+        {
+            platform = new GameObject("Platform").AddComponent<BreakablePlatform>();
+            platform._collider = platform.gameObject.AddComponent<BoxCollider>();
+            platform.maxHealth = Breakable.BREAKABLE_HEALTH;
+            var glass = new GameObject("Glass");
+            glass.transform.SetParent(platform.transform, false);
+            glass.transform.localPosition = Vector3.up;
+            glass.AddComponent<BoxCollider>().isTrigger = true;
+            glass.AddComponent<BreakGlass>().platform = platform;
+            player = new GameObject("Player");
+            player.transform.position = new Vector3(0, 4, 0);
+            player.AddComponent<CharacterController>();
+            player.AddComponent<MechController>().enabled = false;
+        });
+        EngineLoop.Frames(2);
+        Assert.True(platform.GetIsAlive());
+        player.transform.position = new Vector3(0, 1.5f, 0);
+        EngineLoop.Frames(2);
+        Assert.True(platform == null);
+    }
+
+    // An enemy that freezes under a hit (it has a freeze length) freezes its ice block around it;
+    // the block melts after its melt time, then is gone and lets go of the enemy.
+    [Fact]
+    public void AFrozenEnemysIceBlockMeltsAway()
+    {
+        Enemy enemy = null;
+        IceBlock block = null;
+        Singleton<UpdateManager>.applicationIsQuitting = false;
+        EngineLoop.Build(() =>
+        {
+            new GameObject("UpdateManager").AddComponent<UpdateManager>();
+            new GameObject("EnemyManager").AddComponent<EnemyManager>();
+            enemy = new GameObject("Enemy").AddComponent<Enemy>();
+            enemy._collider = enemy.gameObject.AddComponent<BoxCollider>();
+            enemy._colliderThing = enemy.gameObject.AddComponent<EnemyColliders>();
+            enemy.maxHealth = 100;
+            enemy.freezeLength = 1;
+            block = new GameObject("IceBlock").AddComponent<IceBlock>();
+            block._meltTimerMax = 1;
+            enemy._iceBlock = block;
+        });
+        EngineLoop.Frame();
+        Assert.False(block.iceModelHolder.gameObject.activeSelf);
+        enemy.OnHit(enemy.transform.position, 10);
+        Assert.Equal(Enemy.State.Frozen, enemy.currentState);
+        Assert.Equal(IceBlock.IceBlockState.Frozen, block._currentState);
+        Assert.True(block.iceModelHolder.gameObject.activeSelf && block._collider.enabled);
+        Assert.Same(block, enemy.leftIceBlock);
+        EngineLoop.Frames(62);
+        Assert.Equal(IceBlock.IceBlockState.Melted, block._currentState);
+        Assert.False(block._collider.enabled);
+        EngineLoop.Frames(62);
+        Assert.Equal(IceBlock.IceBlockState.Hidden, block._currentState);
+        Assert.False(block.iceModelHolder.gameObject.activeSelf);
+        Assert.Null(enemy.leftIceBlock);
     }
 }
