@@ -74,6 +74,7 @@ public static partial class Boot
             if (menu != null) BuildLeaderboards(menu);
             BuildGhosts();
             BuildEnemies();
+            BuildBreakables();
             if (menu != null && game != null) BuildMenuPaths(menu, game._gameData);
         });
         EngineLoop.Build(BuildConsole);
