@@ -4,6 +4,7 @@
  * machine that runs the fight from the boss data: hidden, introduction, then rounds of attacking,
  * a crystal wave (the boss shielded while its enemies and crystals stand) and a vulnerable spell
  * (shield down, cards on the platform) until the boss is low enough for the death blow, then defeat.
+ * An attack wave that names a waypoint set of the level's encounter first teleports the boss there.
  * From the introduction on, the scene's BossUI shows the boss: name, reward crystals, health bar.
  */
 using System.Collections.Generic;
@@ -146,16 +147,18 @@ public partial class BossEncounter
                 break;
 
             case State.Teleport:
+                // The boss appears at the waypoint its teleport marked, and carries on.
+                _boss.transform.position = _boss._nextWaypointPosition;
                 SetState(_lastState);
                 break;
         }
         EnterIfChanged();
     }
 
-    /// <summary>A state set since the last entry (here or by AddPhase/AdvancePhase) is entered now.</summary>
+    /// <summary>A state set since the last entry (here, by an entry, or by AddPhase/AdvancePhase) is entered now.</summary>
     public void EnterIfChanged()
     {
-        if (_currentState != _enteredState)
+        while (_currentState != _enteredState)
         {
             _enteredState = _currentState;
             _stateTimer = 0f;
@@ -186,6 +189,14 @@ public partial class BossEncounter
                 break;
 
             case State.Attacking:
+                // A wave that names a waypoint set moves the boss there first: it teleports, then attacks.
+                EnemyWaypointSet waypoints = _lastState == State.Teleport ? null : WaveWaypoints(AttackWave);
+                if (waypoints != null)
+                {
+                    _boss.SetNodeNetwork(waypoints.waypoints.ToArray());
+                    SetState(State.Teleport);
+                    break;
+                }
                 ApplyShield(false);
                 _boss.SetState(Enemy.State.Alerted);
                 TriggerEvent(AttackWave.triggerEvent_OnWaveStart);
@@ -295,6 +306,13 @@ public partial class BossEncounter
         {
             NextWave();
         }
+    }
+
+    /// <summary>The waypoint set of the level's encounter that the wave moves the boss to (moveToWaypointID), or null.</summary>
+    public EnemyWaypointSet WaveWaypoints(BossWaveData wave)
+    {
+        EnemyWaypointSet set = null;
+        return !string.IsNullOrEmpty(wave.moveToWaypointID) && _enemyEncounter.WaypointDict.TryGetValue(wave.moveToWaypointID, out set) ? set : null;
     }
 
     public void NextWave()

@@ -40,8 +40,20 @@ public class BossTests : EngineTest
                 var spawner = new GameObject("Spawner").AddComponent<EnemySpawner>();
                 spawner.transform.SetParent(wave.transform);
                 spawner.validTypes = new[] { Enemy.Type.Jock };
+                spawner.enemy = jock.GetComponent<Enemy>();
                 wave._enemySpawner.Add(spawner);
                 encounter.waves.Add(wave);
+            }
+            // The waypoint set the second attack wave moves the boss to.
+            var arena = new GameObject("Set ARENA_B").AddComponent<EnemyWaypointSet>();
+            arena.transform.SetParent(encounter.transform);
+            arena.waypointSetID = "ARENA_B";
+            foreach (float x in new[] { -20f, 20f })
+            {
+                var waypoint = new GameObject("Waypoint").AddComponent<EnemyWaypoint>();
+                waypoint.transform.SetParent(arena.transform);
+                waypoint.transform.position = new Vector3(x, 5, 30);
+                arena.waypoints.Add(waypoint);
             }
 
             var body = new GameObject("Boss");
@@ -101,10 +113,16 @@ public class BossTests : EngineTest
         ClearCrystalWave();
         Assert.False(boss.GetShield());
         Assert.Equal(new[] { "CARD_SHOTGUN", "CARD_HEALTH" }, boss._spawnedCards.ConvertAll(c => c._currentCard.cardID));
+        Assert.Equal(Vector3.zero, boss.transform.position); // the first attack wave names no waypoints
         boss.ReceiveDamage(null, 45, 0f, boss.transform.position, Vector3.forward);
         RunTo(BossEncounter.State.Attacking);
         Assert.Equal(1, fight._bossDataContainer.currentWaveIndex);
         Assert.Equal(45, fight._bossDataContainer.currentDamage);
+        // The second teleports the boss to a waypoint of its set (ARENA_B) before it attacks.
+        Assert.Equal(BossEncounter.State.Teleport, fight._lastState);
+        Assert.True(boss._bossCurrentWaypoint.selected);
+        Assert.Equal(boss._bossCurrentWaypoint.transform.position, boss.transform.position);
+        Assert.Equal(30, boss.transform.position.z);
 
         ClearCrystalWave();
         boss.ReceiveDamage(null, 30, 0f, boss.transform.position, Vector3.forward); // the second wave's spell ends at 30
@@ -134,7 +152,7 @@ public class BossTests : EngineTest
         ClearCrystalWave();
         boss.ReceiveDamage(null, 10, 0f, boss.transform.position, Vector3.forward);
         RunTo(BossEncounter.State.Attacking);
-        Assert.Equal(BossEncounter.State.Vulnerable, fight._lastState);
+        Assert.True(fight._stateTimers[BossEncounter.State.Vulnerable] >= 5f); // the spell ran its time out
         Assert.Equal(90, boss.currentHealth);
         Assert.Empty(boss._spawnedCards);
         Assert.False(fight._bossEvents[0].Trigger());
