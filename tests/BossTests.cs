@@ -49,18 +49,17 @@ public class BossTests : EngineTest
             arena.transform.SetParent(encounter.transform);
             arena.waypointSetID = "ARENA_B";
             foreach (float x in new[] { -20f, 20f })
-            {
-                var waypoint = new GameObject("Waypoint").AddComponent<EnemyWaypoint>();
-                waypoint.transform.SetParent(arena.transform);
-                waypoint.transform.position = new Vector3(x, 5, 30);
-                arena.waypoints.Add(waypoint);
-            }
+                arena.waypoints.Add(Waypoint(new Vector3(x, 5, 30), arena.transform));
 
             var body = new GameObject("Boss");
             boss = body.AddComponent<EnemyBoss>();
             boss._collider = body.AddComponent<BoxCollider>();
             boss._colliderThing = body.AddComponent<EnemyColliders>();
             boss.platformCardSpawnerLocations = new[] { new GameObject("CardSpotA").transform, new GameObject("CardSpotB").transform };
+            boss.bossAnimator = body.AddComponent<EnemyBossAnimator>();
+            var telefragHit = boss.telefragHitParticles.main;
+            telefragHit.playOnAwake = false; // played by a telefrag only
+            boss._nodeNetwork = new[] { Waypoint(new Vector3(0, 5, 10), body.transform.parent) };
 
             fight = new GameObject("BossEncounter").AddComponent<BossEncounter>();
             fight._boss = boss;
@@ -68,6 +67,14 @@ public class BossTests : EngineTest
             fight._enemyEncounter = encounter;
             fight._bossEvents = new[] { Event("WAVE_START", 1, () => waveStarts++), Event("VULNERABLE", 1, () => vulnerables++) };
         });
+    }
+
+    static EnemyWaypoint Waypoint(Vector3 at, Transform set)
+    {
+        var waypoint = new GameObject("Waypoint").AddComponent<EnemyWaypoint>();
+        waypoint.transform.SetParent(set);
+        waypoint.transform.position = at;
+        return waypoint;
     }
 
     static BossEvent Event(string id, int retriggers, UnityAction action)
@@ -106,6 +113,9 @@ public class BossTests : EngineTest
         Assert.False(boss.gameObject.activeSelf);
         RunTo(BossEncounter.State.Introduction);
         Assert.True(boss.gameObject.activeSelf);
+        // It appears at the waypoint of its node network, on its platform, its crystal field on.
+        Assert.Equal(new Vector3(0, 5, 10), boss.transform.position);
+        Assert.True(boss.platformHolder.activeSelf && boss._crystalFieldSpring.TargetIsOn);
         Assert.Equal(100, boss.currentHealth);
         RunTo(BossEncounter.State.Attacking);
         Assert.Equal(Enemy.State.Alerted, boss.currentState);
@@ -113,7 +123,7 @@ public class BossTests : EngineTest
         ClearCrystalWave();
         Assert.False(boss.GetShield());
         Assert.Equal(new[] { "CARD_SHOTGUN", "CARD_HEALTH" }, boss._spawnedCards.ConvertAll(c => c._currentCard.cardID));
-        Assert.Equal(Vector3.zero, boss.transform.position); // the first attack wave names no waypoints
+        Assert.Equal(new Vector3(0, 5, 10), boss.transform.position); // the first attack wave names no waypoints
         boss.ReceiveDamage(null, 45, 0f, boss.transform.position, Vector3.forward);
         RunTo(BossEncounter.State.Attacking);
         Assert.Equal(1, fight._bossDataContainer.currentWaveIndex);
@@ -204,7 +214,7 @@ public class BossTests : EngineTest
         {
             new GameObject("ParticleManager").AddComponent<ParticleManager>();
             crystal = new GameObject("Crystal").AddComponent<BreakableCrystal>();
-            crystal.transform.position = new Vector3(8, 0, 0);
+            crystal.transform.position = new Vector3(8, 5, 10); // beside the boss's waypoint
             crystal._collider = crystal.gameObject.AddComponent<BoxCollider>();
             crystal.beam = crystal.gameObject.AddComponent<LineRenderer>();
             crystal.maxHealth = Breakable.BREAKABLE_HEALTH;
@@ -212,7 +222,7 @@ public class BossTests : EngineTest
         });
         fight._crystals.Add(crystal);
         ClearCrystalWaveEnemies();
-        Assert.Equal(new Vector3(8, 0, 0) + Vector3.right * -BreakableCrystal.BEAM_START_GRADIUS, crystal.beam.GetPosition(0));
+        Assert.Equal(new Vector3(8, 5, 10) + Vector3.right * -BreakableCrystal.BEAM_START_GRADIUS, crystal.beam.GetPosition(0));
         Assert.Equal(boss.transform.position + Vector3.right * BreakableCrystal.BEAM_END_GRADIUS, crystal.beam.GetPosition(19));
         EngineLoop.Frames(60);
         Assert.Equal(BossEncounter.State.Crystal, fight._currentState);
