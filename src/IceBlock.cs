@@ -123,6 +123,13 @@ public class IceBlock : Breakable
 				_c.enabled = false;
 				_collider.enabled = false;
 				break;
+			case IceBlockState.Broken:
+				// Broken (Die): the block is gone at once and lets go of its enemy
+				_currentState = IceBlockState.Broken;
+				iceModelHolder.gameObject.SetActive(value: false);
+				_collider.enabled = false;
+				_onBreakAction?.Invoke();
+				break;
 		}
 	}
 

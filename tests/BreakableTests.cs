@@ -384,13 +384,44 @@ public class BreakableTests : EngineTest
         Assert.True(platform == null);
     }
 
+    Enemy enemy;
+    IceBlock block;
+
     // An enemy that freezes under a hit (it has a freeze length) freezes its ice block around it;
     // the block melts after its melt time, then is gone and lets go of the enemy.
     [Fact]
     public void AFrozenEnemysIceBlockMeltsAway()
     {
-        Enemy enemy = null;
-        IceBlock block = null;
+        FreezeEnemy();
+        EngineLoop.Frames(62);
+        Assert.Equal(IceBlock.IceBlockState.Melted, block._currentState);
+        Assert.False(block._collider.enabled);
+        EngineLoop.Frames(62);
+        Assert.Equal(IceBlock.IceBlockState.Hidden, block._currentState);
+        Assert.False(block.iceModelHolder.gameObject.activeSelf);
+        Assert.Null(enemy.leftIceBlock);
+    }
+
+    // A bomb breaks a frozen block at once (it lets go of the enemy and melts no more); an unfrozen
+    // block is no target for it.
+    [Fact]
+    public void ABombBreaksOnlyAFrozenIceBlock()
+    {
+        FreezeEnemy();
+        block.OnHitBomb(Vector3.up, IceBlock.BOMB_DAMAGE);
+        Assert.Equal(IceBlock.IceBlockState.Broken, block._currentState);
+        Assert.False(block.iceModelHolder.gameObject.activeSelf || block._collider.enabled);
+        Assert.Null(enemy.leftIceBlock);
+        EngineLoop.Frames(70);
+        Assert.Equal(IceBlock.IceBlockState.Broken, block._currentState);
+
+        block.SetState(IceBlock.IceBlockState.Hidden, force: true);
+        block.OnHitBomb(Vector3.up, IceBlock.BOMB_DAMAGE);
+        Assert.Equal(IceBlock.IceBlockState.Hidden, block._currentState);
+    }
+
+    void FreezeEnemy()
+    {
         Singleton<UpdateManager>.applicationIsQuitting = false;
         EngineLoop.Build(() =>
         {
@@ -412,12 +443,5 @@ public class BreakableTests : EngineTest
         Assert.Equal(IceBlock.IceBlockState.Frozen, block._currentState);
         Assert.True(block.iceModelHolder.gameObject.activeSelf && block._collider.enabled);
         Assert.Same(block, enemy.leftIceBlock);
-        EngineLoop.Frames(62);
-        Assert.Equal(IceBlock.IceBlockState.Melted, block._currentState);
-        Assert.False(block._collider.enabled);
-        EngineLoop.Frames(62);
-        Assert.Equal(IceBlock.IceBlockState.Hidden, block._currentState);
-        Assert.False(block.iceModelHolder.gameObject.activeSelf);
-        Assert.Null(enemy.leftIceBlock);
     }
 }
