@@ -176,7 +176,7 @@ public partial class BossEncounter
 
             case State.Introduction:
                 _boss.gameObject.SetActive(true);
-                _boss.EnemyStart(); // it appears at a waypoint of its node network, shielded, on its platform
+                _boss.EnemyStart(); // it appears at a waypoint of its node network, on its platform, its crystal field on
                 _playedIntroTeleportFX = true;
                 Enemy._lastBossEnemySpawned = _boss;
                 _bossUI = FindObjectOfType<BossUI>();

@@ -1,5 +1,6 @@
 // Job "breakables" from the start: the level scene played from the title holds a crate on the player's
-// line of fire; four pistol shots (10 each) break it, and it drops its health card.
+// line of fire; a shot takes the current card's damage off its 40 health, and shots break it and it
+// drops its health card.
 using UnityEngine;
 using UnityEngine.InputSystem;
 using Xunit;
@@ -14,14 +15,15 @@ public class BreakableStartTests : EngineTest
         Game.Instance.PlayLevel("LVL_level_1", true);
         EngineLoop.Frames(240);
         Breakable crate = Object.FindObjectOfType<Breakable>();
-        for (int shot = 1; shot <= 4; shot++)
+        // The unseeded shuffle deals a pistol (10 a shot) or the shotgun (6) first.
+        int damage = Object.FindObjectOfType<MechController>().deck.GetCardInHand(0).data.hitScanDamage;
+        for (int shot = 0; shot < 12 && crate != null; shot++)
         {
-            Assert.True(crate.GetIsAlive());
             InputDriver.Press("<Mouse>/leftButton");
             EngineLoop.Frame();
             InputDriver.Release("<Mouse>/leftButton");
-            EngineLoop.Frames(30);
-            Assert.Equal(40 - 10 * shot, crate.currentHealth);
+            EngineLoop.Frames(60); // longer than any card's fire rate (the shotgun's 0.8 s)
+            if (shot == 0) Assert.Equal(Breakable.BREAKABLE_HEALTH - damage, crate.currentHealth);
         }
         Assert.True(crate == null);
         Assert.Equal("CARD_HEALTH", Object.FindObjectOfType<CardPickup>()._currentCard.cardID);
