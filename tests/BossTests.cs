@@ -40,15 +40,26 @@ public class BossTests : EngineTest
                 var spawner = new GameObject("Spawner").AddComponent<EnemySpawner>();
                 spawner.transform.SetParent(wave.transform);
                 spawner.validTypes = new[] { Enemy.Type.Jock };
+                spawner.enemy = jock.GetComponent<Enemy>();
                 wave._enemySpawner.Add(spawner);
                 encounter.waves.Add(wave);
             }
+            // The waypoint set the second attack wave moves the boss to.
+            var arena = new GameObject("Set ARENA_B").AddComponent<EnemyWaypointSet>();
+            arena.transform.SetParent(encounter.transform);
+            arena.waypointSetID = "ARENA_B";
+            foreach (float x in new[] { -20f, 20f })
+                arena.waypoints.Add(Waypoint(new Vector3(x, 5, 30), arena.transform));
 
             var body = new GameObject("Boss");
             boss = body.AddComponent<EnemyBoss>();
             boss._collider = body.AddComponent<BoxCollider>();
             boss._colliderThing = body.AddComponent<EnemyColliders>();
             boss.platformCardSpawnerLocations = new[] { new GameObject("CardSpotA").transform, new GameObject("CardSpotB").transform };
+            boss.bossAnimator = body.AddComponent<EnemyBossAnimator>();
+            var telefragHit = boss.telefragHitParticles.main;
+            telefragHit.playOnAwake = false; // played by a telefrag only
+            boss._nodeNetwork = new[] { Waypoint(new Vector3(0, 5, 10), body.transform.parent) };
 
             fight = new GameObject("BossEncounter").AddComponent<BossEncounter>();
             fight._boss = boss;
@@ -56,6 +67,14 @@ public class BossTests : EngineTest
             fight._enemyEncounter = encounter;
             fight._bossEvents = new[] { Event("WAVE_START", 1, () => waveStarts++), Event("VULNERABLE", 1, () => vulnerables++) };
         });
+    }
+
+    static EnemyWaypoint Waypoint(Vector3 at, Transform set)
+    {
+        var waypoint = new GameObject("Waypoint").AddComponent<EnemyWaypoint>();
+        waypoint.transform.SetParent(set);
+        waypoint.transform.position = at;
+        return waypoint;
     }
 
     static BossEvent Event(string id, int retriggers, UnityAction action)
@@ -94,6 +113,9 @@ public class BossTests : EngineTest
         Assert.False(boss.gameObject.activeSelf);
         RunTo(BossEncounter.State.Introduction);
         Assert.True(boss.gameObject.activeSelf);
+        // It appears at the waypoint of its node network, on its platform, its crystal field on.
+        Assert.Equal(new Vector3(0, 5, 10), boss.transform.position);
+        Assert.True(boss.platformHolder.activeSelf && boss._crystalFieldSpring.TargetIsOn);
         Assert.Equal(100, boss.currentHealth);
         RunTo(BossEncounter.State.Attacking);
         Assert.Equal(Enemy.State.Alerted, boss.currentState);
@@ -101,10 +123,16 @@ public class BossTests : EngineTest
         ClearCrystalWave();
         Assert.False(boss.GetShield());
         Assert.Equal(new[] { "CARD_SHOTGUN", "CARD_HEALTH" }, boss._spawnedCards.ConvertAll(c => c._currentCard.cardID));
+        Assert.Equal(new Vector3(0, 5, 10), boss.transform.position); // the first attack wave names no waypoints
         boss.ReceiveDamage(null, 45, 0f, boss.transform.position, Vector3.forward);
         RunTo(BossEncounter.State.Attacking);
         Assert.Equal(1, fight._bossDataContainer.currentWaveIndex);
         Assert.Equal(45, fight._bossDataContainer.currentDamage);
+        // The second teleports the boss to a waypoint of its set (ARENA_B) before it attacks.
+        Assert.Equal(BossEncounter.State.Teleport, fight._lastState);
+        Assert.True(boss._bossCurrentWaypoint.selected);
+        Assert.Equal(boss._bossCurrentWaypoint.transform.position, boss.transform.position);
+        Assert.Equal(30, boss.transform.position.z);
 
         ClearCrystalWave();
         boss.ReceiveDamage(null, 30, 0f, boss.transform.position, Vector3.forward); // the second wave's spell ends at 30
@@ -134,7 +162,7 @@ public class BossTests : EngineTest
         ClearCrystalWave();
         boss.ReceiveDamage(null, 10, 0f, boss.transform.position, Vector3.forward);
         RunTo(BossEncounter.State.Attacking);
-        Assert.Equal(BossEncounter.State.Vulnerable, fight._lastState);
+        Assert.True(fight._stateTimers[BossEncounter.State.Vulnerable] >= 5f); // the spell ran its time out
         Assert.Equal(90, boss.currentHealth);
         Assert.Empty(boss._spawnedCards);
         Assert.False(fight._bossEvents[0].Trigger());
@@ -186,7 +214,7 @@ public class BossTests : EngineTest
         {
             new GameObject("ParticleManager").AddComponent<ParticleManager>();
             crystal = new GameObject("Crystal").AddComponent<BreakableCrystal>();
-            crystal.transform.position = new Vector3(8, 0, 0);
+            crystal.transform.position = new Vector3(8, 5, 10); // beside the boss's waypoint
             crystal._collider = crystal.gameObject.AddComponent<BoxCollider>();
             crystal.beam = crystal.gameObject.AddComponent<LineRenderer>();
             crystal.maxHealth = Breakable.BREAKABLE_HEALTH;
@@ -194,7 +222,7 @@ public class BossTests : EngineTest
         });
         fight._crystals.Add(crystal);
         ClearCrystalWaveEnemies();
-        Assert.Equal(new Vector3(8, 0, 0) + Vector3.right * -BreakableCrystal.BEAM_START_GRADIUS, crystal.beam.GetPosition(0));
+        Assert.Equal(new Vector3(8, 5, 10) + Vector3.right * -BreakableCrystal.BEAM_START_GRADIUS, crystal.beam.GetPosition(0));
         Assert.Equal(boss.transform.position + Vector3.right * BreakableCrystal.BEAM_END_GRADIUS, crystal.beam.GetPosition(19));
         EngineLoop.Frames(60);
         Assert.Equal(BossEncounter.State.Crystal, fight._currentState);
