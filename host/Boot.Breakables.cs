@@ -7,8 +7,7 @@ using UnityEngine.SceneManagement;
 
 public static partial class Boot
 {
-    // The breakables' layer (FragileEnvironment in the project's layer list), apart from the default layer
-    // that the player's shots, with no forcefield layer set, treat as a forcefield.
+    // The breakables' layer (FragileEnvironment in the project's layer list).
     const int FragileEnvironmentLayer = 10;
 
     static void BuildBreakables()

@@ -42,6 +42,7 @@ public static partial class Boot
         mech.playerCamera = Child<PlayerCamera>(player.transform, "PlayerCamera");
         mech.muzzleFlashController = player.AddComponent<MuzzleFlashController>();
         mech.weaponLayerMask = mech._stompLayerMask = ~0;
+        mech.forcefieldLayerMask = 69; // the player prefab's value: the Forcefield layer looked up on the first shot
         mech.maxHumanHealth = mech.currentHumanHealth = 3;
 
         GameObject target = new GameObject("Target");
