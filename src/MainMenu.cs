@@ -620,12 +620,14 @@ public class MainMenu : MonoBehaviour
                 gameState = GameState.InMenu;
                 SoundManager.Instance().PlayMixSnapShot("LevelRushFail");
                 _backButton.SetActive(false);
+                SetBackButtonState(State.LevelRushComplete);
                 break;
             }
             case State.LevelRushComplete:
                 {
                     currScreenOption = _screenLevelRushComplete;
                     gameState = GameState.InMenu;
+                    SetBackButtonState(State.LevelRushComplete);
                     break;
                 }
             case State.Credits:

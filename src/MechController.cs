@@ -360,6 +360,9 @@ public class MechController : MonoBehaviour
         if (!ignoreInvincibility && isInvincible)
             return;
 
+        if (LevelRush.IsLevelRush())
+            LevelRush.SetHellRushHealth(LevelRush.GetHellRushHealth() - 1);
+
         if (ShakeHelper.i != null)
             ShakeHelper.i.shakeAmount = 3f;
 

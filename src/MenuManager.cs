@@ -1,7 +1,7 @@
 /*
  * Moves between the front end's screens (home, level select, modifiers, select): ChangeScreen
  * hides the current screen and shows the wanted one, remembering the way back when asked;
- * EscapeHierarchy goes back one screen; the inventory screens are set up once the save is loaded and
+ * EscapeHierarchy goes back one screen (where it holds no screen to go back to, the menu's back button goes back); the inventory screens are set up once the save is loaded and
  * ReloadInventory rebuilds the inventory screen's items.
  */
 using System.Collections.Generic;
@@ -48,8 +48,10 @@ public class MenuManager : MonoBehaviour
 
     public void EscapeHierarchy()
     {
-        if (_history.Count > 0)
+        if (_history.Count > 0 && Get(_history.Peek()) != null)
             ChangeScreen(_history.Pop(), true, false);
+        else
+            MainMenu.Instance().OnPressBackButton();
     }
 
     // The inventory screens are set up once the game has loaded the save (MenuScreenInventory.Setup).

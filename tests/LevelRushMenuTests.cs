@@ -64,8 +64,9 @@ public class LevelRushMenuTests : EngineTest
         Assert.Equal("00:00:02", complete.bestTimeText.text);
     }
 
-    // A rush whose health reaches zero (one hit in the hell rush) fails when its level is won: the complete
-    // screen shows it failed (no time, no CLEARED), nothing is kept as its best or uploaded; the next run clears again.
+    // A hit on the player takes the hell rush's one hit (its health reaches zero): the rush fails when its level
+    // is won: the complete screen shows it failed (no time, no CLEARED), nothing is kept as its best or uploaded;
+    // the next run clears again, and the screen's back button goes to the campaigns.
     [Fact]
     public void ARushWithNoHealthLeftShowsTheFailedScreenAndKeepsNoBest()
     {
@@ -73,8 +74,9 @@ public class LevelRushMenuTests : EngineTest
         LevelRush.UnlockLevelRush(LevelRush.LevelRushType.YellowRush); // one level: its own board, LR_60Up
         screen.OnSelectRush(LevelRush.LevelRushType.YellowRush);
         screen.StartLevelRush();
-        EngineLoop.Frames(2);
-        LevelRush.SetHellRushHealth(0);
+        EngineLoop.Frames(60);
+        Object.FindObjectOfType<MechController>().OnHit(1, Vector3.zero);
+        Assert.Equal(0, LevelRush.GetHellRushHealth());
         WinBothLevels(60, 1);
         Assert.Equal(MainMenu.State.LevelRushCompleteFailed, MainMenu.Instance().GetCurrentState());
         MenuScreenLevelRushComplete complete = MainMenu.Instance()._screenLevelRushComplete;
@@ -91,6 +93,28 @@ public class LevelRushMenuTests : EngineTest
         Assert.Equal(MainMenu.State.LevelRushComplete, MainMenu.Instance().GetCurrentState());
         Assert.True(complete.clearedText.activeSelf);
         Assert.Equal("00:00:01", complete.timeText.text);
+
+        complete.OnBackButtonPressed();
+        EngineLoop.Frames(30);
+        Assert.Equal(MainMenu.State.Campaign, MainMenu.Instance().GetCurrentState());
+        Assert.False(complete.gameObject.activeInHierarchy);
+    }
+
+    // A heaven rush has 10 hits: a hit takes one, another while the player is still invincible after it none.
+    [Fact]
+    public void AHitInAHeavenRushTakesOneOfItsTenHits()
+    {
+        MenuScreenLevelRush screen = OpenRushScreen();
+        LevelRush.UnlockLevelRush(LevelRush.LevelRushType.YellowRush);
+        screen.OnSelectRush(LevelRush.LevelRushType.YellowRush);
+        screen.OnHardModeToggle(true);
+        screen.StartLevelRush();
+        EngineLoop.Frames(60);
+        MechController mech = Object.FindObjectOfType<MechController>();
+        mech.invincibilityTime = 1;
+        mech.OnHit(1, Vector3.zero);
+        mech.OnHit(1, Vector3.zero);
+        Assert.Equal(9, LevelRush.GetHellRushHealth());
     }
 
     // Wins the rush's levels (two unless told) with Game's win key, each after the given frames.

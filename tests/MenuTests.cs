@@ -103,10 +103,9 @@ public class MenuTests : EngineTest
         EngineLoop.Frames(5);
     }
 
-    // Back from the rush complete screen goes to the location screen (the back state the rush's levels
-    // left), which comes up with its action templates hidden; back again shows the campaigns.
+    // Back from the rush complete screen (the back state it sets) shows the campaigns.
     [Fact]
-    public void BackFromTheRushCompleteScreenShowsTheLocationThenTheCampaigns()
+    public void BackFromTheRushCompleteScreenShowsTheCampaigns()
     {
         MainMenu menu = MainMenu.Instance();
         Click(menu._screenTitle, "Level Rush");
@@ -120,12 +119,7 @@ public class MenuTests : EngineTest
 
         menu.OnPressBackButton();
         EngineLoop.Frames(30);
-        Assert.Equal(MainMenu.State.Location, menu.GetCurrentState());
-        Assert.True(menu._screenLocation.gameObject.activeInHierarchy);
-        Assert.False(menu._screenLocation._menuButtonActionTemplateBig.gameObject.activeSelf);
-        menu.OnPressBackButton();
-        EngineLoop.Frames(30);
         Assert.Equal(MainMenu.State.Campaign, menu.GetCurrentState());
-        Assert.False(menu._screenLocation.gameObject.activeInHierarchy);
+        Assert.False(menu._screenLevelRushComplete.gameObject.activeInHierarchy);
     }
 }
