@@ -723,7 +723,7 @@ public partial class Leaderboards : MonoBehaviour {
         if (friendsFilter == true)
             ranking = scoreCountFriends;
 
-        DisplayScores_AsyncMakeRequest(startRank: Mathf.Max(1,ranking - simultaneousScoreCount));
+        DisplayScores_AsyncMakeRequest(startRank: Mathf.Max(1,ranking - simultaneousScoreCount + 1));
 
     }
 

@@ -103,6 +103,50 @@ public class LeaderboardTests : EngineTest
         Assert.False(panel.friendsFilter);
     }
 
+    // With 24 other players on the board (two of them friends), the panel shows 10 entries a page: the arrows
+    // step a page on and back, the first and last page buttons go to the ends; the friends button shows the
+    // player and its friends with their global ranks.
+    [Fact]
+    public void ThePanelPagesThroughOtherPlayersAndFiltersFriends()
+    {
+        PlayAndWin(levels[0], 120); // 1008 ms: rank 11
+        string board = Leaderboards.GetLeaderboardNameForLevelData(levels[0]);
+        for (int i = 1; i <= 24; i++)
+            SteamCommunity.PostScore(SteamCommunity.AddUser("Rival " + i, friend: i == 3 || i == 20), board, i * 100);
+        panel.SetLevel(levels[0], false, isResultOfConnectionInput: true);
+        EngineLoop.Frames(10);
+        Assert.Equal("1 10", Ranks());
+        Assert.Equal("Rival 1", Rows()[0]._username.text);
+
+        panel.OnRightArrowPressed();
+        EngineLoop.Frames(5);
+        Assert.Equal("11 20", Ranks());
+        Assert.Equal("Player", Rows()[0]._username.text);
+        panel.OnRightArrowPressed();
+        EngineLoop.Frames(5);
+        Assert.Equal("21 25", Ranks());
+        panel.OnRightArrowPressed(); // no page after the last
+        EngineLoop.Frames(5);
+        Assert.Equal("21 25", Ranks());
+        panel.OnLeftArrowPressed();
+        EngineLoop.Frames(5);
+        Assert.Equal("11 20", Ranks());
+        panel.OnLastPageButtonPressed();
+        EngineLoop.Frames(5);
+        Assert.Equal("16 25", Ranks());
+        panel.OnFirstPageButtonPressed();
+        EngineLoop.Frames(5);
+        Assert.Equal("1 10", Ranks());
+
+        panel.OnFriendsButtonPressed();
+        EngineLoop.Frames(10);
+        Assert.Equal(new[] { "Rival 3", "Player", "Rival 20" }, Rows().Select(r => r._username.text));
+        Assert.Equal(new[] { "3", "11", "21" }, Rows().Select(r => r._ranking.text));
+    }
+
+    // The first and last rank of the page shown.
+    string Ranks() => Rows().First()._ranking.text + " " + Rows().Last()._ranking.text;
+
     // The global neon boards exist for the difficulties Easy to Hard; another difficulty loads none.
     [Theory]
     [InlineData(MainModeSelectScreen.DifficultyMode.Hard, LeaderboardState.LEADERBOARD_READY)]

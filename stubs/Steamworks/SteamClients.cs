@@ -1,5 +1,5 @@
-// Stand-in for Steamworks.NET SteamUser, SteamFriends, SteamUtils and SteamApps: one offline local user with no friends,
-// no overlay and no avatars. Ownership and DLC queries always answer "not owned".
+// Stand-in for Steamworks.NET SteamUser, SteamFriends, SteamUtils and SteamApps: one offline local user (its friends and
+// the other users' names are those SteamCommunity holds), no overlay and no avatars. Ownership and DLC queries always answer "not owned".
 using System.Collections.Generic;
 
 namespace Steamworks
@@ -19,9 +19,10 @@ namespace Steamworks
 
         public static string GetPersonaName() => "Player";
 
-        public static string GetFriendPersonaName(CSteamID steamIDFriend) => steamIDFriend == SteamUser.GetSteamID() ? GetPersonaName() : "";
+        public static string GetFriendPersonaName(CSteamID steamIDFriend) =>
+            steamIDFriend == SteamUser.GetSteamID() ? GetPersonaName() : SteamCommunity.s_Names.TryGetValue(steamIDFriend, out var name) ? name : "";
 
-        public static int GetFriendCount(EFriendFlags iFriendFlags) => 0;
+        public static int GetFriendCount(EFriendFlags iFriendFlags) => SteamCommunity.s_Friends.Count;
 
         public static int GetLargeFriendAvatar(CSteamID steamIDFriend) => 0;
 

@@ -1,6 +1,6 @@
 // Stand-in for Steamworks.NET SteamUserStats: user stats, achievements and leaderboards kept in memory for the local user.
 // Every stat and achievement name counts as defined (stats start at 0, achievements locked). Leaderboards hold the local
-// user's entry only, ranked by the board's sort method. FindLeaderboard creates an unknown board (sorted ascending,
+// user's entry and those SteamCommunity's other users posted, ranked by the board's sort method. FindLeaderboard creates an unknown board (sorted ascending,
 // numeric) so the leaderboard path works offline on a fresh run. Results arrive on SteamAPI.RunCallbacks.
 using System;
 using System.Collections.Generic;
@@ -215,11 +215,28 @@ namespace Steamworks
         public static SteamAPICall_t UploadLeaderboardScore(SteamLeaderboard_t hSteamLeaderboard, ELeaderboardUploadScoreMethod eLeaderboardUploadScoreMethod,
             int nScore, int[] pScoreDetails, int cScoreDetailsCount)
         {
+            return SteamAPI.QueueCallResult(Upload(hSteamLeaderboard, SteamUser.GetSteamID(), eLeaderboardUploadScoreMethod, nScore, pScoreDetails, cScoreDetailsCount));
+        }
+
+        // Another user's upload (SteamCommunity), to the board of that name.
+        internal static void UploadAs(CSteamID user, string name, int score)
+        {
+            int index = s_Boards.FindIndex(b => b.Name == name);
+            if (index < 0)
+            {
+                s_Boards.Add(new Board { Name = name, Sort = ELeaderboardSortMethod.k_ELeaderboardSortMethodAscending, Display = ELeaderboardDisplayType.k_ELeaderboardDisplayTypeNumeric });
+                index = s_Boards.Count - 1;
+            }
+            Upload(new SteamLeaderboard_t((ulong)index + 1), user, ELeaderboardUploadScoreMethod.k_ELeaderboardUploadScoreMethodKeepBest, score, null, 0);
+        }
+
+        private static LeaderboardScoreUploaded_t Upload(SteamLeaderboard_t hSteamLeaderboard, CSteamID user, ELeaderboardUploadScoreMethod eLeaderboardUploadScoreMethod,
+            int nScore, int[] pScoreDetails, int cScoreDetailsCount)
+        {
             var result = new LeaderboardScoreUploaded_t { m_hSteamLeaderboard = hSteamLeaderboard, m_nScore = nScore };
             var board = BoardOf(hSteamLeaderboard);
             if (board != null)
             {
-                var user = SteamUser.GetSteamID();
                 var entry = board.Entries.Find(e => e.User == user);
                 result.m_bSuccess = 1;
                 result.m_nGlobalRankPrevious = entry == null ? 0 : RankOf(board, user);
@@ -240,11 +257,11 @@ namespace Steamworks
                 }
                 result.m_nGlobalRankNew = RankOf(board, user);
             }
-            return SteamAPI.QueueCallResult(result);
+            return result;
         }
 
         // Global: ranks nRangeStart..nRangeEnd (1-based); GlobalAroundUser: that range around the user's rank (0, 0 = the
-        // user alone); Friends: the user's own entry (no friends offline). The downloaded set is a snapshot.
+        // user alone); Friends: the entries of the user and its friends (the range ignored), with their global ranks. The downloaded set is a snapshot.
         public static SteamAPICall_t DownloadLeaderboardEntries(SteamLeaderboard_t hSteamLeaderboard, ELeaderboardDataRequest eLeaderboardDataRequest,
             int nRangeStart, int nRangeEnd)
         {
@@ -263,6 +280,17 @@ namespace Steamworks
                         last = userRank == 0 ? 0 : userRank + nRangeEnd;
                         break;
                     case ELeaderboardDataRequest.k_ELeaderboardDataRequestFriends:
+                        for (int rank = 1; rank <= ranked.Count; rank++)
+                        {
+                            var e = ranked[rank - 1];
+                            if (e.User == user || SteamCommunity.s_Friends.Contains(e.User))
+                            {
+                                picked.Add((new Entry { User = e.User, Score = e.Score, Details = e.Details }, rank));
+                            }
+                        }
+                        first = 1;
+                        last = 0;
+                        break;
                     case ELeaderboardDataRequest.k_ELeaderboardDataRequestUsers:
                         first = userRank == 0 ? 1 : userRank;
                         last = userRank;

@@ -1,6 +1,6 @@
 // Stand-in for the engine's player loop: the frame driver that host/ and tests use to run frames.
 // Frame order: BeforeUpdate; Start of new scripts; fixed steps (FixedUpdate, AfterFixedStep, WaitForFixedUpdate coroutines)
-// as many as the accumulated time needs (0.02 s each); Start; Update; coroutines; Invoke timers; LateUpdate;
+// as many as the accumulated time needs (0.02 s each); Start; Update; coroutines; Invoke timers; LateUpdate; OnGUI (once a frame);
 // WaitForEndOfFrame coroutines; end-of-frame Destroy; pending scene loads/unloads; EndOfFrame.
 using System;
 using System.Collections.Generic;
@@ -54,6 +54,7 @@ namespace UnityEngine
                 Coroutines.Run(Coroutines.Phase.Update);
                 Invokes.Run();
                 Pass("LateUpdate");
+                Pass("OnGUI");
                 Coroutines.Run(Coroutines.Phase.EndOfFrame);
                 Runtime.ProcessPendingDestroy();
                 Scenes.ProcessPending();
