@@ -72,6 +72,7 @@ public static partial class Boot
             BuildPlayLevel(game, menu);
             BuildPlayer(game);
             if (menu != null) BuildLeaderboards(menu);
+            if (menu != null) BuildGlobalNeonScore(menu);
             BuildGhosts();
             BuildEnemies();
             if (menu != null && game != null) BuildMenuPaths(menu, game._gameData);

@@ -1,6 +1,6 @@
 /*
  * The rest of the Leaderboards panel: takes a downloaded page of scores, refreshes the player's
- * name, rank and score counts, enables the page buttons, and shows the board's state and its
+ * name, rank and score counts (the rank handed to the stats callback), enables the page buttons, and shows the board's state and its
  * no-entries and load-error messages.
  */
 using Steamworks;
@@ -32,6 +32,7 @@ public partial class Leaderboards
         {
             SetUserRanking(LeaderboardIntegrationSteam.previousUserRanking);
         }
+        LeaderboardStatsCallback?.Invoke(userRanking > 0, userRanking);
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -537,6 +537,8 @@ public partial class Leaderboards : MonoBehaviour {
             return;
         }
 
+        if (result == false)
+            LeaderboardStatsCallback?.Invoke(false, 0);
         if (result == true)
         {
             DisplayScores_AsyncMakeRequest(startRank: 1);

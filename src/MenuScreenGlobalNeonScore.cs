@@ -56,6 +56,7 @@ public class MenuScreenGlobalNeonScore : MenuScreen
 
         loadingRankText.gameObject.SetActive(true);
         ranking.gameObject.SetActive(false);
+        _leaderboardsRef.SetLeaderboardStatsCallback(LeaderboardPlayerStatsCallback);
 
         LoadStats();
         SetupNavigation();
