@@ -537,6 +537,8 @@ public partial class Leaderboards : MonoBehaviour {
             return;
         }
 
+        if (result == false)
+            LeaderboardStatsCallback?.Invoke(false, 0);
         if (result == true)
         {
             DisplayScores_AsyncMakeRequest(startRank: 1);
@@ -723,7 +725,7 @@ public partial class Leaderboards : MonoBehaviour {
         if (friendsFilter == true)
             ranking = scoreCountFriends;
 
-        DisplayScores_AsyncMakeRequest(startRank: Mathf.Max(1,ranking - simultaneousScoreCount));
+        DisplayScores_AsyncMakeRequest(startRank: Mathf.Max(1,ranking - simultaneousScoreCount + 1));
 
     }
 
