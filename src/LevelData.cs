@@ -45,10 +45,19 @@ public class LevelData : ScriptableObject
 
 	public string subtitle = "";
 
-	// Whether the level has its own scene to load, and that scene's index among the loaded scenes.
+	// Whether the level has its own scene to load, and that scene's index among the loaded scenes
+	// (where it lands depends on what was loaded before it; the first other scene when it isn't loaded).
 	public bool levelRequiresLoad = true;
 
-	public int sceneIndex = 1;
+	public int sceneIndex
+	{
+		get
+		{
+			for (int i = 0; i < UnityEngine.SceneManagement.SceneManager.sceneCount; i++)
+				if (UnityEngine.SceneManagement.SceneManager.GetSceneAt(i).name == levelScene.SceneName) return i;
+			return 1;
+		}
+	}
 
 	// Seconds the level runs before it ends.
 	public float limit;

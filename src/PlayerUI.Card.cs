@@ -49,7 +49,7 @@ public partial class PlayerUI
 
     public void AddUICard(PlayerCard playerCard)
     {
-        UICard uiCard = Instantiate(uiCardPrefab).GetComponent<UICard>();
+        UICard uiCard = Instantiate(uiCardPrefab, transform).GetComponent<UICard>();
 
         uiCard.SetCard(playerCard);
 

@@ -196,7 +196,8 @@ namespace ClockStone
             var ctl = Instance;
             if (!ctl.m_MusicEnabled) return null;
             if (s_Music) s_Music.Stop(ctl.musicCrossFadeTime);
-            s_Music = Spawn(audioID, volume, delay, startTime, parent, position);
+            // Music without a parent plays under the controller, so a level scene's unload doesn't end it.
+            s_Music = Spawn(audioID, volume, delay, startTime, parent ?? ctl.transform, position);
             if (s_Music && ctl.musicCrossFadeTime > 0f) s_Music.FadeIn(ctl.musicCrossFadeTime);
             return s_Music;
         }

@@ -1,0 +1,37 @@
+// Leaving a level: the level's scene is the active one while it plays (LevelData.sceneIndex: where it lies
+// among the loaded scenes), so its HUD's UI cards go with it when the game quits to the title; and the
+// results' and pause screens' return to the hub (MainMenu.OnPressButtonReturnToHub).
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class ReturnToHubTests : EngineTest
+{
+    public ReturnToHubTests()
+    {
+        Boot.Start();
+        EngineLoop.RunUntil(() => Game.Instance.Initialized, 300);
+        EngineLoop.Frames(30);
+    }
+
+    // The second play finds the level at another place among the loaded scenes (the quit reloads the menu scene).
+    [Fact]
+    public void TheLevelSceneIsActiveAndQuittingLeavesNoHudCards()
+    {
+        for (int play = 0; play < 2; play++)
+        {
+            Game.Instance.PlayLevel("LVL_level_1", true);
+            Assert.True(EngineLoop.RunUntil(() => Game.Instance._levelSetup, 600));
+            EngineLoop.Frames(30);
+            Assert.Equal("Level1", SceneManager.GetActiveScene().name);
+            UICard[] cards = Object.FindObjectsOfType<UICard>();
+            Assert.Equal(4, cards.Length);
+            Assert.All(cards, c => Assert.Equal("Level1", c.gameObject.scene.name));
+            Game.Instance.QuitToTitle();
+            EngineLoop.Frames(200);
+            Assert.Equal(MainMenu.State.Title, MainMenu.Instance().GetCurrentState());
+            Assert.Empty(Object.FindObjectsOfType<UICard>());
+        }
+    }
+}
