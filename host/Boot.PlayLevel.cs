@@ -34,9 +34,9 @@ public static partial class Boot
 
         // MainMenu's results screen, with the parts its level-complete routine reaches.
         MenuScreenResults results = Child<MenuScreenResults>(menu.transform, "screenResults");
-        // Its buttons as the scene wires them: replay the level, back to the title.
+        // Its buttons as the scene wires them: replay the level, back to the hub (Boot.ReturnToHub.cs).
         results._buttonReplay = ResultsButton(results, "Replay", () => Game.Instance.PlayCurrentLevel());
-        results._buttonReturnToHub = ResultsButton(results, "Return To Title", () => Game.Instance.QuitToTitle());
+        results._buttonReturnToHub = ResultsButton(results, "Return To Hub", ReturnToHub);
         Wire(results, 3);
         menu._screenResults = results;
         // The level-complete animation waits paused until the screen plays it.

@@ -70,6 +70,7 @@ public static partial class Boot
             }
             if (menu != null) BuildDialogue(menu, game);
             BuildPlayLevel(game, menu);
+            BuildReturnToHub(menu);
             BuildPlayer(game);
             if (menu != null) BuildLeaderboards(menu);
             BuildGhosts();

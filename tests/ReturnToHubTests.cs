@@ -34,4 +34,32 @@ public class ReturnToHubTests : EngineTest
             Assert.Empty(Object.FindObjectsOfType<UICard>());
         }
     }
+
+    // The results' and the pause screen's return-to-hub buttons: the menu's part hides the screen and puts the
+    // loading screen up, the game's reloads the menu scene (the title state, the loading screen hidden) and unloads the level.
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void ReturnToTheHubFromTheResultsAndThePause(bool fromResults)
+    {
+        Game.Instance.PlayLevel("LVL_level_1", true);
+        Assert.True(EngineLoop.RunUntil(() => Game.Instance.winAction != null, 600));
+        MainMenu menu = MainMenu.Instance();
+        if (fromResults) Game.Instance.winAction(); else menu.PauseGame(true);
+        EngineLoop.Frames(60);
+        Assert.Equal(fromResults ? MainMenu.State.Results : MainMenu.State.Pause, menu.GetCurrentState());
+        UnityEngine.UI.Button button = fromResults ? ((MenuScreenResults)menu._screenResults)._buttonReturnToHub.buttonRef
+            : ((MenuScreenPause)menu._screenPause)._buttonReturnToHub.GetComponent<UnityEngine.UI.Button>();
+        // The shipped levels are story levels, whose results hide the button (a standalone level's show it).
+        Assert.Equal(!fromResults, button.gameObject.activeInHierarchy);
+        button.onClick.Invoke();
+        Assert.True(menu._screenLoading.gameObject.activeSelf);
+        Assert.False(ScreenControlInput.Instance()._controls.activeSelf);
+        EngineLoop.Frames(60);
+        Assert.Equal(MainMenu.State.Title, menu.GetCurrentState());
+        Assert.True(menu._screenTitle.gameObject.activeSelf);
+        Assert.False(menu._screenLoading.gameObject.activeSelf);
+        Assert.False(SceneManager.GetSceneByName("Level1").isLoaded);
+        Assert.Equal(1f, Time.timeScale);
+    }
 }
