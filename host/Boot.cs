@@ -75,6 +75,7 @@ public static partial class Boot
             BuildGhosts();
             BuildEnemies();
             if (menu != null && game != null) BuildMenuPaths(menu, game._gameData);
+            if (menu != null && game != null) BuildShopLocation(menu);
         });
         EngineLoop.Build(BuildConsole);
         AfterRelationshipsAwake();

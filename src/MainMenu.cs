@@ -541,6 +541,7 @@ public class MainMenu : MonoBehaviour
                     break;
                 }
             case State.Store:
+            case State.StoreSidequest:
                 {
                     currScreenOption = _screenStore;
                     gameState = GameState.InMenu;
