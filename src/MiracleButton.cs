@@ -30,5 +30,6 @@ public class MiracleButton : MonoBehaviour
 
 	public void ShowcaseCard(PlayerCardData data)
 	{
+		MainMenu.Instance().SetItemShowcaseCard(data);
 	}
 }
