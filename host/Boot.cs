@@ -78,6 +78,7 @@ public static partial class Boot
             BuildEnemies();
             BuildBreakables();
             if (menu != null && game != null) BuildMenuPaths(menu, game._gameData);
+            if (menu != null && game != null) BuildShopLocation(menu);
         });
         EngineLoop.Build(BuildConsole);
         AfterRelationshipsAwake();
