@@ -112,8 +112,7 @@ public class GameController : MonoBehaviour
     // and the level's win action is registered.
     public void LoadLevel(LevelData newLevel)
     {
-        if (levelData != null && SceneManager.GetSceneByName(levelData.levelScene.SceneName).isLoaded)
-            SceneManager.UnloadSceneAsync(levelData.levelScene.SceneName);
+        UnloadLevel();
         levelData = newLevel;
         redIntagibleCountLevel = yellowIntagibleCountLevel = purpleIntagibleCountLevel = 0;
         environmentIndex = 0;
@@ -127,6 +126,13 @@ public class GameController : MonoBehaviour
             if (Game.Instance != null)
                 Game.Instance.winAction = () => GoalConditionVictory.SimulateWinning();
         };
+    }
+
+    // The level played leaves: its scene unloads (the level stays the one played, for a replay).
+    public void UnloadLevel()
+    {
+        if (levelData != null && SceneManager.GetSceneByName(levelData.levelScene.SceneName).isLoaded)
+            SceneManager.UnloadSceneAsync(levelData.levelScene.SceneName);
     }
 
     public void ReplayLevel()

@@ -15,6 +15,8 @@ public partial class LeaderboardIntegrationSteam
     public System.Action<ScoreData[]> onScoresDownloaded;
     public CallResult<LeaderboardScoresDownloaded_t> pageDownloadResult;
     public bool pageForFriends;
+    // The global rank of the downloaded page's first entry (GetScoreDataAtGlobalRank reads entries by their index on the page).
+    public static int pageStartRank = 1;
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void LoadLeaderboardForLevelAsync(LeaderboardRequest request)
@@ -62,6 +64,7 @@ public partial class LeaderboardIntegrationSteam
         pageForFriends = leaderboardsRef != null && leaderboardsRef.friendsFilter;
         int count = leaderboardsRef != null && leaderboardsRef.simultaneousScoreCount > 0 ? leaderboardsRef.simultaneousScoreCount : 10;
         ELeaderboardDataRequest requestType = pageForFriends ? ELeaderboardDataRequest.k_ELeaderboardDataRequestFriends : ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobal;
+        pageStartRank = startRank;
         SteamAPICall_t steamApiCall = SteamUserStats.DownloadLeaderboardEntries(currentLeaderboard, requestType, startRank, startRank + count - 1);
         pageDownloadResult = Networking.Leaderboard_downloadLeaderboard(steamApiCall, OnPageDownloaded);
     }

@@ -111,7 +111,7 @@ public partial class LeaderboardIntegrationSteam
                 return null;
             }
 
-            if (leaderboardEntry.m_nGlobalRank != globalRank)
+            if (leaderboardEntry.m_nGlobalRank != pageStartRank + globalRank)
             {
                 Debug.Log("LEADERBOARD DATA NOT CORRECT!");
             }

@@ -86,8 +86,8 @@ public partial class LevelRush
         }
     }
 
-    // A level of the running rush was won: past its last level the rush completes (keeping its time)
-    // and the menu shows the rush complete screen,
+    // A level of the running rush was won: past its last level the rush completes (keeping its time),
+    // its level unloads and the menu shows the rush complete screen,
     // otherwise its next level plays; a rush that advancing ended (no health left) failed: the complete screen shows it failed.
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void OnLevelWon()
@@ -97,6 +97,7 @@ public partial class LevelRush
         {
             if (m_completedLevelRushStats != null)
             {
+                GameController.Instance.UnloadLevel();
                 MainMenu.Instance()._screenLevelRushComplete.Failed();
                 MainMenu.Instance().SetState(MainMenu.State.LevelRushCompleteFailed);
             }
@@ -105,6 +106,7 @@ public partial class LevelRush
         if (HasBeatenFinalLevelRushLevel())
         {
             OnLevelRushComplete();
+            GameController.Instance.UnloadLevel(); // the player leaves the rush's last level
             MainMenu.Instance()._screenLevelRushComplete.failed = false;
             MainMenu.Instance().SetState(MainMenu.State.LevelRushComplete);
         }

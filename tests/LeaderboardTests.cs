@@ -104,8 +104,8 @@ public class LeaderboardTests : EngineTest
     }
 
     // With 24 other players on the board (two of them friends), the panel shows 10 entries a page: the arrows
-    // step a page on and back, the first and last page buttons go to the ends; the friends button shows the
-    // player and its friends with their global ranks.
+    // step a page on and back, the first and last page buttons go to the ends (no row logged as not correct);
+    // the friends button shows the player and its friends with their global ranks.
     [Fact]
     public void ThePanelPagesThroughOtherPlayersAndFiltersFriends()
     {
@@ -113,6 +113,8 @@ public class LeaderboardTests : EngineTest
         string board = Leaderboards.GetLeaderboardNameForLevelData(levels[0]);
         for (int i = 1; i <= 24; i++)
             SteamCommunity.PostScore(SteamCommunity.AddUser("Rival " + i, friend: i == 3 || i == 20), board, i * 100);
+        var logs = new System.Collections.Generic.List<string>();
+        Application.logMessageReceived += (message, stack, type) => logs.Add(message);
         panel.SetLevel(levels[0], false, isResultOfConnectionInput: true);
         EngineLoop.Frames(10);
         Assert.Equal("1 10", Ranks());
@@ -137,6 +139,7 @@ public class LeaderboardTests : EngineTest
         panel.OnFirstPageButtonPressed();
         EngineLoop.Frames(5);
         Assert.Equal("1 10", Ranks());
+        Assert.DoesNotContain("LEADERBOARD DATA NOT CORRECT!", logs); // each row has the rank its place on the page says
 
         panel.OnFriendsButtonPressed();
         EngineLoop.Frames(10);

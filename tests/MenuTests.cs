@@ -139,7 +139,7 @@ public class MenuTests : EngineTest
         EngineLoop.Frames(5);
     }
 
-    // Back from the rush complete screen (the back state it sets) shows the campaigns.
+    // Back from the rush complete screen (the back state it sets) shows the campaigns; the rush's last level has left.
     [Fact]
     public void BackFromTheRushCompleteScreenShowsTheCampaigns()
     {
@@ -157,5 +157,6 @@ public class MenuTests : EngineTest
         EngineLoop.Frames(30);
         Assert.Equal(MainMenu.State.Campaign, menu.GetCurrentState());
         Assert.False(menu._screenLevelRushComplete.gameObject.activeInHierarchy);
+        Assert.False(UnityEngine.SceneManagement.SceneManager.GetSceneByName(GameController.Instance.levelData.levelScene.SceneName).isLoaded);
     }
 }
