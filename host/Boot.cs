@@ -75,6 +75,7 @@ public static partial class Boot
             BuildGhosts();
             BuildEnemies();
             if (menu != null && game != null) BuildMenuPaths(menu, game._gameData);
+            BuildEffects(menu);
         });
         EngineLoop.Build(BuildConsole);
         AfterRelationshipsAwake();

@@ -156,13 +156,19 @@ public partial class Game
         if (Global.Hub != null) Global.Hub.UpdateCursorTextures(index);
     }
 
-    // Keeps the music of the last level playing when the new one names the same track.
+    // Keeps the music of the last level playing when the new one names the same track, and plays its ambience.
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void CheckMusic()
     {
         if (_currentLevel == null) return;
         if (_currentLevel.music != _lastMusicID) { _lastMusicID = _currentLevel.music; _lastMusicTime = 0f; }
         if (Audio.Instance != null && !string.IsNullOrEmpty(_currentLevel.music)) Audio.Instance.PlayMusic(_currentLevel.music, Audio.AudioMusicPlaybackMode.PlayFromStartIfNotAlreadyPlaying);
+        // The level's ambience loops beside its music through the toolkit's ambience sound: kept when the
+        // next level names the same one, replaced by another, stopped by a level that names none.
+        if (Audio.Instance == null) return;
+        ClockStone.AudioObject ambience = ClockStone.AudioController.GetCurrentAmbienceSound();
+        if (string.IsNullOrEmpty(_currentLevel.ambience)) ClockStone.AudioController.StopAmbienceSound();
+        else if (ambience == null || ambience.audioID != _currentLevel.ambience) ClockStone.AudioController.PlayAmbienceSound(_currentLevel.ambience);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

@@ -513,7 +513,8 @@ public partial class Game : Singleton<Game>
             {
                 SceneManager.UnloadSceneAsync(previousLevel.levelScene);
             }
-            // Then, load the level scene
+            // Then, load the level scene (its environment registers anew: EnvironmentManager)
+            if (EnvironmentManager.Instance != null) EnvironmentManager.Instance.OnLoadLevel();
             AsyncOperation levelOp = SceneManager.LoadSceneAsync(newLevel.levelScene, LoadSceneMode.Additive);
             while(!levelOp.isDone)
             {
@@ -524,6 +525,7 @@ public partial class Game : Singleton<Game>
             yield return null;
             // Set the level scene as active
             SetActiveScene(newLevel.sceneIndex);
+            if (EnvironmentManager.Instance != null) EnvironmentManager.Instance.SetActiveScene(newLevel.levelScene);
             // Wait for some number of frames while we cool our jets.
             while(_waitForStaging)
             {

@@ -39,6 +39,12 @@ public class Setup : MonoBehaviour
           }
      }
 
+     // The scene's environment registers under its scene's name: the environment manager shows the active scene's one.
+     public void Awake()
+     {
+          if (EnvironmentManager.Instance != null) EnvironmentManager.Instance.RegisterEnvironment(gameObject.scene.name, this);
+     }
+
      public void Start()
      {
           // -------------------------------------------

@@ -102,8 +102,8 @@ public class GameplayAudioTests : EngineTest
         Assert.False(hum);
     }
 
-    // A level played from the start plays its music (LevelData.music); the next level naming the same
-    // track keeps it playing.
+    // A level played from the start plays its music (LevelData.music) and ambience; the next level naming
+    // the same track keeps it playing, and its other ambience replaces the first.
     [Fact]
     public void TheStartLoadsTheAudioSceneAndALevelPlaysItsMusic()
     {
@@ -120,6 +120,8 @@ public class GameplayAudioTests : EngineTest
         ClockStone.AudioObject music = ClockStone.AudioController.GetCurrentMusic();
         Assert.Equal("music_level", music.audioID);
         Assert.True(music.IsPlaying());
+        ClockStone.AudioObject city = ClockStone.AudioController.GetCurrentAmbienceSound();
+        Assert.Equal("amb_city", city.audioID);
         EngineLoop.Frames(30);
 
         Game.Instance.PlayLevel("LVL_level_2", true);
@@ -127,6 +129,9 @@ public class GameplayAudioTests : EngineTest
         EngineLoop.Frames(30);
         Assert.Same(music, ClockStone.AudioController.GetCurrentMusic());
         Assert.True(music.IsPlaying());
+        // Level 2 names another ambience: it replaces the city's.
+        Assert.Equal("amb_rain", ClockStone.AudioController.GetCurrentAmbienceSound().audioID);
+        Assert.False(city.IsPlaying());
     }
 
     // A one-shot placed in the level plays when enabled, after its delay; an animation's footstep event
