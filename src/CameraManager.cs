@@ -112,7 +112,8 @@ public static class CameraManager
 
         // ==== Done ordering. Now apply the order.
 
-        // Setup the cameras.
+        // Setup the cameras: the base camera's stack is rebuilt from the list.
+        if (baseCamera.Camera) baseCamera.Camera.GetUniversalAdditionalCameraData().cameraStack.Clear();
         // By default, cameras don't render into overlay space.
         // Set all non-base cameras and not-last cameras as overlay.
         for (int i = 0; i < Cameras.Count; i++)
@@ -122,14 +123,14 @@ public static class CameraManager
             {
                 
                 var cameraData = cameraObj.Camera.GetUniversalAdditionalCameraData();
-                ApplyCameraStack(i, cameraData);
+                ApplyCameraStack(i, baseCamera.Camera ? baseCamera.Camera.GetUniversalAdditionalCameraData() : cameraData);
             }
         }
 
         if (baseCamera.Camera)
         {
             var baseCameraData = baseCamera.Camera.GetUniversalAdditionalCameraData();
-            ApplyCameraStack(Cameras.Count - 1, baseCameraData);
+            baseCameraData.renderType = CameraRenderType.Base;
         }
     }
 

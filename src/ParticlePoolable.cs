@@ -50,8 +50,8 @@ public class ParticlePoolable : MonoBehaviour
 			if (lifetime == Mathf.Infinity)
 				main.loop = true;
 			
-			moduleStartLifetime.constantMin = _lifetimeTimer;
-			moduleStartLifetime.constantMax = _lifetimeTimer;
+			moduleStartLifetime.constantMin = lifetime;
+			moduleStartLifetime.constantMax = lifetime;
 
 			main.startLifetime = moduleStartLifetime;
 		}

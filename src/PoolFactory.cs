@@ -1,6 +1,6 @@
 /*
  * Pools of copies of a template object: SpawnOrGetAvailable reuses an inactive copy of the template
- * or makes a new one, places it, switches it on and hands back its component.
+ * or makes a new one, places it, switches it on (a ParticlePoolable is told it spawned) and hands back its component.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -25,6 +25,9 @@ public static class PoolFactory
         }
         instance.transform.SetPositionAndRotation(position, rotation);
         instance.SetActive(true);
+        // A pooled particle effect is told it spawned: it loops until given a lifetime (ParticlePoolable).
+        ParticlePoolable poolable = instance.GetComponent<ParticlePoolable>();
+        if (poolable != null) poolable.OnSpawn();
         return instance.GetComponent<T>();
     }
 }

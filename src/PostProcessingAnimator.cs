@@ -46,18 +46,18 @@ public class PostProcessingAnimator : MonoBehaviour
 		{
 			if (_volume && LocationController.i)
 			{
-				if (_volume.weight.Equals(_weightSpring.val) == false)
+				if (_volume.weight.Equals(_weightSpring.goal) == false)
 				{
 					_weightSpring.Update();
 					_volume.weight = _weightSpring.val;
 				}
 				
-				_locationVolume.weight = Mathf.Clamp(TimeManager.i.realDeltaTime * 20, 0, 1);
+				_enterLocationSpring.Update();
+				_locationVolume.weight = Mathf.Lerp(_locationVolume.weight, Mathf.Clamp(_enterLocationSpring.val, 0, 1), Mathf.Clamp(TimeManager.i.realDeltaTime * 20, 0, 1));
 			}
 		}
 
-		if (_weightSpring.val.Equals(0) && _volume.weight.Equals(0))
-			_volume.enabled = false;
+		_volume.enabled = !(_weightSpring.val.Equals(0) && _volume.weight.Equals(0));
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]

@@ -95,7 +95,7 @@ public class UIIndicator : MonoBehaviour
 
     public void SetVisible (bool visible, bool animate) 
     {
-        if (_visibilitySpring == null) {Setup ();}
+        if (!_setup) {Setup ();}
 
 
         _isVisible = visible;
