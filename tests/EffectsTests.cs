@@ -185,7 +185,8 @@ public class EffectsTests : EngineTest
     }
 
     // The UI and level effects: an indicator fades in on its spring and scales by the player's distance; a
-    // shine starts from its holder's start scale; water foams more while it moves; the grass bends around
+    // shine starts from its holder's start scale; a shake jitters its rect; the sun takes the light settings'
+    // override (directional, its direction pinned); water foams more while it moves; the grass bends around
     // the player's feet.
     [Fact]
     public void UIAndLevelEffectsComputeEachFrame()
@@ -193,6 +194,8 @@ public class EffectsTests : EngineTest
         UIIndicator indicator = null;
         WaterFX water = null;
         UIShine shine = null;
+        DirectionalLight sun = null;
+        UIShake shake = null;
         EngineLoop.Build(() =>
         {
             var manager = new GameObject("GameManager").AddComponent<GameManager>();
@@ -206,6 +209,10 @@ public class EffectsTests : EngineTest
             water = new GameObject("Water").AddComponent<WaterFX>();
             shine = new GameObject("Shine").AddComponent<UIShine>();
             shine.holder = new GameObject("ShineHolder").transform;
+            sun = new GameObject("Sun").AddComponent<DirectionalLight>();
+            var over = new GameObject("LightSettings").AddComponent<DirectionalLightOverride>();
+            over.transform.rotation = Quaternion.Euler(50f, 30f, 0f);
+            shake = new GameObject("Shake").AddComponent<RectTransform>().gameObject.AddComponent<UIShake>();
         });
         GrassGod.SummonTheGrassGod();
         indicator.SetVisible(true, true);
@@ -214,6 +221,14 @@ public class EffectsTests : EngineTest
         Assert.Equal(new Vector3(1.3f, 1.3f, 1.3f), indicator.indicatorHolder.transform.localScale);
         Assert.Equal(new Vector3(0.4f, 0.4f, 0.4f), shine.holder.localScale);
         Assert.Equal(new Vector4(2f, 2f, 4f, 0f), Shader.GetGlobalVector(GrassEnhancer.GetGlobalID()));
+
+        Assert.Equal(LightType.Directional, sun._Light.type);
+        Assert.Equal(1.5f, sun._Light.intensity);
+        sun.transform.rotation = Quaternion.identity;
+        EngineLoop.Frame();
+        Assert.True(Vector3.Angle(Quaternion.Euler(50f, 30f, 0f) * Vector3.forward, sun.transform.forward) < 0.01f);
+        Assert.NotEqual(Vector3.zero, shake.transform.localPosition);
+        Assert.InRange(shake.transform.localPosition.x, -2.5f, 2.5f);
 
         Assert.Equal(2f, water.waterParticlesStill.emission.rateOverTimeMultiplier);
         water.transform.position = Vector3.one;
