@@ -108,7 +108,7 @@ public class GameController : MonoBehaviour
     }
 
     // The level's scene loads beside the boot and menu scenes, in place of the level played before,
-    // and becomes the active scene (as Game's own level setup loads levels); the level timer starts then,
+    // and becomes the active scene, its environment the one shown (as Game's own level setup loads levels); the level timer starts then,
     // and the level's win action is registered.
     public void LoadLevel(LevelData newLevel)
     {
@@ -119,9 +119,11 @@ public class GameController : MonoBehaviour
         environmentIndex = 0;
         state = InternalState.Level;
         string sceneName = newLevel.levelScene.SceneName;
+        if (EnvironmentManager.Instance != null) EnvironmentManager.Instance.OnLoadLevel();
         SceneManager.LoadSceneAsync(sceneName, LoadSceneMode.Additive).completed += op =>
         {
             SceneManager.SetActiveScene(SceneManager.GetSceneByName(sceneName));
+            if (EnvironmentManager.Instance != null) EnvironmentManager.Instance.SetActiveScene(sceneName);
             RunManager.Instance.speedrunLevelTimer = 0f;
             // The level in progress is won through Game's win key (its winAction).
             if (Game.Instance != null)

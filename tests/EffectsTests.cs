@@ -31,6 +31,12 @@ public class EffectsTests : EngineTest
         Assert.True(EngineLoop.RunUntil(() => Game.Instance._currentLevel.levelID == "LVL_level_2" && Game.Instance._levelSetup, 600));
         Assert.Equal(new[] { "Level2" }, manager._environmentDict.Keys);
         Assert.True(manager._environmentDict["Level2"].gameObject.activeInHierarchy);
+
+        // A level loaded through GameController (the rush's and the cheats' way) shows its environment too.
+        GameController.Instance.LoadLevel(Game.Instance._gameData.GetLevelData("LVL_level_3"));
+        Assert.True(EngineLoop.RunUntil(() => manager._environmentDict.ContainsKey("Level3"), 60));
+        EngineLoop.Frame();
+        Assert.True(manager._environmentDict["Level3"].gameObject.activeInHierarchy);
     }
 
     // Only the active scene's environment is on; a scene registered again replaces (destroys) its old one;
