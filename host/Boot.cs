@@ -79,6 +79,7 @@ public static partial class Boot
             BuildBreakables();
             if (menu != null && game != null) BuildMenuPaths(menu, game._gameData);
             if (menu != null && game != null) BuildShopLocation(menu);
+            BuildEffects(menu);
         });
         EngineLoop.Build(BuildConsole);
         AfterRelationshipsAwake();
