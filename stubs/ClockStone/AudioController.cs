@@ -221,7 +221,8 @@ namespace ClockStone
             var ctl = Instance;
             if (!ctl.m_AmbienceEnabled) return null;
             if (s_Ambience) s_Ambience.Stop(ctl.ambienceSoundCrossFadeTime);
-            s_Ambience = Spawn(audioID, volume, delay, startTime, null, null);
+            // Like the music, the ambience plays under the controller, so a level scene's unload doesn't end it.
+            s_Ambience = Spawn(audioID, volume, delay, startTime, ctl.transform, null);
             if (s_Ambience && ctl.ambienceSoundCrossFadeTime > 0f) s_Ambience.FadeIn(ctl.ambienceSoundCrossFadeTime);
             return s_Ambience;
         }
