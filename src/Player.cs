@@ -52,7 +52,7 @@ public class Player : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Start()
     {
-        
+        LocalPlayer.player = gameObject;
     }
     
     [MethodImpl(MethodImplOptions.NoInlining)]

@@ -77,6 +77,7 @@ public partial class TripwireWeapon : EnemyWeapon
 		this._line = base.GetComponent<LineRenderer>();
 		this._line.SetPosition(0, this.weaponOrigin.Position());
 		this._line.SetPosition(1, this.weaponOrigin.Position());
+		this._tripwireBeamTrigger.OnTriggerEntered += this.OnBeamTriggerEntered;
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
