@@ -23,6 +23,17 @@ public class EnemyForcefield : Enemy
 		_forcefieldWeapon = GetComponentInChildren<ForcefieldWeapon>();
 	}
 
+	// The player coming into the forcefield's trigger raises its shock area; leaving lowers it.
+	public void OnTriggerEnter(Collider other)
+	{
+		if (other.CompareTag("Player")) _forcefieldWeapon.OnPlayerEnter();
+	}
+
+	public void OnTriggerExit(Collider other)
+	{
+		if (other.CompareTag("Player")) _forcefieldWeapon.OnPlayerExit();
+	}
+
 	public void SetRadiusOverride(float radius)
 	{
 		_forcefieldCollider.transform.localScale = new Vector3(radius * 4f, radius * 4f, radius * 4f) * RADIUS_SCALE_FIX;

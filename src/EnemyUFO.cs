@@ -165,6 +165,7 @@ public class EnemyUFO : Enemy, IManagedFixedUpdateBehaviour
 
 	public override void Die(DamageSource damageSource = DamageSource.Unknown)
 	{
+		_isDead = true;
 		GetComponent<EnemyDetector>().enabled = false;
 		MonoBehaviour[] components = GetComponents<MonoBehaviour>();
 		foreach (MonoBehaviour monoBehaviour in components)

@@ -12,6 +12,7 @@ public class EnemyKindsTests : EngineTest
     void Level(Vector3 playerAt, System.Action scene)
     {
         Singleton<UpdateManager>.applicationIsQuitting = Singleton<ShipManager>.applicationIsQuitting = false;
+        EnemyWeapon._attackCooldownUntil = 0f;
         EngineLoop.Build(() =>
         {
             new GameObject("UpdateManager").AddComponent<UpdateManager>();
@@ -24,6 +25,9 @@ public class EnemyKindsTests : EngineTest
             new GameObject("ShipManager").AddComponent<ShipManager>().ShipCollider = body.AddComponent<CapsuleCollider>();
             scene();
         });
+        // The loader's blanks for unset collider fields have no shape: a scene holds none.
+        foreach (var blank in Object.FindObjectsOfType<Collider>())
+            if (blank.GetType() == typeof(Collider)) blank.enabled = false;
     }
 
     // An enemy of kind T at `at` with its collider, its colliders' holder and a head, as its prefab holds it.
@@ -114,5 +118,188 @@ public class EnemyKindsTests : EngineTest
         Assert.True(victim.GetIsAlive());
         EngineLoop.Frames(10);
         Assert.False(victim.GetIsAlive());
+    }
+
+    // The player walking into a forcefield's trigger raises its weapon's shock area (the danger
+    // spring): the field shows, its eyes open past 0.6 and the player is in range once the spring is
+    // up; walking out lowers it again.
+    [Fact]
+    public void AForcefieldRaisesItsShockAreaWhileThePlayerIsInItsTrigger()
+    {
+        EnemyForcefield forcefield = null;
+        ForcefieldWeapon weapon = null;
+        Level(new Vector3(0, 0, 20), () =>
+        {
+            forcefield = Kind<EnemyForcefield>(Vector3.zero);
+            forcefield.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+            var trigger = new GameObject("Trigger").AddComponent<SphereCollider>();
+            trigger.transform.SetParent(forcefield.transform, false);
+            trigger.isTrigger = true;
+            trigger.radius = 3;
+            forcefield._forcefieldColliderTrigger = trigger;
+            weapon = new GameObject("Weapon").AddComponent<ForcefieldWeapon>();
+            weapon.transform.SetParent(forcefield.transform, false);
+            var field = new GameObject("Field").AddComponent<MeshRenderer>();
+            field.sharedMaterial.EnableKeyword("_USE_MATPROP");
+            weapon.forcefieldRenderers = new Renderer[] { field };
+            weapon.forcefieldEyeObjects = new[] { new GameObject("Eye").AddComponent<EnemyEyeAnimator>() };
+            forcefield.weapons.Add(weapon);
+        });
+        Spawned(forcefield);
+        EngineLoop.Frames(60);
+        Assert.False(weapon.forcefieldEyeObjects[0].Active);
+
+        player.transform.position = new Vector3(0, 0, 2);
+        EngineLoop.Frames(2);
+        Assert.True(weapon.forcefieldRenderers[0].gameObject.activeSelf);
+        Assert.False(weapon.GetIsPlayerInRange());
+        Assert.True(EngineLoop.RunUntil(weapon.GetIsPlayerInRange, 1200));
+        Assert.True(weapon.forcefieldEyeObjects[0].Active);
+
+        player.transform.position = new Vector3(0, 0, 20);
+        Assert.True(EngineLoop.RunUntil(() => !weapon.forcefieldEyeObjects[0].Active, 1200));
+        Assert.False(weapon.GetIsPlayerInRange());
+    }
+
+    // A rollerball on the ground is pushed at the ship each physics step; in the air it isn't;
+    // rolling into the ship's damageable takes its bump damage off it.
+    [Fact]
+    public void ARollerballRollsAtTheShipAndBumpsIt()
+    {
+        EnemyRollerball roller = null;
+        ShipDamageable ship = null;
+        Level(new Vector3(0, 0, 10), () =>
+        {
+            var ground = new GameObject("Ground").AddComponent<BoxCollider>();
+            ground.gameObject.layer = GameLayers.Ground;
+            ground.transform.position = new Vector3(0, -0.5f, 0);
+            ground.size = new Vector3(100, 1, 100);
+            roller = Kind<EnemyRollerball>(Vector3.zero);
+            roller.gameObject.AddComponent<Rigidbody>();
+            roller.bumpDamage = 3;
+            ship = player.gameObject.AddComponent<ShipDamageable>();
+            ship.maxHealth = 10;
+        });
+        Spawned(roller);
+        EngineLoop.Frames(2);
+        Vector3 rolling = roller._r.velocity;
+        Assert.Equal(0f, Vector3.Angle(rolling, Vector3.forward), 1);
+
+        roller.transform.position = new Vector3(0, 5, 0);
+        EngineLoop.Frames(2);
+        Assert.Equal(rolling.z, roller._r.velocity.z, 3);
+
+        roller.transform.position = new Vector3(0, 0, 9.5f);
+        EngineLoop.Frames(2);
+        Assert.Equal(10 - 3, ship.currentHealth);
+    }
+
+    // A balloon bobs about where it started by its sine distance; a hit stuns it and sets off its
+    // death gadget.
+    [Fact]
+    public void ABalloonBobsAndAHitSetsOffItsDeathGadget()
+    {
+        EnemyBalloon balloon = null;
+        Level(new Vector3(0, 0, 30), () =>
+        {
+            balloon = Kind<EnemyBalloon>(new Vector3(0, 5, 0));
+            balloon.sineMovementDist = 2;
+            balloon.canBeStunned = true;
+            balloon._deathGadget = new GameObject("Gadget").AddComponent<EnemyWeapon>();
+        });
+        Spawned(balloon);
+        float low = 99, high = -99;
+        for (int i = 0; i < 400; i++, EngineLoop.Frame())
+        {
+            low = Mathf.Min(low, balloon.transform.position.y);
+            high = Mathf.Max(high, balloon.transform.position.y);
+        }
+        Assert.Equal(3f, low, 1);
+        Assert.Equal(7f, high, 1);
+        Assert.False(balloon._deathGadget.IsAttacking);
+
+        balloon.ReceiveDamage(null, 1, 0f, balloon.transform.position, Vector3.forward);
+        Assert.Equal(Enemy.State.Stunned, balloon.currentState);
+        Assert.True(balloon._deathGadget.IsAttacking);
+    }
+
+    // A UFO is shown only while its wave is active and rises while nothing alerts it; a hit turns its
+    // tripwires' colours; its death breaks its parts into debris (a body and a convex collider each),
+    // and the wreck is gone after the UFO's lifetime.
+    [Fact]
+    public void AUfoShowsWithItsWaveAndBreaksIntoDebrisWhenKilled()
+    {
+        EnemyUFO ufo = null;
+        EnemyTripwire tripwire = null;
+        Renderer hull = null;
+        Level(new Vector3(0, 0, 30), () =>
+        {
+            ufo = Kind<EnemyUFO>(Vector3.zero);
+            ufo.gameObject.AddComponent<Rigidbody>();
+            ufo.gameObject.AddComponent<EnemyDetector>();
+            ufo.UFOLifetime = 1f;
+            hull = new GameObject("Hull").AddComponent<MeshRenderer>();
+            hull.transform.SetParent(ufo.transform, false);
+            ufo.waveManager = new GameObject("Wave").AddComponent<EnemyWave>();
+            tripwire = Kind<EnemyTripwire>(Vector3.zero);
+            tripwire.transform.SetParent(ufo.transform, false);
+        });
+        Spawned(ufo);
+        EngineLoop.Frames(2);
+        Assert.False(hull.enabled);
+        ufo.waveManager.isSpawned = true;
+        float y = ufo.transform.position.y;
+        EngineLoop.Frames(2);
+        Assert.True(hull.enabled);
+        Assert.True(ufo.transform.position.y > y);
+
+        ufo.ReceiveDamage(null, 1, 0f, ufo.transform.position, Vector3.forward);
+        Assert.Equal(Color.red, tripwire.bossColor);
+        ufo.ReceiveDamage(null, 4, 0f, ufo.transform.position, Vector3.forward);
+        Assert.True(hull.GetComponent<Rigidbody>() != null && hull.GetComponent<MeshCollider>().convex);
+        Assert.Equal(HealthState.Dead, ufo.HealthState);
+        EngineLoop.Frames(70);
+        Assert.True(ufo == null);
+    }
+
+    // A killed mimic is despawned by the enemy manager, with no card left behind.
+    [Fact]
+    public void AKilledMimicIsDespawned()
+    {
+        EnemyMimic mimic = null;
+        Level(new Vector3(0, 0, 30), () =>
+        {
+            new GameObject("EnemyManager").AddComponent<EnemyManager>();
+            mimic = Kind<EnemyMimic>(Vector3.zero);
+            mimic.dropsCard = Resources.Load<PlayerCardData>("Cards/CARD_PISTOL");
+        });
+        Spawned(mimic);
+        EngineLoop.Frames(2);
+        mimic.ReceiveDamage(null, 5, 0f, mimic.transform.position, Vector3.forward);
+        EngineLoop.Frame();
+        Assert.True(mimic == null);
+        Assert.Null(Object.FindObjectOfType<CardPickup>());
+    }
+
+    // A shocker hangs suspended (hidden, its weapon put away) until the player's telefrag takes hold
+    // of it, which disarms it into its fire state.
+    [Fact]
+    public void AShockerHangsSuspendedUntilATelefragDisarmsIt()
+    {
+        EnemyShocker shocker = null;
+        Level(new Vector3(0, 0, 5), () =>
+        {
+            shocker = Kind<EnemyShocker>(Vector3.zero);
+            shocker.alertDist = 12;
+            shocker.weapons.Add(shocker._shockWeapon = new GameObject("Shock").AddComponent<ShockWeapon>());
+        });
+        Spawned(shocker);
+        EngineLoop.Frames(30);
+        Assert.Equal(Enemy.State.Hidden, shocker.currentState);
+        Assert.Null(shocker.CurrentWeapon);
+
+        shocker.OnTelefragStart();
+        Assert.Equal(Enemy.State.Attacking, shocker.currentState);
+        Assert.Equal(HealthState.Disarmed, shocker.HealthState);
     }
 }
