@@ -302,4 +302,98 @@ public class EnemyKindsTests : EngineTest
         Assert.Equal(Enemy.State.Attacking, shocker.currentState);
         Assert.Equal(HealthState.Disarmed, shocker.HealthState);
     }
+
+    // A jumper that can jump does so once its jump time is up: on an aggro jump (the first roll of
+    // this seed) it leaves its node for the free node of its network nearest the ship, landing there
+    // after the jump time, and jumps no more.
+    [Fact]
+    public void AJumperJumpsToTheNodeNearestTheShip()
+    {
+        EnemyJumper jumper = null;
+        EnemyWaypoint[] nodes = null;
+        Level(new Vector3(0, 0, 30), () =>
+        {
+            nodes = System.Array.ConvertAll(new[] { 0f, 10f, -10f }, z =>
+            {
+                var node = new GameObject("Node").AddComponent<EnemyWaypoint>();
+                node.transform.position = new Vector3(0, 0, z);
+                return node;
+            });
+            jumper = Kind<EnemyJumper>(Vector3.zero);
+            jumper.gameObject.AddComponent<Rigidbody>();
+            jumper.SetNodeNetwork(nodes);
+            jumper.canJump = true;
+            jumper.jumpTime = 0.5f;
+            jumper.jumpRadius = 5;
+        });
+        Spawned(jumper);
+        Random.InitState(1);
+        EngineLoop.Frames(40);
+        Assert.Equal(nodes[1], jumper.currentWaypoint);
+        Assert.NotEqual(nodes[1].transform.position, jumper.transform.position);
+        EngineLoop.Frames(30);
+        Assert.Equal(nodes[1].transform.position, jumper.transform.position);
+        Assert.False(jumper.canJump);
+        EngineLoop.Frames(60);
+        Assert.Equal(nodes[1], jumper.currentWaypoint);
+    }
+
+    // A hit knocks a demon ball away from where it struck (10 along that line); idle, the ball's body
+    // slows by a tenth each physics step.
+    [Fact]
+    public void AHitKnocksADemonBallBackAndIdleItSlows()
+    {
+        EnemyDemonBall demon = null;
+        Level(new Vector3(0, 0, 30), () =>
+        {
+            demon = Kind<EnemyDemonBall>(Vector3.zero);
+            demon._rigidbodyCache = demon.gameObject.AddComponent<Rigidbody>();
+        });
+        Spawned(demon);
+        demon.ReceiveDamage(null, 1, 0f, new Vector3(0, 0, -1), Vector3.forward);
+        Assert.Equal(new Vector3(0, 0, 10), demon._r.velocity);
+        EngineLoop.Frames(2);
+        Assert.InRange(demon._r.velocity.z, 0.1f, 9.5f);
+        EngineLoop.Frames(60);
+        Assert.True(demon._r.velocity.z < 0.1f);
+    }
+
+    // A chase controller runs its chaser along each chase path for the path's time (running), then
+    // holds it at the path's wait position for the wait time (waiting), and leaves it at rest.
+    [Fact]
+    public void AChaserRunsItsPathThenWaits()
+    {
+        EnemyChaser chaser = null;
+        ChaseController chase = null;
+        ChasePath path = null;
+        Level(new Vector3(0, 0, 40), () =>
+        {
+            chaser = Kind<EnemyChaser>(Vector3.zero);
+            path = new GameObject("Path").AddComponent<ChasePath>();
+            path.spline = new GameObject("Spline").AddComponent<BezierSolution.BezierSpline>();
+            foreach (float z in new[] { 0f, 20f })
+            {
+                var point = new GameObject("Point").AddComponent<BezierSolution.BezierPoint>();
+                point.transform.SetParent(path.spline.transform, false);
+                point.transform.position = new Vector3(0, 0, z);
+            }
+            path.waitPosition = path.transform;
+            path.transform.position = new Vector3(5, 0, 25);
+            path.chasePathTime = 1f;
+            path.chaseWaitTime = 1f;
+            chase = new GameObject("Chase").AddComponent<ChaseController>();
+            chase.chaser = chaser;
+            chase.chasePaths.Add(path);
+        });
+        Spawned(chaser);
+        chase.DoChaseRoutine();
+        EngineLoop.Frames(30);
+        Assert.Equal(EnemyChaser.ChaseState.Running, chaser._currentChaseState);
+        Assert.InRange(chaser.transform.position.z, 8f, 12f);
+        EngineLoop.Frames(40);
+        Assert.Equal(EnemyChaser.ChaseState.Waiting, chaser._currentChaseState);
+        Assert.Equal(new Vector3(5, 0, 25), chaser.transform.position);
+        EngineLoop.Frames(60);
+        Assert.Equal(EnemyChaser.ChaseState.None, chaser._currentChaseState);
+    }
 }
