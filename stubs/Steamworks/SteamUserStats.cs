@@ -168,7 +168,8 @@ namespace Steamworks
         private static Board BoardOf(SteamLeaderboard_t h) =>
             h.m_SteamLeaderboard >= 1 && h.m_SteamLeaderboard <= (ulong)s_Boards.Count ? s_Boards[(int)h.m_SteamLeaderboard - 1] : null;
 
-        private static SteamAPICall_t Find(string name, ELeaderboardSortMethod sort, ELeaderboardDisplayType display)
+        // The index of the board of that name, created (with that sort and display) when unknown; -1 for no name.
+        private static int FindOrCreate(string name, ELeaderboardSortMethod sort, ELeaderboardDisplayType display)
         {
             int index = s_Boards.FindIndex(b => b.Name == name);
             if (index < 0 && !string.IsNullOrEmpty(name))
@@ -176,6 +177,12 @@ namespace Steamworks
                 s_Boards.Add(new Board { Name = name, Sort = sort, Display = display });
                 index = s_Boards.Count - 1;
             }
+            return index;
+        }
+
+        private static SteamAPICall_t Find(string name, ELeaderboardSortMethod sort, ELeaderboardDisplayType display)
+        {
+            int index = FindOrCreate(name, sort, display);
             var result = new LeaderboardFindResult_t
             {
                 m_hSteamLeaderboard = new SteamLeaderboard_t(index < 0 ? 0UL : (ulong)index + 1),
@@ -221,12 +228,7 @@ namespace Steamworks
         // Another user's upload (SteamCommunity), to the board of that name.
         internal static void UploadAs(CSteamID user, string name, int score)
         {
-            int index = s_Boards.FindIndex(b => b.Name == name);
-            if (index < 0)
-            {
-                s_Boards.Add(new Board { Name = name, Sort = ELeaderboardSortMethod.k_ELeaderboardSortMethodAscending, Display = ELeaderboardDisplayType.k_ELeaderboardDisplayTypeNumeric });
-                index = s_Boards.Count - 1;
-            }
+            int index = FindOrCreate(name, ELeaderboardSortMethod.k_ELeaderboardSortMethodAscending, ELeaderboardDisplayType.k_ELeaderboardDisplayTypeNumeric);
             Upload(new SteamLeaderboard_t((ulong)index + 1), user, ELeaderboardUploadScoreMethod.k_ELeaderboardUploadScoreMethodKeepBest, score, null, 0);
         }
 
