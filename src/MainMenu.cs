@@ -395,7 +395,8 @@ public class MainMenu : MonoBehaviour
 
         _currentState = newState;
         // The CRT camera's effect follows the change of menu state (CRTEffectController.UpdateCRTEffect).
-        if (CRTCamera != null && CRTCamera.GetComponent<CRTEffectController>() != null) CRTCamera.GetComponent<CRTEffectController>().UpdateCRTEffect(newState);
+        CRTEffectController crtEffect = CRTCamera != null ? CRTCamera.GetComponent<CRTEffectController>() : null;
+        if (crtEffect != null) crtEffect.UpdateCRTEffect(newState);
 
         if (_currentState == State.Loading)
         {
