@@ -233,7 +233,6 @@ public partial class PlayerUI : MonoBehaviour
 
 	public void OnDestroy()
 	{
-		DeleteUICards();
 	}
 
     public Camera Cam
