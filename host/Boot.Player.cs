@@ -1,6 +1,6 @@
 // The player's part of each level scene (Level1..Level3), added to what BuildLevelScene puts there: a floor
 // under the player start, the level's StartingDeck (the shipped pistol and shotgun cards), the player
-// (MechController with its FirstPersonDrifter, CharacterController, Rigidbody, PlayerCamera and muzzle flash),
+// (Player, MechController with its FirstPersonDrifter, CharacterController, Rigidbody, PlayerCamera and muzzle flash),
 // a damageable target ahead, and the HUD (PlayerUI with its card HUD, boss bar, hand and deck positions and the
 // UI card prefab; MainUI, Manager_Cards and the shared managers the HUD reads).
 using System.Linq;
@@ -35,6 +35,7 @@ public static partial class Boot
 
         GameObject player = new GameObject("Player");
         player.transform.position = start + Vector3.up;
+        player.AddComponent<Player>();
         MechController mech = player.AddComponent<MechController>();
         mech.drifter = player.AddComponent<FirstPersonDrifter>();
         mech.drifter.controller = player.AddComponent<CharacterController>();

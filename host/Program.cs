@@ -1,6 +1,6 @@
 // The start: a console program that does the engine's part for the game's boot and menu scenes.
 // It builds the boot objects (Boot.cs), runs frames and reads standard input, one command a line:
-//   press NAME              a key, button or input action pressed for one frame
+//   press NAME [N]          a key, button or input action held for N frames (one when left out), then released
 //   click Type.Method [args] a click on the button wired to that public handler of the live Type
 //   type TEXT               text typed on the keyboard
 //   wait N                  run N frames
@@ -41,9 +41,11 @@ public static class Program
         switch (verb)
         {
             case "press":
-                if (!InputDriver.Press(rest)) Console.WriteLine($"press: no key, button or action named '{rest}'");
-                EngineLoop.Frame();
-                InputDriver.Release(rest);
+                string[] press = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                string control = press.Length > 0 ? press[0] : "";
+                if (!InputDriver.Press(control)) Console.WriteLine($"press: no key, button or action named '{control}'");
+                EngineLoop.Frames(press.Length > 1 && int.TryParse(press[1], out int held) ? held : 1);
+                InputDriver.Release(control);
                 EngineLoop.Frame();
                 return true;
             case "click":

@@ -96,21 +96,21 @@ public class PlayLevelTests : EngineTest
         Assert.InRange(Level1.stats._timeLastMicroseconds, (long)((seconds + 100f) * 1000000), (long)((seconds + 100f) * 1000000) + OneFrame);
     }
 
-    // The level's scene holds a PlayerWinTrigger at its end: the player walking into it wins the level.
+    // Job "move" from the start: the level's player (the game's Player) walks with the Move input into the
+    // PlayerWinTrigger at the level's end, which wins the level.
     [Fact]
-    public void ThePlayerReachingTheWinTriggerWinsTheLevel()
+    public void ThePlayerWalkingIntoTheWinTriggerWinsTheLevel()
     {
         Game.Instance.PlayLevel("LVL_level_1", true);
         Assert.True(EngineLoop.RunUntil(() => Game.Instance.winAction != null, 600));
-        var player = new GameObject("Player");
-        player.AddComponent<CharacterController>();
-        player.AddComponent<Player>();
         EngineLoop.Frames(10);
         Assert.NotNull(Game.Instance.winAction);
 
-        player.transform.position = Object.FindObjectOfType<PlayerWinTrigger>().transform.position;
+        InputDriver.Press("w");
+        Assert.True(EngineLoop.RunUntil(() => Game.Instance.winAction == null, 300));
+        InputDriver.Release("w");
+        Assert.Same(Object.FindObjectOfType<MechController>().gameObject, Player.instance.gameObject);
         EngineLoop.Frames(10);
-        Assert.Null(Game.Instance.winAction);
         Assert.Equal(MainMenu.State.Results, MainMenu.Instance().GetCurrentState());
         Assert.True(Level1.HasBeenCompleted());
     }
