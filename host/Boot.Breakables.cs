@@ -7,9 +7,6 @@ using UnityEngine.SceneManagement;
 
 public static partial class Boot
 {
-    // The breakables' layer (FragileEnvironment in the project's layer list).
-    const int FragileEnvironmentLayer = 10;
-
     static void BuildBreakables()
     {
         SceneManager.sceneLoaded -= AddLevelBreakables;

@@ -1,25 +1,65 @@
 // The enemies' part of each level scene, added when the level's scene loads: the EnemyManager with its
-// Jock prefab, the stage (StageManager with one gate, in its gate nexus and as the zone's exit, its text
-// on a TextMesh), the level's UI root (UIManager with its WorldProgressBar) and the EnemyEncounter with
-// one wave of one EnemySpawner of a Jock, ahead of the player start.
+// armed Jock prefab (a gunner, whose shot the level's projector holds), the stage (StageManager with one
+// gate, in its gate nexus and as the zone's exit, its text on a TextMesh), the level's UI root (UIManager
+// with its WorldProgressBar) and the EnemyEncounter with one wave of one EnemySpawner of the gunner, ahead
+// of the player start in a lane of its own.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
 public static partial class Boot
 {
-    const string JockPrefabPath = "Enemies/Jock";
+    public const string GunnerPrefabPath = "Enemies/Gunner", ShotPrefabPath = "Enemies/Shot";
+
+    /// <summary>The gunner's explosive shot, as the level's projector holds it: it flies at the player and blows
+    /// where it left the gun, hurting the player by its falloff.</summary>
+    public static void RegisterShotPrefab()
+    {
+        Resources.RegisterPrefab(ShotPrefabPath, () =>
+        {
+            var go = new GameObject("Shot");
+            var shot = go.AddComponent<ProjectileBase>();
+            shot._c = go.AddComponent<SphereCollider>();
+            shot._r = go.AddComponent<Rigidbody>();
+            shot._hitType = ProjectileBase.HitType.Explosion;
+            shot._damageTarget = shot._initialDamageTarget = ProjectileBase.DamageTarget.Player;
+            shot._velocity = new Vector3(0f, 0f, 20f);
+            shot._lifetime = 2f;
+            shot._collisionLayerMask = shot._explosionLayerMask = 1 << PlayerLayer;
+            shot._explosionDamage = 30;
+            shot._explosionRadius = 10f;
+            shot._collisionRadiusWorld = 0.5f;
+            return go;
+        });
+    }
 
     static void BuildEnemies()
     {
-        Resources.RegisterPrefab(JockPrefabPath, () =>
+        RegisterShotPrefab();
+        // The armed enemy (a Jock): a ProjectileWeapon held in its head, one shot a burst; its kill drops a pistol card.
+        Resources.RegisterPrefab(GunnerPrefabPath, () =>
         {
-            var go = new GameObject("Jock");
+            var go = new GameObject("Gunner");
             var enemy = go.AddComponent<Enemy>();
             enemy._collider = go.AddComponent<BoxCollider>();
             enemy._colliderThing = go.AddComponent<EnemyColliders>();
             enemy._enemyType = Enemy.Type.Jock;
             enemy.countInEnemyTotal = true;
+            enemy.maxHealth = 5;
+            enemy.alertDist = 12f;
+            enemy.loseTargetDist = 30f;
+            enemy.dropsCard = Resources.Load<PlayerCardData>("Cards/CARD_PISTOL");
+            enemy.head = Child<Transform>(go.transform, "Head");
+            var gun = Child<ProjectileWeapon>(enemy.head, "Gun");
+            gun.transform.localPosition = new Vector3(0f, 0f, 1f);
+            gun.weaponHolder = gun.gameObject;
+            gun.reloadSpot = null;
+            gun.targetRot = Quaternion.identity;
+            gun.fireData.pattern = ProjectileFireData.Pattern.Burst;
+            gun.fireData.spread = new[] { Vector2.zero };
+            gun.fireData.fireFrequency = 1f;
+            gun.fireData.timeToFireAll = 0.1f;
+            enemy.weapons.Add(gun);
             return go;
         });
         SceneManager.sceneLoaded -= AddLevelEnemyParts;
@@ -32,8 +72,9 @@ public static partial class Boot
         GameObject[] roots = scene.GetRootGameObjects();
         if (roots.Length == 0 || roots.Any(r => r.GetComponentInChildren<EnemyEncounter>(true) != null)) return;
         GameObject start = roots.FirstOrDefault(r => r.name == "PlayerStart");
-        Vector3 ahead = (start != null ? start.transform.position : Vector3.zero) + new Vector3(0f, 0f, 20f);
-        var prefab = Resources.Load<GameObject>(JockPrefabPath);
+        Vector3 ahead = (start != null ? start.transform.position : Vector3.zero) + new Vector3(3f, 1f, 35f);
+        var prefab = Resources.Load<GameObject>(GunnerPrefabPath);
+        ProjectilePoolIndex.current.projectors = new[] { Resources.Load<GameObject>(ShotPrefabPath) };
         // The parts sit under the level's root, so they go with the level's scene when it unloads.
         Transform level = (roots.FirstOrDefault(r => r.GetComponent<Scene>() != null) ?? roots[0]).transform;
         EngineLoop.Build(() =>

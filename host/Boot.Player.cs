@@ -35,14 +35,20 @@ public static partial class Boot
 
         GameObject player = new GameObject("Player");
         player.transform.position = start + Vector3.up;
+        player.tag = "Player";
+        player.layer = PlayerLayer;
         player.AddComponent<Player>();
+        // Tracked in the enemies' knit space; the level's PlayerInput hands an enemy's hit to its player character.
+        player.AddComponent<KnitSpaceTrackedObject>();
+        player.AddComponent<CapsuleCollider>();
+        new GameObject("PlayerInput").AddComponent<PlayerInput>().player = player.AddComponent<PlayerCharacter>();
         MechController mech = player.AddComponent<MechController>();
         mech.drifter = player.AddComponent<FirstPersonDrifter>();
         mech.drifter.controller = player.AddComponent<CharacterController>();
         mech.drifter.rb = player.AddComponent<Rigidbody>();
         mech.playerCamera = Child<PlayerCamera>(player.transform, "PlayerCamera");
         mech.muzzleFlashController = player.AddComponent<MuzzleFlashController>();
-        mech.weaponLayerMask = mech._stompLayerMask = ~0;
+        mech.weaponLayerMask = mech._stompLayerMask = ~(1 << KillLayer); // all but the enemies' shots in flight
         mech.forcefieldLayerMask = 69; // the player prefab's value: the Forcefield layer looked up on the first shot
         mech.maxHumanHealth = mech.currentHumanHealth = 3;
 

@@ -27,8 +27,23 @@ public static partial class Boot
     /// only where the title path reaches them (BuildMenuScreens).</summary>
     const int WireDepth = 1;
 
+    /// <summary>The project's named layers, as its tag manager settings hold them (the game's Layers reads them by name):
+    /// the player, characters, breakables, spawned projectiles (Ingame, then Kill), ground.</summary>
+    public const int PlayerLayer = 8, CharactersLayer = 9, FragileEnvironmentLayer = 10, IngameLayer = 11, KillLayer = 12, GroundLayer = 13;
+
+    public static void NameLayers()
+    {
+        LayerMask.SetLayerName(PlayerLayer, "Player");
+        LayerMask.SetLayerName(CharactersLayer, "Characters");
+        LayerMask.SetLayerName(FragileEnvironmentLayer, "FragileEnvironment");
+        LayerMask.SetLayerName(IngameLayer, "Ingame");
+        LayerMask.SetLayerName(KillLayer, "Kill");
+        LayerMask.SetLayerName(GroundLayer, "Ground");
+    }
+
     public static void Start()
     {
+        NameLayers();
         // The scenes Game's initialization loads additively: what the menu needs is already in the boot
         // scene, so it loads empty; the audio scene holds Audio (Boot.Audio.cs).
         SceneManager.RegisterSceneBuilder(Game.MENU_SCENE_NAME, () => { });

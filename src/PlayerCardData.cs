@@ -360,7 +360,8 @@ public class PlayerCardData : ScriptableObject
     }
 
     /// <summary>
-    /// Deals the card's hitscan damage at the hit point to each target and pushes their bodies.
+    /// Deals the card's hitscan damage at the hit point to each target as a damageable's hit (so an enemy
+    /// it kills counts for its wave, as Enemy.Die counts) and pushes their bodies.
     /// </summary>
     public void OnHitLogic(RaycastHit hit, PlayerCardData data, BaseDamageable[] targets)
     {
@@ -368,7 +369,7 @@ public class PlayerCardData : ScriptableObject
         {
             if (targets[i] == null)
                 continue;
-            targets[i].OnHit(hit.point, data.hitScanDamage);
+            targets[i].OnHit(hit.point, data.hitScanDamage, BaseDamageable.DamageSource.Damageable);
             Rigidbody body = targets[i].GetComponent<Rigidbody>();
             if (body != null && data.rigidbodyKnockback != 0)
                 body.AddForce(-hit.normal * data.rigidbodyKnockback);

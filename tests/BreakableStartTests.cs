@@ -1,6 +1,6 @@
 // Job "breakables" from the start: the level scene played from the title holds a crate on the player's
 // line of fire; a shot takes the current card's damage off its 40 health, and shots break it and it
-// drops its health card.
+// drops its health card, which the player picks up by walking into it.
 using UnityEngine;
 using UnityEngine.InputSystem;
 using Xunit;
@@ -27,5 +27,11 @@ public class BreakableStartTests : EngineTest
         }
         Assert.True(crate == null);
         Assert.Equal("CARD_HEALTH", Object.FindObjectOfType<CardPickup>()._currentCard.cardID);
+        InputDriver.Press("w");
+        EngineLoop.Frames(38);
+        InputDriver.Release("w");
+        EngineLoop.Frame();
+        Assert.Null(Object.FindObjectOfType<CardPickup>());
+        Assert.Equal("CARD_HEALTH", Object.FindObjectOfType<MechController>().deck.GetCardInHand(0).data.cardID);
     }
 }

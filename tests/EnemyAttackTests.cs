@@ -12,27 +12,11 @@ public class EnemyAttackTests : EngineTest
     bool stunnable, circular, summoner, airstrike, guardian;
 
     // The level as its scene holds it: the update manager, the player (tracked by the enemies' knit space, on its own
-    // layer), the level's projector with the explosive shot, the manager with the gunner prefab
+    // layer), the level's projector with the explosive shot (the start's, host/Boot.Enemies.cs), the manager with the gunner prefab
     // (a ProjectileWeapon held in its head, one shot a burst) and an encounter of one gunner.
     void BuildLevel(Vector3 playerAt, float alertDist, System.Action scene = null)
     {
-        Resources.RegisterPrefab("Test/Shot", () =>
-        {
-            var go = new GameObject("Shot");
-            var shot = go.AddComponent<ProjectileBase>();
-            shot._c = go.AddComponent<SphereCollider>();
-            shot._r = go.AddComponent<Rigidbody>();
-            shot._hitType = ProjectileBase.HitType.Explosion;
-            shot._damageTarget = shot._initialDamageTarget = ProjectileBase.DamageTarget.Player;
-            shot._velocity = new Vector3(0, 0, 20);
-            shot._lifetime = 2f;
-            shot._collisionLayerMask = 1 << PlayerLayer;
-            shot._explosionLayerMask = 1 << PlayerLayer;
-            shot._explosionDamage = 30;
-            shot._explosionRadius = 10;
-            shot._collisionRadiusWorld = 0.5f;
-            return go;
-        });
+        Boot.RegisterShotPrefab();
         Resources.RegisterPrefab("Test/Gunner", () =>
         {
             var go = new GameObject("Gunner");
@@ -114,7 +98,7 @@ public class EnemyAttackTests : EngineTest
             bomb._explosionRadius = 3;
             return go;
         });
-        ProjectilePoolIndex.current.projectors = new[] { Resources.Load<GameObject>("Test/Shot") };
+        ProjectilePoolIndex.current.projectors = new[] { Resources.Load<GameObject>(Boot.ShotPrefabPath) };
         var gunner = Resources.Load<GameObject>("Test/Gunner");
         Singleton<UpdateManager>.applicationIsQuitting = false;
         EngineLoop.Build(() =>

@@ -26,6 +26,7 @@ public abstract class EngineTest : IDisposable
         Singleton<Game>.applicationIsQuitting = false;
         Singleton<Audio>.applicationIsQuitting = false;
         Singleton<AudioMixController>.applicationIsQuitting = false;
+        Singleton<UpdateManager>.applicationIsQuitting = false;
         GameDataManager.m_initializedSaveData = false;
         GameDataManager.m_initializedPrefs = false;
         GameDataManager.powerPrefs = null;

@@ -1,20 +1,12 @@
-// The project's named layers, as its tag manager settings hold them; named once before any test runs,
-// since the game's Layers class reads them into static fields on first use.
+// The project's named layers (host/Boot.cs names them as its tag manager settings hold them); named once
+// before any test runs, since the game's Layers class reads them into static fields on first use.
 using System.Runtime.CompilerServices;
-using UnityEngine;
 
 static class GameLayers
 {
-    public const int Player = 8, Characters = 9, FragileEnvironment = 10, Ingame = 11, Kill = 12, Ground = 13;
+    public const int Player = Boot.PlayerLayer, Characters = Boot.CharactersLayer, FragileEnvironment = Boot.FragileEnvironmentLayer,
+        Ingame = Boot.IngameLayer, Kill = Boot.KillLayer, Ground = Boot.GroundLayer;
 
     [ModuleInitializer]
-    internal static void Name()
-    {
-        LayerMask.SetLayerName(Player, "Player");
-        LayerMask.SetLayerName(Characters, "Characters");
-        LayerMask.SetLayerName(FragileEnvironment, "FragileEnvironment");
-        LayerMask.SetLayerName(Ingame, "Ingame");
-        LayerMask.SetLayerName(Kill, "Kill");
-        LayerMask.SetLayerName(Ground, "Ground");
-    }
+    internal static void Name() => Boot.NameLayers();
 }
