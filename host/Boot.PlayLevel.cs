@@ -17,6 +17,7 @@ public static partial class Boot
             hub.UIController = Child<UIController>(hub.transform, "UIController");
             hub.m_playerStart = Child<Transform>(hub.transform, "PlayerStart");
             hub._handSlideController.whiteboard.whiteboardAnimator = Child<Animator>(hub.transform, "Whiteboard");
+            BuildLocationCutscene();
         });
         SceneManager.RegisterSceneBuilder(Game.ENEMIES_SCENE_NAME, () => { });
         SceneManager.RegisterSceneBuilder(GameData.INTRO_SCENE_NAME, () => { });
