@@ -1,7 +1,6 @@
-// Job "cutscenes": the hub's location system plays a location's cutscene through its PlayableDirector
-// at the cutscene's fixed rate, a played one can be skipped; MissionCompleteManager plays its director
-// and restores the game state; an intro card fades in and out.
-using System.Collections;
+// Job "cutscenes": a story's CUTSCENE tag has the hub's location system play a location's cutscene through
+// its PlayableDirector at the cutscene's fixed rate, a played one can be skipped; MissionCompleteManager
+// plays its director and restores the game state; an intro card fades in and out.
 using UnityEngine;
 using UnityEngine.InputSystem;
 using UnityEngine.Playables;
@@ -9,72 +8,36 @@ using Xunit;
 
 public class CutsceneTests : EngineTest
 {
-    // As the hub's scene holds them: the hub and a location cutscene (tagged for lookup) whose
-    // director the cutscene steps by hand.
-    static LocationCutscene BuildCutscene(out Global.Hub hub)
-    {
-        Global.Hub h = null;
-        LocationCutscene cutscene = null;
-        EngineLoop.Build(() =>
-        {
-            h = new GameObject("Hub").AddComponent<Global.Hub>();
-            var go = new GameObject("Cutscene") { tag = "LocationCutscene" };
-            cutscene = go.AddComponent<LocationCutscene>();
-            cutscene.contents = new GameObject("Contents");
-            cutscene.contents.transform.SetParent(go.transform, false);
-            cutscene.director = go.AddComponent<PlayableDirector>();
-            cutscene.director.timeUpdateMode = DirectorUpdateMode.Manual;
-            cutscene.cutsceneData = ScriptableObject.CreateInstance<LocationCutsceneData>();
-            cutscene.cutsceneData.cutsceneID = "CS_BAR";
-            cutscene.cutsceneData.timelineLength = 1f;
-        });
-        EngineLoop.Frame();
-        hub = h;
-        return cutscene;
-    }
-
-    static IEnumerator Play(Global.Hub hub, LocationCutsceneData data, bool[] done)
-    {
-        yield return hub.locationSystem.PausedLocationRoutine(data);
-        done[0] = true;
-    }
-
+    // From the start: in the campaign's level the menu plays the story `bar`, whose second line's CUTSCENE tag plays
+    // the hub's location cutscene (host/Boot.Cutscenes.cs); a key doesn't skip its first play, it does a later one.
     [Fact]
-    public void TheLocationSystemPlaysTheCutsceneFrameByFrameAndHidesItAfter()
+    public void AStorysCutsceneTagPlaysTheHubsCutsceneThenTheStoryGoesOn()
     {
-        LocationCutscene cutscene = BuildCutscene(out Global.Hub hub);
+        MainMenu menu = DialogueTests.StartInTheCampaignsLevel();
+        LocationCutscene cutscene = Object.FindObjectOfType<LocationCutscene>();
         Assert.False(cutscene.GetContentIsActive());
-        var done = new bool[1];
-        hub.StartCoroutine(Play(hub, cutscene.cutsceneData, done));
-        EngineLoop.Frames(31);
+        MenuDialogueBox box = menu._screenDialogue._stage._currentDialogueBox;
+
+        Assert.True(menu.PlayDialogue("bar", null));
+        EngineLoop.Frames(30);
+        InputDriver.Tap("Space");
+        EngineLoop.Frames(30);
         Assert.True(cutscene.GetContentIsActive());
-        Assert.Equal(0.5, cutscene.director.time, 2);
-
-        Assert.True(EngineLoop.RunUntil(() => done[0], 60));
-        Assert.True(cutscene.director.time >= 1.0);
-        Assert.True(cutscene.cutsceneData.hasPlayed);
+        Assert.Equal("Watch the stage.", box._dialogueText.text);
+        Assert.InRange(cutscene.director.time, 0.9, 1.0); // stepped 1/60 s a frame, not skipped
+        Assert.False(cutscene.cutsceneData.hasPlayed);
+        Assert.True(EngineLoop.RunUntil(() => box._dialogueText.text == "The band is good tonight.", 90));
         Assert.False(cutscene.GetContentIsActive());
+        Assert.True(cutscene.cutsceneData.hasPlayed);
         Assert.Equal(1f, Time.timeScale);
-    }
 
-    [Fact]
-    public void APlayedCutsceneIsSkippedByAnyKeyAndAFirstPlayIsNot()
-    {
-        LocationCutscene cutscene = BuildCutscene(out Global.Hub hub);
-        var done = new bool[1];
-        hub.StartCoroutine(Play(hub, cutscene.cutsceneData, done));
-        EngineLoop.Frames(10);
+        menu._screenDialogue._stage.OnDialogueChoiceIntroAnimationComplete();
+        menu._screenDialogue._stage._choiceButtons[0].OnPressButton();
+        Assert.True(EngineLoop.RunUntil(() => menu.GetCurrentState() == MainMenu.State.Location, 300));
+        menu.PlayDialogue("bar", null);
+        EngineLoop.Frames(30);
         InputDriver.Tap("Space");
-        EngineLoop.Frames(5);
-        Assert.False(done[0]);
-        EngineLoop.RunUntil(() => done[0], 60);
-
-        done[0] = false;
-        hub.StartCoroutine(Play(hub, cutscene.cutsceneData, done));
-        EngineLoop.Frames(10);
-        InputDriver.Tap("Space");
-        Assert.True(EngineLoop.RunUntil(() => done[0], 5));
-        Assert.True(cutscene.director.time >= 1.0);
+        Assert.True(EngineLoop.RunUntil(() => box._dialogueText.text == "The band is good tonight.", 5));
     }
 
     [Fact]

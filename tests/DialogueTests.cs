@@ -79,11 +79,8 @@ public class DialogueTests : EngineTest
         Assert.Empty(stage._choiceButtons);
     }
 
-    // From the start: the campaign's level plays, the menu plays the story `main` (MainMenu.PlayDialogue) on its
-    // dialogue screen, the chosen button continues it, and its end returns the menu to the location screen and
-    // calls back the one who asked for it.
-    [Fact]
-    public void TheMenuPlaysADialogueInTheCampaignsLevelAndItsEndReturnsToTheLocation()
+    // From the start, as the README's clicks: Continue, then the campaign's button; its level plays.
+    internal static MainMenu StartInTheCampaignsLevel()
     {
         Boot.Start();
         EngineLoop.RunUntil(() => Game.Instance.Initialized, 300);
@@ -92,6 +89,16 @@ public class DialogueTests : EngineTest
         EngineLoop.Frames(30);
         menu._screenCampaign._campaignButtons[0].DoPlayCampaign();
         EngineLoop.Frames(200);
+        return menu;
+    }
+
+    // From the start: the campaign's level plays, the menu plays the story `main` (MainMenu.PlayDialogue) on its
+    // dialogue screen, the chosen button continues it, and its end returns the menu to the location screen and
+    // calls back the one who asked for it.
+    [Fact]
+    public void TheMenuPlaysADialogueInTheCampaignsLevelAndItsEndReturnsToTheLocation()
+    {
+        MainMenu menu = StartInTheCampaignsLevel();
 
         // The level's ending dialogue plays through the menu; its end lets the mission complete.
         DialogueController ending = new GameObject("DialogueController").AddComponent<DialogueController>();
