@@ -1,6 +1,6 @@
 // The scenes a level is played through, as their scene files would hold them: the hub of the menu
 // scene (MenuHolder) that Game's level setup steers, each shipped level's scene (Level1..Level3: the
-// level, a player start and a win trigger), the empty Enemies and Intro scenes; and in the boot scene
+// level, its LevelRefs, a player start and a win trigger), the empty Enemies and Intro scenes; and in the boot scene
 // the menu cameras, the run timer the results read, the player character's rig, the menu's results
 // and pause screens with their buttons, and the controller the menu's button holders animate with.
 using System.Linq;
@@ -24,7 +24,7 @@ public static partial class Boot
         new GameObject("GameCamera").AddComponent<GameCamera>();
         if (game != null && game._gameData != null)
             foreach (LevelData level in GameData.AllLevels().Where(l => l.levelScene != null))
-                SceneManager.RegisterSceneBuilder(level.levelScene.SceneName, BuildLevelScene);
+                SceneManager.RegisterSceneBuilder(level.levelScene.SceneName, () => BuildLevelScene(level));
         new GameObject("DebugTimer").AddComponent<DebugTimer>();
         // The boot scene's player character sits on its camera rig (the menu moves the rig back on resuming).
         GameSystems systems = s_Singletons.OfType<GameSystems>().FirstOrDefault();
@@ -80,10 +80,12 @@ public static partial class Boot
         return holder;
     }
 
-    /// <summary>A level's scene: the level itself, where the player starts, and the trigger that wins it.</summary>
-    static void BuildLevelScene()
+    /// <summary>A level's scene: the level itself, its LevelRefs (its index in its level set), where the player
+    /// starts, and the trigger that wins it.</summary>
+    static void BuildLevelScene(LevelData level)
     {
         new GameObject("Level").AddComponent<Scene>();
+        new GameObject("LevelRefs").AddComponent<LevelRefs>().levelID = level.Slot;
         new GameObject("PlayerStart").transform.position = Vector3.zero;
         var win = new GameObject("PlayerWinTrigger");
         win.transform.position = new Vector3(0f, 0f, 20f);

@@ -15,7 +15,7 @@ public static partial class Boot
     {
         if (game == null || game._gameData == null) return;
         foreach (LevelData level in GameData.AllLevels().Where(l => l.levelScene != null))
-            SceneManager.RegisterSceneBuilder(level.levelScene.SceneName, () => { BuildLevelScene(); BuildPlayerInLevel(); });
+            SceneManager.RegisterSceneBuilder(level.levelScene.SceneName, () => { BuildLevelScene(level); BuildPlayerInLevel(); });
     }
 
     public static MechController BuildPlayerInLevel()

@@ -67,6 +67,7 @@ public static partial class Boot
                 if (gameData != null) game.SetGameData(gameData, game._dialogueData);
                 if (gameData != null && menu != null) BuildCampaignButtons(menu._screenCampaign, gameData);
                 if (gameData != null && menu != null) BuildLevelRush(menu, gameData);
+                if (gameData != null && menu != null) BuildTips(menu, gameData);
             }
             if (menu != null) BuildDialogue(menu, game);
             BuildPlayLevel(game, menu);

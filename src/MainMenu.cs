@@ -1339,6 +1339,7 @@ public class MainMenu : MonoBehaviour
     {
         _screenResults.Disable();
         _screenLoading.Enable();
+        _screenLoading.SetLoadingType(MenuScreenLoading.LoadingType.Normal);
         ScreenControlInput.Instance().ShowControls(false);
         ReadyPlayerMe.Instance().SetArmsUpVisualEffect(false);
         PauseGame(false);

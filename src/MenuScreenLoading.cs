@@ -346,6 +346,7 @@ public class MenuScreenLoading : MenuScreen
 		{
 			this.background.color = Color.white;
 			this.tipsWindow.gameObject.SetActive(true);
+			this.tipsWindow.SetupTips();
 		}
 	}
 

@@ -1,7 +1,9 @@
 // Job "tips": TipsManager picks the tips of src/Resources/Tips/TipDatabase whose conditions hold for the level being
-// played (LevelProgressManager's level set, the level scene's LevelRefs) and UITipsWindow shows the first one.
+// played (LevelProgressManager's level set, the level scene's LevelRefs) and the menu loading screen's UITipsWindow
+// shows the first one when the screen switches it on (from the start: the return to the hub).
 using System.Linq;
 using UnityEngine;
+using UnityEngine.InputSystem;
 using Xunit;
 
 public class TipsTests : EngineTest
@@ -23,20 +25,29 @@ public class TipsTests : EngineTest
         return manager;
     }
 
+    // From the start (the README's path): a level played, then the pause screen's return to the hub puts the menu's
+    // loading screen up with the tip of the level left (its scene's LevelRefs in the boot scene's level set).
     [Fact]
-    public void TheTipsWindowShowsTheTipForTheFirstLevel()
+    public void TheLoadingScreenOfTheReturnToTheHubShowsTheLevelsTip()
     {
-        TipsManager manager = BuildLevel(Levels(), 0);
-        UITipsWindow window = null;
-        EngineLoop.Build(() =>
+        Boot.Start();
+        EngineLoop.Frames(180);
+        MainMenu menu = MainMenu.Instance();
+        foreach ((string level, string tip) in new[] { ("LVL_level_1", "Hold fire to empty a card faster."),
+            ("LVL_level_2", "An empty card is discarded and the next one drawn.") })
         {
-            window = new GameObject("Tips").AddComponent<UITipsWindow>();
-            window.tipsManager = manager;
-            window.tipText = new GameObject("Text").AddComponent<TMPro.TextMeshProUGUI>();
-        });
-        EngineLoop.Frame();
-        window.SetupTips();
-        Assert.Equal("Hold fire to empty a card faster.", window.tipText.text);
+            Game.Instance.PlayLevel(level, true);
+            EngineLoop.Frames(201);
+            InputDriver.Press("Escape");
+            EngineLoop.Frame();
+            InputDriver.Release("Escape");
+            EngineLoop.Frames(11);
+            ((MenuScreenPause)menu._screenPause)._buttonReturnToHub.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            EngineLoop.Frame();
+            Assert.True(menu._screenLoading.tipsWindow.tipText.gameObject.activeInHierarchy);
+            Assert.Equal(tip, menu._screenLoading.tipsWindow.tipText.text);
+            EngineLoop.Frames(60);
+        }
     }
 
     // Before, on and after a level (by its index in the level set), a boss fight; without a level set no tip holds.
