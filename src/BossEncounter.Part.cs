@@ -143,6 +143,7 @@ public partial class BossEncounter
                 {
                     _bossDataContainer.hasWonLevel = true;
                     _isPlaying = false;
+                    Scene.Instance.LoadLevelSelect(); // the level's win, as its end trigger runs it
                 }
                 break;
 

@@ -30,6 +30,7 @@ public partial class EnemyEncounter : MonoBehaviour
 		StageEnvironment.instance._enemyEncounter = this;
 		Setup();
 		if (_boss == null) StartCoroutine(WaveRoutine());
+		else { _boss.Spawn(); StartCoroutine(BossRoutine()); }
 	}
 
 	public void Setup() {
@@ -290,6 +291,7 @@ public partial class EnemyEncounter : MonoBehaviour
 	public IEnumerator BossRoutine()
 	{
 		BossEncounter bossEncounter = _boss.GetSpawnedEnemy<BossEncounter>();
+		bossEncounter._enemyEncounter = this;
 		EnemyBoss boss = bossEncounter.AddPhase();
 		StartCoroutine(BossStatusCheck(boss));
 
