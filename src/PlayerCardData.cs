@@ -360,15 +360,16 @@ public class PlayerCardData : ScriptableObject
     }
 
     /// <summary>
-    /// Deals the card's hitscan damage at the hit point to each target and pushes their bodies.
+    /// Deals the card's hitscan damage (as a damageable's, so a killed enemy counts for its wave) at the hit
+    /// point to each target that can be hurt (not invincible) and pushes their bodies.
     /// </summary>
     public void OnHitLogic(RaycastHit hit, PlayerCardData data, BaseDamageable[] targets)
     {
         for (int i = 0; i < targets.Length; i++)
         {
-            if (targets[i] == null)
+            if (targets[i] == null || targets[i].GetIsInvincible())
                 continue;
-            targets[i].OnHit(hit.point, data.hitScanDamage);
+            targets[i].OnHit(hit.point, data.hitScanDamage, BaseDamageable.DamageSource.Damageable);
             Rigidbody body = targets[i].GetComponent<Rigidbody>();
             if (body != null && data.rigidbodyKnockback != 0)
                 body.AddForce(-hit.normal * data.rigidbodyKnockback);
