@@ -19,6 +19,7 @@ public static partial class Boot
     static void AddLevelBreakables(UnityEngine.SceneManagement.Scene scene, LoadSceneMode mode)
     {
         if (!GameData.AllLevels().Any(l => l != null && l.levelScene != null && l.levelScene.SceneName == scene.name)) return;
+        if (GameData.AllLevels().Any(l => l.isBossFight && l.levelScene.SceneName == scene.name)) return; // the boss arena holds no crate
         GameObject[] roots = scene.GetRootGameObjects();
         if (roots.Length == 0 || roots.Any(r => r.GetComponentInChildren<Breakable>(true) != null)) return;
         GameObject start = roots.FirstOrDefault(r => r.name == "PlayerStart");

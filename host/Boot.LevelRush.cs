@@ -30,10 +30,10 @@ public static partial class Boot
     static void BuildLevelRush(MainMenu menu, GameData gameData)
     {
         BuildSteam();
-        // The scene's rush level lists: the white rush holds every level, the red the first two, violet and yellow one each.
+        // The scene's rush level lists: the white rush holds every level but the boss fight, the red the first two, violet and yellow one each.
         MonkiCampaign campaign = Object.FindObjectOfType<MonkiCampaign>() ?? new GameObject("MonkiCampaign").AddComponent<MonkiCampaign>();
         LevelData[] levels = gameData.campaigns.SelectMany(c => c.missions).SelectMany(m => m.levels).ToArray();
-        campaign.whiteRush = levels;
+        campaign.whiteRush = levels.Where(l => !l.isBossFight).ToArray();
         campaign.redRush = levels.Take(2).ToArray();
         campaign.violetRush = levels.Skip(1).Take(1).ToArray();
         campaign.yellowRush = levels.Skip(2).Take(1).ToArray();

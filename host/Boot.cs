@@ -77,6 +77,7 @@ public static partial class Boot
             BuildGhosts();
             BuildEnemies();
             BuildBreakables();
+            BuildBoss(game);
             if (menu != null && game != null) BuildMenuPaths(menu, game._gameData);
             if (menu != null && game != null) BuildShopLocation(menu);
             BuildEffects(menu);
