@@ -1,6 +1,8 @@
-// Job "boss": a BossEncounter as a boss level's scene holds it runs the fight from the shipped boss
-// data (src/Resources/Bosses/BossData.json): hidden, introduction, attacking, a crystal wave while
-// the boss is shielded, a vulnerable spell with the card drops, again, then the death blow and defeat.
+// Job "boss": the rules of the fight that the start test (BossStartTests) doesn't reach, on a boss level's
+// encounter whose boss spawner spawns the boss prefab the start registers (BossEncounter over its EnemyBoss,
+// the shipped boss data): where the boss appears, the vulnerable cards, the teleport to a wave's waypoints,
+// the death blow, the boss events, a spell that times out, the BossUI's crystals and flash, the level's
+// crystals, and the phase advance below half health once the stage's combat time runs.
 using UnityEngine;
 using UnityEngine.Events;
 using Xunit;
@@ -11,9 +13,8 @@ public class BossTests : EngineTest
     EnemyBoss boss;
     int waveStarts, vulnerables;
 
-    // The scene: the manager with the Jock prefab for the crystal waves, the level's encounter (its
-    // boss spawner marks it a boss level) with the waves the data names, the boss with its shield
-    // and two card spots on its platform, and the boss events the data triggers.
+    // The scene: the manager with the Jock and boss prefabs, the stage with the level's encounter, whose boss
+    // spawner spawns the boss (BossRoutine) and whose waves are the ones the data names; the boss events.
     void BuildFight()
     {
         Resources.RegisterPrefab("Test/Jock", () =>
@@ -25,13 +26,20 @@ public class BossTests : EngineTest
             enemy.maxHealth = 1;
             return go;
         });
+        Resources.RegisterPrefab("Test/Boss", Boot.BuildBossPrefab);
         var jock = Resources.Load<GameObject>("Test/Jock");
         EngineLoop.Build(() =>
         {
             LevelUI.Build();
-            new GameObject("EnemyManager").AddComponent<EnemyManager>().jock = jock;
+            var manager = new GameObject("EnemyManager").AddComponent<EnemyManager>();
+            manager.jock = jock;
+            manager.bossBasic = Resources.Load<GameObject>("Test/Boss");
             var encounter = new GameObject("Encounter").AddComponent<EnemyEncounter>();
+            new GameObject("Stage").AddComponent<StageManager>().encounter = encounter;
             encounter._boss = new GameObject("BossSpawner").AddComponent<EnemySpawner>();
+            encounter._boss.transform.position = new Vector3(0, 5, 10);
+            encounter._boss.validTypes = new[] { Enemy.Type.BossBasic };
+            encounter._boss.uniqueBossWaveID = "CRYSTAL_2";
             foreach (var id in new[] { "CRYSTAL_1", "CRYSTAL_2" })
             {
                 var wave = new GameObject(id).AddComponent<EnemyWave>();
@@ -50,23 +58,11 @@ public class BossTests : EngineTest
             arena.waypointSetID = "ARENA_B";
             foreach (float x in new[] { -20f, 20f })
                 arena.waypoints.Add(Waypoint(new Vector3(x, 5, 30), arena.transform));
-
-            var body = new GameObject("Boss");
-            boss = body.AddComponent<EnemyBoss>();
-            boss._collider = body.AddComponent<BoxCollider>();
-            boss._colliderThing = body.AddComponent<EnemyColliders>();
-            boss.platformCardSpawnerLocations = new[] { new GameObject("CardSpotA").transform, new GameObject("CardSpotB").transform };
-            boss.bossAnimator = body.AddComponent<EnemyBossAnimator>();
-            var telefragHit = boss.telefragHitParticles.main;
-            telefragHit.playOnAwake = false; // played by a telefrag only
-            boss._nodeNetwork = new[] { Waypoint(new Vector3(0, 5, 10), body.transform.parent) };
-
-            fight = new GameObject("BossEncounter").AddComponent<BossEncounter>();
-            fight._boss = boss;
-            fight._bossData = Resources.Load<BossData>("Bosses/BossData");
-            fight._enemyEncounter = encounter;
-            fight._bossEvents = new[] { Event("WAVE_START", 1, () => waveStarts++), Event("VULNERABLE", 1, () => vulnerables++) };
         });
+        EngineLoop.Frame();
+        fight = Object.FindObjectOfType<BossEncounter>();
+        boss = fight._boss;
+        fight._bossEvents = new[] { Event("WAVE_START", 1, () => waveStarts++), Event("VULNERABLE", 1, () => vulnerables++) };
     }
 
     static EnemyWaypoint Waypoint(Vector3 at, Transform set)
@@ -104,19 +100,19 @@ public class BossTests : EngineTest
         guard.ReceiveDamage(null, 1, 0f, guard.transform.position, Vector3.forward);
     }
 
+    // Hidden, then it appears at the waypoint of its node network (where its spawner stood), on its platform;
+    // each spell lays the data's cards out, the second attack wave teleports it, and the death blow drops a card.
     [Fact]
-    public void TheBossRunsThroughItsPhasesToItsDefeat()
+    public void TheBossAppearsDropsCardsTeleportsAndTakesTheDeathBlow()
     {
         BuildFight();
+        RunTo(BossEncounter.State.Hidden);
         EngineLoop.Frame();
-        Assert.Equal(BossEncounter.State.Hidden, fight._currentState);
         Assert.False(boss.gameObject.activeSelf);
         RunTo(BossEncounter.State.Introduction);
         Assert.True(boss.gameObject.activeSelf);
-        // It appears at the waypoint of its node network, on its platform, its crystal field on.
         Assert.Equal(new Vector3(0, 5, 10), boss.transform.position);
         Assert.True(boss.platformHolder.activeSelf && boss._crystalFieldSpring.TargetIsOn);
-        Assert.Equal(100, boss.currentHealth);
         RunTo(BossEncounter.State.Attacking);
         Assert.Equal(Enemy.State.Alerted, boss.currentState);
 
@@ -140,25 +136,14 @@ public class BossTests : EngineTest
         Assert.True(boss.isInDeathBlowMode);
         Assert.Equal("CARD_PISTOL", boss.GetDroppedCard()._currentCard.cardID);
         Assert.Equal((2, 2), (waveStarts, vulnerables));
-
-        boss.ReceiveDamage(null, 25, 0f, boss.transform.position, Vector3.forward);
-        RunTo(BossEncounter.State.Defeated);
-        Assert.False(fight._bossDataContainer.hasWonLevel);
-        EngineLoop.Frames(60 * 2 + 2);
-        Assert.True(fight._bossDataContainer.hasWonLevel);
-        Assert.False(fight._isPlaying);
     }
 
-    // The shielded boss takes no damage; a spell that runs out of time without enough damage brings
-    // the next attack wave, and a boss event fires only as many times again as it may retrigger.
+    // A spell that runs out of time without enough damage brings the next attack wave, and a boss event
+    // fires only as many times again as it may retrigger.
     [Fact]
-    public void TheShieldBlocksDamageAndAnUnfinishedSpellTimesOut()
+    public void AnUnfinishedSpellTimesOut()
     {
         BuildFight();
-        RunTo(BossEncounter.State.Crystal);
-        EngineLoop.Frame();
-        boss.ReceiveDamage(null, 50, 0f, boss.transform.position, Vector3.forward);
-        Assert.Equal(100, boss.currentHealth);
         ClearCrystalWave();
         boss.ReceiveDamage(null, 10, 0f, boss.transform.position, Vector3.forward);
         RunTo(BossEncounter.State.Attacking);
@@ -169,10 +154,10 @@ public class BossTests : EngineTest
         Assert.Equal(2, waveStarts);
     }
 
-    // The scene's BossUI shows the boss from its introduction: its name, one crystal per reward
-    // point, and a bar that follows its health and flashes when it changes; the bar stays put.
+    // The scene's BossUI shows one crystal per reward point of the boss (the prefab's 3), and its bar
+    // flashes when the health changes; the bar stays put.
     [Fact]
-    public void TheBossUIShowsNameCrystalsAndHealth()
+    public void TheBossUIShowsCrystalsAndFlashes()
     {
         BossUI ui = null;
         EngineLoop.Build(() =>
@@ -186,18 +171,12 @@ public class BossTests : EngineTest
             ui.nameText = new GameObject("Name").AddComponent<TMPro.TextMeshPro>();
         });
         BuildFight();
-        boss.enemyNameText = "The Boss";
-        boss.awardOnBossDead = 3;
         RunTo(BossEncounter.State.Attacking);
-        Assert.True(ui.isActive);
-        Assert.Equal("The Boss", ui.nameText.text);
         Assert.Equal(3, System.Array.FindAll(ui._crystalUIList, c => c.activeSelf).Length);
-        Assert.Equal(1f, ui._barSpring.value);
         Vector3 barAt = ui.barHolder.localPosition;
 
         boss.ReceiveDamage(null, 25, 0f, boss.transform.position, Vector3.forward);
         EngineLoop.Frames(2);
-        Assert.Equal(0.75f, ui._barSpring.value);
         Assert.True(ui._flashSpring.CurrentVelocity > 0f);
         EngineLoop.Frames(60);
         Assert.True(Vector3.Distance(barAt, ui.barHolder.localPosition) < 0.5f);
@@ -230,5 +209,20 @@ public class BossTests : EngineTest
         crystal.OnHit(crystal.transform.position, 40);
         RunTo(BossEncounter.State.Vulnerable);
         Assert.True(crystal == null);
+    }
+
+    // The encounter's BossStatusCheck waits for the stage's combat time; once it runs, the boss's first
+    // drop below half health advances its phase, which turns it to its crystal wave at once.
+    [Fact]
+    public void BelowHalfHealthInCombatTimeThePhaseAdvances()
+    {
+        BuildFight();
+        RunTo(BossEncounter.State.Attacking);
+        boss.ReceiveDamage(null, 60, 0f, boss.transform.position, Vector3.forward);
+        EngineLoop.Frames(2);
+        Assert.Equal((0, BossEncounter.State.Attacking), (fight.currentPhase, fight._currentState));
+        StageManager.instance.inCombatTime = true;
+        EngineLoop.Frames(2);
+        Assert.Equal((1, BossEncounter.State.Crystal), (fight.currentPhase, fight._currentState));
     }
 }

@@ -13,7 +13,7 @@ public class GlobalNeonScoreTests : EngineTest
         EngineLoop.Frames(30);
     }
 
-    // One gold of the three levels: 25% of the levels (75% of the whole), 3 of 15 medal points (15%): 28%.
+    // One gold of the four levels: a quarter of the levels' 75%, 3 of 20 medal points of their 15%: 21%.
     // The player has no entry on the Easy board (nothing in the code uploads one), so the panel shows the
     // load error and the screen's rank stops loading.
     [Fact]
@@ -26,8 +26,8 @@ public class GlobalNeonScoreTests : EngineTest
         MainModeSelectScreen.SelectedDifficulty = null;
 
         MenuScreenGlobalNeonScore screen = MainMenu.Instance()._screenGlobalNeonScore;
-        Assert.Equal("28%", screen.gameCompletionPercentage.text);
-        Assert.Equal("25%", screen.levelsCompletionPercentage.text);
+        Assert.Equal("21%", screen.gameCompletionPercentage.text);
+        Assert.Equal("19%", screen.levelsCompletionPercentage.text);
         Assert.Equal("GN_GNA0", Steamworks.SteamUserStats.GetLeaderboardName(LeaderboardIntegrationSteam.currentLeaderboard));
         Assert.Equal("CONNECT_TO_PERIPHERAL_RANKING_FLAG", screen._leaderboardsRef.messageText.text);
         Assert.False(screen.loadingRankText.gameObject.activeSelf);

@@ -64,7 +64,8 @@ public class MenuTests : EngineTest
         menu.SelectCampaign("C_MAINQUEST");
         EngineLoop.Frames(30);
         Assert.Equal(MainMenu.State.Mission, menu.GetCurrentState());
-        MenuButtonMission button = menu._screenMission._missionButtons.Single().missionRef;
+        Assert.Equal(2, menu._screenMission._missionButtons.Count()); // the first job and the boss
+        MenuButtonMission button = menu._screenMission._missionButtons.First().missionRef;
         Assert.True(button.gameObject.activeInHierarchy);
         Assert.Equal(("01", "First Job", "LVL_level_1"), (button._textMissionIndex.text, button._textMissionName.text, button._levelData.levelID));
 
