@@ -1,6 +1,6 @@
 // The boss level's scene (each level marked isBossFight: BossLevel), as its scene file holds it: the level with its
 // player start, the player and HUD every level has (Boot.Player.cs, its PlayerUI with the BossUI), the level's UI root,
-// the EnemyManager with the Jock and boss prefabs, and the EnemyEncounter with its boss spawner, a wave of one Jock for
+// the EnemyManager with the (unarmed) Jock and boss prefabs, and the EnemyEncounter with its boss spawner, a wave of one Jock for
 // each crystal wave of the boss data and the waypoint set its attack waves name (ARENA_B), all on the player's line of
 // fire. The boss prefab: the BossEncounter with the shipped BossData over its EnemyBoss, whose node network is the
 // prefab's waypoint (where the spawner stands).
@@ -10,11 +10,21 @@ using UnityEngine.SceneManagement;
 
 public static partial class Boot
 {
-    const string BossPrefabPath = "Enemies/Boss";
+    const string BossPrefabPath = "Enemies/Boss", CrystalJockPrefabPath = "Enemies/CrystalJock";
 
     static void BuildBoss(Game game)
     {
         Resources.RegisterPrefab(BossPrefabPath, BuildBossPrefab);
+        // The crystal waves' Jock: unarmed, dropping no card on the line of fire to the boss.
+        Resources.RegisterPrefab(CrystalJockPrefabPath, () =>
+        {
+            var enemy = new GameObject("Jock").AddComponent<Enemy>();
+            enemy._collider = enemy.gameObject.AddComponent<BoxCollider>();
+            enemy._colliderThing = enemy.gameObject.AddComponent<EnemyColliders>();
+            enemy._enemyType = Enemy.Type.Jock;
+            enemy.countInEnemyTotal = true;
+            return enemy.gameObject;
+        });
         if (game == null || game._gameData == null) return;
         foreach (LevelData level in GameData.AllLevels().Where(l => l.isBossFight && l.levelScene != null))
             SceneManager.RegisterSceneBuilder(level.levelScene.SceneName, () => { BuildBossLevelScene(); BuildPlayerInLevel(); });
@@ -27,7 +37,7 @@ public static partial class Boot
         var ui = new GameObject("UIManager").AddComponent<UIManager>();
         Child<ProgressBar>(ui.transform, "WorldProgressBar");
         var manager = new GameObject("EnemyManager").AddComponent<EnemyManager>();
-        manager.jock = Resources.Load<GameObject>(JockPrefabPath);
+        manager.jock = Resources.Load<GameObject>(CrystalJockPrefabPath);
         manager.bossBasic = Resources.Load<GameObject>(BossPrefabPath);
 
         var encounter = new GameObject("Encounter").AddComponent<EnemyEncounter>();
