@@ -16,15 +16,7 @@ public static partial class Boot
     {
         Resources.RegisterPrefab(BossPrefabPath, BuildBossPrefab);
         // The crystal waves' Jock: unarmed, dropping no card on the line of fire to the boss.
-        Resources.RegisterPrefab(CrystalJockPrefabPath, () =>
-        {
-            var enemy = new GameObject("Jock").AddComponent<Enemy>();
-            enemy._collider = enemy.gameObject.AddComponent<BoxCollider>();
-            enemy._colliderThing = enemy.gameObject.AddComponent<EnemyColliders>();
-            enemy._enemyType = Enemy.Type.Jock;
-            enemy.countInEnemyTotal = true;
-            return enemy.gameObject;
-        });
+        Resources.RegisterPrefab(CrystalJockPrefabPath, () => NewJock("Jock").gameObject);
         if (game == null || game._gameData == null) return;
         foreach (LevelData level in GameData.AllLevels().Where(l => l.isBossFight && l.levelScene != null))
             SceneManager.RegisterSceneBuilder(level.levelScene.SceneName, () => { BuildBossLevelScene(); BuildPlayerInLevel(); });
@@ -34,8 +26,7 @@ public static partial class Boot
     {
         new GameObject("Level").AddComponent<Scene>();
         new GameObject("PlayerStart").transform.position = Vector3.zero;
-        var ui = new GameObject("UIManager").AddComponent<UIManager>();
-        Child<ProgressBar>(ui.transform, "WorldProgressBar");
+        BuildLevelUI();
         var manager = new GameObject("EnemyManager").AddComponent<EnemyManager>();
         manager.jock = Resources.Load<GameObject>(CrystalJockPrefabPath);
         manager.bossBasic = Resources.Load<GameObject>(BossPrefabPath);

@@ -33,23 +33,37 @@ public static partial class Boot
         });
     }
 
+    /// <summary>A Jock as its prefabs hold it: the Enemy with its collider, counted in the enemy total.</summary>
+    static Enemy NewJock(string name)
+    {
+        var enemy = new GameObject(name).AddComponent<Enemy>();
+        enemy._collider = enemy.gameObject.AddComponent<BoxCollider>();
+        enemy._colliderThing = enemy.gameObject.AddComponent<EnemyColliders>();
+        enemy._enemyType = Enemy.Type.Jock;
+        enemy.countInEnemyTotal = true;
+        return enemy;
+    }
+
+    /// <summary>The level's in-game UI root: UIManager with the WorldProgressBar that enemy spawners find under it on waking.</summary>
+    public static UIManager BuildLevelUI()
+    {
+        var ui = new GameObject("UIManager").AddComponent<UIManager>();
+        Child<ProgressBar>(ui.transform, "WorldProgressBar");
+        return ui;
+    }
+
     static void BuildEnemies()
     {
         RegisterShotPrefab();
         // The armed enemy (a Jock): a ProjectileWeapon held in its head, one shot a burst; its kill drops a pistol card.
         Resources.RegisterPrefab(GunnerPrefabPath, () =>
         {
-            var go = new GameObject("Gunner");
-            var enemy = go.AddComponent<Enemy>();
-            enemy._collider = go.AddComponent<BoxCollider>();
-            enemy._colliderThing = go.AddComponent<EnemyColliders>();
-            enemy._enemyType = Enemy.Type.Jock;
-            enemy.countInEnemyTotal = true;
+            Enemy enemy = NewJock("Gunner");
             enemy.maxHealth = 5;
             enemy.alertDist = 12f;
             enemy.loseTargetDist = 30f;
             enemy.dropsCard = Resources.Load<PlayerCardData>("Cards/CARD_PISTOL");
-            enemy.head = Child<Transform>(go.transform, "Head");
+            enemy.head = Child<Transform>(enemy.transform, "Head");
             var gun = Child<ProjectileWeapon>(enemy.head, "Gun");
             gun.transform.localPosition = new Vector3(0f, 0f, 1f);
             gun.weaponHolder = gun.gameObject;
@@ -60,7 +74,7 @@ public static partial class Boot
             gun.fireData.fireFrequency = 1f;
             gun.fireData.timeToFireAll = 0.1f;
             enemy.weapons.Add(gun);
-            return go;
+            return enemy.gameObject;
         });
         SceneManager.sceneLoaded -= AddLevelEnemyParts;
         SceneManager.sceneLoaded += AddLevelEnemyParts;
@@ -79,9 +93,7 @@ public static partial class Boot
         Transform level = (roots.FirstOrDefault(r => r.GetComponent<Scene>() != null) ?? roots[0]).transform;
         EngineLoop.Build(() =>
         {
-            var ui = new GameObject("UIManager").AddComponent<UIManager>();
-            ui.transform.SetParent(level, true);
-            new GameObject("WorldProgressBar").AddComponent<ProgressBar>().transform.SetParent(ui.transform, false);
+            BuildLevelUI().transform.SetParent(level, true);
             if (Object.FindObjectOfType<EnemyManager>() == null)
             {
                 var manager = new GameObject("EnemyManager").AddComponent<EnemyManager>();

@@ -1,6 +1,7 @@
 // The scenes a level is played through, as their scene files would hold them: the hub of the menu
 // scene (MenuHolder) that Game's level setup steers, each shipped level's scene (Level1..Level3: the
-// level, its LevelRefs, a player start and a win trigger), the empty Enemies and Intro scenes; and in the boot scene
+// level, its LevelRefs, a player start and a win trigger, which Boot.Player.cs registers with the player's part),
+// the empty Enemies and Intro scenes; and in the boot scene
 // the menu cameras, the run timer the results read, the player character's rig, the menu's results
 // and pause screens with their buttons, and the controller the menu's button holders animate with.
 using System.Linq;
@@ -23,9 +24,6 @@ public static partial class Boot
         SceneManager.RegisterSceneBuilder(GameData.INTRO_SCENE_NAME, () => { });
         // The menu's cameras, which the game switches back on when it quits a level.
         new GameObject("GameCamera").AddComponent<GameCamera>();
-        if (game != null && game._gameData != null)
-            foreach (LevelData level in GameData.AllLevels().Where(l => l.levelScene != null))
-                SceneManager.RegisterSceneBuilder(level.levelScene.SceneName, () => BuildLevelScene(level));
         new GameObject("DebugTimer").AddComponent<DebugTimer>();
         // The boot scene's player character sits on its camera rig (the menu moves the rig back on resuming).
         GameSystems systems = s_Singletons.OfType<GameSystems>().FirstOrDefault();

@@ -14,7 +14,8 @@ public static partial class Boot
     static void BuildPlayer(Game game)
     {
         if (game == null || game._gameData == null) return;
-        foreach (LevelData level in GameData.AllLevels().Where(l => l.levelScene != null))
+        // A boss level's scene is Boot.Boss.cs's.
+        foreach (LevelData level in GameData.AllLevels().Where(l => l.levelScene != null && !l.isBossFight))
             SceneManager.RegisterSceneBuilder(level.levelScene.SceneName, () => { BuildLevelScene(level); BuildPlayerInLevel(); });
     }
 

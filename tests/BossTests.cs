@@ -30,7 +30,7 @@ public class BossTests : EngineTest
         var jock = Resources.Load<GameObject>("Test/Jock");
         EngineLoop.Build(() =>
         {
-            LevelUI.Build();
+            Boot.BuildLevelUI();
             var manager = new GameObject("EnemyManager").AddComponent<EnemyManager>();
             manager.jock = jock;
             manager.bossBasic = Resources.Load<GameObject>("Test/Boss");

@@ -152,7 +152,6 @@ public class BreakableTests : EngineTest
     {
         Breakable crate = null;
         BreakableFractureFX fx = null;
-        Singleton<UpdateManager>.applicationIsQuitting = false;
         EngineLoop.Build(() =>
         {
             new GameObject("UpdateManager").AddComponent<UpdateManager>();
@@ -192,7 +191,6 @@ public class BreakableTests : EngineTest
     {
         BookOfLife book = null;
         CharacterTracker tracker = null;
-        Singleton<UpdateManager>.applicationIsQuitting = false;
         EngineLoop.Build(() =>
         {
             new GameObject("UpdateManager").AddComponent<UpdateManager>();
@@ -422,7 +420,6 @@ public class BreakableTests : EngineTest
 
     void FreezeEnemy()
     {
-        Singleton<UpdateManager>.applicationIsQuitting = false;
         EngineLoop.Build(() =>
         {
             new GameObject("UpdateManager").AddComponent<UpdateManager>();

@@ -100,7 +100,6 @@ public class EnemyAttackTests : EngineTest
         });
         ProjectilePoolIndex.current.projectors = new[] { Resources.Load<GameObject>(Boot.ShotPrefabPath) };
         var gunner = Resources.Load<GameObject>("Test/Gunner");
-        Singleton<UpdateManager>.applicationIsQuitting = false;
         EngineLoop.Build(() =>
         {
             new GameObject("UpdateManager").AddComponent<UpdateManager>();
@@ -113,7 +112,7 @@ public class EnemyAttackTests : EngineTest
             body.AddComponent<KnitSpaceTrackedObject>();
             new GameObject("PlayerInput").AddComponent<PlayerInput>().player = body.AddComponent<PlayerCharacter>();
 
-            LevelUI.Build();
+            Boot.BuildLevelUI();
             var manager = new GameObject("EnemyManager").AddComponent<EnemyManager>();
             manager.jock = gunner;
             manager.demonBall = Resources.Load<GameObject>("Test/Demon");

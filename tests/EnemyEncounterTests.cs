@@ -26,7 +26,7 @@ public class EnemyEncounterTests : EngineTest
         var prefab = Resources.Load<GameObject>("Test/Jock");
         EngineLoop.Build(() =>
         {
-            LevelUI.Build();
+            Boot.BuildLevelUI();
             new GameObject("EnemyManager").AddComponent<EnemyManager>().jock = prefab;
             gate = new GameObject("Gate").AddComponent<Gate>();
             var stage = new GameObject("Stage").AddComponent<StageManager>();

@@ -11,7 +11,7 @@ public class EnemyKindsTests : EngineTest
     // space and held as the ship manager's ship.
     void Level(Vector3 playerAt, System.Action scene)
     {
-        Singleton<UpdateManager>.applicationIsQuitting = Singleton<ShipManager>.applicationIsQuitting = false;
+        Singleton<ShipManager>.applicationIsQuitting = false;
         EnemyWeapon._attackCooldownUntil = 0f;
         EngineLoop.Build(() =>
         {

@@ -27,7 +27,7 @@ public class EnemyTests : EngineTest
         var prefab = Resources.Load<GameObject>("Test/Jock");
         EngineLoop.Build(() =>
         {
-            LevelUI.Build();
+            Boot.BuildLevelUI();
             manager = new GameObject("EnemyManager").AddComponent<EnemyManager>();
             manager.jock = prefab;
             encounter = new GameObject("Encounter").AddComponent<EnemyEncounter>();

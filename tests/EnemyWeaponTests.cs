@@ -10,7 +10,6 @@ public class EnemyWeaponTests : EngineTest
     // The level: the update manager and the player on its own layer, at playerAt.
     void BuildPlayer(Vector3 playerAt, System.Action scene = null)
     {
-        Singleton<UpdateManager>.applicationIsQuitting = false;
         EngineLoop.Build(() =>
         {
             new GameObject("UpdateManager").AddComponent<UpdateManager>();

@@ -7,7 +7,6 @@ public class GameplayAudioTests : EngineTest
 {
     public GameplayAudioTests()
     {
-        Singleton<UpdateManager>.applicationIsQuitting = false;
         GameplayAudioManager.s_audioInstances?.Clear();
         GameplayAudioManager.s_audioInstancesList.Clear();
         GameplayAudioManager.s_audioInstancesToRemove.Clear();
