@@ -301,46 +301,46 @@ public static class Achievements
         bool storeStats = false;
         SynAchievementsInternal();
         storeStats = (
-            SyncMissionCompleteAchievements(storeStats) ||
-            SyncTripwireAchievement(storeStats) ||
-            SyncBossKill(PlayerBrain.RELATIONSHIP_CHOICE_CLOCKTOWER, storeStats) ||
-            SyncBossKill(PlayerBrain.RELATIONSHIP_CHOICE_TEMPLE, storeStats) ||
-            SyncBossKill(PlayerBrain.RELATIONSHIP_CHOICE_GREEN, storeStats) ||
-            SyncWriteGreenInBookOfLife(storeStats) ||
-            SyncWriteGreenInBookOfDeath(storeStats) ||
-            SyncGetCoinAchievement(storeStats) ||
-            SyncOffMapStompAchievement(storeStats) ||
-            SyncBookOfLifeMimicAchievement(storeStats) ||
-            SyncMimicAchievement(storeStats) ||
-            SyncFirstGift(storeStats) ||
-            SyncParryAchievement(storeStats) ||
-            SyncVendingMachineAchievement(storeStats) ||
-            SyncFistsAchievement(storeStats) ||
-            SyncAmmoDeathAchievement(storeStats) ||
-            SyncEarlyGreenAchievement(true, storeStats) ||
-            SyncEarlyGreenAchievement(false, storeStats) ||
-            SyncCollectibleAchievements(storeStats) ||
-            SyncMemoriesAchievements(storeStats) ||
-            SyncCharacterQuests(storeStats, GameOverseer.Instance.GetActor(PlayerBrain.RELATIONSHIP_CHOICE_RED)) ||
-            SyncCharacterFirstMemory(storeStats, GameOverseer.Instance.GetActor(PlayerBrain.RELATIONSHIP_CHOICE_RED)) ||
-            SyncCompletedRelationship(storeStats, GameOverseer.Instance.GetActor(PlayerBrain.RELATIONSHIP_CHOICE_RED)) ||
-            SyncCharacterQuests(storeStats, GameOverseer.Instance.GetActor(PlayerBrain.RELATIONSHIP_CHOICE_YELLOW)) ||
-            SyncCharacterFirstMemory(storeStats, GameOverseer.Instance.GetActor(PlayerBrain.RELATIONSHIP_CHOICE_YELLOW)) ||
-            SyncCompletedRelationship(storeStats, GameOverseer.Instance.GetActor(PlayerBrain.RELATIONSHIP_CHOICE_YELLOW)) ||
-            SyncCharacterQuests(storeStats, GameOverseer.Instance.GetActor(PlayerBrain.RELATIONSHIP_CHOICE_VIOLET)) ||
-            SyncCharacterFirstMemory(storeStats, GameOverseer.Instance.GetActor(PlayerBrain.RELATIONSHIP_CHOICE_VIOLET)) ||
-            SyncCompletedRelationship(storeStats, GameOverseer.Instance.GetActor(PlayerBrain.RELATIONSHIP_CHOICE_VIOLET)) ||
-            SyncCharacterQuests(storeStats, GameOverseer.Instance.GetActor(PlayerBrain.RELATIONSHIP_MIKEY_DANIEL)) ||
-            SyncCompletedRelationship(storeStats, GameOverseer.Instance.GetActor(PlayerBrain.RELATIONSHIP_MIKEY_DANIEL)) ||
-            SyncCharacterQuests(storeStats, GameOverseer.Instance.GetActor(PlayerBrain.RELATIONSHIP_RAZ_TEENAGER)) ||
-            SyncCompletedRelationship(storeStats, GameOverseer.Instance.GetActor(PlayerBrain.RELATIONSHIP_RAZ_TEENAGER)) ||
-            SyncCompletedRelationship(storeStats, GameOverseer.Instance.GetActor(PlayerBrain.RELATIONSHIP_CHOICE_GREEN)) ||
-            SyncIdiotIsland(storeStats) ||
-            SyncSidequestAchievement(storeStats) ||
-            SyncAceMedalAchievements(storeStats) ||
-            SyncHighPerformerAchievements(storeStats) ||
-            SyncLevelRushAchievements(storeStats) ||
-            SyncBonusEndingAchievement(storeStats) ||
+            SyncMissionCompleteAchievements(storeStats) |
+            SyncTripwireAchievement(storeStats) |
+            SyncBossKill(PlayerBrain.RELATIONSHIP_CHOICE_CLOCKTOWER, storeStats) |
+            SyncBossKill(PlayerBrain.RELATIONSHIP_CHOICE_TEMPLE, storeStats) |
+            SyncBossKill(PlayerBrain.RELATIONSHIP_CHOICE_GREEN, storeStats) |
+            SyncWriteGreenInBookOfLife(storeStats) |
+            SyncWriteGreenInBookOfDeath(storeStats) |
+            SyncGetCoinAchievement(storeStats) |
+            SyncOffMapStompAchievement(storeStats) |
+            SyncBookOfLifeMimicAchievement(storeStats) |
+            SyncMimicAchievement(storeStats) |
+            SyncFirstGift(storeStats) |
+            SyncParryAchievement(storeStats) |
+            SyncVendingMachineAchievement(storeStats) |
+            SyncFistsAchievement(storeStats) |
+            SyncAmmoDeathAchievement(storeStats) |
+            SyncEarlyGreenAchievement(true, storeStats) |
+            SyncEarlyGreenAchievement(false, storeStats) |
+            SyncCollectibleAchievements(storeStats) |
+            SyncMemoriesAchievements(storeStats) |
+            SyncCharacterQuests(storeStats, GameOverseer.Instance.GetActor(PlayerBrain.RELATIONSHIP_CHOICE_RED)) |
+            SyncCharacterFirstMemory(storeStats, GameOverseer.Instance.GetActor(PlayerBrain.RELATIONSHIP_CHOICE_RED)) |
+            SyncCompletedRelationship(storeStats, GameOverseer.Instance.GetActor(PlayerBrain.RELATIONSHIP_CHOICE_RED)) |
+            SyncCharacterQuests(storeStats, GameOverseer.Instance.GetActor(PlayerBrain.RELATIONSHIP_CHOICE_YELLOW)) |
+            SyncCharacterFirstMemory(storeStats, GameOverseer.Instance.GetActor(PlayerBrain.RELATIONSHIP_CHOICE_YELLOW)) |
+            SyncCompletedRelationship(storeStats, GameOverseer.Instance.GetActor(PlayerBrain.RELATIONSHIP_CHOICE_YELLOW)) |
+            SyncCharacterQuests(storeStats, GameOverseer.Instance.GetActor(PlayerBrain.RELATIONSHIP_CHOICE_VIOLET)) |
+            SyncCharacterFirstMemory(storeStats, GameOverseer.Instance.GetActor(PlayerBrain.RELATIONSHIP_CHOICE_VIOLET)) |
+            SyncCompletedRelationship(storeStats, GameOverseer.Instance.GetActor(PlayerBrain.RELATIONSHIP_CHOICE_VIOLET)) |
+            SyncCharacterQuests(storeStats, GameOverseer.Instance.GetActor(PlayerBrain.RELATIONSHIP_MIKEY_DANIEL)) |
+            SyncCompletedRelationship(storeStats, GameOverseer.Instance.GetActor(PlayerBrain.RELATIONSHIP_MIKEY_DANIEL)) |
+            SyncCharacterQuests(storeStats, GameOverseer.Instance.GetActor(PlayerBrain.RELATIONSHIP_RAZ_TEENAGER)) |
+            SyncCompletedRelationship(storeStats, GameOverseer.Instance.GetActor(PlayerBrain.RELATIONSHIP_RAZ_TEENAGER)) |
+            SyncCompletedRelationship(storeStats, GameOverseer.Instance.GetActor(PlayerBrain.RELATIONSHIP_CHOICE_GREEN)) |
+            SyncIdiotIsland(storeStats) |
+            SyncSidequestAchievement(storeStats) |
+            SyncAceMedalAchievements(storeStats) |
+            SyncHighPerformerAchievements(storeStats) |
+            SyncLevelRushAchievements(storeStats) |
+            SyncBonusEndingAchievement(storeStats) |
             Sync100PercentAchievement(storeStats)
         );
 
@@ -587,7 +587,7 @@ public static class Achievements
 
         return (defeatedBoss) &&
             Progression.Instance.mission2 &&
-            SyncWriteGreenInBookOfLife(storeStats) &&
+            CharacterStats.HasStat("W_OF_LIFE_UNLOCK") &&
             allWeapons &&
             SetAchievement(clockTower ? A_BOSS_CLOCKTOWER_EARLY_ID : A_BOSS_TEMPLE_EARLYID);
     }
@@ -638,14 +638,14 @@ public static class Achievements
 
     public static bool SyncCharacterQuests(bool storeStats, ActorData actor)
     {
-        string redSide = actor.GetSelectionType() == 0 && SetAchievement(A_COMPLETE_RED_REL) ? A_COMPLETE_ALL_RED_LEVELS : null;
-        string yellowSide = actor.GetSelectionType() == 1 && SetAchievement(A_COMPLETE_YELLOW_REL) ? A_COMPLETE_ALL_YELLOW_LEVELS : null;
-        string violetSide = actor.GetSelectionType() == 2 && SetAchievement(A_COMPLETE_VIOLET_REL) ? A_COMPLETE_ALL_VIOLET_LEVELS : null;
+        string redSide = actor.GetSelectionType() == 0 ? A_COMPLETE_ALL_RED_LEVELS : null;
+        string yellowSide = actor.GetSelectionType() == 1 ? A_COMPLETE_ALL_YELLOW_LEVELS : null;
+        string violetSide = actor.GetSelectionType() == 2 ? A_COMPLETE_ALL_VIOLET_LEVELS : null;
         return (redSide != null || yellowSide != null || violetSide != null) && (
             actor.GetNumCompletedQuests() == 6 &&
-            ((redSide != null && SetAchievement(redSide)) ||
-             (yellowSide != null && SetAchievement(yellowSide)) ||
-             (violetSide != null && SetAchievement(violetSide)))
+            ((redSide != null && (SetAchievement(A_COMPLETE_RED_REL) | SetAchievement(redSide))) ||
+             (yellowSide != null && (SetAchievement(A_COMPLETE_YELLOW_REL) | SetAchievement(yellowSide))) ||
+             (violetSide != null && (SetAchievement(A_COMPLETE_VIOLET_REL) | SetAchievement(violetSide))))
         );
     }
 
@@ -666,15 +666,14 @@ public static class Achievements
 
     public static bool SyncCompletedRelationship(bool storeStats, ActorData actor)
     {
-        return actor.GetNumCompletedQuests() == 6 && SetAchievement(
-            actor.GetSelectionType() switch
+        string relationshipID = actor.GetSelectionType() switch
             {
                 PlayerBrain.RELATIONSHIP_MIKEY_DANIEL => A_COMPLETE_MIKEY_REL,
                 PlayerBrain.RELATIONSHIP_RAZ_TEENAGER => A_COMPLETE_RAZ_REL,
                 PlayerBrain.RELATIONSHIP_CHOICE_GREEN => A_COMPLETE_GREEN_REL,
                 _ => null
-            }
-        );
+            };
+        return relationshipID != null && actor.GetNumCompletedQuests() == 6 && SetAchievement(relationshipID);
     }
 
     public static bool SyncIdiotIsland(bool storeStats)
@@ -775,8 +774,8 @@ public static class Achievements
         }
 
         return aceMedalCount >= 1 && (
-            ((aceMedalCount >= 1 && SetAchievement(A_FIRST_ACE_MEDAL_ID)) ||
-            (aceMedalCount >= 24 && SetAchievement(A_HALF_ACE_MEDAL_ID)) ||
+            ((aceMedalCount >= 1 && SetAchievement(A_FIRST_ACE_MEDAL_ID)) |
+            (aceMedalCount >= 24 && SetAchievement(A_HALF_ACE_MEDAL_ID)) |
             (aceMedalCount >= 48 && SetAchievement(A_ALL_ACE_MEDALS_ID)))
         );
     }
@@ -826,7 +825,7 @@ public static class Achievements
 
         }
         return highPerformerCount >= 1 && (
-            ((highPerformerCount >= 1 && SetAchievement(A_FIRST_HIGH_PERFORMER_ID)) ||
+            ((highPerformerCount >= 1 && SetAchievement(A_FIRST_HIGH_PERFORMER_ID)) |
             (highPerformerCount >= 48 && SetAchievement(A_ALL_HIGH_PERFORMERS_ID)))
         );
     }
@@ -835,15 +834,15 @@ public static class Achievements
     {
 
         bool changes = (
-            (PlayerBrain.twoPlayers[PlayerBrain.RELATIONSHIP_RED_GREEN] && SetAchievement(A_LEVEL_RUSH_WHITE_HEAVEN)) ||
-            (PlayerBrain.twoPlayers[PlayerBrain.RELATIONSHIP_GREEN_RED] && SetAchievement(A_LEVEL_RUSH_WHITE_HELL)) ||
-            (PlayerBrain.twoPlayers[PlayerBrain.RELATIONSHIP_RED_EMPTY] && SetAchievement(A_LEVEL_RUSH_RED_HEAVEN)) ||
-            (PlayerBrain.twoPlayers[PlayerBrain.RELATIONSHIP_EMPTY_RED] && SetAchievement(A_LEVEL_RUSH_RED_HELL)) ||
-            (PlayerBrain.twoPlayers[PlayerBrain.RELATIONSHIP_VIOLET_EMPTY] && SetAchievement(A_LEVEL_RUSH_VIOLET_HEAVEN)) ||
-            (PlayerBrain.twoPlayers[PlayerBrain.RELATIONSHIP_EMPTY_VIOLET] && SetAchievement(A_LEVEL_RUSH_VIOLET_HELL)) ||
-            (PlayerBrain.twoPlayers[PlayerBrain.RELATIONSHIP_YELLOW_EMPTY] && SetAchievement(A_LEVEL_RUSH_YELLOW_HEAVEN)) ||
-            (PlayerBrain.twoPlayers[PlayerBrain.RELATIONSHIP_EMPTY_YELLOW] && SetAchievement(A_LEVEL_RUSH_YELLOW_HELL)) ||
-            (PlayerBrain.twoPlayers[PlayerBrain.RELATIONSHIP_MIKEY_EMPTY] && SetAchievement(A_LEVEL_RUSH_MIKEY_HEAVEN)) ||
+            (PlayerBrain.twoPlayers[PlayerBrain.RELATIONSHIP_RED_GREEN] && SetAchievement(A_LEVEL_RUSH_WHITE_HEAVEN)) |
+            (PlayerBrain.twoPlayers[PlayerBrain.RELATIONSHIP_GREEN_RED] && SetAchievement(A_LEVEL_RUSH_WHITE_HELL)) |
+            (PlayerBrain.twoPlayers[PlayerBrain.RELATIONSHIP_RED_EMPTY] && SetAchievement(A_LEVEL_RUSH_RED_HEAVEN)) |
+            (PlayerBrain.twoPlayers[PlayerBrain.RELATIONSHIP_EMPTY_RED] && SetAchievement(A_LEVEL_RUSH_RED_HELL)) |
+            (PlayerBrain.twoPlayers[PlayerBrain.RELATIONSHIP_VIOLET_EMPTY] && SetAchievement(A_LEVEL_RUSH_VIOLET_HEAVEN)) |
+            (PlayerBrain.twoPlayers[PlayerBrain.RELATIONSHIP_EMPTY_VIOLET] && SetAchievement(A_LEVEL_RUSH_VIOLET_HELL)) |
+            (PlayerBrain.twoPlayers[PlayerBrain.RELATIONSHIP_YELLOW_EMPTY] && SetAchievement(A_LEVEL_RUSH_YELLOW_HEAVEN)) |
+            (PlayerBrain.twoPlayers[PlayerBrain.RELATIONSHIP_EMPTY_YELLOW] && SetAchievement(A_LEVEL_RUSH_YELLOW_HELL)) |
+            (PlayerBrain.twoPlayers[PlayerBrain.RELATIONSHIP_MIKEY_EMPTY] && SetAchievement(A_LEVEL_RUSH_MIKEY_HEAVEN)) |
             (PlayerBrain.twoPlayers[PlayerBrain.RELATIONSHIP_EMPTY_MIKEY] && SetAchievement(A_LEVEL_RUSH_MIKEY_HELL))
         );
         return changes;
