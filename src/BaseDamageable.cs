@@ -274,6 +274,16 @@ public partial class BaseDamageable : MonoBehaviour, IManagedUpdateBehaviour
     public virtual void OnDisable()
     {
         GameplayManagers.UnregisterBaseDamageable(this);
+        if (damageRoutine != null || squashEase != null)
+        {
+            damageRoutine = null;
+            squashEase = null;
+            transform.localScale = _startScale;
+            if (flashOnHit)
+            {
+                SetMaterialPropertyFloat(shaderIDFlash, 0);
+            }
+        }
         if (_healthBar)
         {
             Destroy(_healthBar.gameObject);
@@ -484,9 +494,9 @@ public partial class BaseDamageable : MonoBehaviour, IManagedUpdateBehaviour
             rb.drag = 3.0f;
         }
 
-        rb.AddForce(hitDirection * 40);
         rb.velocity = Vector3.zero;
         rb.Sleep();
+        rb.AddForce(hitDirection * 40);
     }
 
     public bool GetIsAlive()
@@ -634,19 +644,19 @@ public partial class BaseDamageable : MonoBehaviour, IManagedUpdateBehaviour
                 return "sfx_Enemy_Hurt_1";
 
             case HitSFXCategory.Concrete:
-                return "sfx_hits_concrete_" + ((int)(UnityEngine.Random.value * 5) + 1);
+                return "sfx_hits_concrete_" + (Mathf.Min((int)(UnityEngine.Random.value * 5), 4) + 1);
 
             case HitSFXCategory.Wood:
-                return "sfx_hits_wood_" + ((int)(UnityEngine.Random.value * 5) + 1);
+                return "sfx_hits_wood_" + (Mathf.Min((int)(UnityEngine.Random.value * 5), 4) + 1);
 
             case HitSFXCategory.Glass:
-                return "sfx_hits_glass_" + ((int)(UnityEngine.Random.value * 5) + 1);
+                return "sfx_hits_glass_" + (Mathf.Min((int)(UnityEngine.Random.value * 5), 4) + 1);
 
             case HitSFXCategory.Metal:
-                return "sfx_hits_metal_" + ((int)(UnityEngine.Random.value * 5) + 1);
+                return "sfx_hits_metal_" + (Mathf.Min((int)(UnityEngine.Random.value * 5), 4) + 1);
 
             case HitSFXCategory.Forcefield:
-                return "sfx_hits_forcefield_" + ((int)(UnityEngine.Random.value * 5) + 1);
+                return "sfx_hits_forcefield_" + (Mathf.Min((int)(UnityEngine.Random.value * 5), 4) + 1);
 
         }
         return "";
