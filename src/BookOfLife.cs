@@ -12,7 +12,7 @@ public class BookOfLife : BaseDamageable
     public const string AUDIO_BOOKOFLIFE_OPEN = "BOOKOFLIFE_OPEN";
     public const string AUDIO_BOOKOFLIFE_CLOSE = "BOOKOFLIFE_CLOSE";
     public const string AUDIO_BOOKOFLIFE_DRONE = "BOOKOFLIFE_DRONE";
-    public float bookCloseDistance => bookOpenDistance * 0.5f + 0.5f;
+    public float bookCloseDistance => bookOpenDistance + 0.5f;
 
     public void Start()
     {
