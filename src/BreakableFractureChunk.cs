@@ -108,10 +108,9 @@ public class BreakableFractureChunk : MonoBehaviour
     public void UpdateFracture(float fractureAmount, float decomposeRadius, float jitterAmount, float jitterDist, float jitterFreq)
     {
         float f = Time.time * jitterFreq + _hash;
-        base.transform.localPosition = _startPosition * decomposeRadius;
         float num = fractureAmount * fractureAmount;
         num += jitterAmount * jitterDist * (Mathf.Sin(f * 0.9f) + Mathf.Sin(f * 1.1f) + Mathf.Sin(f * 1.7f)) * Mathf.Clamp01(fractureAmount * 4f);
-        _collider.contactOffset = Mathf.Clamp01(num);
+        base.transform.localPosition = _startPosition * (1f + num * decomposeRadius);
     }
 
     public void SetVisible(bool visible)
