@@ -167,7 +167,10 @@ public partial class BreakableFractureFX : MonoBehaviour, IManagedUpdateBehaviou
     // This can be used to leave off the explosion-based fracturing but keep the single mesh hiding behavior
     public void SetSingleMeshVisible(bool singleMesh)
     {
-        _wholeMesh.SetActive(singleMesh);
+        if (_wholeMesh != null)
+        {
+            _wholeMesh.SetActive(singleMesh);
+        }
         BreakableFractureChunk[] chunks = _chunks;
         foreach (BreakableFractureChunk breakableFractureChunk in chunks)
         {
