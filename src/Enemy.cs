@@ -104,6 +104,11 @@ public partial class Enemy : BaseDamageable, GameplayAudioManager.IGameplayAudio
 
         _weaponDict = new Dictionary<string, int>();
         _weaponDict.Add(init.ID, 0);
+        for (int i = 1; i < weapons.Count; i++)
+        {
+            weapons[i].Setup(this);
+            if (!_weaponDict.ContainsKey(weapons[i].ID)) _weaponDict.Add(weapons[i].ID, i);
+        }
     }
 
     public virtual Collider[] GetCollidersToIgnore()
@@ -223,7 +228,7 @@ public partial class Enemy : BaseDamageable, GameplayAudioManager.IGameplayAudio
 			case State.Alerted:
                 if (currentState == State.Frozen) return;
                 if(currentState == State.Alerted) return;
-                if (currentState == State.Stunned) return;
+                if (currentState == State.Stunned && stateTimer > 0.0f) return;
                 SetCanTargetPlayer(true);
 				OnSetAlerted();
 				break;
@@ -585,7 +590,7 @@ public partial class Enemy : BaseDamageable, GameplayAudioManager.IGameplayAudio
 
 		//set ease and speed
 		SetFlyingEaseType(_currentWaypoint.GetEaseType());
-		SetFlySpeedMultiplier(_currentWaypoint.data.speedMultiplier);
+		SetFlySpeedMultiplier(this.flyTimerMultiplier * _currentWaypoint.data.speedMultiplier);
 	}
 	#endregion
 
@@ -635,6 +640,7 @@ public partial class Enemy : BaseDamageable, GameplayAudioManager.IGameplayAudio
 		if (_hasRigidbody) _rigidbody.isKinematic = false;
 
 		//set the state here back to alerted and find a new target
+		currentState = Enemy.State.Idle;
 		SetState(Enemy.State.Alerted);
 		attackTarget = SearchForTarget();
 
@@ -743,13 +749,12 @@ public partial class Enemy : BaseDamageable, GameplayAudioManager.IGameplayAudio
 			case State.Alerted:
 
 				//face the attack target here
+				if (attackTarget != null && _enemyDependency)
+				{
+					attackTarget = _enemyDependency.attackTarget;
+				}
 				if (attackTarget != null)
 				{
-					if (_enemyDependency)
-					{
-						attackTarget = _enemyDependency.attackTarget;
-					}
-
 					//this is the behaviour specific target direction
 					Vector3 targetDir = new Vector3(attackTarget.position.x, transform.position.y, attackTarget.position.z) - transform.position;
 
