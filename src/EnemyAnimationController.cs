@@ -32,6 +32,9 @@ public class EnemyAnimationController : MonoBehaviour, IManagedUpdateBehaviour
 
 	public AnimationState currAnim;
 
+	private bool attackToIdleStarted;
+	private bool hitToIdleStarted;
+
     public void OnEnable()
     {
         UpdateManager.SubscribeToUpdate(this);
@@ -49,21 +52,21 @@ public class EnemyAnimationController : MonoBehaviour, IManagedUpdateBehaviour
 			idleQueueTime -= deltaTime;
 			if (idleQueueTime < 0)
 			{
-				idleQueueTime = 0;
+				idleQueueTime = -1f;
 				enemyAnimation[idle].enabled = true;
 				enemyAnimation.Blend(idle, 1.0f, idleBlendTime);
 			}
 		}
 
-		if (enemyAnimation[attack].enabled && enemyAnimation[attack].normalizedTime > attackToIdleStartNormalized)
+		if (enemyAnimation[attack].enabled && !attackToIdleStarted && enemyAnimation[attack].normalizedTime > attackToIdleStartNormalized)
 		{
-			attackToIdleStartNormalized *= 2.0f;
+			attackToIdleStarted = true;
 			enemyAnimation[idle].enabled = true;
 			enemyAnimation.Blend(idle, 1.0f, attackToIdleBlendNormalized);
 		}
-		if (enemyAnimation[hit].enabled && enemyAnimation[hit].normalizedTime > hitToIdleStartNormalized)
+		if (enemyAnimation[hit].enabled && !hitToIdleStarted && enemyAnimation[hit].normalizedTime > hitToIdleStartNormalized)
 		{
-			hitToIdleStartNormalized *= 2.0f;
+			hitToIdleStarted = true;
 			enemyAnimation[idle].enabled = true;
 			enemyAnimation.Blend(idle, 1.0f, hitToIdleBlendNormalized);
 		}
@@ -73,6 +76,7 @@ public class EnemyAnimationController : MonoBehaviour, IManagedUpdateBehaviour
 	{
 		enemyAnimation[idle].enabled = false;
 		enemyAnimation[attack].enabled = true;
+		attackToIdleStarted = false;
 
 		enemyAnimation[idle].weight = 0;
 		currAnim = enemyAnimation[attack];
@@ -85,6 +89,7 @@ public class EnemyAnimationController : MonoBehaviour, IManagedUpdateBehaviour
 	{
 		enemyAnimation[idle].enabled = false;
 		enemyAnimation[hit].enabled = true;
+		hitToIdleStarted = false;
 
 		enemyAnimation.Blend(hit, 1.0f, idleToHitBlend);
 		enemyAnimation[hit].speed = hitSpeed;
