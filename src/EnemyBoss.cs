@@ -351,12 +351,12 @@ public partial class EnemyBoss : Enemy
 
 			var emission = particles.emission;
 			emission.rateOverTimeMultiplier = Random.Range(20, 70f);
-
-			const float ExplosionPushForce = 560f;
-			const float ExplosionPushUpFactor = 360f;
-			var explosionPoint = transform.position + new Vector3(0, halfHeight, 0);
-			DamagePack.PushRigidbodies(rb, explosionPoint, ExplosionPushForce, DIEANIMATION_EXPLOSION_SPHERE_RADIUS, ExplosionPushUpFactor);
 		}
+
+		const float ExplosionPushForce = 560f;
+		const float ExplosionPushUpFactor = 360f;
+		var explosionPoint = transform.position + new Vector3(0, halfHeight, 0);
+		DamagePack.PushRigidbodies(rb, explosionPoint, ExplosionPushForce, DIEANIMATION_EXPLOSION_SPHERE_RADIUS, ExplosionPushUpFactor);
 
 		StartCoroutine(UtilityCoroutines.WaitThenExecute(DIEANIMATION_EXPLOSION_TIME, () =>
 		{
