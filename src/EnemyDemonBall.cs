@@ -211,19 +211,21 @@ public class EnemyDemonBall : Enemy
 	{
 		const float armedExplosionRadius = 3.7f;
 
-		for (var t = armedTimeBeforeExplosion; t > 0f; t -= armedPulseInterval)
+		float pulseInterval = armedPulseInterval;
+
+		for (var t = armedTimeBeforeExplosion; t > 0f; t -= pulseInterval)
 		{
 			ArmedPulse();
 
-			BufferedYield delay = new BufferedYield(armedPulseInterval);
+			BufferedYield delay = new BufferedYield(pulseInterval);
 			while (delay.keepWaiting)
 			{
 				_glowParticleScaleSpring.SetValue(2f * (1f - (delay._elapsedTime / delay._startTime)) + 1f);
 				yield return null;
 			}
 
-			armedPulseInterval *= armedPulseIntervalMult;
-			armedPulseInterval = Mathf.Max(armedPulseIntervalMin, armedPulseInterval);
+			pulseInterval *= armedPulseIntervalMult;
+			pulseInterval = Mathf.Max(armedPulseIntervalMin, pulseInterval);
 		}
 
 		if (_armed == false)
