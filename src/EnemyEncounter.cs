@@ -45,12 +45,12 @@ public partial class EnemyEncounter : MonoBehaviour
 
 				if (wave.enemies[j].enemy == null)
 				{
-					return;
+					continue;
 				}
 
 				if (wave.enemies[j].enemy.prefabReference == null)
 				{
-					return;
+					continue;
 				}
 
 				if (wave.enemies[j].enemyAppearance == EnemySpawner.Appearance.CHARACTER)
@@ -58,12 +58,12 @@ public partial class EnemyEncounter : MonoBehaviour
 
 					if (wave.enemies[j].humanName == null)
 					{
-						return;
+						continue;
 					}
 
 					if (wave.enemies[j].humanBodyKey == null)
 					{
-						return;
+						continue;
 					}
 				}
 			}
