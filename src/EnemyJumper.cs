@@ -122,7 +122,7 @@ public class EnemyJumper : Enemy
 				}
 				else
 				{
-					Jump((JumpType)UnityEngine.Random.Range(0, 2));
+					return null;
 				}
 				break;
 			case JumpType.Defense:
@@ -132,7 +132,7 @@ public class EnemyJumper : Enemy
 				}
 				else
 				{
-					Jump((JumpType)UnityEngine.Random.Range(0, 2));
+					return null;
 				}
 				break;
 			}
@@ -157,6 +157,10 @@ public class EnemyJumper : Enemy
 			do
 			{
 				EnemyWaypoint[,] enemyWaypointGraph = base.Manager.CurrentViewFrustumLevelSection.EnemyWaypointGraph;
+				if (enemyWaypointGraph == null)
+				{
+					break;
+				}
 				if (enemyWaypointGraph != null)
 				{
 					List<EnemyWaypoint> list = new List<EnemyWaypoint>();
@@ -174,6 +178,10 @@ public class EnemyJumper : Enemy
 							num2++;
 						}
 						num++;
+					}
+					if (list.Count == 0)
+					{
+						break;
 					}
 					enemyWaypoint = list[Random.Range(0, list.Count)];
 				}
