@@ -82,7 +82,7 @@ public class EnemyUFO : Enemy, IManagedFixedUpdateBehaviour
 		bool num2 = HealthState == HealthState.Dead || !flag;
 		Vector3 zero = Vector3.zero;
 		zero.y = 1.5f * FixedSpeedCache.Timescale;
-		if (!num2)
+		if (!num2 && alert2.damage != null)
 		{
 			zero = MathUtil.Lerp(alert2.damage.position, Vector3.zero, 0.5f) * UFOMoveSpeed * FixedSpeedCache.Timescale;
 		}
