@@ -58,7 +58,7 @@ public class EnemyWaveSpecificObject : MonoBehaviour
             if (holder != null)
 	        {
 		        var emco = holder.GetComponent<EditorMoveableCubeObject>();
-		        bool newActive = (emco.Visibility == EditorMoveableCubeObject.VisibilityType.Visible);
+		        bool newActive = emco != null && (emco.Visibility == EditorMoveableCubeObject.VisibilityType.Visible);
 
 		        emco?.ResetToEditorState();
 		        emco?.OverrideVisibility(
