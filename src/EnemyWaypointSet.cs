@@ -19,7 +19,7 @@ public class EnemyWaypointSet : MonoBehaviour
     public void OnValidate()
     {
         var first = FindFirstObjectByType<EnemyWaypointSet>();
-        if (first == this)
+        if (first != null)
         {
             foreach (var obj in FindObjectsByType<EnemyWaypointSet>( FindObjectsSortMode.None ))
                 if (obj.waypointSetID == waypointSetID && obj != this)
