@@ -55,6 +55,8 @@ public partial class EnemyWeapon : MonoBehaviour, IManagedFixedUpdateBehaviour
 	public bool _hasWeaponHolder;
 	public bool _hasReloadSpot;
 
+	protected Vector3 _holderRestPos;
+
 	public Collider[] _collidersToIgnore;
 
 	public bool _isAttacking;
@@ -65,6 +67,7 @@ public partial class EnemyWeapon : MonoBehaviour, IManagedFixedUpdateBehaviour
 		if (weaponHolder != null)
 		{
 			_hasWeaponHolder = true;
+			_holderRestPos = weaponHolder.transform.localPosition;
 			weaponSpring.Reset( weaponHolder.transform.localPosition );
 		}
 		else _hasWeaponHolder = false;
@@ -111,9 +114,9 @@ public partial class EnemyWeapon : MonoBehaviour, IManagedFixedUpdateBehaviour
 		if (_hasReloadSpot == true || _hasWeaponHolder == true)
 		{
 			var t2 = _hasWeaponHolder == true ? weaponHolder.transform : transform;
-			var lerpToPos = t2.localPosition;
+			var lerpToPos = _hasWeaponHolder == true ? _holderRestPos : t2.localPosition;
 
-            weaponSpring.target = lerpToPos + holdOffset;
+            weaponSpring.target = (_reloading == true && _hasReloadSpot == true ? reloadSpot.localPosition : lerpToPos) + holdOffset;
 			weaponSpring.Update( Time.fixedDeltaTime );
 			weaponRotSpring.target = targetRot.eulerAngles;
 			weaponRotSpring.Update( Time.fixedDeltaTime );

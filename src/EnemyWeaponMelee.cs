@@ -71,7 +71,7 @@ public class EnemyWeaponMelee : EnemyWeapon
                 var t = _weaponAnimator.GetCurrentAnimatorStateInfo( 0 ).normalizedTime % 1;
                 f_SetWeaponHolderPosition( 1f - t );
                 if (t > 0.97f)
-                    weaponHolder.transform.localPosition = Vector3.zero;
+                    _holderRestPos = Vector3.zero;
             }
             else f_SetWeaponHolderPosition( 0f );
 		}
@@ -79,7 +79,7 @@ public class EnemyWeaponMelee : EnemyWeapon
 		void f_SetWeaponHolderPosition( float t, bool inverse = false )
         {
             if (_hasWeaponHolder == true)
-                weaponHolder.transform.localPosition = Vector3.LerpUnclamped( new Vector3( 0f, 0f, inverse ? (2f - holdDist) : holdDist ), new Vector3( 0f, 0f, inverse ? -attackLength : attackLength ), t );
+                _holderRestPos = Vector3.LerpUnclamped( new Vector3( 0f, 0f, inverse ? (2f - holdDist) : holdDist ), new Vector3( 0f, 0f, inverse ? -attackLength : attackLength ), t );
         }
 	}
 
