@@ -23,7 +23,8 @@ public class EnvironmentFX : MonoBehaviour
 	{
 		GameEvents.OnGameLoadedInitially += delegate
 		{
-			StartEventSchedule(eventSchedules[Random.Range(0, eventSchedules.Length)]);
+			if (this)
+				StartEventSchedule(eventSchedules[Random.Range(0, eventSchedules.Length)]);
 		};
 	}
 	

@@ -28,7 +28,8 @@ public class EnvironmentLight : MonoBehaviour
 
 		GameEvents.OnGameLoaded += delegate
 		{
-			OnValidate();
+			if (this)
+				OnValidate();
 		};
 	}
 
