@@ -22,6 +22,7 @@ public class EnvironmentPortal : BaseDamageable
 		{
 			this.insightPortalFX.SetState(playerInside: false, global::Player.instance.HasCurse(global::Player.CurseType.Reaper) ? InsightPortalFX.FXType.EvilExit : InsightPortalFX.FXType.Exit);
 		}
+		PlayerCharacter.OnPlayerConnect -= OnPlayerConnect;
 		PlayerCharacter.OnPlayerConnect += OnPlayerConnect;
 	}
 
@@ -49,6 +50,11 @@ public class EnvironmentPortal : BaseDamageable
 
 	public void OnPlayerConnect()
 	{
+		if (this == null)
+		{
+			PlayerCharacter.OnPlayerConnect -= OnPlayerConnect;
+			return;
+		}
 		base.enabled = true;
 	}
 
