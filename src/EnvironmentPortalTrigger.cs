@@ -39,6 +39,7 @@ public class EnvironmentPortalTrigger : MonoBehaviour
 		{
 			Player.instance.AddCurse(Player.CurseType.Ant);
 		}
+		_ChangeEnvironmentRoutine = null;
 		yield break;
 	}
 }
