@@ -27,7 +27,7 @@ public static class Extensions
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public static void RotateX(this Vector3 v, float angle)
+    public static void RotateX(this ref Vector3 v, float angle)
     {
         float sin = Mathf.Sin(angle);
         float cos = Mathf.Cos(angle);
@@ -38,7 +38,7 @@ public static class Extensions
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public static void RotateY(this Vector3 v, float angle)
+    public static void RotateY(this ref Vector3 v, float angle)
     {
         float sin = Mathf.Sin(angle);
         float cos = Mathf.Cos(angle);
@@ -49,7 +49,7 @@ public static class Extensions
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public static void RotateZ(this Vector3 v, float angle)
+    public static void RotateZ(this ref Vector3 v, float angle)
     {
         float sin = Mathf.Sin(angle);
         float cos = Mathf.Cos(angle);
