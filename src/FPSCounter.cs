@@ -26,6 +26,7 @@ public class FPSCounter : MonoBehaviour
     {
         showCounter = show;
         display = "";
+        if (m_Text != null) { m_Text.text = display; }
 
         var nChildren = transform.childCount;
         for (var i = 0; i < nChildren; ++i)

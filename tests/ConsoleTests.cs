@@ -87,6 +87,7 @@ public class ConsoleTests : EngineTest
         EngineLoop.Frame();
         Assert.False(frame.activeSelf);
         Assert.Equal("", counter.display);
+        Assert.Equal("", counter.m_Text.text);
         GS.ToggleFPSCounter();
         EngineLoop.Frames(30);
         GS.showFPSCounter = false;
