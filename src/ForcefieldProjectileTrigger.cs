@@ -16,7 +16,7 @@ public class ForcefieldProjectileTrigger : MonoBehaviour
 				Vector3 position = component.transform.position;
 				RaycastHit raycastHit;
 				bool flag = Physics.Raycast(position, component.GetWorldDirection(), out raycastHit, 10f, mask);
-				component.OnForcefieldHit(raycastHit.point, base.transform.position, playerProjectilesDamageable);
+				component.OnForcefieldHit(flag ? raycastHit.point : position, base.transform.position, playerProjectilesDamageable);
 			}
 		}
 	}
