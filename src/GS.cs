@@ -631,6 +631,10 @@ public static class GS
         
         Debug.Log("You cheater.");
         PlayerGifts.CollectAllGifts();
+        if (saveGame)
+        {
+            Save();
+        }
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -650,6 +654,10 @@ public static class GS
         
         Debug.Log("Are you trying to cheat?");
         PlayerGifts.CollectAllGifts();
+        if (saveGame)
+        {
+            Save();
+        }
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
