@@ -392,7 +392,7 @@ public partial class GameData : ScriptableObject
 
         if (sidequestsOnly)
         {
-            numberOfLevels -= GetNumLevels(false);
+            numberOfLevels -= GetNumLevels(false, false);
             numberOfCompletedEntries -= GetNumLevelsCompeleted(true);
         }
 
@@ -464,6 +464,7 @@ public partial class GameData : ScriptableObject
         if(!HasStartedCurrentMission())
         {
             // if theres no completed missions at all just return that (handles mission complete check too)
+            if (PlayerPrefs.GetInt("CAMPAIGN", -1) < 0) return StoryStatus.NoMission;
             if (GameDataManager.saveData.mission[PlayerPrefs.GetInt("CAMPAIGN", -1)] <= 0) return StoryStatus.NoMission;
 
             // if previous mission is complete return that
@@ -869,6 +870,17 @@ public partial class GameData : ScriptableObject
 
                     output.Add(data.levelID);
                 }
+            }
+        }
+
+        if (unlisted)
+        {
+            for (int k = 0; k < unlistedLevels.Count; k++)
+            {
+                LevelData data = unlistedLevels[k];
+                if (data == null) continue;
+
+                output.Add(data.levelID);
             }
         }
 
