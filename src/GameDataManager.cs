@@ -158,6 +158,7 @@ public partial class GameDataManager
     {
         int campaignIndex = PlayerPrefs.GetInt("CAMPAIGN", -1);
         if (campaignIndex == -1) return -1;
+        if (GameDataManager.saveData.mission[campaignIndex] < 0) return -1;
 
         if (GameDataManager.saveData.level[campaignIndex].missions.Count <= GameDataManager.saveData.mission[campaignIndex]) return Singleton<GameData>.Instance.campaigns[campaignIndex].missions[GameDataManager.saveData.mission[campaignIndex]].requiredMedals;
 
@@ -173,6 +174,7 @@ public partial class GameDataManager
     {
         int campaignIndex = PlayerPrefs.GetInt("CAMPAIGN", -1);
         if (campaignIndex == -1) return false;
+        if (GameDataManager.saveData.mission[campaignIndex] == -1 || GameDataManager.saveData.mission[campaignIndex] >= GameDataManager.saveData.level[campaignIndex].missions.Count) return false;
 
         return GameDataManager.saveData.level[campaignIndex].missions[GameDataManager.saveData.mission[campaignIndex]].Complete;
     }
@@ -228,7 +230,7 @@ public partial class GameDataManager
     public static int GetFarthestMission()
     {
         int campaignIndex = PlayerPrefs.GetInt("CAMPAIGN", -1);
-        if (campaignIndex <= -1 || campaignIndex >= GameDataManager.saveData.level.Length) return GameDataManager.saveData.mission[campaignIndex];
+        if (campaignIndex <= -1 || campaignIndex >= GameDataManager.saveData.level.Length) return 0;
 
         for(int i = GameDataManager.saveData.level[campaignIndex].missions.Count - 1; i > -1; --i)
         {
