@@ -45,7 +45,9 @@ public class HandofGodController : MonoBehaviour
 			if (handShellRenderer)
 			{
 				handShellRenderer.SetPropertyBlock(_propBlock);
+				float dissolveValue = handDissolveValue;
 				SetHandDissolveValue(0);
+				handDissolveValue = dissolveValue;
 			}
 
 			if (active)
