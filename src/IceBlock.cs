@@ -103,6 +103,7 @@ public class IceBlock : Breakable
 			case IceBlockState.Frozen:
 				_currentState = IceBlockState.Frozen;
 				iceModelHolder.gameObject.SetActive(value: true);
+				iceModelHolder.transform.localScale = Vector3.one;
 				iceModelTransform.localPosition = new Vector3(0f, _blockSize / 2f, 0f);
 				_c.enabled = false;
 				_collider.enabled = true;
