@@ -79,8 +79,8 @@ public class InsightInfo : MonoBehaviour
         {
             m_active = insightXpBar.GetLevel() > 0;
             insightToggle.interactable = m_active;
-            insightText_Localized.SetKey("ui.insight_games_disable");
-            ghostText_Localized.SetKey("ui.personal_ghost_disable");
+            insightText_Localized.SetKey(m_active && levelData.insightEnabled ? "ui.insight_games_enable" : "ui.insight_games_disable");
+            ghostText_Localized.SetKey(m_active && levelData.personalGhostEnabled ? "ui.personal_ghost_enable" : "ui.personal_ghost_disable");
             insightText.color = m_active ? (Color.white) : (Color.white * 0.329f);
             ghostText.color = m_active ? (Color.white) : (Color.white * 0.329f);
             locked.SetActive(!m_active);
