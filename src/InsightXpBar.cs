@@ -130,7 +130,7 @@ public partial class InsightXpBar : MonoBehaviour
         int currentLevelMax = XpThisLevel(level + 1);
         int currentLevelMin = XpThisLevel(level);
         
-        v = (float)(m_currentXPValue - currentLevelMin) / (currentLevelMax - currentLevelMin);
+        v = ((float)m_currentXPValue / m_gemMultipler - currentLevelMin) / (currentLevelMax - currentLevelMin);
 
         return v;
     }
@@ -164,7 +164,7 @@ public partial class InsightXpBar : MonoBehaviour
         else
             xpBar.localScale = Vector3.Lerp(xpBar.localScale, new Vector3(1, yScale, 1), 8f * Time.deltaTime);
 
-        float zScale = (float)m_currentXPValue / m_xpPerLevel[m_xpPerLevel.Length-1] * m_zScale;
+        float zScale = (float)m_currentXPValue / m_gemMultipler / m_xpPerLevel[m_xpPerLevel.Length-1] * m_zScale;
 
         if (zScale > 0 && xpBarGlow.localScale.z < 0.01f)
             SetAlpha(0.05f);
