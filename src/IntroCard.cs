@@ -107,7 +107,8 @@ public class IntroCard : MonoBehaviour
         {
             if (videoPlayer != null)
             {
-                canvasGroup.alpha = 1.0f;
+                if (canvasGroup != null)
+                    canvasGroup.alpha = 1.0f;
                 videoPlayer.Pause();
                 videoPlayer.time = 0;
                 videoPlayer.Play();
@@ -118,7 +119,8 @@ public class IntroCard : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Stop()
     {
-        this.canvasGroup.alpha = 0;
+        if (this.canvasGroup != null)
+            this.canvasGroup.alpha = 0;
         m_state = State.Idle;
         gameObject.SetActive(false);
     }
