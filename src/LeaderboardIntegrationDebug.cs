@@ -126,7 +126,7 @@ public static class LeaderboardIntegrationDebug
         ScoreData[] propScores = new ScoreData[3];
         for (int i = 0; i < 3; i++)
         {
-            int u = 1;
+            int u = bestRank > 0 ? 1 : 0;
             propScores[i] = globalScores[(bestRank - u) + (i)];
         }
         Profiler.EndSample();
@@ -145,7 +145,7 @@ public static class LeaderboardIntegrationDebug
         var method = leaderboardsRef.GetType().GetMethod("UpdateUserInformation", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
         method.Invoke(leaderboardsRef, new object[0]);
 
-        onLeaderboardLoadingCompleteCallback(result:true, offline:false);
+        onLeaderboardLoadingCompleteCallback?.Invoke(result:true, offline:false);
 
 
         leaderboardsRef = null;
