@@ -43,6 +43,8 @@ public class LevelGate : MonoBehaviour {
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void OnDestroy() {
         _portalMeshMat.SetFloat(MAT_ID_OPACITY, 0f);
+        Destroy(_portalMeshMat);
+        Destroy(_portalMagicMat);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
