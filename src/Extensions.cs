@@ -340,7 +340,10 @@ public static class Extensions
     /// <summary>Destroys every child of the component's transform.</summary>
     public static void RemoveAllChildren(this Component c)
     {
-        for (int i = c.transform.childCount - 1; i >= 0; i--) Object.Destroy(c.transform.GetChild(i).gameObject);
+        for (int i = c.transform.childCount - 1; i >= 0; i--)
+        {
+            if (Application.isPlaying) { Object.Destroy(c.transform.GetChild(i).gameObject); } else { Object.DestroyImmediate(c.transform.GetChild(i).gameObject); }
+        }
     }
 
     /// <summary>Scales t's local scale to target over duration with the given easing (linear when null), then calls onDone.</summary>

@@ -39,7 +39,7 @@ public class LevelGeometryHolder : MonoBehaviour
                 // the parented clone remains; Instantiate gives it a "(Clone)" name suffix.
                 GameObject go = new GameObject(ID_HIDDEN_HOLDER);
                 hiddenHolder = Instantiate(go, transform);
-                Destroy(go);
+                if (Application.isPlaying) { Destroy(go); } else { DestroyImmediate(go); }
             }
             return hiddenHolder;
         }
