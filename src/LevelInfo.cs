@@ -454,6 +454,10 @@ public partial class LevelInfo : MonoBehaviour, TorvaBexLocalizedTextObject_Inte
             yield break;
         }
 
+        bool crystalLocked = _crystalLock.activeSelf;
+        bool timesLocked = _timesLock.activeSelf;
+        bool insightLocked = _insightLock.activeSelf;
+
         _crystalLock.SetActive(false);
         _timesLock.SetActive(false);
         _insightLock.SetActive(false);
@@ -463,7 +467,7 @@ public partial class LevelInfo : MonoBehaviour, TorvaBexLocalizedTextObject_Inte
         bool faceSecondAreaEnvironment = environmentTags != null && environmentTags[0] == LevelTags.LevelTag(LevelTagType.EnvTag, "face_2nd_area").Name;
         
 
-        if (_crystalLock.activeSelf)
+        if (crystalLocked)
         {
             int numberOfUnlocks = _currentLevel.levelCompletion.GetColletibleOverrideTitlescreenQualifier((int)LevelData.LevelCompletion.TitlescreenQualifierFlags.Crystals);
             
@@ -482,7 +486,7 @@ public partial class LevelInfo : MonoBehaviour, TorvaBexLocalizedTextObject_Inte
             
         }
 
-        if (_timesLock.activeSelf)
+        if (timesLocked)
         {
             int flags = _currentLevel.levelCompletion.GetColletibleOverrideTitlescreenQualifier((int)LevelData.LevelCompletion.TitlescreenQualifierFlags.Shards) + _currentLevel.levelCompletion.GetColletibleOverrideTitlescreenQualifier((int)LevelData.LevelCompletion.TitlescreenQualifierFlags.Medals);
             if(faceSecondAreaEnvironment == true && flags < 6  && _currentLevel.Slot < 3 )
@@ -497,7 +501,7 @@ public partial class LevelInfo : MonoBehaviour, TorvaBexLocalizedTextObject_Inte
             }
         }
 
-        if (_insightLock.activeSelf)
+        if (insightLocked)
         {
             int numberOfUnlocks = _currentLevel.levelCompletion.GetColletibleOverrideTitlescreenQualifier((int)LevelData.LevelCompletion.TitlescreenQualifierFlags.InsightLevel);
             if(faceSecondAreaEnvironment == true && numberOfUnlocks < 6  && _currentLevel.Slot < 3 )
@@ -525,12 +529,14 @@ public partial class LevelInfo : MonoBehaviour, TorvaBexLocalizedTextObject_Inte
             yield break;
         }
 
+        bool timesLocked = _timesLock.activeSelf;
+
         _crystalLock.SetActive(false);
         _timesLock.SetActive(false);
         _insightLock.SetActive(false);
 
 
-        if (_timesLock.activeSelf)
+        if (timesLocked)
         {
             int flags = _currentLevel.levelCompletion.GetColletibleOverrideTitlescreenQualifier((int)LevelData.LevelCompletion.TitlescreenQualifierFlags.Shards) + _currentLevel.levelCompletion.GetColletibleOverrideTitlescreenQualifier((int)LevelData.LevelCompletion.TitlescreenQualifierFlags.Medals);
             if( flags < 6  && _currentLevel.Slot < 3 )
