@@ -297,7 +297,10 @@ public partial class LevelRush
                 m_currentLevelRush.healthLeft = MonkiCampaign.instance.numHitsPerMission;
             }
             
-            m_currentLevelRush.miraclesLeft = MonkiCampaign.instance.numMiraclesPerMission;
+            if (MonkiCampaign.instance.resetHealthAndMiracles)
+            {
+                m_currentLevelRush.miraclesLeft = MonkiCampaign.instance.numMiraclesPerMission;
+            }
 
             //We need ADVANCE to fail here for the VictoryUI to
             //look for it and go the right way.

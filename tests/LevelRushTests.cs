@@ -115,6 +115,8 @@ public class LevelRushTests : EngineTest
         Assert.True(HeavenRushManager.Instance.CurrentHeavenRushExists());
         Assert.Equal(10, LevelRush.GetHellRushHealth());
         Assert.Equal(miracles - 1, LevelRush.MiraclesLeft());
+        GoalConditionVictory.SimulateWinning();
+        Assert.Equal(miracles - 1, LevelRush.MiraclesLeft());
         PlayAll(10);
         Assert.True(GameData.instance.whiteRush.unlockedHellRush);
 
