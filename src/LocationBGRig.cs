@@ -85,6 +85,10 @@ public class LocationBGRig : MonoBehaviour
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void ApplyDefaultCameraSettings()
     {
+        if (rigCamera == null)
+        {
+            return;
+        }
         rigCamera.nearClipPlane = PlayerCamera.DEFAULT_NEAR_CLIP_PLANE;
         rigCamera.farClipPlane = DEFAULT_FAR_CLIP_PLANE;
     }
