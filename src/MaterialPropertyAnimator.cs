@@ -2,8 +2,8 @@
  * Pushes animatable float and color values onto a set of renderers through one shared
  * MaterialPropertyBlock, so the materials themselves are not changed. Each Property remembers the
  * value it last applied. Update runs in edit mode too, and rebuilds and reapplies the block only
- * when some property differs from that value. When overrideForKeyAnimation is set, the
- * animator-driven override fields are copied into the properties before the block is built.
+ * when some property differs from that value, or, with overrideForKeyAnimation set, from the
+ * animator-driven override fields, which are then copied into the properties before the block is built.
  */
 using System;
 using UnityEngine;
@@ -128,6 +128,7 @@ public class MaterialPropertyAnimator : MonoBehaviour
             // One dirty property is enough to rebuild the block with every property, because Clear
             // below wipes the block first.
             if (property.GetDirty()) { _dirty = true; }
+            if (overrideForKeyAnimation && (property.GetIsTypeFloat() ? property.floatValue != _floatParamaterAnimatorOverride : property.colorValue != _colorParamaterAnimatorOverride)) { _dirty = true; }
         }
 
         // Nothing dirty Boss
