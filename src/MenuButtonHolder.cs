@@ -183,7 +183,7 @@ public class MenuButtonHolder : MonoBehaviour
 
     public void ForceVisible(Action<string> readyCallback = null)
     {
-        StopCoroutine(LoadButtonWithDelay(0f, readyCallback));
+        ClearButtonAnimRoutine(true);
         try
         {
             localizedText.localizationKey = buttonTextRef.text;
@@ -478,7 +478,7 @@ public class MenuButtonHolder : MonoBehaviour
         {
             ClearButtonAnimRoutine(true);
 
-            StopCoroutine(LoadButtonWithDelay(0f, readyCallback));
+            ClearButtonAnimRoutine(true);
             if (delay == 0f)
             {
                 if (animatorRef)
@@ -492,7 +492,7 @@ public class MenuButtonHolder : MonoBehaviour
                 if (!_delayedButtonLoadActive)
                 {
                     _delayedButtonLoadActive = true;
-                    StartCoroutine(LoadButtonWithDelay(0.3f));
+                    buttonAnimRoutine = StartCoroutine(LoadButtonWithDelay(0.3f));
                 }
             }
             else
@@ -505,7 +505,7 @@ public class MenuButtonHolder : MonoBehaviour
             if (!_delayedButtonLoadActive)
             {
                 _delayedButtonLoadActive = true;
-                StartCoroutine(LoadButtonWithDelay(0.3f));
+                buttonAnimRoutine = StartCoroutine(LoadButtonWithDelay(0.3f));
             }
         }
     }
