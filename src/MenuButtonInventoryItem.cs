@@ -123,6 +123,11 @@ public class MenuButtonInventoryItem : MenuButtonLockable
         colorsBlock = _button.colors;
         switch (newMode)
         {
+            case Mode.Normal:
+                colorsBlock.normalColor = _startColor;
+                colorsBlock.highlightedColor = colorsBlock.normalColor;
+                colorsBlock.selectedColor = _startColor;
+                break;
             case Mode.Selected:
                 colorsBlock.normalColor = _startColor;
                 colorsBlock.highlightedColor = colorsBlock.normalColor;
