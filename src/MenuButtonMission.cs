@@ -56,7 +56,7 @@ public class MenuButtonMission : MenuButtonLockable
 		MissionManager.instance.TryPopulateDataFromSaveFile();
 		if (feManager != null)
 		{
-			string levelName = MissionManager.instance.GetMissionLevelToLoad() + _missionData.GetMissionLevelToLoad();
+			string levelName = MissionManager.instance.GetMissionLevelToLoad() + (_missionData != null ? _missionData.GetMissionLevelToLoad() : "");
 			if (!levelName.EndsWith("_area"))
 			{
 				levelName += "_area";
