@@ -60,6 +60,7 @@ public class MenuCharacterRelationshipLevelDisplay : MonoBehaviour
 		HideDisplay();
 		if (visible)
 		{
+			base.gameObject.SetActive(value: true);
 			if (animate)
 			{
 				yield return new WaitForSecondsRealtime(0.66666657f);
