@@ -103,7 +103,7 @@ public class MenuCharacterRelationshipMemoryFragmentDisplay : MonoBehaviour
     public IEnumerator SetVisible(bool visible, bool animate)
     {
         if (visible == true)
-            SetFragmentCount(_currentFragmentCount, false);
+            counterText.text = _currentFragmentCount.ToString();
 
         float duration;
         if (animate == true)
@@ -146,7 +146,7 @@ public class MenuCharacterRelationshipMemoryFragmentDisplay : MonoBehaviour
     /// <returns></returns>
     public IEnumerator CollectFragmentRoutine(int startCount, int endCount, bool completesSet)
     {
-        SetFragmentCount(startCount, false);
+        _currentFragmentCount = startCount;
 
         yield return SetVisible(true, true);
 
