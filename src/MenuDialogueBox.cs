@@ -278,17 +278,20 @@ public class MenuDialogueBox : MonoBehaviour
         _voiceoverActive = voiceover;
         _textTypingCompleted = false;
 
-        _textAnimator.onEvent += delegate (string str)
-        {
-            if (str[0] == '~')
-                _textSoundID = str.Substring(1);
-            else
-                _textSoundID = null;
-        };
+        _textAnimator.onEvent -= OnTextAnimatorEvent;
+        _textAnimator.onEvent += OnTextAnimatorEvent;
 
         _textAnimatorPlayer.ShowText(dialogueText);
 
         yield break;
+    }
+
+    private void OnTextAnimatorEvent(string str)
+    {
+        if (str[0] == '~')
+            _textSoundID = str.Substring(1);
+        else
+            _textSoundID = null;
     }
 
     /// <summary>
