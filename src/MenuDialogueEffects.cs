@@ -25,6 +25,11 @@ public class MenuDialogueEffects : MonoBehaviour
     public GameObject _activeEffect = null;
 
     /// <summary>
+    /// The panel instantiated from effectsPanel in Start.
+    /// </summary>
+    private GameObject _spawnedPanel = null;
+
+    /// <summary>
     /// Prepare some references.
     /// </summary>
     [System.Diagnostics.CodeAnalysis.SuppressMessage("CodeQuality", "IDE0051:Remove unused private members", Justification = "Called by Unity.")]
@@ -34,6 +39,7 @@ public class MenuDialogueEffects : MonoBehaviour
 
         GameObject effect = Instantiate(effectsPanel, effectsHolderTransform);
         effect.transform.localScale = new Vector3(1f, 1f, 1f);
+        _spawnedPanel = effect;
         return;
     }
 
@@ -59,7 +65,8 @@ public class MenuDialogueEffects : MonoBehaviour
     {
         ClearActiveEffect();
 
-        effectsPanel.SetActive(false);
+        if (_spawnedPanel != null)
+            _spawnedPanel.SetActive(false);
 
         return;
     }
