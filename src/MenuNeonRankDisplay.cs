@@ -49,19 +49,20 @@ public class MenuNeonRankDisplay : MonoBehaviour
         int rank = Math.Max(ProgressionController.Instance.topLevel, 0);
 
         Refresh(rank);
+        int cachedTopLevel = ScreenHUDCountdown.Instance._playerDataCached.topLevel;
         switch (dType)
         {
             case DisplayType.HUD:
                 if (ScreenHUDCountdown.Instance._playerDataCached.topLevel == ScreenHUDCountdown.Instance._playerDataLatest.topLevel)
                     return;
                 ScreenHUDCountdown.Instance._playerDataCached.UpdateTopLevel(ScreenHUDCountdown.Instance._playerDataLatest.topLevel, false);
-                StartCoroutine(OnRankUp(ScreenHUDCountdown.Instance._playerDataCached.topLevel, rank, true));
+                StartCoroutine(OnRankUp(cachedTopLevel, rank, true));
                 break;
             case DisplayType.Hero:
                 if (ScreenHUDCountdown.Instance._playerDataCached.topLevel == ScreenHUDCountdown.Instance._playerDataLatest.topLevel)
                     return;
                 ScreenHUDCountdown.Instance._playerDataCached.UpdateTopLevel(ScreenHUDCountdown.Instance._playerDataLatest.topLevel);
-                StartCoroutine(OnRankUp(ScreenHUDCountdown.Instance._playerDataCached.topLevel, rank, false));
+                StartCoroutine(OnRankUp(cachedTopLevel, rank, false));
                 break;
         }
     }
