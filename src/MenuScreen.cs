@@ -332,10 +332,11 @@ public class MenuScreen : MonoBehaviour
             if (forceSelection == false)
             {
                 int selectedID = EventSystem.current.currentSelectedGameObject == null ? -1 : EventSystem.current.currentSelectedGameObject.GetInstanceID();
-                int buttonHolderID = GetComponent<MenuButtonLockable>().defaultSelectedItem == null ? -1 : GetComponent<MenuButtonLockable>().defaultSelectedItem.gameObject.GetInstanceID();
+                MenuButtonLockable lockable = GetComponent<MenuButtonLockable>();
+                int buttonHolderID = lockable == null || lockable.defaultSelectedItem == null ? -1 : lockable.defaultSelectedItem.gameObject.GetInstanceID();
 
                 Selectable selectedIsInFirst = null;
-                if (selectedID != -1)
+                if (selectedID != -1 && _firstNavElement != null)
                 {
                     selectedIsInFirst = TryGetSelectableInParent(_firstNavElement.transform, EventSystem.current.currentSelectedGameObject.transform);
                 }
@@ -438,8 +439,11 @@ public class MenuScreen : MonoBehaviour
             {
                 if (buttonLockable.defaultSelectedItem.ButtonRef.interactable)
                 {
-                    buttonLockable.defaultSelectedItem.IsFirstElementOnScreen = true;
-                    buttonLockable.defaultSelectedItem.OnSelectAction?.Invoke();
+                    if (currentlySelected != null)
+                    {
+                        buttonLockable.defaultSelectedItem.IsFirstElementOnScreen = true;
+                        buttonLockable.defaultSelectedItem.OnSelectAction?.Invoke();
+                    }
 
                     moveSelected = true;
                     return TrySelectElement(buttonLockable.defaultSelectedItem, currentlySelected);
