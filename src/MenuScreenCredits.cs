@@ -24,6 +24,7 @@ public class MenuScreenCredits : MenuScreen
     public override void OnSetVisible(bool animate)
     {
         base.OnSetVisible(animate);
+        creditsContent.gameObject.SetActive(true);
         creditsContent.alpha = 0;
         finalLogo.alpha = 0;
         creditsRoutine = StartCoroutine(CreditsRoutine());
