@@ -275,7 +275,7 @@ public class MenuScreenDialogue : MenuScreen
 
                 if (Hub._instance.loadingIcons.activeInHierarchy)
                 {
-                    Hub._instance.loadingIcons.SetActive(true);
+                    Hub._instance.loadingIcons.SetActive(false);
                 }
             }
             
