@@ -389,7 +389,7 @@ public partial class MenuScreenDialogueActor : MonoBehaviour
 
             if (newMode != Mode.Hidden)
             {
-                SetFlipOn(!string.IsNullOrEmpty(playReactionInstantly) ? bool.Parse(playReactionInstantly) : false);
+                SetFlipOn(bool.TryParse(playReactionInstantly, out var flipOn) && flipOn);
             }
             
             #endregion
