@@ -53,6 +53,9 @@ public class MenuScreenDialogueCutIn : MonoBehaviour
             }
         }
 
+        if (newActor != null)
+            cutInActorSprite.sprite = newActor._sprites[(int)emote];
+
         _actorEditMode = false;
 
         _currentActor = newActor;
