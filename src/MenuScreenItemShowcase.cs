@@ -40,6 +40,7 @@ public class MenuScreenItemShowcase : MenuScreen
 
     public System.Action _onCompleteCallback;
     public Coroutine _showcaseRoutine;
+    private ItemType _pendingShowcase = ItemType.None;
     public MenuPlayer _player;
 
     // State of the showcase's jiggle: how far the item may swing, and the input that drives it.
@@ -99,6 +100,9 @@ public class MenuScreenItemShowcase : MenuScreen
     public void OnEnable()
     {
         animatorRef.enabled = false;
+
+        if (_pendingShowcase != ItemType.None)
+            StartCoroutine(ShowcaseRoutine(_pendingShowcase));
     }
 
     public void OnDisable()
@@ -111,6 +115,7 @@ public class MenuScreenItemShowcase : MenuScreen
 
     public void ShowcaseItem(ItemData newItem, System.Action onComplete = null)
     {
+        _pendingShowcase = ItemType.None;
         gameObject.SetActive(true);
 
         _player.SetSelectedCard(DataManager.instance._playerCards[0]);
@@ -202,7 +207,7 @@ public class MenuScreenItemShowcase : MenuScreen
         else
         {
             // usually we have to wait a frame
-            StartCoroutine(ShowcaseRoutine());
+            _pendingShowcase = MenuScreenItemShowcase.ItemType.ItemData;
         }
 
         _onCompleteCallback = onComplete;
@@ -210,6 +215,7 @@ public class MenuScreenItemShowcase : MenuScreen
 
     public void ShowcaseCard(PlayerCardData data, System.Action onComplete = null)
     {
+        _pendingShowcase = ItemType.None;
         gameObject.SetActive(true);
 
         _player.SetSelectedCard(data);
@@ -244,7 +250,7 @@ public class MenuScreenItemShowcase : MenuScreen
         {
             // usually we have to wait a frame
 
-            StartCoroutine(ShowcaseRoutine());
+            _pendingShowcase = MenuScreenItemShowcase.ItemType.Card;
         }
 
         _onCompleteCallback = onComplete;
@@ -373,6 +379,13 @@ public class MenuScreenItemShowcase : MenuScreen
     {
         yield return null;
         SetShowcase(ItemType.ItemData);
+    }
+
+    private IEnumerator ShowcaseRoutine(ItemType type)
+    {
+        yield return null;
+        _pendingShowcase = ItemType.None;
+        SetShowcase(type);
     }
 
     public void Update()
