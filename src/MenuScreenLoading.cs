@@ -114,7 +114,7 @@ public class MenuScreenLoading : MenuScreen
 		{
 			for (int j = 0; j < this.m_lines.Length; j++)
 			{
-				this.m_lines[j].gameObject.SetActive(j < this.m_timer);
+				this.m_lines[j].gameObject.SetActive(j <= this.m_levelIndex);
 				this.m_lines[j].localScale = new Vector3(1f, 1f, 1f);
 				this.m_lines[j].localPosition = new Vector3(this.m_dotsStartPositions[j].x, this.m_dotsStartPositions[j + 1].x, 0f);
 			}
@@ -164,6 +164,10 @@ public class MenuScreenLoading : MenuScreen
 				this.progressBar.transform.localScale = new Vector3((float)(this.m_levelIndex + 2), 1f, 1f);
 				this.m_timer = 0.1f;
 				this.m_levelIndex++;
+				if (this.m_levelIndex >= this.m_lines.Length)
+				{
+					this.m_levelIndex = 0;
+				}
 				this.crossHair.transform.localPosition = new Vector3((float)this.m_levelIndex, this.crossHair.transform.localPosition.y, 1f);
 			}
 		}

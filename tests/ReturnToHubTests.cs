@@ -1,6 +1,6 @@
 // Leaving a level: the level's scene is the active one while it plays (LevelData.sceneIndex: where it lies
 // among the loaded scenes), so its HUD's UI cards go with it when the game quits to the title; and the
-// results' and pause screens' return to the hub (MainMenu.OnPressButtonReturnToHub).
+// results' and pause screens' return to the hub (MainMenu.OnPressButtonReturnToHub) and the loading screen it puts up.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -13,6 +13,16 @@ public class ReturnToHubTests : EngineTest
         Boot.Start();
         EngineLoop.RunUntil(() => Game.Instance.Initialized, 300);
         EngineLoop.Frames(30);
+    }
+
+    // The loading screen held up moves its progress along its lines and starts again at the first.
+    [Fact]
+    public void TheLoadingScreenHeldUpKeepsItsProgressOnItsLines()
+    {
+        MenuScreenLoading loading = MainMenu.Instance()._screenLoading;
+        loading.Enable();
+        EngineLoop.Frames(120);
+        Assert.InRange(loading.m_levelIndex, 0, loading.m_lines.Length - 1);
     }
 
     // The second play finds the level at another place among the loaded scenes (the quit reloads the menu scene).
