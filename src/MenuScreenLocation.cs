@@ -216,7 +216,7 @@ public class MenuScreenLocation : MenuScreen
 		if (base.gameObject.activeInHierarchy)
 		{
 			base.StopCoroutine("FadeRoutine");
-			base.StartCoroutine(this.FadeRoutine(isFadeIn));
+			base.StartCoroutine("FadeRoutine", isFadeIn);
 		}
 	}
 
@@ -229,7 +229,7 @@ public class MenuScreenLocation : MenuScreen
 		float num2 = 0f;
 		while (num2 < num)
 		{
-			num2 += Time.fixedDeltaTime;
+			num2 += Time.unscaledDeltaTime;
 			this._fader.alpha = Mathf.Lerp(a, b, num2 / num);
 			yield return null;
 		}
