@@ -60,6 +60,8 @@ public class MenuScreenRankUpDisplay : MenuScreen
     public IEnumerator PlayRankUp(int rankStart, int rankEnd, RankUpType rankUpType, int ranksUntilNextMission = -1)
     {
         _revealed = false;
+        m_speedUp = false;
+        m_running = true;
 
         holder.SetActive(true);
 
@@ -108,7 +110,7 @@ public class MenuScreenRankUpDisplay : MenuScreen
         animator.Play(ANIM_RANKUP);
 
         //wait for reveal - will be told by rank display!
-        while (_revealed == false)
+        while (_revealed == false && m_speedUp == false)
             yield return null;
 
         //play out
