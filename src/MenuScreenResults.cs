@@ -189,14 +189,18 @@ public class MenuScreenResults : MenuScreen
             TimeSpan timeSpan = TimeSpan.FromMilliseconds(GameController.Instance.levelData.levelRushData.bestScore);
             if(GameController.Instance.levelData.checkpointDataList[GameController.Instance.levelData.checkpointTargetIndex].checkpointRunTimeCentsRemaining == 0)
             {
-                _levelCompleteStatsText.text = String.Format("{0:00}:{1:000}", timeSpan.Seconds, timeSpan.Milliseconds);
+                _levelCompleteStatsText.text = String.Format("{0:00}:{1:00}:{2:000}", (int)timeSpan.TotalMinutes, timeSpan.Seconds, timeSpan.Milliseconds);
             }
             else
             {
                 float savedSecs = (GameController.ReducedTimeInSeconds(GameController.Instance.levelData.checkpointDataList[GameController.Instance.levelData.checkpointTargetIndex].checkpointRunTimeCentsRemaining));
                 if(Mathf.RoundToInt(savedSecs) != 0)
                 {
-                    _levelCompleteStatsText.text = String.Format("{0:00}:{1:000}", timeSpan.Seconds, timeSpan.Milliseconds) + "<color=#39D4D0> -" + Mathf.RoundToInt(savedSecs) + "s";
+                    _levelCompleteStatsText.text = String.Format("{0:00}:{1:00}:{2:000}", (int)timeSpan.TotalMinutes, timeSpan.Seconds, timeSpan.Milliseconds) + "<color=#39D4D0> -" + Mathf.RoundToInt(savedSecs) + "s";
+                }
+                else
+                {
+                    _levelCompleteStatsText.text = String.Format("{0:00}:{1:00}:{2:000}", (int)timeSpan.TotalMinutes, timeSpan.Seconds, timeSpan.Milliseconds);
                 }
             }
             
