@@ -113,6 +113,7 @@ public class ObjectSpawner : MonoBehaviour {
                 if (objectSpawner && objectSpawner.bookOfLifeEndingRadiusOverride > 0f) {
                     crownEnemy.bookOfLifeEndingRadius = objectSpawner.bookOfLifeEndingRadiusOverride;
                 }
+                spawnedObject = crownEnemy != null ? crownEnemy.gameObject : null;
                 break;
                 }
         }
