@@ -21,7 +21,7 @@ public class PlatformSpecificObject : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void Initialize()
 	{
-		if (Switch)
+		if (Switch || Application.platform == RuntimePlatform.Switch)
 			SetPlatformSwitch();
 		else
 			SetPlatformPC();
