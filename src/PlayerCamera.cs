@@ -186,7 +186,7 @@ public class PlayerCamera : MonoBehaviour
 
           SetFaderOpacity(fadeIn ? 0 : 1);
 
-          yield return new WaitForSeconds(0.1f);
+          yield return unscaledTime ? (object)new WaitForSecondsRealtime(0.1f) : new WaitForSeconds(0.1f);
 
           if (fadeIn)
           {
