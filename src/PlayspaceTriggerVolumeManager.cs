@@ -61,6 +61,8 @@ public class TriggerVolumeGroup
 
     public void CalculateBounds()
     {
+        m_Bounds = default;
+
         if (iterateChildObjects)
         {
             foreach (GameObject obj in volumeObjects)
@@ -72,8 +74,8 @@ public class TriggerVolumeGroup
                     // The default Bounds has a zero center and zero size, so seeding from a real
                     // renderer keeps the origin out of the box. The seed is a random child, but
                     // every child is encapsulated next, so the final box is the same. Seeding
-                    // happens only while m_Bounds still equals default, so a later call grows the
-                    // existing box.
+                    // happens only while m_Bounds still equals default, which each call resets
+                    // first.
                     if (m_Bounds == default)
                     {
                         System.Random random = new System.Random();
