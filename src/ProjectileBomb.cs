@@ -43,7 +43,7 @@ public class ProjectileBomb : MonoBehaviour
         if (collision.gameObject.layer == Layers.player || collision.gameObject.layer == Layers.playerReceive) {
             PlayerInput.instance.FreefallToGrounded();
             PlayerInput.instance.player.controller.characterController.Move(_r.velocity * Time.fixedDeltaTime);
-            _lifetime = 0.0f;
+            _lifetimeTimer = _lifetime;
         }
     }
 
@@ -51,7 +51,8 @@ public class ProjectileBomb : MonoBehaviour
         var dt = Time.deltaTime;
 
         _lifetimeTimer += dt;
-        if (_lifetimeTimer >= _lifetime) {
+        if (_isAlive && _lifetimeTimer >= _lifetime) {
+            _isAlive = false;
             
             _explosionCoroutine = StartCoroutine(OnExplode());
         }
