@@ -22,7 +22,7 @@ public class ProjectileHoming : ProjectileBase
 		var targetPos = PlayerInput.instance.player.bulletAimPoint.position;
 		var currentVel = _velocity;
 		var angle = Vector3.SignedAngle(_velocity, targetPos - transform.position, Vector3.up);
-		var newVel = Vector3.RotateTowards(currentVel, Quaternion.AngleAxis(angle, Vector3.up) * Vector3.forward * maxMagnitudeDelta, maxRadiansDelta * Time.fixedDeltaTime, maxMagnitudeDelta * Time.fixedDeltaTime);
+		var newVel = Vector3.RotateTowards(currentVel, Quaternion.AngleAxis(angle, Vector3.up) * currentVel.normalized * maxMagnitudeDelta, maxRadiansDelta * Time.fixedDeltaTime, maxMagnitudeDelta * Time.fixedDeltaTime);
         _velocity = newVel;
         base.UpdateProjectileVelocity();
 	}
