@@ -72,6 +72,7 @@ public class ProjectileWeapon : EnemyWeapon
                     : weaponHolder.transform.position, weaponHolder.transform.forward);
 
                 if (proj is ProjectileRay) { ((ProjectileRay)proj).SetStopPos( LevelManager.instance.playerController.transform.position ); }
+                _fireTimer = 0f;
                 break;
             }
             case ProjectileFireData.Pattern.Burst:
@@ -107,9 +108,11 @@ public class ProjectileWeapon : EnemyWeapon
 			{
 				case ProjectileFireData.Pattern.Raycast:
 				{
+					if (_fireTimer < fireData.fireFrequency) break;
 					FireProjectile(fireData.isBurstFire == false
 						? weaponHolder.transform.position + weaponHolder.transform.forward
 						: weaponHolder.transform.position, weaponHolder.transform.forward);
+					_fireTimer -= fireData.fireFrequency;
 					break;
 				}
 
@@ -149,7 +152,7 @@ public class ProjectileWeapon : EnemyWeapon
 							{
 								// fire around in circle
 								for (int i = 0; i < fireData.projectilesPerBurst; i++)
-									_currentProjectiles[_projectileIndex + i] = FireProjectile(weaponHolder.transform.position,
+									_currentProjectiles[(_projectileIndex + i) % _currentProjectiles.Length] = FireProjectile(weaponHolder.transform.position,
 										Quaternion.AngleAxis((_projectileIndex + i) / (float)fireData.projectilesPerBurst * 360f, _circularForward) *
 										Quaternion.AngleAxis(fireData.circleOffsetX + fireData.circleOffsetOscillateX *
 										                     Mathf.Sin(_projectileIndex * fireData.circularProjectileOscillationX), _circularUp) * weaponHolder.transform.forward);
