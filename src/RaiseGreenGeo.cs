@@ -111,6 +111,10 @@ public partial class RaiseGreenGeo : MonoBehaviour
             return;
 
 		m_raising = true;
+        if (breakableToBreak != null) {
+            PlayerInput.instance.triggerBreakOnBreakable = breakableToBreak;
+            PlayerInput.instance.triggerBreakPosition = breakableToBreakHitPosition;
+        }
         breakableToBreak = null;
 		for (var i = 0; i < m_chunks.Length; i++) {
 			var geoChunk = m_chunks[i];
