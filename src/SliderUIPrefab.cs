@@ -37,7 +37,7 @@ public class SliderUIPrefab : MonoBehaviour
 		}
 		set
 		{
-			_slider.value = (_optionEntry != null) ? ((value - _optionEntry.SliderMinimum) / _optionEntry.StepSize) : value;
+			_slider.SetValueWithoutNotify((_optionEntry != null) ? ((value - _optionEntry.SliderMinimum) / _optionEntry.StepSize) : value);
 			_currentValue = value;
 			UpdateText();
 			if (OnSliderValueChanged != null)
