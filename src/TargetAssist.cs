@@ -368,7 +368,7 @@ public class TargetAssist : MonoBehaviour
             {
                 Vector3 dirVec = targets[iIterCount].isHumanoid ? targets[iIterCount].agent.human.trueCenter.position : targets[iIterCount].agent.transform.position;
 
-                m_damageTarget.isTargetedToLockOn = true;
+                if (m_damageTarget) m_damageTarget.isTargetedToLockOn = true;
 
                 lockOnParticle.transform.position = dirVec;
 
@@ -376,8 +376,8 @@ public class TargetAssist : MonoBehaviour
             }
             else
             {
-                targets[iIterCount].agent.GetDamageableForBodyPart(Player.BodyPartAlt.None)
-                    .isTargetedToLockOn = false;
+                BaseDamageable damageable = targets[iIterCount].agent.GetDamageableForBodyPart(Player.BodyPartAlt.None);
+                if (damageable) damageable.isTargetedToLockOn = false;
             }
         }
 
