@@ -123,7 +123,7 @@ public class TargetPoint : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public bool IsViewable(Vector3 origin)
 	{
-		if (Mathf.Approximately(0f, this.Extents))
+		if ((this._hasCachedExtents || this._collider != null) && Mathf.Approximately(0f, this.Extents))
 		{
 			this._inView = false;
 			return false;
@@ -153,7 +153,7 @@ public class TargetPoint : MonoBehaviour
 		else
 		{
 			Vector3 direction = this._collider.bounds.center - origin;
-			this._inView = this._collider.Raycast(new Ray(origin - direction.normalized * 0.1f, direction), out var hitInfo, 5.001f);
+			this._inView = this._collider.Raycast(new Ray(origin - direction.normalized * 0.1f, direction), out var hitInfo, direction.magnitude + 5.001f);
 			Debug.DrawLine(origin, hitInfo.point, this._inView ? Color.cyan : Color.red, 1f);
 		}
 		return this._inView;
