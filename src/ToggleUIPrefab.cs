@@ -24,7 +24,7 @@ public class ToggleUIPrefab : MonoBehaviour
 		}
 		set
 		{
-			_toggle.isOn = value;
+			_toggle.SetIsOnWithoutNotify(value);
 			if (OnToggleValueChanged != null)
 			{
 				OnToggleValueChanged(value);
