@@ -33,6 +33,7 @@ public class TorvaBexLocalizedText:MonoBehaviour, TorvaBexLocalizedTextObject_In
 	/// </summary>
 	public bool m_init;
 	public List<TorvaBexReplacementPair> m_replacementPairs;
+	private Material m_localizedFontMaterial;
 
 	
 	// Enums for controlling font behaviors
@@ -179,7 +180,11 @@ public class TorvaBexLocalizedText:MonoBehaviour, TorvaBexLocalizedTextObject_In
 				// English and both Portuguese variants keep the default font even when an index
 				// exists. The world-space path below assigns the shared material and skips that
 				// language check.
-				textMeshProUGUI.fontMaterial = hasFontWithFontLibIndex && !currentLanguageUsedDefaultFont ? new Material(TorvaBexLocalizedTextLord.i.fontLib.fontAssets[fontLibIndex].material) : m_textMeshPro_DefaultFontMaterial;
+				Material previousFontMaterial = m_localizedFontMaterial;
+				m_localizedFontMaterial = hasFontWithFontLibIndex && !currentLanguageUsedDefaultFont ? new Material(TorvaBexLocalizedTextLord.i.fontLib.fontAssets[fontLibIndex].material) : null;
+				textMeshProUGUI.fontMaterial = m_localizedFontMaterial != null ? m_localizedFontMaterial : m_textMeshPro_DefaultFontMaterial;
+				if (previousFontMaterial != null)
+					Destroy(previousFontMaterial);
 				textMeshProUGUI.font = hasFontWithFontLibIndex && !currentLanguageUsedDefaultFont  ? TorvaBexLocalizedTextLord.i.fontLib.fontAssets[fontLibIndex] : m_textMeshPro_DefaultFontAsset;
 
 			}
@@ -214,10 +219,11 @@ public class TorvaBexLocalizedText:MonoBehaviour, TorvaBexLocalizedTextObject_In
 				}
 				else
 				{
-					textMeshProUGUI.fontMaterial =
-						hasFontWithFontLibOverrideIndex
-							? new Material(TorvaBexLocalizedTextLord.i.fontLib.fontAssets[fontLibIndexOverride].material)
-							: m_textMeshPro_DefaultFontMaterial;
+					Material previousFontMaterial = m_localizedFontMaterial;
+					m_localizedFontMaterial = hasFontWithFontLibOverrideIndex ? new Material(TorvaBexLocalizedTextLord.i.fontLib.fontAssets[fontLibIndexOverride].material) : null;
+					textMeshProUGUI.fontMaterial = m_localizedFontMaterial != null ? m_localizedFontMaterial : m_textMeshPro_DefaultFontMaterial;
+					if (previousFontMaterial != null)
+						Destroy(previousFontMaterial);
 					textMeshProUGUI.font =
 						hasFontWithFontLibOverrideIndex
 							? TorvaBexLocalizedTextLord.i.fontLib.fontAssets[fontLibIndexOverride]
@@ -258,7 +264,7 @@ public class TorvaBexLocalizedText:MonoBehaviour, TorvaBexLocalizedTextObject_In
 		}
 		
 		//check unity ui text also
-		if (unityUIText != null && fontBehavior == FontBehavior.ReplaceFont)
+		if (unityUIText != null && fontBehavior == FontBehavior.ReplaceFont && TorvaBexLocalizedTextLord.i.langIndex != -1)
 		{
 			//localized font
 			unityUIText.font = TorvaBexLocalizedTextLord.i.fontLib.fontAssets[TorvaBexLocalizedTextLord.i.langIndex].sourceFontFile;
@@ -286,8 +292,8 @@ public class TorvaBexLocalizedText:MonoBehaviour, TorvaBexLocalizedTextObject_In
 	}
 
 	/// <summary>
-	/// The float size is truncated, e.g. 36.8 becomes 36. The fallback after the TextMeshPro
-	/// components is the legacy TextMesh.
+	/// The float size is truncated, e.g. 36.8 becomes 36. The fallbacks after the TextMeshPro
+	/// components are the legacy TextMesh, then Unity UI Text.
 	/// </summary>
 	public int GetFontSize ()
 	{
@@ -296,7 +302,9 @@ public class TorvaBexLocalizedText:MonoBehaviour, TorvaBexLocalizedTextObject_In
 			return (int)textMeshProUGUI.fontSize;
 		if (textMeshPro != null)
 			return (int)textMeshPro.fontSize;
-		return (int)textMesh.fontSize;
+		if (textMesh != null)
+			return (int)textMesh.fontSize;
+		return unityUIText.fontSize;
 	}
 
 	/// <summary>Put in front of every literal string shown through SetString and SetQuantity.</summary>
