@@ -247,7 +247,7 @@ public partial class TripwireWeapon : EnemyWeapon
 				}
 			}
 			Physics.Raycast(ray, out var hitInfo, 300f, layerMask);
-			if (hitInfo.collider != null && (this._beamTarget.transform == hitInfo.collider.transform || Mathf.Approximately(hitInfo.distance, 0f)))
+			if (hitInfo.collider == null || this._beamTarget.transform == hitInfo.collider.transform || Mathf.Approximately(hitInfo.distance, 0f))
 			{
 				this._currentBeamLength = 300f;
 			}
@@ -465,7 +465,7 @@ public partial class TripwireWeapon : EnemyWeapon
 			}
 			if (normalizedBeamProgress == 0f && BaseDamageable.Player != null)
 			{
-				Vector3 eulers = new Vector3(BaseDamageable.Player.transform.eulerAngles.x, Quaternion.LookRotation(Vector3.zero - BaseDamageable.Player.transform.position).eulerAngles.y, BaseDamageable.Player.transform.eulerAngles.z);
+				Vector3 eulers = new Vector3(BaseDamageable.Player.transform.eulerAngles.x, Quaternion.LookRotation(this.weaponOrigin.Position() - BaseDamageable.Player.transform.position).eulerAngles.y, BaseDamageable.Player.transform.eulerAngles.z);
 				BaseDamageable.Player.transform.rotation = Quaternion.RotateTowards(BaseDamageable.Player.transform.rotation, Quaternion.Euler(eulers), 9000f);
 				PlayerController player = PlayerController.Player;
 				player.Stunned.Set(flag: true, base.gameObject);
@@ -578,7 +578,7 @@ public partial class TripwireWeapon : EnemyWeapon
 			segment = p2;
 			segmentEnd = p2;
 		}
-		float result = this.CylTest_CapsFirst(p1, segmentEnd, segment.sqrMagnitude * 0.5f, (radius + pointRadius) * (radius + pointRadius), pos);
+		float result = this.CylTest_CapsFirst(p1, segmentEnd, segment.sqrMagnitude, (radius + pointRadius) * (radius + pointRadius), pos);
 		return !Mathf.Approximately(0f, result);
 	}
 
