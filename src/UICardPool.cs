@@ -24,6 +24,7 @@ public class UICardPool
 	{
 		this._poolSize = poolSize;
 		this._prefab = prefab;
+		this._poolTransform = poolTransform;
 		this._instances = new List<UICard>();
 		this._availableInstances = new List<UICard>();
 		for (int i = 0; i < this._poolSize; i++)
@@ -71,9 +72,9 @@ public class UICardPool
 			{
 				card.gameObject.SetActive(false);
 			}
-			if (card.transform.parent != card.transform)
+			if (card.transform.parent != this._poolTransform)
 			{
-				card.transform.SetParent(card.transform);
+				card.transform.SetParent(this._poolTransform);
 			}
 			this._availableInstances.Add(card);
 			return;
@@ -107,4 +108,6 @@ public class UICardPool
 	public List<UICard> _instances;
 
 	public List<UICard> _availableInstances;
+
+	private Transform _poolTransform;
 }
