@@ -82,7 +82,7 @@ public class UILayoutGroup : MonoBehaviour
         var bounds = new Rect (basePos.x - area.x/2f, basePos.y - area.y/2f, area.x, area.y);
 
         Gizmos.color = Color.yellow;
-        Gizmos.DrawWireCube (new Vector3 (bounds.x, bounds.y), new Vector3 (bounds.width, bounds.height, 0f));
+        Gizmos.DrawWireCube (new Vector3 (bounds.center.x, bounds.center.y), new Vector3 (bounds.width, bounds.height, 0f));
 
 
         Gizmos.color = Color.blue;
