@@ -28,8 +28,8 @@ public class UISway : MonoBehaviour
     // Start is called before the first frame update
     public void Start()
     {
-        _lastRotationX = 0;
-        _lastRotationY = 0;
+        _lastRotationX = rotationSourceX ? rotationSourceX.localEulerAngles.z : 0;
+        _lastRotationY = rotationSourceY ? rotationSourceY.localEulerAngles.x : 0;
 
         _startPos = transform.localPosition;
         // Forcing the spring to the start position keeps it from springing in from the origin on
@@ -51,14 +51,14 @@ public class UISway : MonoBehaviour
         if (rotationSourceX) {
             // The z rotation of rotationSourceX drives the vertical offset, and the x rotation of
             // rotationSourceY below drives the horizontal one.
-            _rotationY = (_lastRotationX - rotationSourceX.localEulerAngles.z) * dt;
+            _rotationY = Mathf.DeltaAngle (rotationSourceX.localEulerAngles.z, _lastRotationX) * dt;
             _lastRotationX = rotationSourceX.localEulerAngles.z;
         }
 
         if (rotationSourceY) {
             // Example: x going from 10 to 12 degrees in a 0.016 second frame gives -0.032, scaled
             // by 1/50 to an offset of -0.00064.
-            _rotationX = (_lastRotationY - rotationSourceY.localEulerAngles.x) * dt;
+            _rotationX = Mathf.DeltaAngle (rotationSourceY.localEulerAngles.x, _lastRotationY) * dt;
             _lastRotationY = rotationSourceY.localEulerAngles.x;
         }
 
