@@ -31,7 +31,7 @@ public class UIUpdateMaterialTime : MonoBehaviour
         // A mesh renderer takes precedence over either image when both are set.
         if(this.meshRenderer)
         {
-            this._mat = meshRenderer.material;
+            this._mat = Application.isPlaying ? meshRenderer.material : meshRenderer.sharedMaterial;
         }
     }
 
