@@ -32,7 +32,7 @@ public partial class UpdateManager : Singleton<UpdateManager>
             _updateBehaviourHashSet.Add(behaviour);
             _updateBehaviours.Add(behaviour);
         }
-        else
+        else if (!_updateBehavioursToRemoveHashSet.Remove(behaviour) || !_updateBehaviourHashSet.Contains(behaviour))
             _updateBehavioursToAddHashSet.Add(behaviour);
     }
 
@@ -44,7 +44,7 @@ public partial class UpdateManager : Singleton<UpdateManager>
             _lateUpdateBehaviourHashSet.Add(behaviour);
             _lateUpdateBehaviours.Add(behaviour);
         }
-        else
+        else if (!_lateUpdateBehavioursToRemoveHashSet.Remove(behaviour) || !_lateUpdateBehaviourHashSet.Contains(behaviour))
             _lateUpdateBehavioursToAddHashSet.Add(behaviour);
     }
 
@@ -57,7 +57,7 @@ public partial class UpdateManager : Singleton<UpdateManager>
             _fixedUpdateBehaviourHashSet.Add(behaviour);
             _fixedUpdateBehaviours.Add(behaviour);
         }
-        else
+        else if (!_fixedUpdateBehavioursToRemoveHashSet.Remove(behaviour) || !_fixedUpdateBehaviourHashSet.Contains(behaviour))
             _fixedUpdateBehavioursToAddHashSet.Add(behaviour);
     }
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -65,7 +65,10 @@ public partial class UpdateManager : Singleton<UpdateManager>
     {
 
         if (_updateActive)
-            _updateBehavioursToRemoveHashSet.Add(behaviour);
+        {
+            if (!_updateBehavioursToAddHashSet.Remove(behaviour))
+                _updateBehavioursToRemoveHashSet.Add(behaviour);
+        }
         else
         {
             _updateBehaviourHashSet.Remove(behaviour);
@@ -78,7 +81,10 @@ public partial class UpdateManager : Singleton<UpdateManager>
     {
 
         if (_lateUpdateActive)
-            _lateUpdateBehavioursToRemoveHashSet.Add(behaviour);
+        {
+            if (!_lateUpdateBehavioursToAddHashSet.Remove(behaviour))
+                _lateUpdateBehavioursToRemoveHashSet.Add(behaviour);
+        }
         else
         {
             _lateUpdateBehaviourHashSet.Remove(behaviour);
@@ -91,7 +97,10 @@ public partial class UpdateManager : Singleton<UpdateManager>
     {
 
         if (_fixedUpdateActive)
-            _fixedUpdateBehavioursToRemoveHashSet.Add(behaviour);
+        {
+            if (!_fixedUpdateBehavioursToAddHashSet.Remove(behaviour))
+                _fixedUpdateBehavioursToRemoveHashSet.Add(behaviour);
+        }
         else
         {
             _fixedUpdateBehaviourHashSet.Remove(behaviour);
