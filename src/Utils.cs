@@ -100,7 +100,11 @@ public class Utils : MonoBehaviour
     /// <param name="parent">The object who's child objects you want to sort.</param>
     public static void SortHeirarchy(Transform parent)
     {
-        foreach (Transform child in parent.transform)
+        List<Transform> children = new List<Transform>();
+        foreach (Transform c in parent.transform)
+            children.Add(c);
+
+        foreach (Transform child in children)
         {
             if (child.GetComponent<MeshCollider>() != null)
             {
@@ -152,6 +156,7 @@ public class Utils : MonoBehaviour
             if(s_ResourcePathToPrefab[path] != null)
             {
                 o = Instantiate(s_ResourcePathToPrefab[path]);
+                o.name = name;
                 o.transform.parent = parent;
                 return o;
             }
@@ -166,9 +171,11 @@ public class Utils : MonoBehaviour
             if(Resources.Load(path) == null)
                 throw new NullReferenceException("No game object found at Resources path " + path);
 
-            GameObject go = Instantiate(Resources.Load(path)) as GameObject;
-            s_ResourcePathToPrefab.Add(path, go as GameObject);
+            GameObject prefab = Resources.Load(path) as GameObject;
+            s_ResourcePathToPrefab.Add(path, prefab);
 
+            GameObject go = Instantiate(prefab);
+            go.name = name;
             go.transform.parent = parent;
 
             return go;
@@ -198,10 +205,10 @@ public class Utils : MonoBehaviour
             if (Resources.Load(path) == null)
                 throw new NullReferenceException("No game object found at Resources path " + path);
 
-            GameObject go = Instantiate(Resources.Load(path)) as GameObject;
-            s_ResourcePathToPrefab.Add(path, go as GameObject);
+            GameObject prefab = Resources.Load(path) as GameObject;
+            s_ResourcePathToPrefab.Add(path, prefab);
 
-            instance = go;
+            instance = Instantiate(prefab);
         }
 
         if (!s_ResourcePathToPreloadedGameObjects.ContainsKey(path))
@@ -216,6 +223,8 @@ public class Utils : MonoBehaviour
             GameObject copy = Instantiate(instance, null);
             s_ResourcePathToPreloadedGameObjects[path].Enqueue(copy);
         }
+
+        Destroy(instance);
 
 
 
@@ -296,12 +305,12 @@ public class Utils : MonoBehaviour
 
         Debug.DrawRay(center, forward * radius, Color.cyan, Mathf.Infinity);
 
-        Quaternion direction = Quaternion.Euler(0.0f, 360.0f / (segments * 0.5f), 0.0f);
-        forward = direction * forward;
-        for (int i = 1; i < segments; i++)
+        Quaternion direction = Quaternion.Euler(0.0f, 360.0f / segments, 0.0f);
+        for (int i = 0; i < segments; i++)
         {
-            Debug.DrawRay(center + (forward * radius), direction * forward * radius, Color.cyan, Mathf.Infinity);
-            forward = direction * forward;
+            Vector3 next = direction * forward;
+            Debug.DrawRay(center + (forward * radius), (next - forward) * radius, Color.cyan, Mathf.Infinity);
+            forward = next;
         }
 
     }
@@ -548,7 +557,7 @@ public class Utils : MonoBehaviour
     /// <param name="seed">Randomizes the direction of the sin wave.</param>
     public static Vector3 GetSineOffsetPosition(Vector3 origin, Vector3 direction, float dist, float omega, float amount = 1.0f, float seed = 0f)
     {
-        return origin + direction + (direction * (Mathf.Sin((dist * omega) + (Random.value * 2.0f)) * amount * seed));
+        return origin + direction + (direction * (Mathf.Sin((dist * omega) + (seed * 2.0f)) * amount * seed));
     }
 
     /// <summary>
@@ -561,8 +570,8 @@ public class Utils : MonoBehaviour
     public static float GetSineValue(float omega, bool clamped, float amount = 1f, float seed = 0f)
     {
         return clamped ?
-            ((1f + (Mathf.Sin(((Time.time * omega) + (Random.value * 2.0f))) * amount)) * seed) / 2 :
-            (Mathf.Sin(((Time.time * omega) + (Random.value * 2.0f))) * amount) * seed * 0.5f;
+            ((1f + (Mathf.Sin(((Time.time * omega) + (seed * 2.0f))) * amount)) * seed) / 2 :
+            (Mathf.Sin(((Time.time * omega) + (seed * 2.0f))) * amount) * seed * 0.5f;
     }
 
     public static Vector3 GetShakeOffsetPosition(Vector3 origin, float dist, float omega, float amount=1.0f, float seed = 0f)
