@@ -30,8 +30,8 @@ public class WaterFX : MonoBehaviour
 
         if (currentPosition != _lastWorldPosition)
         {
-            _waterParticlesStillEmission.rateOverTimeMultiplier = 20;
-            _waterParticlesStillEmission.enabled = true;   
+            _waterParticlesMovingEmission.rateOverTimeMultiplier = 20;
+            _waterParticlesMovingEmission.enabled = true;   
             
             _waterParticlesFoamEmission.rateOverTimeMultiplier = 50;
             _waterParticlesFoamEmission.enabled = true;

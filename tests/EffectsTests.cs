@@ -192,7 +192,7 @@ public class EffectsTests : EngineTest
 
     // The UI and level effects: an indicator fades in on its spring and scales by the player's distance; a
     // shine starts from its holder's start scale; a shake jitters its rect; the sun takes the light settings'
-    // override (directional, its direction pinned); water foams more while it moves; the grass bends around
+    // override (directional, its direction pinned); water's moving particles and foam rise while it moves; the grass bends around
     // the player's feet.
     [Fact]
     public void UIAndLevelEffectsComputeEachFrame()
@@ -239,7 +239,7 @@ public class EffectsTests : EngineTest
         Assert.Equal(2f, water.waterParticlesStill.emission.rateOverTimeMultiplier);
         water.transform.position = Vector3.one;
         EngineLoop.Frame();
-        Assert.Equal(20f, water.waterParticlesStill.emission.rateOverTimeMultiplier);
+        Assert.Equal(20f, water.waterParticlesMoving.emission.rateOverTimeMultiplier);
         Assert.Equal(50f, water.waterParticlesFoam.emission.rateOverTimeMultiplier);
     }
 }
