@@ -90,7 +90,7 @@ public partial class Zipline : MonoBehaviour
 
         if (animate == true) {
             ziplineAttachParticles.transform.position = _ziplineTargetPosition;
-            ziplineAttachParticles.transform.rotation = Quaternion.LookRotation(ziplineLine.GetPosition(1) - ziplineLine.GetPosition(0), Vector3.up);
+            ziplineAttachParticles.transform.rotation = Quaternion.LookRotation(_ziplineTargetPosition - ziplineRopeAttachPoint.position, Vector3.up);
             ziplineAttachParticles.Play();
             _ziplineAttachRoutine = StartCoroutine(ZiplineAttachRoutine());
         } else {
