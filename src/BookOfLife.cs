@@ -29,18 +29,18 @@ public class BookOfLife : BaseDamageable
     {
         base.OnUpdate(deltaTime);
         UpdateSpiritArrowTarget();
-        float num = Vector3.Distance(CharacterTracker.Instance.GetTrackedPosition(), base.transform.position);
+        float distanceToCharacter = Vector3.Distance(CharacterTracker.Instance.GetTrackedPosition(), base.transform.position);
         CharacterAnimationBookOfLife component = ManagerRefs.Instance.CurrentCharacterObject.GetComponent<CharacterAnimationBookOfLife>();
         float running = component ? component.GetBookOfLifeOpenFactor() : 0f;
         bookAnimator.SetBool("IsOpen", _bookIsOpen);
         bookAnimator.SetFloat("DropSpeed", 1f);
         bookAnimator.SetFloat("AttackSpeed", 1f);
         bookAnimator.SetFloat("Running", running);
-        if (num < bookOpenDistance)
+        if (distanceToCharacter < bookOpenDistance)
         {
             SetBookOpen(true, force: false);
         }
-        else if (num > bookCloseDistance)
+        else if (distanceToCharacter > bookCloseDistance)
         {
             SetBookOpen(false, force: false);
         }

@@ -63,7 +63,7 @@ public partial class BreakableCrystal : Breakable
         {
             return;
         }
-        beam.positionCount = 20;
+        beam.positionCount = LINE_POSITION_COUNT;
         if (_beamMat == null)
         {
             _beamMat = beam.materials[0];
@@ -78,14 +78,14 @@ public partial class BreakableCrystal : Breakable
         _beamMat.SetFloat("_BigBeam", 0f);
         _beamMat.SetVector("_BeamColor", new Vector4(0.8f, 1.8f, 8f, 1f));
         _beamMat.SetVector("_BeamDir", new Vector3(0f, 1f, 0f));
-        _beamMat.SetFloat("_PosMaxDist", 50f);
+        _beamMat.SetFloat("_PosMaxDist", LINE_MAX_DIST);
         Vector3 from = _collider.GetBounds().Center();
         Vector3 to = CrystalLineGoal;
         float distance = Vector3.Distance(from, to);
-        float num3 = distance - gradii[0] - gradii[1];
-        for (int i = 0; i < 20; i++)
+        float beamLength = distance - gradii[0] - gradii[1];
+        for (int i = 0; i < LINE_POSITION_COUNT; i++)
         {
-            beam.SetPosition(i, Vector3.Lerp(from, to, (gradii[0] + (float)i * num3 / 19f) / distance));
+            beam.SetPosition(i, Vector3.Lerp(from, to, (gradii[0] + (float)i * beamLength / 19f) / distance));
         }
         _lastPosition = beam.transform.position;
         _lastCrystalLineGoal = CrystalLineGoal;
@@ -120,7 +120,7 @@ public partial class BreakableCrystal : Breakable
             {
                 if (hit.TryGetComponent<Rigidbody>(out var component))
                 {
-                    component.AddExplosionForce(1.5f, _collider.bounds.center, 12f, 0.9f, ForceMode.Impulse);
+                    component.AddExplosionForce(EXPLOSIVE_FORCE, _collider.bounds.center, 12f, 0.9f, ForceMode.Impulse);
                 }
             }
             for (int i = 0; i < _crystalRenderers.Length; i++)
@@ -145,9 +145,9 @@ public partial class BreakableCrystal : Breakable
         const float endIntensity = 0;
 
         float timeElapsed = 0;
-        for (; timeElapsed < 0.3f; timeElapsed += TimeManager.DeltaTime)
+        for (; timeElapsed < BEAM_FADE_TIME; timeElapsed += TimeManager.DeltaTime)
         {
-            beam.widthMultiplier = beam.widthMultiplier = Mathf.Lerp(1, endIntensity, timeElapsed / 0.3f);
+            beam.widthMultiplier = beam.widthMultiplier = Mathf.Lerp(1, endIntensity, timeElapsed / BEAM_FADE_TIME);
             yield return null;
         }
         beam.widthMultiplier = endIntensity;

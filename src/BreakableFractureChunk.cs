@@ -45,8 +45,8 @@ public class BreakableFractureChunk : MonoBehaviour
         if (!_setupComplete)
         {
             _startPosition = base.transform.localPosition;
-            float f = base.transform.position.x + base.transform.position.y + base.transform.position.z;
-            _hash = f * UnityEngine.Random.Range(0.0001f, 1f);
+            float positionSum = base.transform.position.x + base.transform.position.y + base.transform.position.z;
+            _hash = positionSum * UnityEngine.Random.Range(0.0001f, 1f);
             _setupComplete = true;
         }
     }
@@ -107,10 +107,10 @@ public class BreakableFractureChunk : MonoBehaviour
 
     public void UpdateFracture(float fractureAmount, float decomposeRadius, float jitterAmount, float jitterDist, float jitterFreq)
     {
-        float f = Time.time * jitterFreq + _hash;
-        float num = fractureAmount * fractureAmount;
-        num += jitterAmount * jitterDist * (Mathf.Sin(f * 0.9f) + Mathf.Sin(f * 1.1f) + Mathf.Sin(f * 1.7f)) * Mathf.Clamp01(fractureAmount * 4f);
-        base.transform.localPosition = _startPosition * (1f + num * decomposeRadius);
+        float jitterPhase = Time.time * jitterFreq + _hash;
+        float displacement = fractureAmount * fractureAmount;
+        displacement += jitterAmount * jitterDist * (Mathf.Sin(jitterPhase * 0.9f) + Mathf.Sin(jitterPhase * 1.1f) + Mathf.Sin(jitterPhase * 1.7f)) * Mathf.Clamp01(fractureAmount * 4f);
+        base.transform.localPosition = _startPosition * (1f + displacement * decomposeRadius);
     }
 
     public void SetVisible(bool visible)

@@ -95,20 +95,18 @@ public partial class BreakableFractureFX : MonoBehaviour, IManagedUpdateBehaviou
         ClearDestroyedChunks();
         if (_broken)
         {
-            BreakableFractureChunk[] chunks = _chunks;
-            foreach (BreakableFractureChunk breakableFractureChunk in chunks)
+            foreach (BreakableFractureChunk chunk in _chunks)
             {
-                breakableFractureChunk.UpdateDislodgedState(deltaTime);
+                chunk.UpdateDislodgedState(deltaTime);
             }
         }
         else
         {
-            float num = FractureAmount * FractureAmount;
-            float decomposeRadius = _fractureDistance * _fractureRadius * Mathf.Clamp01(num);
-            BreakableFractureChunk[] chunks = _chunks;
-            foreach (BreakableFractureChunk breakableFractureChunk2 in chunks)
+            float fractureAmountSquared = FractureAmount * FractureAmount;
+            float decomposeRadius = _fractureDistance * _fractureRadius * Mathf.Clamp01(fractureAmountSquared);
+            foreach (BreakableFractureChunk chunk in _chunks)
             {
-                breakableFractureChunk2.UpdateFracture(FractureAmount, decomposeRadius, _jitterAmount, _jitterDist, _jitterFreq);
+                chunk.UpdateFracture(FractureAmount, decomposeRadius, _jitterAmount, _jitterDist, _jitterFreq);
             }
         }
     }
@@ -120,10 +118,10 @@ public partial class BreakableFractureFX : MonoBehaviour, IManagedUpdateBehaviou
 
     public void Explode(float explosionForce, Vector3 explosionOrigin, float explosionRadius, float upModifier)
     {
-        Rigidbody componentInParent = GetComponentInParent<Rigidbody>(); // base.transform.parent is our BreakableX object
-        if (componentInParent != null)
+        Rigidbody parentRigidbody = GetComponentInParent<Rigidbody>(); // base.transform.parent is our BreakableX object
+        if (parentRigidbody != null)
         {
-            componentInParent.AddExplosionForce(explosionForce, explosionOrigin, 0f, upModifier);
+            parentRigidbody.AddExplosionForce(explosionForce, explosionOrigin, 0f, upModifier);
         }
 
         SetSingleMeshVisible(false);
@@ -134,10 +132,9 @@ public partial class BreakableFractureFX : MonoBehaviour, IManagedUpdateBehaviou
         }
 
         // Needed for the new-style chunk fracture animation
-        BreakableFractureChunk[] chunks = _chunks;
-        foreach (BreakableFractureChunk breakableFractureChunk in chunks)
+        foreach (BreakableFractureChunk chunk in _chunks)
         {
-            breakableFractureChunk.DislodgeChunk();
+            chunk.DislodgeChunk();
         }
 
 
@@ -171,10 +168,9 @@ public partial class BreakableFractureFX : MonoBehaviour, IManagedUpdateBehaviou
         {
             _wholeMesh.SetActive(singleMesh);
         }
-        BreakableFractureChunk[] chunks = _chunks;
-        foreach (BreakableFractureChunk breakableFractureChunk in chunks)
+        foreach (BreakableFractureChunk chunk in _chunks)
         {
-            breakableFractureChunk.gameObject.SetActive(!singleMesh);
+            chunk.gameObject.SetActive(!singleMesh);
         }
     }
 }
