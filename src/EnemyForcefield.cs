@@ -43,15 +43,15 @@ public class EnemyForcefield : Enemy
 	public override bool OnHit(Vector3 hitPosition, int damage, DamageSource damageSource = DamageSource.Unknown)
 	{
 		RemoveEnemyFromMap();
-		float num = base.transform.localScale.x;
-		Vector3 vector = HomingProjectile.GetHomingProjectileTarget(EnemyDetector.GetClosestShip(base.transform.position, true, false), 2f);
-		Vector3 forward = hitPosition - vector;
-		float num2 = 0.4f * num;
-		if (num <= EnemyForcefield.RADIUS_DEFAULT)
+		float scale = base.transform.localScale.x;
+		Vector3 targetPosition = HomingProjectile.GetHomingProjectileTarget(EnemyDetector.GetClosestShip(base.transform.position, true, false), 2f);
+		Vector3 forward = hitPosition - targetPosition;
+		float scatter = 0.4f * scale;
+		if (scale <= EnemyForcefield.RADIUS_DEFAULT)
 		{
-			num2 = ShipDamageable.SCATTER_NONE;
+			scatter = ShipDamageable.SCATTER_NONE;
 		}
-		Singleton<WeaponManager>.Instance.enemyDeathProjectileSpawner.SpawnProjectileArray(10, vector, Quaternion.LookRotation(forward, Vector3.up), null, num2);
+		Singleton<WeaponManager>.Instance.enemyDeathProjectileSpawner.SpawnProjectileArray(10, targetPosition, Quaternion.LookRotation(forward, Vector3.up), null, scatter);
 		Die(damageSource);
 		return true;
 	}

@@ -102,23 +102,22 @@ public class EnemyJumper : Enemy
 	{
 		canJump = false;
 		jumpDelayTimer = 0f;
-		EnemyWaypoint enemyWaypoint = null;
-		float num = float.PositiveInfinity;
-		EnemyWaypoint[] array = nodeNetwork;
-		foreach (EnemyWaypoint enemyWaypoint2 in array)
+		EnemyWaypoint bestNode = null;
+		float bestScore = float.PositiveInfinity;
+		foreach (EnemyWaypoint node in nodeNetwork)
 		{
-			if (!(enemyWaypoint2 != null))
+			if (!(node != null))
 			{
 				continue;
 			}
-			float num2 = float.PositiveInfinity;
+			float score = float.PositiveInfinity;
 			switch (type)
 			{
 			case JumpType.Aggro:
 			case JumpType.Random:
 				if (Vector3.Distance(currentWaypoint.transform.position, target.position) > jumpRadius)
 				{
-					num2 = Vector3.Distance(enemyWaypoint2.transform.position, target.position);
+					score = Vector3.Distance(node.transform.position, target.position);
 				}
 				else
 				{
@@ -128,7 +127,7 @@ public class EnemyJumper : Enemy
 			case JumpType.Defense:
 				if (Vector3.Distance(currentWaypoint.transform.position, target.position) < jumpRadius / 2f)
 				{
-					num2 = 0f - Vector3.Distance(enemyWaypoint2.transform.position, target.position);
+					score = 0f - Vector3.Distance(node.transform.position, target.position);
 				}
 				else
 				{
@@ -136,13 +135,13 @@ public class EnemyJumper : Enemy
 				}
 				break;
 			}
-			if (!enemyWaypoint2.HasOccupant() && enemyWaypoint2 != currentWaypoint && num2 < num)
+			if (!node.HasOccupant() && node != currentWaypoint && score < bestScore)
 			{
-				enemyWaypoint = enemyWaypoint2;
-				num = num2;
+				bestNode = node;
+				bestScore = score;
 			}
 		}
-		return enemyWaypoint;
+		return bestNode;
 	}
 
 	public void Jump(JumpType type)
@@ -151,7 +150,7 @@ public class EnemyJumper : Enemy
 		{
 			return;
 		}
-		EnemyWaypoint enemyWaypoint = null;
+		EnemyWaypoint destination = null;
 		if (type == JumpType.Random)
 		{
 			do
@@ -163,40 +162,40 @@ public class EnemyJumper : Enemy
 				}
 				if (enemyWaypointGraph != null)
 				{
-					List<EnemyWaypoint> list = new List<EnemyWaypoint>();
-					int num = 0;
-					while (num < enemyWaypointGraph.GetLength(0))
+					List<EnemyWaypoint> freeNodes = new List<EnemyWaypoint>();
+					int row = 0;
+					while (row < enemyWaypointGraph.GetLength(0))
 					{
-						int num2 = 0;
-						while (num2 < enemyWaypointGraph.GetLength(1))
+						int column = 0;
+						while (column < enemyWaypointGraph.GetLength(1))
 						{
-							EnemyWaypoint enemyWaypoint2 = enemyWaypointGraph[num, num2];
-							if (enemyWaypoint2 != null && !enemyWaypoint2.HasOccupant())
+							EnemyWaypoint node = enemyWaypointGraph[row, column];
+							if (node != null && !node.HasOccupant())
 							{
-								list.Add(enemyWaypoint2);
+								freeNodes.Add(node);
 							}
-							num2++;
+							column++;
 						}
-						num++;
+						row++;
 					}
-					if (list.Count == 0)
+					if (freeNodes.Count == 0)
 					{
 						break;
 					}
-					enemyWaypoint = list[Random.Range(0, list.Count)];
+					destination = freeNodes[Random.Range(0, freeNodes.Count)];
 				}
 			}
-			while (enemyWaypoint == null || enemyWaypoint.HasOccupant());
+			while (destination == null || destination.HasOccupant());
 		}
 		else
 		{
-			enemyWaypoint = FindNode(type, Singleton<ShipManager>.Instance.ShipTransform);
+			destination = FindNode(type, Singleton<ShipManager>.Instance.ShipTransform);
 		}
-		if (enemyWaypoint != null)
+		if (destination != null)
 		{
 			currentWaypoint.LeaveNode();
-			StartCoroutine(JumpRoutine(enemyWaypoint.transform.position));
-			currentWaypoint = enemyWaypoint;
+			StartCoroutine(JumpRoutine(destination.transform.position));
+			currentWaypoint = destination;
 			GetComponentInChildren<Rigidbody>().gameObject.transform.localPosition = Vector3.zero;
 		}
 		else
@@ -214,23 +213,23 @@ public class EnemyJumper : Enemy
 		while (totalTime < jumpTime)
 		{
 			totalTime += Time.deltaTime;
-			float num = totalTime / jumpTime;
-			float num2 = Vector3.Distance(pos, landingPos);
-			_height = num2 * jumpCurve.Evaluate(num);
-			Vector3 b = base.transform.position - base.transform.up * _height;
-			Vector3 b2 = (landingPos - pos) * num + pos;
-			Vector3 position = Vector3.Lerp(pos, b, num) + (b2 - base.transform.position);
+			float progress = totalTime / jumpTime;
+			float jumpDistance = Vector3.Distance(pos, landingPos);
+			_height = jumpDistance * jumpCurve.Evaluate(progress);
+			Vector3 loweredPosition = base.transform.position - base.transform.up * _height;
+			Vector3 straightLinePosition = (landingPos - pos) * progress + pos;
+			Vector3 position = Vector3.Lerp(pos, loweredPosition, progress) + (straightLinePosition - base.transform.position);
 			base.transform.position = position;
 			base.transform.rotation = rotation;
 			yield return null;
 		}
 		base.transform.position = landingPos;
-		Quaternion quaternion = rotation;
+		Quaternion fallRotation = rotation;
 		while (cardPickupFallTime > 0f)
 		{
 			cardPickupFallTime -= Time.deltaTime;
-			quaternion = Quaternion.RotateTowards(quaternion, Quaternion.Euler(90f, base.transform.rotation.eulerAngles.y, base.transform.rotation.eulerAngles.z), 720f * Time.deltaTime);
-			base.transform.rotation = quaternion;
+			fallRotation = Quaternion.RotateTowards(fallRotation, Quaternion.Euler(90f, base.transform.rotation.eulerAngles.y, base.transform.rotation.eulerAngles.z), 720f * Time.deltaTime);
+			base.transform.rotation = fallRotation;
 			yield return null;
 		}
 		base.transform.up = Vector3.forward;

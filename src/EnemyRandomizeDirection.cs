@@ -23,10 +23,10 @@ public class EnemyRandomizeDirection : MonoBehaviour
 
 	public void Start()
 	{
-		Randomize[] array = randomTransforms;
-		for (int i = 0; i < array.Length; i++)
+		Randomize[] entries = randomTransforms;
+		for (int i = 0; i < entries.Length; i++)
 		{
-			Randomize randomize = array[i];
+			Randomize randomize = entries[i];
 			if (randomize.axis == Axis.X)
 			{
 				randomize.transform.localEulerAngles = new Vector3(360f * TextureGenerator.RandomChances[seed], randomize.transform.localEulerAngles.y, randomize.transform.localEulerAngles.z);

@@ -24,12 +24,12 @@ public class EnemyShocker : Enemy
 
 	public override bool OnHit(Vector3 hitPosition, int damage, DamageSource damageSource = DamageSource.Unknown)
 	{
-		bool flag = base.OnHit(hitPosition, damage, damageSource);
-		if (flag)
+		bool isDead = base.OnHit(hitPosition, damage, damageSource);
+		if (isDead)
 		{
 			VOEvents.Play(VOEvents.ENEMY_TELEFRAG_SHOCKER_DISARMED);
 		}
-		return flag;
+		return isDead;
 	}
 
 	public override void OnSetIdle()

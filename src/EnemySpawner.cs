@@ -127,12 +127,12 @@ public partial class EnemySpawner : MonoBehaviour
 		if (!string.IsNullOrEmpty(waypointSetID) && waypointDict.ContainsKey(waypointSetID))
 		{
 			EnemyWaypointSet enemyWaypointSet = waypointDict[waypointSetID];
-			EnemyWaypoint[] array = new EnemyWaypoint[enemyWaypointSet.waypoints.Count];
-			for (int i = 0; i < array.Length; i++)
+			EnemyWaypoint[] waypoints = new EnemyWaypoint[enemyWaypointSet.waypoints.Count];
+			for (int i = 0; i < waypoints.Length; i++)
 			{
-				array[i] = enemyWaypointSet.waypoints[i];
+				waypoints[i] = enemyWaypointSet.waypoints[i];
 			}
-			return array;
+			return waypoints;
 		}
 		return null;
 	}
@@ -223,33 +223,33 @@ public partial class EnemySpawner : MonoBehaviour
 
 	public void OnDrawGizmos()
 	{
-		bool flag = false;
-		Enemy componentInChildren = GetComponentInChildren<Enemy>();
-		if (componentInChildren != null)
+		bool hasEnemy = false;
+		Enemy enemy = GetComponentInChildren<Enemy>();
+		if (enemy != null)
 		{
-			flag = true;
+			hasEnemy = true;
 		}
-		int[] array = new int[3];
+		int[] waves = new int[3];
 		switch (spawnedByBossWeaponWave)
 		{
 		case BossWeaponWave.Wave_A:
-			array[0] = 1;
+			waves[0] = 1;
 			break;
 		case BossWeaponWave.Wave_B:
-			array[0] = 2;
+			waves[0] = 2;
 			break;
 		case BossWeaponWave.EveryWave:
-			array[0] = 0;
-			array[1] = 1;
-			array[2] = 2;
+			waves[0] = 0;
+			waves[1] = 1;
+			waves[2] = 2;
 			break;
 		}
-		if (!flag || (flag && componentInChildren._enemyType == Enemy.Type.Jumper))
+		if (!hasEnemy || (hasEnemy && enemy._enemyType == Enemy.Type.Jumper))
 		{
 			Gizmos.color = Color.green;
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < waves.Length; i++)
 			{
-				DrawWaveGizmos(array[i]);
+				DrawWaveGizmos(waves[i]);
 			}
 		}
 	}

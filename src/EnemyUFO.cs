@@ -25,8 +25,7 @@ public class EnemyUFO : Enemy, IManagedFixedUpdateBehaviour
 	public override void EnemyStart()
 	{
 		tripwires = GetComponentsInChildren<EnemyTripwire>();
-		EnemyTripwire[] array = tripwires;
-		foreach (EnemyTripwire enemyTripwire in array)
+		foreach (EnemyTripwire enemyTripwire in tripwires)
 		{
 			enemyTripwire.EnemyStart();
 		}
@@ -37,8 +36,7 @@ public class EnemyUFO : Enemy, IManagedFixedUpdateBehaviour
 	public override void OnEnable()
 	{
 		base.OnEnable();
-		EnemyTripwire[] array = tripwires;
-		foreach (EnemyTripwire enemyTripwire in array)
+		foreach (EnemyTripwire enemyTripwire in tripwires)
 		{
 			enemyTripwire.OnEnable();
 		}
@@ -47,8 +45,7 @@ public class EnemyUFO : Enemy, IManagedFixedUpdateBehaviour
 	public override void OnDisable()
 	{
 		base.OnDisable();
-		EnemyTripwire[] array = tripwires;
-		foreach (EnemyTripwire enemyTripwire in array)
+		foreach (EnemyTripwire enemyTripwire in tripwires)
 		{
 			enemyTripwire.OnDisable();
 		}
@@ -69,29 +66,29 @@ public class EnemyUFO : Enemy, IManagedFixedUpdateBehaviour
 		{
 			if (alert.damage != null)
 			{
-				float num = Mathf.Clamp01((float)alert.damage.value / 8f);
-				base.transform.position -= FixedSpeedCache.Timescale * alert.damage.position * num;
+				float pushStrength = Mathf.Clamp01((float)alert.damage.value / 8f);
+				base.transform.position -= FixedSpeedCache.Timescale * alert.damage.position * pushStrength;
 			}
 			else if (alert.telefrag != null)
 			{
 				base.transform.position -= alert.telefrag.position / 4f;
 			}
 		}
-		StatusChange alert2 = StatusChangeRecords.GetAlert(base.WorldObject);
-		bool flag = alert2 != null && HealthState != HealthState.Dead;
-		bool num2 = HealthState == HealthState.Dead || !flag;
-		Vector3 zero = Vector3.zero;
-		zero.y = 1.5f * FixedSpeedCache.Timescale;
-		if (!num2 && alert2.damage != null)
+		StatusChange latestAlert = StatusChangeRecords.GetAlert(base.WorldObject);
+		bool hasLiveAlert = latestAlert != null && HealthState != HealthState.Dead;
+		bool ignoreAlert = HealthState == HealthState.Dead || !hasLiveAlert;
+		Vector3 movement = Vector3.zero;
+		movement.y = 1.5f * FixedSpeedCache.Timescale;
+		if (!ignoreAlert && latestAlert.damage != null)
 		{
-			zero = MathUtil.Lerp(alert2.damage.position, Vector3.zero, 0.5f) * UFOMoveSpeed * FixedSpeedCache.Timescale;
+			movement = MathUtil.Lerp(latestAlert.damage.position, Vector3.zero, 0.5f) * UFOMoveSpeed * FixedSpeedCache.Timescale;
 		}
-		zero.y += -0.6f;
-		_rigidbody.MovePosition(_rigidbody.position + zero);
-		Vector3 vector = Quaternion.Euler(0f, 0f, zero.x * 800f) * Vector3.up;
-		Vector3 vector2 = Quaternion.Euler(zero.z * 800f, 0f, 0f) * Vector3.up;
-		Vector3 vector3 = Vector3.Lerp(vector + vector2, Vector3.up, 0.8f);
-		_rigidbody.rotation = Quaternion.LookRotation(vector3, Quaternion.Euler(_initialOrientation.x, _initialOrientation.y, _initialOrientation.z) * Vector3.up);
+		movement.y += -0.6f;
+		_rigidbody.MovePosition(_rigidbody.position + movement);
+		Vector3 rolledUp = Quaternion.Euler(0f, 0f, movement.x * 800f) * Vector3.up;
+		Vector3 pitchedUp = Quaternion.Euler(movement.z * 800f, 0f, 0f) * Vector3.up;
+		Vector3 lookDirection = Vector3.Lerp(rolledUp + pitchedUp, Vector3.up, 0.8f);
+		_rigidbody.rotation = Quaternion.LookRotation(lookDirection, Quaternion.Euler(_initialOrientation.x, _initialOrientation.y, _initialOrientation.z) * Vector3.up);
 	}
 
 	public override void OnUpdate(float deltaTime)
@@ -111,8 +108,7 @@ public class EnemyUFO : Enemy, IManagedFixedUpdateBehaviour
 	public override bool OnHit(Vector3 hitPosition, int damage, DamageSource damageSource = DamageSource.Unknown)
 	{
 		bool result = base.OnHit(hitPosition, damage, damageSource);
-		EnemyTripwire[] array = tripwires;
-		foreach (EnemyTripwire enemyTripwire in array)
+		foreach (EnemyTripwire enemyTripwire in tripwires)
 		{
 			enemyTripwire.primeColor = Color.clear;
 			enemyTripwire.bossColor = Color.red;
@@ -129,8 +125,7 @@ public class EnemyUFO : Enemy, IManagedFixedUpdateBehaviour
 	public override void OnSetAlerted()
 	{
 		base.OnSetAlerted();
-		EnemyTripwire[] array = tripwires;
-		foreach (EnemyTripwire enemyTripwire in array)
+		foreach (EnemyTripwire enemyTripwire in tripwires)
 		{
 			enemyTripwire.primeColor = Color.red;
 			enemyTripwire.bossColor = Color.clear;
@@ -145,8 +140,7 @@ public class EnemyUFO : Enemy, IManagedFixedUpdateBehaviour
 	public override void OnSetAttacking()
 	{
 		base.OnSetAttacking();
-		EnemyTripwire[] array = tripwires;
-		foreach (EnemyTripwire enemyTripwire in array)
+		foreach (EnemyTripwire enemyTripwire in tripwires)
 		{
 			enemyTripwire.primeColor = Color.red;
 			enemyTripwire.bossColor = Color.red;
@@ -179,8 +173,7 @@ public class EnemyUFO : Enemy, IManagedFixedUpdateBehaviour
 		DieSFX();
 		if (damageSource != DamageSource.TelefragWeapon)
 		{
-			EnemyTripwire[] array = tripwires;
-			foreach (EnemyTripwire enemyTripwire in array)
+			foreach (EnemyTripwire enemyTripwire in tripwires)
 			{
 				enemyTripwire.primeColor = Color.gray;
 				enemyTripwire.bossColor = Color.gray;
@@ -202,8 +195,8 @@ public class EnemyUFO : Enemy, IManagedFixedUpdateBehaviour
 	{
 		PlayUFOExplosion();
 		base.DieFX();
-		Renderer[] componentsInChildren = GetComponentsInChildren<Renderer>();
-		foreach (Renderer renderer in componentsInChildren)
+		Renderer[] renderers = GetComponentsInChildren<Renderer>();
+		foreach (Renderer renderer in renderers)
 		{
 			if (!(renderer.tag != "Ignore"))
 			{
@@ -212,7 +205,7 @@ public class EnemyUFO : Enemy, IManagedFixedUpdateBehaviour
 			Rigidbody rigidbody = renderer.gameObject.GetComponent<Rigidbody>();
 			if (rigidbody == null)
 			{
-				rigidbody = renderer.gameObject.AddComponent<Rigidbody>() as Rigidbody;
+				rigidbody = renderer.gameObject.AddComponent<Rigidbody>();
 			}
 			rigidbody.AddForce(base.transform.forward * UnityEngine.Random.Range(-10f, 10f), ForceMode.Impulse);
 			rigidbody.AddForce(base.transform.up * UnityEngine.Random.Range(1f, 10f), ForceMode.Impulse);
@@ -220,7 +213,7 @@ public class EnemyUFO : Enemy, IManagedFixedUpdateBehaviour
 			MeshCollider meshCollider = renderer.gameObject.GetComponent<Collider>() as MeshCollider;
 			if (meshCollider == null)
 			{
-				meshCollider = renderer.gameObject.AddComponent<MeshCollider>() as MeshCollider;
+				meshCollider = renderer.gameObject.AddComponent<MeshCollider>();
 			}
 			meshCollider.convex = true;
 		}

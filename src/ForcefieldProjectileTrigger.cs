@@ -15,8 +15,8 @@ public class ForcefieldProjectileTrigger : MonoBehaviour
 			{
 				Vector3 position = component.transform.position;
 				RaycastHit raycastHit;
-				bool flag = Physics.Raycast(position, component.GetWorldDirection(), out raycastHit, 10f, mask);
-				component.OnForcefieldHit(flag ? raycastHit.point : position, base.transform.position, playerProjectilesDamageable);
+				bool hitSomething = Physics.Raycast(position, component.GetWorldDirection(), out raycastHit, 10f, mask);
+				component.OnForcefieldHit(hitSomething ? raycastHit.point : position, base.transform.position, playerProjectilesDamageable);
 			}
 		}
 	}

@@ -246,10 +246,10 @@ public partial class TripwireWeapon : EnemyWeapon
 					layerMask &= ~(int)LayerMasks.ENEMIES_SOLID;
 				}
 			}
-			Physics.Raycast(ray, out var hitInfo, 300f, layerMask);
+			Physics.Raycast(ray, out var hitInfo, RAYCAST_MAX_DIST, layerMask);
 			if (hitInfo.collider == null || this._beamTarget.transform == hitInfo.collider.transform || Mathf.Approximately(hitInfo.distance, 0f))
 			{
-				this._currentBeamLength = 300f;
+				this._currentBeamLength = RAYCAST_MAX_DIST;
 			}
 			else
 			{
@@ -275,7 +275,7 @@ public partial class TripwireWeapon : EnemyWeapon
 				Ray playerRay = new Ray(this._playersLastPosition, toAttachPoint);
 				if (layerMask != this._tripwireLayerMask)
 				{
-					Physics.Raycast(playerRay, out var playerPathHit, 300f, this._tripwireLayerMask);
+					Physics.Raycast(playerRay, out var playerPathHit, RAYCAST_MAX_DIST, this._tripwireLayerMask);
 					if (playerPathHit.collider != null)
 					{
 						Physics.Raycast(new Ray(this.originAttachPoint.position, playerPathHit.point - this.originAttachPoint.position), out hitInfo, this._currentBeamLength, layerMask);
@@ -288,7 +288,7 @@ public partial class TripwireWeapon : EnemyWeapon
 				}
 				else if (layerMask == this._tripwireLayerMask)
 				{
-					Physics.Raycast(playerRay, out var playerHit, 300f, layerMask);
+					Physics.Raycast(playerRay, out var playerHit, RAYCAST_MAX_DIST, layerMask);
 					if ((bool)playerHit.collider && BaseDamageable.Player.TargetPoint == playerHit.collider.GetComponent<TargetPoint>())
 					{
 						this._currentBeamLength = playerHit.distance;
@@ -359,10 +359,10 @@ public partial class TripwireWeapon : EnemyWeapon
 				endPoint = this._line.GetPosition(0) - hitInfo.point;
 			}
 		}
-		while (nTime < 0.25f)
+		while (nTime < TRIP_DELAY)
 		{
 			nTime += TimeManager.DeltaTime;
-			float normalizedBeamProgress = Animate.EaseInExpo(0f, 1f, nTime / 0.25f);
+			float normalizedBeamProgress = Animate.EaseInExpo(0f, 1f, nTime / TRIP_DELAY);
 			normalizedBeamProgress = Mathf.Clamp01(normalizedBeamProgress);
 			Vector3 playerCenter = Vector3.zero;
 			playerCenter = ((BaseDamageable.Player == null) ? Vector3.zero : BaseDamageable.Player.TargetPoint.Center);
@@ -525,8 +525,8 @@ public partial class TripwireWeapon : EnemyWeapon
 					this.originAttachPoint.position = hitInfo.point;
 				}
 			}
-			LayerMask mask2 = LayerMask.GetMask(LayerMasks.GROUND, LayerMasks.WATER);
-			if (Physics.Raycast(destPoint, out hitInfo, 3f, mask2))
+			LayerMask surfaceMask = LayerMask.GetMask(LayerMasks.GROUND, LayerMasks.WATER);
+			if (Physics.Raycast(destPoint, out hitInfo, 3f, surfaceMask))
 			{
 				this.originAttachPoint.position = hitInfo.point + Vector3.up * 0.02f;
 			}
