@@ -512,23 +512,23 @@ public class MenuScreenDialogue : MenuScreen
                         continue;
                     }
 
-                    string item1 = "";
-                    string item2 = "";
+                    string commandArg1 = "";
+                    string commandArg2 = "";
 
                     if (commandSplit.Length > 1)
                     {
-                        item1 = commandSplit[1].Trim();
+                        commandArg1 = commandSplit[1].Trim();
                     }
 
                     if (commandSplit.Length > 2)
                     {
-                        item2 = commandSplit[2].Trim();
+                        commandArg2 = commandSplit[2].Trim();
                     }
 
                     switch (commandSplit[0].Trim().ToUpperInvariant())
                     {
                         case CMD_PLAY_SFX:
-                            HUD._instance.audioSource.PlayOneShot(Hub._instance._cueManager.GetGlobalCueByID(item1).Resolve());
+                            HUD._instance.audioSource.PlayOneShot(Hub._instance._cueManager.GetGlobalCueByID(commandArg1).Resolve());
                             break;
 
                         case CMD_STOP_SFX:
@@ -536,7 +536,7 @@ public class MenuScreenDialogue : MenuScreen
                             break;
 
                         case CMD_PLAY_MUSIC:
-                            Hub._instance.PlayMusicPremade(Hub._instance._cueManager.GetGlobalCueByID(item1), true);
+                            Hub._instance.PlayMusicPremade(Hub._instance._cueManager.GetGlobalCueByID(commandArg1), true);
                             break;
 
                         case CMD_STOP_MUSIC:
@@ -544,7 +544,7 @@ public class MenuScreenDialogue : MenuScreen
                             break;
 
                         case CMD_START_AMBIENCE:
-                            Hub._instance.PlayAmbience(item1);
+                            Hub._instance.PlayAmbience(commandArg1);
                             break;
 
                         case CMD_STOP_AMBIENCE:
@@ -557,11 +557,11 @@ public class MenuScreenDialogue : MenuScreen
                                 yield return null;
                             }
                             
-                            yield return new WaitForSeconds(float.Parse(item1, CultureInfo.InvariantCulture) / ffTimescale);
+                            yield return new WaitForSeconds(float.Parse(commandArg1, CultureInfo.InvariantCulture) / ffTimescale);
                             break;
 
                         case CMD_SHOW_ITEM:
-                            _stage._itemTextPopup.OpenPopupWithText(item1);
+                            _stage._itemTextPopup.OpenPopupWithText(commandArg1);
                             break;
 
                         case CMD_HIDE_ITEM:
@@ -569,24 +569,24 @@ public class MenuScreenDialogue : MenuScreen
                             break;
 
                         case CMD_GIVE_ITEM:
-                            Hub._instance._vars.GiveAllItemsByName(item1);
+                            Hub._instance._vars.GiveAllItemsByName(commandArg1);
                             break;
 
                         case CMD_SHOW_EFFECT:
-                            CreateEffect(item1, item2);
+                            CreateEffect(commandArg1, commandArg2);
                             break;
 
                         case CMD_SET_HUB_VAR:
-                            Hub._instance._vars.SetHubVar(item1,
-                                !(int.TryParse(item2, out int intVal) && intVal <= 0));
+                            Hub._instance._vars.SetHubVar(commandArg1,
+                                !(int.TryParse(commandArg2, out int intVal) && intVal <= 0));
                             break;
 
                         case CMD_MODIFY_MONEY:
-                            Hub._instance._vars.ModifyMoney(int.Parse(item1));
+                            Hub._instance._vars.ModifyMoney(int.Parse(commandArg1));
                             break;
                             
                         case CMD_MODIFY_MONEY_SIDEQUEST:
-                            Hub._instance.gameData.sidequestProgress.ModifyMoney(int.Parse(item1));
+                            Hub._instance.gameData.sidequestProgress.ModifyMoney(int.Parse(commandArg1));
                             break;
 
                         case CMD_LEARN_CONFESSIONAL_PASSWORD:
@@ -598,21 +598,21 @@ public class MenuScreenDialogue : MenuScreen
                             break;
 
                         case CMD_MODIFY_RELATIONSHIP:
-                            Hub._instance._vars.ModifyRelationship(item1, int.Parse(item2));
+                            Hub._instance._vars.ModifyRelationship(commandArg1, int.Parse(commandArg2));
                             break;
 
                         case CMD_PLAY_MISSION:
-                            onCompleteCallback = _OnCompleteCall(onCompleteCallback, "mission " + item1);
+                            onCompleteCallback = _OnCompleteCall(onCompleteCallback, "mission " + commandArg1);
                             finishStory = true;
                             break;
 
                         case CMD_PLAY_SIDEQUEST:
-                            onCompleteCallback = _OnCompleteCall(onCompleteCallback, "sidequest " + item1);
+                            onCompleteCallback = _OnCompleteCall(onCompleteCallback, "sidequest " + commandArg1);
                             finishStory = true;
                             break;
 
                         case CMD_CLEAR_DIALOGUE:
-                            _story.ChoosePathString(item2 != "" ? item1 + "." + item2 : item1);
+                            _story.ChoosePathString(commandArg2 != "" ? commandArg1 + "." + commandArg2 : commandArg1);
                             _story.Continue();
                             _story.currentChoices.Clear();
                             
@@ -621,7 +621,7 @@ public class MenuScreenDialogue : MenuScreen
                         case CMD_ACCEPT_MISSION:
                             onCompleteCallback = _OnCompleteCall(() =>
                             {
-                                HubAction missionAction = Hub._instance._CurrentLocationData().GetHubActionFromPath(item1);
+                                HubAction missionAction = Hub._instance._CurrentLocationData().GetHubActionFromPath(commandArg1);
                                 Debug.Log($"Ran missionAction: {missionAction.GetDisplayName()}");
                                 _OnHubActionChosen(missionAction);
                             });
@@ -653,11 +653,11 @@ public class MenuScreenDialogue : MenuScreen
                             break;
 
                         case CMD_CHANGE_LOCATION:
-                            yield return StartCoroutine(ChangeLocationRoutine(item1, item2.ToLowerInvariant() == "true"));
+                            yield return StartCoroutine(ChangeLocationRoutine(commandArg1, commandArg2.ToLowerInvariant() == "true"));
                             break;
 
                         case CMD_SET_EXIT_LOCATION:
-                            PauseScreenLocScreen.SetExitLocation(item1);
+                            PauseScreenLocScreen.SetExitLocation(commandArg1);
                             break;
 
                         case CMD_SHOW_BLACK_SCREEN:
@@ -674,7 +674,7 @@ public class MenuScreenDialogue : MenuScreen
                             break;
 
                         case CMD_SHOW_FULLSCREEN_IMAGE:
-                            _stage._stillImagePopup.DisplayImage(item1, item2);
+                            _stage._stillImagePopup.DisplayImage(commandArg1, commandArg2);
                             break;
                           
                         case CMD_HIDE_FULLSCREEN_IMAGE:
@@ -682,7 +682,7 @@ public class MenuScreenDialogue : MenuScreen
                             break;
 
                         case CMD_SHOW_MINICG:
-                            _stage._miniCGPopup.DisplayMiniCG(item1, item2);
+                            _stage._miniCGPopup.DisplayMiniCG(commandArg1, commandArg2);
                             break;
                             
                         case CMD_HIDE_MINICG:
@@ -694,7 +694,7 @@ public class MenuScreenDialogue : MenuScreen
                             break;
 
                         case CMD_GIFT:
-                            _stage._giftPopup.ExecuteGift(Mathf.RoundToInt( _story.variablesState[item1] is int ? (int)_story.variablesState[item1] : 0 ));
+                            _stage._giftPopup.ExecuteGift(Mathf.RoundToInt( _story.variablesState[commandArg1] is int ? (int)_story.variablesState[commandArg1] : 0 ));
                             waitforpopup = true;
                             break;
                             
@@ -703,7 +703,7 @@ public class MenuScreenDialogue : MenuScreen
                             break;
                             
                         case CMD_SET_DIALOGUE_BOX:
-                            _stage.SetDialogueBox(item1);
+                            _stage.SetDialogueBox(commandArg1);
                             break;
 
                         case CMD_SHOW_MEMORY_OVERLAY:
@@ -727,15 +727,15 @@ public class MenuScreenDialogue : MenuScreen
                             break;
 
                         case CMD_MODIFY_TOP_PERFORMER_TICKETS:
-                            Hub._instance._vars.AddTopPerformerTickets(int.Parse(item1));
+                            Hub._instance._vars.AddTopPerformerTickets(int.Parse(commandArg1));
                             break;
 
                         case CMD_CUTSCENE:
-                            yield return StartCoroutine(CutsceneRoutine(Hub._instance._LookupLocationCutsceneData(item1)));
+                            yield return StartCoroutine(CutsceneRoutine(Hub._instance._LookupLocationCutsceneData(commandArg1)));
                             break;
                         
                         case CMD_SET_INSIGHT_PORTAL_ACTOR:
-                            Flowchart.BroadcastFungusMessage(item1);
+                            Flowchart.BroadcastFungusMessage(commandArg1);
                             break;
                         
                         case CMD_CHOSE_ENDING_TRUE:
@@ -849,14 +849,14 @@ public class MenuScreenDialogue : MenuScreen
                     return relationship >= c.RelationshipCap ? c.RelationshipCap : relationship + 1;
                 });
 
-        bool flag = false;
+        bool anyAchievementData = false;
         
         foreach (CharacterDef def in maxRelationships.Keys)
         {
-            flag |= def.GetRelationshipData(maxRelationships[def]).AchievementData != null;
+            anyAchievementData |= def.GetRelationshipData(maxRelationships[def]).AchievementData != null;
         }
 
-        List<CharacterDef> defs = flag ? new List<CharacterDef>(maxRelationships.Keys) : new List<CharacterDef>();
+        List<CharacterDef> defs = anyAchievementData ? new List<CharacterDef>(maxRelationships.Keys) : new List<CharacterDef>();
 
         foreach (CharacterDef def in defs)
         {

@@ -14,25 +14,21 @@ public class MenuScreenLoading : MenuScreen
 	public void Start()
 	{
 		PlayerData playerData = Globals.GetPlayerData();
-		bool flag = playerData.LastMapLevel > 0;
-		if (flag)
+		if (playerData.LastMapLevel > 0)
 		{
 			Conversation conversation = GlobalScripts.Main.GetConversation();
 			this.currentMissionIdicator.SetActive(false);
 			LevelData levelData = Globals.GetLevelData(playerData.LastMapLevel, false);
 			MissionData missionData = levelData.GetMissionData(conversation.MissionAbbreviatedName);
-			bool loadingLevel = playerData.LoadingLevel;
-			if (loadingLevel)
+			if (playerData.LoadingLevel)
 			{
 				this.SetUpMissionProgressBar(levelData, missionData);
 			}
 			else
 			{
-				int lastMapLevel = playerData.LastMapLevel;
-				if (lastMapLevel == 41)
+				if (playerData.LastMapLevel == 41)
 				{
-					bool corporateMission = missionData.CorporateMission;
-					if (corporateMission)
+					if (missionData.CorporateMission)
 					{
 						this.SetUpMissionProgressBar(levelData, missionData);
 					}
@@ -44,11 +40,9 @@ public class MenuScreenLoading : MenuScreen
 				}
 				else
 				{
-					int lastMapLevel2 = playerData.LastMapLevel;
-					if (lastMapLevel2 != 46)
+					if (playerData.LastMapLevel != 46)
 					{
-						int lastMapLevel3 = playerData.LastMapLevel;
-						if (lastMapLevel3 != 47)
+						if (playerData.LastMapLevel != 47)
 						{
 							this.SetUpMissionProgressBar(levelData, missionData);
 							return;
@@ -82,13 +76,13 @@ public class MenuScreenLoading : MenuScreen
 			this.mikeyIndicator.SetActive(false);
 			this.levelProgressHolder.SetActive(false);
 		}
-		PostProcessVolume component = GlobalScripts.Main.mainCamera.GetComponent<PostProcessVolume>();
-		Volume component2 = GlobalScripts.Main.mainCamera.GetComponent<Volume>();
+		PostProcessVolume cameraPostProcessVolume = GlobalScripts.Main.mainCamera.GetComponent<PostProcessVolume>();
+		Volume cameraVolume = GlobalScripts.Main.mainCamera.GetComponent<Volume>();
 		this.postProcessVol.profile = GlobalScripts.Main.GetComponent<PostProcessController>().postProcessProfile;
 		this.newPostProcessVol.profile = GlobalScripts.Main.GetComponent<PostProcessController>().postProcessProfileNew;
 		GlobalScripts.Main.GetComponent<PostProcessController>().ApplyBlur(0f, false);
-		component.weight = 0f;
-		component2.weight = 0f;
+		cameraPostProcessVolume.weight = 0f;
+		cameraVolume.weight = 0f;
 		this.postProcessVol.weight = 1f;
 		this.newPostProcessVol.weight = 1f;
 	}
@@ -104,8 +98,7 @@ public class MenuScreenLoading : MenuScreen
 		}
 		this.m_timer = 0.1f;
 		this.m_levelIndex = missionData.missionNumber - 2;
-		bool lobbyMission = missionData.LobbyMission;
-		if (lobbyMission)
+		if (missionData.LobbyMission)
 		{
 			this.m_timer = 0.1f;
 			this.m_levelIndex = 0;
@@ -126,8 +119,7 @@ public class MenuScreenLoading : MenuScreen
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void Update()
 	{
-		bool loadingLevel = Globals.GetPlayerData().LoadingLevel;
-		if (loadingLevel)
+		if (Globals.GetPlayerData().LoadingLevel)
 		{
 			base.ASSERT(this.m_levelIndex > -2, "INDEX IS NEGATIVE", "fatal");
 		}
@@ -135,8 +127,7 @@ public class MenuScreenLoading : MenuScreen
 		{
 			base.ASSERT(this.m_levelIndex < this.m_lines.Length && this.m_levelIndex > -1, "INDEX OUT OF RANGE", "fatal");
 		}
-		bool loadingLevel2 = Globals.GetPlayerData().LoadingLevel;
-		if (loadingLevel2)
+		if (Globals.GetPlayerData().LoadingLevel)
 		{
 			this.m_progressDot.localPosition = new Vector3(Vector3.Lerp(this.m_dotsStartPositions[0], this.m_dotsStartPositions[this.m_levelIndex + 1], this.m_timer / 1f).x, this.m_progressDot.localPosition.y, this.m_progressDot.localPosition.z);
 			this.m_crossHairs[this.m_levelIndex + 1].localPosition = new Vector3(this.m_progressDot.localPosition.x, this.m_crossHairs[this.m_levelIndex + 1].localPosition.y, this.m_crossHairs[this.m_levelIndex + 1].localPosition.z);
@@ -147,11 +138,9 @@ public class MenuScreenLoading : MenuScreen
 			this.m_crossHairs[this.m_levelIndex].localPosition = new Vector3(this.m_progressDot.localPosition.x, this.m_crossHairs[this.m_levelIndex].localPosition.y, this.m_crossHairs[this.m_levelIndex].localPosition.z);
 			this.m_lines[this.m_levelIndex].localPosition = new Vector3(this.m_dotsStartPositions[this.m_levelIndex].x, Vector3.Lerp(this.m_dotsStartPositions[this.m_levelIndex], this.m_dotsStartPositions[this.m_levelIndex + 1], this.m_timer / 1f).x, 0f);
 		}
-		bool flag = this.m_timer >= 1f;
-		if (flag)
+		if (this.m_timer >= 1f)
 		{
-			bool loadingLevel3 = Globals.GetPlayerData().LoadingLevel;
-			if (loadingLevel3)
+			if (Globals.GetPlayerData().LoadingLevel)
 			{
 				this.crossHair.transform.localPosition = new Vector3(0f, this.crossHair.transform.localPosition.y, 1f);
 				this.progressBar.transform.localScale = new Vector3(0f, 1f, 1f);
@@ -197,8 +186,7 @@ public class MenuScreenLoading : MenuScreen
 		for (int i = 1; i < SceneManager.sceneCount; i++)
 		{
 			UnityEngine.SceneManagement.Scene sceneAt = SceneManager.GetSceneAt(i);
-			bool flag = sceneAt.name != sceneName && sceneAt.name != "DontDestroyOnLoad";
-			if (flag)
+			if (sceneAt.name != sceneName && sceneAt.name != "DontDestroyOnLoad")
 			{
 				Debug.Log("Running garbage collection.");
 				SceneManager.UnloadSceneAsync(sceneAt);
@@ -242,8 +230,7 @@ public class MenuScreenLoading : MenuScreen
 				}
 			}
 		}
-		bool flag = frontloadWait;
-		if (flag)
+		if (frontloadWait)
 		{
 			accumulatedLoadTime = 0f;
 		}
@@ -252,8 +239,7 @@ public class MenuScreenLoading : MenuScreen
 			yield return eofWait;
 			yield return null;
 		}
-		bool isInIntro = Globals.GetPlayerData().IsInIntro;
-		if (isInIntro)
+		if (Globals.GetPlayerData().IsInIntro)
 		{
 			base.StartCoroutine(GlobalScripts.Main.intro.IntroSequence());
 		}
@@ -272,8 +258,7 @@ public class MenuScreenLoading : MenuScreen
 			Debug.Log("UNLOADED UN-USED RESOURCES");
 		};
 		GC.Collect();
-		bool visible = this._visible;
-		if (visible)
+		if (this._visible)
 		{
 			this.SetVisible(false, true, false);
 		}
@@ -284,12 +269,9 @@ public class MenuScreenLoading : MenuScreen
 	public override void SetVisible(bool vis, bool animate, bool interactable = true)
 	{
 		base.gameObject.SetActive(vis);
-		bool visible = this._visible;
-		bool flag = visible != vis;
-		if (flag)
+		if (this._visible != vis)
 		{
-			bool visible2 = this._visible;
-			if (visible2)
+			if (this._visible)
 			{
 				this.OnSetInvisible(animate);
 			}
@@ -299,8 +281,7 @@ public class MenuScreenLoading : MenuScreen
 			}
 			this._visible = vis;
 		}
-		bool isSceneLoadQueued = Globals.Instance.GetDataController().IsSceneLoadQueued;
-		if (isSceneLoadQueued)
+		if (Globals.Instance.GetDataController().IsSceneLoadQueued)
 		{
 			Globals.Instance.GetDataController().LockInAllSceneLoads();
 		}
@@ -325,8 +306,7 @@ public class MenuScreenLoading : MenuScreen
 		this._currentLoadingType = newType;
 		base.StopCoroutine("loadingControlsDisappearRoutine");
 		this.progressDot.SetActive(false);
-		bool flag = newType == MenuScreenLoading.LoadingType.CharacterTravel;
-		if (flag)
+		if (newType == MenuScreenLoading.LoadingType.CharacterTravel)
 		{
 			this.currentMissionIdicator.SetActive(false);
 			this.crossHair.SetActive(false);
@@ -340,8 +320,7 @@ public class MenuScreenLoading : MenuScreen
 			this.progressBar.SetActive(false);
 			this.characterTravelHolder.SetActive(false);
 		}
-		bool flag2 = newType == MenuScreenLoading.LoadingType.Title;
-		if (flag2)
+		if (newType == MenuScreenLoading.LoadingType.Title)
 		{
 			this.background.color = Color.black;
 			this.tipsWindow.gameObject.SetActive(false);

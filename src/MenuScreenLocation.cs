@@ -40,13 +40,13 @@ public class MenuScreenLocation : MenuScreen
 	{
 		for (int i = 0; i < repeatingActions.Length; i++)
 		{
-			MenuButtonHolder menuButtonHolder = this.CreateActionButton(repeatingActions[i]);
-			this._menuButtons.Add(menuButtonHolder);
+			MenuButtonHolder repeatingActionButton = this.CreateActionButton(repeatingActions[i]);
+			this._menuButtons.Add(repeatingActionButton);
 		}
 		for (int j = 0; j < currentActions.Length; j++)
 		{
-			MenuButtonHolder menuButtonHolder2 = this.CreateActionButton(currentActions[j]);
-			this._menuButtons.Add(menuButtonHolder2);
+			MenuButtonHolder currentActionButton = this.CreateActionButton(currentActions[j]);
+			this._menuButtons.Add(currentActionButton);
 		}
 		this.RefreshButtonStates();
 		this.InitScrollNavigation();
@@ -223,17 +223,17 @@ public class MenuScreenLocation : MenuScreen
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public IEnumerator FadeRoutine(bool isFadeIn)
 	{
-		float num = 0.2f;
-		float a = this._fader.alpha;
-		float b = (isFadeIn ? 0f : 1f);
-		float num2 = 0f;
-		while (num2 < num)
+		float fadeTime = MenuScreenLocation.FADE_TIME;
+		float startAlpha = this._fader.alpha;
+		float targetAlpha = (isFadeIn ? 0f : 1f);
+		float elapsed = 0f;
+		while (elapsed < fadeTime)
 		{
-			num2 += Time.unscaledDeltaTime;
-			this._fader.alpha = Mathf.Lerp(a, b, num2 / num);
+			elapsed += Time.unscaledDeltaTime;
+			this._fader.alpha = Mathf.Lerp(startAlpha, targetAlpha, elapsed / fadeTime);
 			yield return null;
 		}
-		this._fader.alpha = b;
+		this._fader.alpha = targetAlpha;
 		yield break;
 	}
 

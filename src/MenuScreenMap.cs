@@ -80,10 +80,10 @@ public class MenuScreenMap : MenuScreen
 				}
 			}
 		}
-		foreach (MenuButtonMap menuButtonMap2 in this._relationshipButtons)
+		foreach (MenuButtonMap relationshipButton in this._relationshipButtons)
 		{
 			RestaurantData restaurantData = Globals.GetData("Restaurant") as RestaurantData;
-			menuButtonMap2.text.text = ((restaurantData != null) ? restaurantData.restaurantName : null);
+			relationshipButton.text.text = ((restaurantData != null) ? restaurantData.restaurantName : null);
 		}
 	}
 
@@ -98,49 +98,49 @@ public class MenuScreenMap : MenuScreen
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void OnButtonSubmit(GameObject button)
 	{
-		Button component = button.GetComponent<Button>();
-		MenuButtonHolder component2 = button.GetComponent<MenuButtonHolder>();
-		if (component != null)
+		Button submittedButton = button.GetComponent<Button>();
+		MenuButtonHolder submittedHolder = button.GetComponent<MenuButtonHolder>();
+		if (submittedButton != null)
 		{
-			component.interactable = false;
+			submittedButton.interactable = false;
 		}
 		foreach (MenuButtonMap menuButtonMap in this._mapButtons)
 		{
-			Button component3 = menuButtonMap.GetComponent<Button>();
-			if (component3 != null)
+			Button mapButton = menuButtonMap.GetComponent<Button>();
+			if (mapButton != null)
 			{
-				component3.interactable = false;
+				mapButton.interactable = false;
 			}
 		}
 		Dictionary<string, MenuButtonMap>.Enumerator enumerator;
 		if (this._selectedButton != null)
 		{
-			MenuButtonHolder component4 = this._selectedButton.GetComponent<MenuButtonHolder>();
-			if (component4 != null)
+			MenuButtonHolder selectedHolder = this._selectedButton.GetComponent<MenuButtonHolder>();
+			if (selectedHolder != null)
 			{
-				enumerator = component4.DisplayedLocation.Map.GetNextLocationNavLinks.GetEnumerator();
+				enumerator = selectedHolder.DisplayedLocation.Map.GetNextLocationNavLinks.GetEnumerator();
 				while (enumerator.MoveNext())
 				{
-					KeyValuePair<string, MenuButtonMap> keyValuePair = enumerator.Current;
-					keyValuePair.Value._isOnRoute = true;
+					KeyValuePair<string, MenuButtonMap> navLink = enumerator.Current;
+					navLink.Value._isOnRoute = true;
 				}
-				enumerator = component2.DisplayedLocation.Map.GetPreviousLocationNavLinks.GetEnumerator();
+				enumerator = submittedHolder.DisplayedLocation.Map.GetPreviousLocationNavLinks.GetEnumerator();
 				while (enumerator.MoveNext())
 				{
-					KeyValuePair<string, MenuButtonMap> keyValuePair2 = enumerator.Current;
-					keyValuePair2.Value._isOnRoute = true;
+					KeyValuePair<string, MenuButtonMap> navLink = enumerator.Current;
+					navLink.Value._isOnRoute = true;
 				}
-				enumerator = component4.DisplayedLocation.Map.GetPreviousLocationNavLinks.GetEnumerator();
+				enumerator = selectedHolder.DisplayedLocation.Map.GetPreviousLocationNavLinks.GetEnumerator();
 				while (enumerator.MoveNext())
 				{
-					KeyValuePair<string, MenuButtonMap> keyValuePair3 = enumerator.Current;
-					keyValuePair3.Value._isOnRoute = true;
+					KeyValuePair<string, MenuButtonMap> navLink = enumerator.Current;
+					navLink.Value._isOnRoute = true;
 				}
-				enumerator = component2.DisplayedLocation.Map.GetNextLocationNavLinks.GetEnumerator();
+				enumerator = submittedHolder.DisplayedLocation.Map.GetNextLocationNavLinks.GetEnumerator();
 				while (enumerator.MoveNext())
 				{
-					KeyValuePair<string, MenuButtonMap> keyValuePair4 = enumerator.Current;
-					keyValuePair4.Value._isOnRoute = true;
+					KeyValuePair<string, MenuButtonMap> navLink = enumerator.Current;
+					navLink.Value._isOnRoute = true;
 				}
 			}
 		}
@@ -148,7 +148,7 @@ public class MenuScreenMap : MenuScreen
 		this.PPAnim.StopCoroutine("TransitionBlur");
 		this.PPAnim.StartCoroutine(this.PPAnim.TransitionBlur(false));
 		AudioManager.Main.FadeOutVoiceSoundLoops(0.5f);
-		GlobalScripts.Main.FadeToMap(component2.LevelDataHolder, false);
+		GlobalScripts.Main.FadeToMap(submittedHolder.LevelDataHolder, false);
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]

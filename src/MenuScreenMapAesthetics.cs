@@ -7,35 +7,33 @@ public class MenuScreenMapAesthetics : MonoBehaviour
 	public void Start()
 	{
 		LocationData locationData = (LocationData)Globals.GetData("Location_Lobby");
-		bool flag = locationData == null;
-		if (!flag)
+		if (locationData != null)
 		{
 			GlobalScripts main = GlobalScripts.Main;
-			int num;
+			int currentMissionId;
 			if (main == null)
 			{
-				num = 0;
+				currentMissionId = 0;
 			}
 			else
 			{
 				Player player = main.player;
-				num = ((player != null) ? player.CurrentMissionId : 0);
+				currentMissionId = ((player != null) ? player.CurrentMissionId : 0);
 			}
-			int num2 = num;
-			this.SetApocalypse(num2 >= this.farthestMissionForApocalypse);
+			this.SetApocalypse(currentMissionId >= this.farthestMissionForApocalypse);
 		}
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void SetApocalypse(bool apocalypse)
 	{
-		foreach (GameObject gameObject in this.hideDuringApocalypse)
+		foreach (GameObject hiddenObject in this.hideDuringApocalypse)
 		{
-			gameObject.SetActive(!apocalypse);
+			hiddenObject.SetActive(!apocalypse);
 		}
-		foreach (GameObject gameObject2 in this.showDuringApocalypse)
+		foreach (GameObject shownObject in this.showDuringApocalypse)
 		{
-			gameObject2.SetActive(apocalypse);
+			shownObject.SetActive(apocalypse);
 		}
 	}
 

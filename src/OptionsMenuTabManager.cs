@@ -52,8 +52,7 @@ public class OptionsMenuTabManager : MenuScreen
 
 	public void Awake()
 	{
-		OptionsMenuPanel[] array = _panels.ToArray();
-		foreach (OptionsMenuPanel optionsMenuPanel in array)
+		foreach (OptionsMenuPanel optionsMenuPanel in _panels.ToArray())
 		{
 			bool enabled = true;
 			if (UpdateManager.Platform == UpdateManager.PlatformType.Switch && optionsMenuPanel.pcOnly)
@@ -71,11 +70,11 @@ public class OptionsMenuTabManager : MenuScreen
 	public void Start()
 	{
 		AudioController.instance.DisableCRTEffect();
-		for (int num = _panels.Count - 1; num >= 0; num--)
+		for (int i = _panels.Count - 1; i >= 0; i--)
 		{
-			if (num != _selectedPanelIndex)
+			if (i != _selectedPanelIndex)
 			{
-				_panels[num].panel.TryDeselect();
+				_panels[i].panel.TryDeselect();
 			}
 		}
 		UpdateButtonsPrompt();
@@ -136,20 +135,20 @@ public class OptionsMenuTabManager : MenuScreen
 
 	public void OnApplyChanges()
 	{
-		for (int num = _panels.Count - 1; num >= 0; num--)
+		for (int i = _panels.Count - 1; i >= 0; i--)
 		{
-			if (!_panels[num].panel.IsDisabled)
+			if (!_panels[i].panel.IsDisabled)
 			{
-				_panels[num].panel.ApplyChanges();
+				_panels[i].panel.ApplyChanges();
 			}
 		}
 	}
 
 	public void RefreshPanels()
 	{
-		for (int num = _panels.Count - 1; num >= 0; num--)
+		for (int i = _panels.Count - 1; i >= 0; i--)
 		{
-			_panels[num].panel.Refresh();
+			_panels[i].panel.Refresh();
 		}
 	}
 
@@ -157,11 +156,11 @@ public class OptionsMenuTabManager : MenuScreen
 	{
 		TryChangeTabs(delegate
 		{
-			for (int num = _panels.Count - 1; num >= 0; num--)
+			for (int i = _panels.Count - 1; i >= 0; i--)
 			{
-				if (num != panelIndex)
+				if (i != panelIndex)
 				{
-					_panels[num].panel.TryDeselect();
+					_panels[i].panel.TryDeselect();
 				}
 			}
 			SelectPanel(panelIndex);
@@ -190,9 +189,9 @@ public class OptionsMenuTabManager : MenuScreen
 
 	public void OnRightTab()
 	{
-		for (int num = _panels.Count - 1; num >= 0; num--)
+		for (int i = _panels.Count - 1; i >= 0; i--)
 		{
-			_panels[num].panel.TryDeselect();
+			_panels[i].panel.TryDeselect();
 		}
 		_selectedPanelIndex++;
 		if (_selectedPanelIndex >= _panels.Count)
@@ -219,9 +218,9 @@ public class OptionsMenuTabManager : MenuScreen
 
 	public void OnLeftTab()
 	{
-		for (int num = _panels.Count - 1; num >= 0; num--)
+		for (int i = _panels.Count - 1; i >= 0; i--)
 		{
-			_panels[num].panel.TryDeselect();
+			_panels[i].panel.TryDeselect();
 		}
 		_selectedPanelIndex--;
 		if (_selectedPanelIndex < 0)
@@ -240,9 +239,9 @@ public class OptionsMenuTabManager : MenuScreen
 
 	public bool GetIsDirty()
 	{
-		for (int num = _panels.Count - 1; num >= 0; num--)
+		for (int i = _panels.Count - 1; i >= 0; i--)
 		{
-			if (!_panels[num].panel.IsDisabled && _panels[num].panel.IsDirty)
+			if (!_panels[i].panel.IsDisabled && _panels[i].panel.IsDirty)
 			{
 				return true;
 			}

@@ -88,8 +88,8 @@ public class SliderUIPrefab : MonoBehaviour
 	{
 		if (_clampToStep)
 		{
-			float num = val % 1f;
-			if (num > 0.5f)
+			float fraction = val % 1f;
+			if (fraction > 0.5f)
 			{
 				val = Mathf.Ceil(val);
 			}
@@ -113,8 +113,8 @@ public class SliderUIPrefab : MonoBehaviour
 	{
 		if (_optionEntry != null)
 		{
-			float num = (_currentValue - _optionEntry.SliderMinimum) / _optionEntry.StepSize;
-			_slider.value = num;
+			float sliderPosition = (_currentValue - _optionEntry.SliderMinimum) / _optionEntry.StepSize;
+			_slider.value = sliderPosition;
 		}
 		else
 		{

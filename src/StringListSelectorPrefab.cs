@@ -162,11 +162,11 @@ public class StringListSelectorPrefab : Selectable
 		{
 			return;
 		}
-		Color color = ((state != SelectionState.Selected) ? colors.normalColor : colors.highlightedColor);
-		Color color2 = color * colors.colorMultiplier;
-		for (int num = _imagesToSelect.Count - 1; num >= 0; num--)
+		Color stateColor = ((state != SelectionState.Selected) ? colors.normalColor : colors.highlightedColor);
+		Color targetColor = stateColor * colors.colorMultiplier;
+		for (int i = _imagesToSelect.Count - 1; i >= 0; i--)
 		{
-			_imagesToSelect[num].CrossFadeColor(color2, colors.fadeDuration, ignoreTimeScale: true, useAlpha: true);
+			_imagesToSelect[i].CrossFadeColor(targetColor, colors.fadeDuration, ignoreTimeScale: true, useAlpha: true);
 		}
 	}
 
