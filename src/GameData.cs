@@ -135,9 +135,9 @@ public partial class GameData : ScriptableObject
     [MethodImpl(MethodImplOptions.NoInlining)]
     public List<PlayerCardData> GetStoreCards()
     {
-        List<PlayerCardData> list = new List<PlayerCardData>(cards);
+        List<PlayerCardData> storeCards = new List<PlayerCardData>(cards);
 
-        return list;
+        return storeCards;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -225,7 +225,7 @@ public partial class GameData : ScriptableObject
         if (currentCampaign < 0 || currentCampaign >= GameDataManager.saveData.mission.Length) return false;
 
         int currentMission = GameDataManager.saveData.archiveMission;
-        return GameDataManager.saveData.level[currentCampaign].missions.Count > ++currentMission && GameDataManager.saveData.medals[currentCampaign].missions[currentMission].medals[2] == 4;
+        return GameDataManager.saveData.level[currentCampaign].missions.Count > ++currentMission && GameDataManager.saveData.medals[currentCampaign].missions[currentMission].medals[2] == (int)Medals.Ace;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

@@ -9,18 +9,18 @@ public class TipDatabase : ScriptableObject
 
 	public List<Tip> GetActiveTips(bool randomOrder)
 	{
-		List<Tip> list = new List<Tip>();
-		for (int num = tips.Length - 1; num >= 0; num--)
+		List<Tip> activeTips = new List<Tip>();
+		for (int i = tips.Length - 1; i >= 0; i--)
 		{
-			if (tips[num].Evaluate())
+			if (tips[i].Evaluate())
 			{
-				list.Add(tips[num]);
+				activeTips.Add(tips[i]);
 			}
 		}
 		if (randomOrder)
 		{
-			list.Shuffle();
+			activeTips.Shuffle();
 		}
-		return list;
+		return activeTips;
 	}
 }
