@@ -180,11 +180,7 @@ public class TorvaBexLocalizedText:MonoBehaviour, TorvaBexLocalizedTextObject_In
 				// English and both Portuguese variants keep the default font even when an index
 				// exists. The world-space path below assigns the shared material and skips that
 				// language check.
-				Material previousFontMaterial = m_localizedFontMaterial;
-				m_localizedFontMaterial = hasFontWithFontLibIndex && !currentLanguageUsedDefaultFont ? new Material(TorvaBexLocalizedTextLord.i.fontLib.fontAssets[fontLibIndex].material) : null;
-				textMeshProUGUI.fontMaterial = m_localizedFontMaterial != null ? m_localizedFontMaterial : m_textMeshPro_DefaultFontMaterial;
-				if (previousFontMaterial != null)
-					Destroy(previousFontMaterial);
+				SetLocalizedFontMaterial(hasFontWithFontLibIndex && !currentLanguageUsedDefaultFont ? fontLibIndex : -1);
 				textMeshProUGUI.font = hasFontWithFontLibIndex && !currentLanguageUsedDefaultFont  ? TorvaBexLocalizedTextLord.i.fontLib.fontAssets[fontLibIndex] : m_textMeshPro_DefaultFontAsset;
 
 			}
@@ -219,11 +215,7 @@ public class TorvaBexLocalizedText:MonoBehaviour, TorvaBexLocalizedTextObject_In
 				}
 				else
 				{
-					Material previousFontMaterial = m_localizedFontMaterial;
-					m_localizedFontMaterial = hasFontWithFontLibOverrideIndex ? new Material(TorvaBexLocalizedTextLord.i.fontLib.fontAssets[fontLibIndexOverride].material) : null;
-					textMeshProUGUI.fontMaterial = m_localizedFontMaterial != null ? m_localizedFontMaterial : m_textMeshPro_DefaultFontMaterial;
-					if (previousFontMaterial != null)
-						Destroy(previousFontMaterial);
+					SetLocalizedFontMaterial(hasFontWithFontLibOverrideIndex ? fontLibIndexOverride : -1);
 					textMeshProUGUI.font =
 						hasFontWithFontLibOverrideIndex
 							? TorvaBexLocalizedTextLord.i.fontLib.fontAssets[fontLibIndexOverride]
@@ -289,6 +281,17 @@ public class TorvaBexLocalizedText:MonoBehaviour, TorvaBexLocalizedTextObject_In
 		// empty and Localize takes the plain path.
 		m_replacementPairs = new List<TorvaBexReplacementPair>(replacementPairs);
 		Localize();
+	}
+
+	// Gives the UI label a new copy of the library font's material (the default material for -1)
+	// and destroys the copy it replaces.
+	private void SetLocalizedFontMaterial(int fontAssetIndex)
+	{
+		Material previousFontMaterial = m_localizedFontMaterial;
+		m_localizedFontMaterial = fontAssetIndex != -1 ? new Material(TorvaBexLocalizedTextLord.i.fontLib.fontAssets[fontAssetIndex].material) : null;
+		textMeshProUGUI.fontMaterial = m_localizedFontMaterial != null ? m_localizedFontMaterial : m_textMeshPro_DefaultFontMaterial;
+		if (previousFontMaterial != null)
+			Destroy(previousFontMaterial);
 	}
 
 	/// <summary>
