@@ -426,7 +426,7 @@ public partial class Game : Singleton<Game>
                 LevelData mData_mother = MissionData.TryGetLevelData(mData_.unlockerID);
                 if(!(mData_mother is MissionData))
                 {
-                    yield break;
+                    goto t0TextHandled;
                 }
 
                 MissionData md_mother = mData_mother as MissionData;
@@ -438,18 +438,18 @@ public partial class Game : Singleton<Game>
 
                 if(newLevel != null && (newLevel.levelID.Contains(GameData.HUBCUTSCENE_LEVEL_ID) || newLevel.levelID.Contains(GameData.HUB_LOC_ID)))
                 {
-                    if(string.IsNullOrEmpty(unlocker_flag)) { yield break; }
-                    else if(!bool.Parse(unlocker_flag)) { yield break; }
+                    if(string.IsNullOrEmpty(unlocker_flag)) { goto t0TextHandled; }
+                    else if(!bool.Parse(unlocker_flag)) { goto t0TextHandled; }
                 }
-                else if(!string.IsNullOrEmpty(unlocker_flag)) { yield break; }
-                else if(!md_mother.MeetsUnlockRequirements()) { yield break; }
+                else if(!string.IsNullOrEmpty(unlocker_flag)) { goto t0TextHandled; }
+                else if(!md_mother.MeetsUnlockRequirements()) { goto t0TextHandled; }
                 // If the campaign level and the mission are both complete
                 if(md_mother.IsFullyComplete())
                 {
                     // If the mission progress is out of bounds for our current campaign progress, don't play the dialogue...
                     if(!md_mother.IsPacingTest() && GameData.HasCampaign(GameData.TryGetLevelIndex(md_mother)))
                     {
-                        yield break;
+                        goto t0TextHandled;
                     }
                     // Play as normal and turn off any stored playlist
                     if (newLevel != null && !newLevel.levelID.ToLower().Equals(GameData.HUBCUTSCENE_LEVEL_ID))
@@ -473,7 +473,7 @@ public partial class Game : Singleton<Game>
                         : Instance._currentLevel.GetAdvanceStandalonePlaylist();
                     if(p == null)
                     {
-                        yield break;
+                        goto t0TextHandled;
                     }
 
                     if(fromRestart || hasStartedPlaying)
@@ -492,6 +492,8 @@ public partial class Game : Singleton<Game>
                 }
             }
         }
+        // A t0 text that does not apply skips to here; the level still loads.
+        t0TextHandled:
         Hub.gameObject.SetActive(true);
         Hub.ToggleHub(true);
         Debug.Log("Game :: LevelSetupRoutine - Waiting for Staging to be COMPLETE");
