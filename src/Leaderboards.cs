@@ -315,6 +315,9 @@ public partial class Leaderboards : MonoBehaviour {
             _connectionRequiresInputReplacementPair.text = AppGlobals.Instance.GetControllerActionName(AppGlobals.ControllerAction.Y);
         }
 
+        // No level and no rush: the request loads the global neon board.
+        LeaderboardRequest request = new LeaderboardRequest(null, this, LeaderboardIntegrationSteam.Instance.OnLeaderboardLoaded, LevelRush.LevelRushType.None, false, false);
+        LeaderboardIntegrationSteam.Instance.LoadLeaderboardForLevelAsync(request);
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -651,7 +654,7 @@ public partial class Leaderboards : MonoBehaviour {
     [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
     public void OnLeftArrowPressed()
     {
-        int targetRank = (int)LeaderboardIntegrationSteam.Instance.scoreEntries[0]._ranking;
+        int targetRank = (int)(friendsFilter ? LeaderboardIntegrationSteam.Instance.friendScoreEntries : LeaderboardIntegrationSteam.Instance.scoreEntries)[0]._ranking;
         if (targetRank <= 1)
         {
             return;
@@ -670,7 +673,7 @@ public partial class Leaderboards : MonoBehaviour {
     [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
     public void OnRightArrowPressed()
     {
-        int targetRank = (int)LeaderboardIntegrationSteam.Instance.scoreEntries[0]._ranking;
+        int targetRank = (int)(friendsFilter ? LeaderboardIntegrationSteam.Instance.friendScoreEntries : LeaderboardIntegrationSteam.Instance.scoreEntries)[0]._ranking;
         var ranking = scoreCountGlobal;
         if (friendsFilter == true)
             ranking = scoreCountFriends;

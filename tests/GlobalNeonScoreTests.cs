@@ -32,5 +32,13 @@ public class GlobalNeonScoreTests : EngineTest
         Assert.Equal("CONNECT_TO_PERIPHERAL_RANKING_FLAG", screen._leaderboardsRef.messageText.text);
         Assert.False(screen.loadingRankText.gameObject.activeSelf);
         Assert.True(screen.ranking.gameObject.activeSelf);
+
+        // In the global neon mode, the global button loads the board of the difficulty now selected.
+        screen._leaderboardsRef.globalNeonRankings = true;
+        MainModeSelectScreen.SelectedDifficulty = MainModeSelectScreen.DifficultyMode.Hard;
+        screen._leaderboardsRef.OnGlobalButtonPressed();
+        EngineLoop.Frames(10);
+        MainModeSelectScreen.SelectedDifficulty = null;
+        Assert.Equal("GN_GNA2", Steamworks.SteamUserStats.GetLeaderboardName(LeaderboardIntegrationSteam.currentLeaderboard));
     }
 }

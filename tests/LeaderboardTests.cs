@@ -147,6 +147,23 @@ public class LeaderboardTests : EngineTest
         Assert.Equal(new[] { "3", "11", "21" }, Rows().Select(r => r._ranking.text));
     }
 
+    // The friends filter chosen first: the arrows page through the friends' entries, with no global page downloaded.
+    [Fact]
+    public void TheArrowsPageTheFriendsEntriesUnderTheFriendsFilter()
+    {
+        string board = Leaderboards.GetLeaderboardNameForLevelData(levels[0]);
+        SteamCommunity.PostScore(SteamUser.GetSteamID(), board, 1008);
+        for (int i = 1; i <= 24; i++)
+            SteamCommunity.PostScore(SteamCommunity.AddUser("Rival " + i, friend: i == 3 || i == 20), board, i * 100);
+        panel.currentLevelData = levels[0];
+        panel.OnFriendsButtonPressed();
+        EngineLoop.Frames(10);
+        panel.OnRightArrowPressed();
+        panel.OnLeftArrowPressed();
+        EngineLoop.Frames(5);
+        Assert.Equal(new[] { "3", "11", "21" }, Rows().Select(r => r._ranking.text));
+    }
+
     // The first and last rank of the page shown.
     string Ranks() => Rows().First()._ranking.text + " " + Rows().Last()._ranking.text;
 
