@@ -104,19 +104,18 @@ public class ControlMapperRebindLocalisationData : ScriptableObject
         {
             case "Move":
                 // Only Move has per-part keys, indexed 0 forward, 1 back, 2 left, 3 right.
-                // Example: index 2 gives the Move_Left key, while index 4 gives "Move".
+                // Example: index 2 gives the Move_Left key, while index 4 gives the Move key.
                 return bindingIndex switch
                 {
                     0 => ActionMoveForwardKey,
                     1 => ActionMoveBackKey,
                     2 => ActionMoveLeftKey,
                     3 => ActionMoveRightKey,
-                    _ => actionName
+                    _ => actionKey
                 };
         }
 
-        // Every other mapped action returns its name here, not its key, which comes from
-        // GetActionKey.
-        return actionName;
+        // Every other mapped action returns its key from GetActionKey.
+        return actionKey;
     }
 }
