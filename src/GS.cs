@@ -419,6 +419,7 @@ public static class GS
 
         IEnumerator DebugDialogueCoroutine(HubDialogue dialogue)
         {
+            MainMenu.Instance().PlayDialogue(dialogue.id, () => dialogue.isComplete = true);
             yield return new WaitUntil(() => dialogue.isComplete == true);
             DebugService.Log(DebugLogChannel.Dialogue, "HubDialogue " + dialogue.id + " completed.");
             Debug.Log("HubDialogue " + dialogue.id + " completed.");
