@@ -67,7 +67,7 @@ public class LevelPlaythrough
         long current = GetCurrentTimeCentiseconds();
 
         SaveData.BestSevenTime = SaveData.BestSevenTime.UpdateBestTime(newType == BaseDamageable.DamageableType.Sevenster, current, Game.GAME_MEDAL_NEARMISS_CENTISECONDS);
-        if(newType == BaseDamageable.DamageableType.Sevenster)
+        if(newType == BaseDamageable.DamageableType.Sevenster && (SaveData.BestSevenPair == null || current < SaveData.BestSevenPair.centiseconds))
         {
             SaveData.BestSevenPair = new SaveData.BestTimeEntry(current, LevelID);
         }
