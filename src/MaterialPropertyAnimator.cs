@@ -147,14 +147,13 @@ public class MaterialPropertyAnimator : MonoBehaviour
                         properties[i]._floatValueLast = _floatParamaterAnimatorOverride;
                         break;
                     case Property.Type.Color:
-                        // The color channels are scaled by the override color's alpha: (1,0.5,0)
-                        // with alpha 0.5 becomes (0.5,0.25,0), with the color's own alpha kept.
-                        Color col = properties[i].colorValue.Saturation(_colorParamaterAnimatorOverride.a);
+                        // The override color's channels are scaled by its alpha: (1,0.5,0)
+                        // with alpha 0.5 becomes (0.5,0.25,0), with the alpha kept.
+                        Color col = _colorParamaterAnimatorOverride.Saturation(_colorParamaterAnimatorOverride.a);
                         properties[i].colorValue = col;
                         properties[i]._colorValueLast = col;
                         break;
                 }
-                properties[i].colorValue = _colorParamaterAnimatorOverride;
             }
         }
 
