@@ -102,9 +102,7 @@ public class MenuCharacterRelationshipRewardTimeline : MonoBehaviour
             reward.reward = RelationshipReward.RewardType.GenericGift;
             timelineElement.SetReward(reward, hasMetActor);
             timelineElement.SetAlpha(1f);
-
-            _elements.Remove(timelineElement);
-            GameObject.Destroy(timelineElement.gameObject);
+            timelineElement.gameObject.SetActive(true);
             
             return;
         }

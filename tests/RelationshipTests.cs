@@ -53,6 +53,19 @@ public class RelationshipTests : EngineTest
         Assert.Equal(1, TorvaBexSaveManager.current.GetActorGiftCount("Violet"));
     }
 
+    // An actor who wants the Workaround gift: the timeline shows that gift's one element.
+    [Fact]
+    public void TheWorkaroundGiftShowsOnTheTimeline()
+    {
+        MainMenu menu = Start();
+        ActorData violet = GameActorRegistry.GetActorData("Violet");
+        violet.relationshipGift_Current = RelationshipGift.Workaround.ID;
+        menu.OnShowRelationshipStatus(violet);
+        EngineLoop.Frames(60);
+        violet.relationshipGift_Current = "";
+        Assert.Equal(new[] { "Workaround", "PH100" }, Texts(menu._screenRelationship.rewardDisplay));
+    }
+
     // Levels follow the XP table of Resources/XPRelationshipData; a gift gives the track's XP for the current level.
     [Fact]
     public void LevelsProgressAndGiftsFollowTheTables()
