@@ -151,10 +151,10 @@ public partial class MenuDialogueStage : MonoBehaviour
         bool isBeatTriggerLine = false;
         bool autoWait = false;
         string bgTextureName = null;
-        string activeActorID1 = null;
-        string activeActorID2 = null;
-        string activeActorID3 = null;
-        string activeActorID4 = null;
+        string activeActorID1 = "none";
+        string activeActorID2 = "none";
+        string activeActorID3 = "none";
+        string activeActorID4 = "none";
         bool forceSortBehind = false;
         OffscreenType offscreen = OffscreenType.None;
         bool duet = false;
