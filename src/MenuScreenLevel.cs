@@ -120,6 +120,8 @@ public class MenuScreenLevel : MenuScreen
                 nav.mode = Navigation.Mode.Explicit;
                 nav.selectOnLeft = levelButtonRight.ButtonRef;
                 nav.selectOnRight = levelButton.ButtonRef.FindSelectableOnRight();
+                nav.selectOnUp = levelButton.ButtonRef.FindSelectableOnUp();
+                nav.selectOnDown = levelButton.ButtonRef.FindSelectableOnDown();
                 levelButton.ButtonRef.navigation = nav;
             }
             else if (ii == 2)
@@ -130,6 +132,8 @@ public class MenuScreenLevel : MenuScreen
                 nav.mode = Navigation.Mode.Explicit;
                 nav.selectOnLeft = levelButton.ButtonRef.FindSelectableOnLeft();
                 nav.selectOnRight = levelButtonLeft.ButtonRef;
+                nav.selectOnUp = levelButton.ButtonRef.FindSelectableOnUp();
+                nav.selectOnDown = levelButton.ButtonRef.FindSelectableOnDown();
                 levelButton.ButtonRef.navigation = nav;
             }
         }
