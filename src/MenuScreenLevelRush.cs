@@ -432,6 +432,10 @@ public class MenuScreenLevelRush : MenuScreen
                 {
                     infoText.localizationKey = m_heavenMode ? "Interface/RUSH_TEXT_YELLOW_HEAVEN" : "Interface/RUSH_TEXT_YELLOW";
                 }
+                else if (m_levelRushType == LevelRush.LevelRushType.All)
+                {
+                    infoText.localizationKey = m_heavenMode ? "Interface/RUSH_TEXT_WHITE_HEAVEN" : "Interface/RUSH_TEXT_WHITE";
+                }
                 else
                 {
                     infoText.localizationKey = m_heavenMode ? "Interface/RUSH_TEXT_RED_HEAVEN" : "Interface/RUSH_TEXT_RED";
@@ -459,7 +463,7 @@ public class MenuScreenLevelRush : MenuScreen
                 }
                 else
                 {
-                    if (m_levelRushType == LevelRush.LevelRushType.AllYellow)
+                    if (m_levelRushType == LevelRush.LevelRushType.AllYellow || m_levelRushType == LevelRush.LevelRushType.All)
                     {
                         infoText.Localize();
                     }

@@ -38,6 +38,9 @@ public class LevelRushMenuTests : EngineTest
 
         screen.OnSelectRush(LevelRush.LevelRushType.RedRush);
         Assert.Equal("Red's levels in a row on one timer. One hit ends the rush.", screen.infoText.textMeshProUGUI.text);
+        screen.OnSelectRush(LevelRush.LevelRushType.All); // the all-levels rush has its own text
+        Assert.Equal("Every level in a row on one timer. One hit ends the rush.", screen.infoText.textMeshProUGUI.text);
+        screen.OnSelectRush(LevelRush.LevelRushType.RedRush);
 
         screen.StartLevelRush();
         EngineLoop.Frames(2);
