@@ -72,7 +72,7 @@ public class PlayerUIAlertManager : MonoBehaviour
         {
             text =
                 Database_PlayerCards.instance.GetPlayerDeck().HasUncollectedAttackCards()
-                    ? ALERT_TEXT_RESTART
+                    ? LOC_DatabaseManager.instance.GetText(ALERT_TEXT_RESTART)
                     : ALERT_TEXT_RESTART_OUTOFCARDS,
         };
     }

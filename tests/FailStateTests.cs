@@ -56,9 +56,12 @@ public class FailStateTests : EngineTest
             FailStateDetector.FailStateCondition.ConditionType.DamageableIsDead);
         EngineLoop.Frames(180);
         Assert.False(alert._isVisible);
+        Manager_Cards.instance.playerDeck.currentDeck.Add(new PlayerCard { data = Resources.Load<PlayerCardData>("Cards/CARD_PISTOL") });
         target.OnHit(Vector3.zero, 1);
         EngineLoop.Frames(31);
         Assert.True(alert._isVisible);
+        // An attack card still in the deck: the restart text, looked up in the language's table.
+        Assert.Equal("You can restart at any time by pressing Restart (R)", alert.textBox.text);
     }
 
     // A fall with the level's gate still locked is a fail state; once the gate is unlocked it isn't.
