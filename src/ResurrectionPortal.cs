@@ -57,12 +57,12 @@ public partial class ResurrectionPortal : MonoBehaviour
         if (SettingsVars.instance.level3Data.firstArrivalAtPath == false)
             return;
 
-        SetActive(true);
-
         _playerPosition = playerPosition;
         _cameraRotation = cameraRotation;
 
         transform.position = _playerPosition;
+
+        SetActive(true);
     }
 
     public void ResurrectPlayer() {
