@@ -218,11 +218,15 @@ public class Spring
    public float DampingRatio = 1f;
 
    /// <summary>
-   /// With a body, springPos is the target the body is pulled toward; without one, the update step
-   /// reads and writes it as the stored position.
+   /// The target the body, or without one the stored position, is pulled toward.
    /// </summary>
    public Vector3 springPos;
    public Rigidbody body;
+
+   /// <summary>
+   /// Read and written only when body is unset; with a body, the Rigidbody's own position is used instead.
+   /// </summary>
+   public Vector3 currentPos = Vector3.zero;
 
    /// <summary>
    /// Read only when body is unset; with a body, the Rigidbody's own velocity is used instead.
@@ -272,11 +276,11 @@ public class Spring
       else {
          Vector3 newPos;
          Vector3 newVelocity;
-         UpdateSpring(springPos, currentVelocity, out newPos, out newVelocity);
+         UpdateSpring(currentPos, currentVelocity, out newPos, out newVelocity);
 
          currentVelocity = newVelocity;
          if (applyVelocity) {
-            springPos = newPos;
+            currentPos = newPos;
          }
       }
    }
