@@ -593,7 +593,7 @@ public partial class GameDataManager
         bool originalFile = prefs == null; // If there is no data this is likely the first time they've played
         prefs = data;
 
-        prefs.shadowQuality = prefs.b_originalVersion == false && originalFile == false ? Mathf.Max(0, prefs.shadowQuality) : 2;
+        prefs.shadowQuality = prefs.b_originalVersion == true && originalFile == false ? Mathf.Max(0, prefs.shadowQuality) : 2;
         prefs.b_originalVersion = true;
         m_initializedPrefs = true;
         ApplyControlOverrides();

@@ -183,7 +183,7 @@ public class OptionsTests : EngineTest
     }
 
     // The applied settings take effect at the next start: the mixer has the saved volumes once the game
-    // is initialized, and a level's player (its mouse look, camera and target assist) gets the saved
+    // is initialized, the shadow quality is kept, and a level's player (its mouse look, camera and target assist) gets the saved
     // sensitivity, field of view and lock-on when the level is set up.
     [Fact]
     public void TheAppliedSettingsTakeEffectAtTheNextStartAndInANewLevel()
@@ -201,6 +201,8 @@ public class OptionsTests : EngineTest
         gameplay._mouseSensitivitySlider.OnSliderChanged(19);
         gameplay._FovSlider.OnSliderChanged(2);
         GameDataManager.prefs.lockOnEnabled = true;
+        GameDataManager.prefs.shadowQuality = 1; // prefs that an earlier load has already marked as this version's
+        GameDataManager.prefs.b_originalVersion = true;
         options.OnApplyChanges();
 
         EngineLoop.Reset();
@@ -211,6 +213,7 @@ public class OptionsTests : EngineTest
         EngineLoop.Frame();
         AudioMixController.Instance.m_audioMixer.GetFloat("MusicVolume", out float music);
         Assert.Equal(-12.04f, music, 2);
+        Assert.Equal(1, GameDataManager.prefs.shadowQuality);
 
         MouseLook look = null;
         PlayerCamera camera = null;
