@@ -1199,6 +1199,7 @@ public class MechController : MonoBehaviour
         }
 
         PlayerCard card = this.deck.GetEquippedCard();
+        if (card == null) { return; }
         int add = 0;
         try
         {
