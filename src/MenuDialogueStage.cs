@@ -189,13 +189,13 @@ public partial class MenuDialogueStage : MonoBehaviour
                 case "CutIn":
                     data._emotion = emotion;
                     data._isCutin = true;
-                    actorEmotes.Add(activeActorID1, data);
+                    actorEmotes[activeActorID1] = data;
                     print("!!CutIn Emote Setting!! >> " + emote);
                     break;
                 case "Bounce":
                     data._emotion = emotion;
                     data._isCutin = false;
-                    actorEmotes.Add(activeActorID1, data);
+                    actorEmotes[activeActorID1] = data;
                     print("!!Bounce Emote Setting!! >> " + emote);
                     break;
             }
