@@ -1,6 +1,6 @@
 // Job "leaderboards": the global neon score screen (MainMenu's GlobalNeonScore state, which nothing in the
 // code enters: the test enters it as its caller would) shows the completion of the player's progress, and its
-// panel loads the global neon board of the selected difficulty when it shows (OnGUI).
+// panel loads the global neon board of the selected difficulty when it shows (OnGUI) and on its global button.
 using UnityEngine;
 using Xunit;
 
