@@ -66,7 +66,7 @@ public class MoveTransform : MonoBehaviour
             return;
         }
 
-        // Each frame moves speed × deltaTime along the direction to the target.
-        transform.position += (target.position - transform.position).normalized * (Time.deltaTime * speed);
+        // Each frame moves speed × deltaTime toward the target, stopping on it rather than past it.
+        transform.position = Vector3.MoveTowards(transform.position, target.position, Time.deltaTime * speed);
     }
 }
