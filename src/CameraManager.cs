@@ -112,7 +112,7 @@ public static class CameraManager
 
         // ==== Done ordering. Now apply the order.
 
-        // Setup the cameras: the base camera's stack is rebuilt from the list.
+        // Setup the cameras: the base camera's stack, and each other camera's own, are rebuilt from the list.
         if (baseCamera.Camera) baseCamera.Camera.GetUniversalAdditionalCameraData().cameraStack.Clear();
         // By default, cameras don't render into overlay space.
         // Set all non-base cameras and not-last cameras as overlay.
@@ -123,6 +123,7 @@ public static class CameraManager
             {
                 
                 var cameraData = cameraObj.Camera.GetUniversalAdditionalCameraData();
+                cameraData.cameraStack.Clear();
                 ApplyCameraStack(i, baseCamera.Camera ? baseCamera.Camera.GetUniversalAdditionalCameraData() : cameraData);
             }
         }

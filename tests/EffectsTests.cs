@@ -88,7 +88,7 @@ public class EffectsTests : EngineTest
     }
 
     // The camera stack: the highest-priority camera that may be base renders as Base with the others in its
-    // stack (lowest priority first); a camera disabled leaves the stack.
+    // stack (lowest priority first); a camera disabled leaves the stack, and a base that gives way keeps none.
     [Fact]
     public void TheBaseCameraStacksTheOthersByPriority()
     {
@@ -108,6 +108,12 @@ public class EffectsTests : EngineTest
 
         high.gameObject.SetActive(false);
         Assert.Equal(new[] { low }, data.cameraStack);
+
+        // A higher camera that may be base takes over: the old base keeps no stack of its own.
+        Camera top = null;
+        EngineLoop.Build(() => top = StackCamera("Top", 12, true));
+        Assert.Equal(new[] { low, mid }, top.GetUniversalAdditionalCameraData().cameraStack);
+        Assert.Empty(data.cameraStack);
     }
 
     static Camera StackCamera(string name, int priority, bool canBeBase)
