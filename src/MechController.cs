@@ -533,7 +533,7 @@ public class MechController : MonoBehaviour
             this.drifter.ResetVerticalVelocity();
             this.drifter.ResetForces();
 
-            if (this.currentMode == PlayerMode.HUMAN_AIRBORNE) {
+            if (this.currentMode == PlayerMode.HUMAN_AIRBORNE || (restartImmediately && this.currentMode == PlayerMode.AD1M_AIRBORNE)) {
 
                 this.drifter.airVerticalMovement = this.drifter.defaultAirVerticalMovement;
 

@@ -195,6 +195,16 @@ public class PlayerInLevelTests : EngineTest
         Assert.Equal("Main", Restarted());
     }
 
+    // In low-gravity flight (AD1M_AIRBORNE) the hit asks for an immediate restart, and the level restarts.
+    [Fact]
+    public void AtZeroHealthInLowGravityFlightTheLevelRestarts()
+    {
+        BuildLevel(Card(PlayerCardData.DiscardAbility.None), 2);
+        mech.SetMode(PlayerMode.AD1M_AIRBORNE);
+        mech.OnHit(3, enemy.transform.position);
+        Assert.Equal("Main", Restarted());
+    }
+
     // On the ground the human's death hands over to the mech (the code's Die): a mech with no
     // health left is knocked out and healed back to full.
     [Fact]
