@@ -51,7 +51,7 @@ public class MenuButtonLockable : MonoBehaviour, IPointerEnterHandler, IPointerE
 
     public virtual void Start()
     {
-        if (_lockedStatusImage)
+        if (_lockedStatusImage && _locked)
             AudioController.instance.PlaySFX(GameController.Instance.lockedMenuPopupSFX);
     }
 
