@@ -194,7 +194,7 @@ public class MenuCharacterRelationship : MenuScreen
 	{
 		ActorData actorData = null;
 		_currentStatusActorIndex = actorStatusList.IndexOf(_currentActor);
-		actorData = actorStatusList[_currentStatusActorIndex];
+		actorData = _currentActor;
 		if (_changeRelationshipStatusActorRoutine != null)
 		{
 			StopCoroutine(_changeRelationshipStatusActorRoutine);
@@ -254,7 +254,7 @@ public class MenuCharacterRelationship : MenuScreen
 		bool isOutsideSpecialLocations = currentLocation != "nemoMine" && currentLocation != "shtem" && currentLocation != "rvEntranceMad" && currentLocation != "rvTruck" && currentLocation != "apartmentMR" && currentLocation != "rvHumph";
 		if (actor != null && (actor.actorID == "medmayor" || actor.actorID == "bm5001") && !isOutsideSpecialLocations)
 		{
-			(actor = GameActorRegistry.GetActorData("zi" + "w1.$_ZILMA.ZILMA")).actorID = "medmayor";
+			(actor = Instantiate(GameActorRegistry.GetActorData("zi" + "w1.$_ZILMA.ZILMA"))).actorID = "medmayor";
 		}
 		_currentActor = actor;
 		SetPortraitOffset(actor);
@@ -466,31 +466,32 @@ public class MenuCharacterRelationship : MenuScreen
 
 	public void OnPressButtonSidequest()
 	{
-		switch (_currentActor.actorID)
+		string sidequestActorID = _currentActor.actorID;
+		switch (sidequestActorID)
 		{
 			case "medmayor":
-				_currentActor.actorID = "am5001";
+				sidequestActorID = "am5001";
 				break;
 			case "am4451":
-				_currentActor.actorID = "cm4453";
+				sidequestActorID = "cm4453";
 				break;
 			case "werewolf":
-				_currentActor.actorID = "bm5001";
+				sidequestActorID = "bm5001";
 				break;
 			case "cm3308":
-				_currentActor.actorID = "bm3306";
+				sidequestActorID = "bm3306";
 				break;
 			case "cm3501":
-				_currentActor.actorID = "bm3751";
+				sidequestActorID = "bm3751";
 				break;
 			case "bm3650":
-				_currentActor.actorID = "cm3654";
+				sidequestActorID = "cm3654";
 				break;
 			case "bm3652":
-				_currentActor.actorID = "bm3653";
+				sidequestActorID = "bm3653";
 				break;
 		}
-		switch (_currentActor.actorID)
+		switch (sidequestActorID)
 		{
 			case "junior":
 				FindAnyObjectByType<MenuItemViewer>().ViewMenu(fromCharRelationship: true);
