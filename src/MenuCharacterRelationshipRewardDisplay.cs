@@ -23,7 +23,7 @@ public class MenuCharacterRelationshipRewardDisplay : MonoBehaviour
     /// </summary>
     public Vector3 cardOffset = new Vector3(0f, 0f, 0f);
     /// <summary>
-    /// How much offset should be added (and then walked back towards zero) for each card, to give a layered effect.
+    /// How much offset should be added for each card, to the previous card's, to give a layered effect.
     /// </summary>
     public Vector3 cardOffsetDecay = new Vector3(0f, 0f, 0f);
 

@@ -92,6 +92,7 @@ public class MenuCharacterRelationshipRewardDisplayCard : MonoBehaviour
             {
                 rTransform.localPosition = newOffset * UIPanelManager.instance.AssumedCanvasScaleFactor;
             }
+            offsetSpring.Reset(rTransform.localPosition);
 
             return;
         }
