@@ -215,10 +215,11 @@ public partial class MenuDialogueStage : MonoBehaviour
         ItemData.lastItemGotName = null;
 
         index = dialogueText.IndexOf(MenuScreenDialogue.commandVoiceLine);
+        bool voiceLine = index > -1;
         if (index > -1)
         {
             Debug.Log("index > -1: " + index);
-            string[] voiceArr = dialogueText.Split('=');
+            string[] voiceArr = dialogueText.Substring(index).Split('=', ',', '#');
 
             StartVoiceover(voiceArr[1]);
         }
@@ -349,7 +350,7 @@ public partial class MenuDialogueStage : MonoBehaviour
                     else if (CheckCommand(command, MenuScreenDialogue.commandActors, index))
                     {
                         duet = true;
-                        string[] actorIDs = command.Split('=');
+                        string[] actorIDs = commands.Substring(commands.IndexOf(command)).Split('=');
                         string[] actorArr = actorIDs[1].Split(',');
                         activeActorID1 = actorArr[0];
                         activeActorID2 = "none";
@@ -444,7 +445,7 @@ public partial class MenuDialogueStage : MonoBehaviour
             yield return new WaitForSeconds(delay);
         }
 
-        ClearVoiceover();
+        if (!voiceLine) ClearVoiceover();
         StateMachine.settingVoicedLine = new SettingVoicedLine(false, voicedTextTime);
         _screenDialogue.AssignKey(localizationKey);
         yield return _screenDialogue.PrintNewText(dialogueText);
@@ -476,7 +477,7 @@ public partial class MenuDialogueStage : MonoBehaviour
             {
                 if (localizedText.Contains(variable.Value.textVariable))
                 {
-                    sb.Replace(variable.Value.textVariable, replacement);
+                    sb.Replace(variable.Value.textVariable, variable.Value.replacements[variable.Value.currentOption]);
                 }
             }
 
@@ -526,7 +527,7 @@ public partial class MenuDialogueStage : MonoBehaviour
                     }
                 }
 
-                return GetProcessedLine(processedLine);
+                sb.Clear().Append(processedLine);
             }
         }
 
