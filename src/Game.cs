@@ -856,7 +856,7 @@ public partial class Game : Singleton<Game>
         {
             FMOD_SKIP_RESET = true;
             RuntimeManager.UnloadAllBanks();
-            Instance.StartCoroutine(Instance.LoadSceneAdditive(AUDIO_SCENE_NAME));
+            Instance.StartCoroutine(Instance.LoadScene(AUDIO_SCENE_NAME, false, false, true));
         }
         if(Global.Hub != null)
         {
@@ -902,7 +902,7 @@ public partial class Game : Singleton<Game>
         long timerHours = timerInAVGTime / 3600;
         long timerMinutes = (timerInAVGTime - (timerHours * 3600)) / 60;
         long timerSeconds = timerInAVGTime - (timerHours * 3600) - (timerMinutes * 60);
-        long timerMicroSeconds = timeInMicroSeconds - (timerInAVGTime * 1000000000);
+        long timerMicroSeconds = timeInMicroSeconds - (timerInAVGTime * 1000000);
         string timerHoursString = timerHours.ToString("00");
         string timerMinutesString = timerMinutes.ToString("00");
         string timerSecondsString = timerSeconds.ToString("00");

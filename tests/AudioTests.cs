@@ -1,6 +1,7 @@
 // Job "music and sound": the Audio scene's objects (the toolkit's AudioController, Audio, AudioMixController) and AudioRegion zones, read through the audio stand-ins.
 using ClockStone;
 using UnityEngine;
+using UnityEngine.InputSystem;
 using Xunit;
 
 public class AudioTests : EngineTest
@@ -35,6 +36,22 @@ public class AudioTests : EngineTest
             ac.AudioCategories = new[] { new AudioCategory { Name = AudioManager.VOICE_CATEGORY, AudioItems = new[] { new AudioItem { Name = itemID } } } };
             return go;
         });
+    }
+
+    // From the start, the reset-audio button (F9) loads the Audio scene afresh.
+    [Fact]
+    public void TheResetAudioButtonReloadsTheAudioScene()
+    {
+        Boot.Start();
+        EngineLoop.RunUntil(() => Game.Instance.Initialized, 300);
+        EngineLoop.Frames(30);
+        Audio before = Object.FindObjectOfType<Audio>();
+        InputDriver.Press("F9");
+        EngineLoop.Frame();
+        InputDriver.Release("F9");
+        EngineLoop.Frames(30);
+        Assert.True(before == null);
+        Assert.NotNull(Object.FindObjectOfType<Audio>());
     }
 
     [Fact]
