@@ -87,7 +87,7 @@ public class LeaderboardScore : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Setup(ScoreData newData, int highestRanking, int userRanking, bool levelRush, bool newScore = false, bool displayConversion = false, bool skipNewScoreInitalDelay = false)
     {
-        if (newScore && newData._userScore && newData._ranking == userRanking && userRanking >= highestRanking)
+        if (newScore && newData._userScore && newData._ranking == userRanking && userRanking <= highestRanking)
         {
             SetNewBestScore(newData);
         }

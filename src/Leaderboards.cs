@@ -109,7 +109,7 @@ public partial class Leaderboards : MonoBehaviour {
     public void SetUserRanking(int newRanking)
     {
         this.userRanking = newRanking;
-        if (this.userRanking > highestRanking)
+        if (highestRanking <= 0 || this.userRanking < highestRanking)
         {
             highestRanking = this.userRanking;
             Debug.Log($"New highest ranking: {highestRanking}");

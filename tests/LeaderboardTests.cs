@@ -74,6 +74,28 @@ public class LeaderboardTests : EngineTest
         Assert.Equal(1, panel.GetUserRanking());
     }
 
+    // The player's entry shows as a new best while its rank is the best it has had: rank 1 on one board, then
+    // rank 3 on the next is no new best.
+    [Fact]
+    public void OnlyTheBestRankShowsAsANewBest()
+    {
+        panel.scoreObject.GetComponent<LeaderboardScore>().newBestScoreColor = Color.red;
+        PlayAndWin(levels[0], 120);
+        panel.SetLevel(levels[0], false, isResultOfConnectionInput: true);
+        EngineLoop.Frames(10);
+        Assert.Equal(Color.red, Assert.Single(Rows())._ranking.color);
+
+        PlayAndWin(levels[1], 120);
+        string board = Leaderboards.GetLeaderboardNameForLevelData(levels[1]);
+        for (int i = 1; i <= 2; i++)
+            SteamCommunity.PostScore(SteamCommunity.AddUser("Rival " + i), board, i * 100);
+        panel.SetLevel(levels[1], false, isResultOfConnectionInput: true);
+        EngineLoop.Frames(10);
+        LeaderboardScore player = Rows()[2];
+        Assert.Equal("3", player._ranking.text);
+        Assert.NotEqual(Color.red, player._ranking.color);
+    }
+
     // A board the player has no entry on shows the load error (the panel's own message for a failed load).
     [Fact]
     public void ABoardWithoutThePlayersEntryShowsTheLoadError()
