@@ -410,7 +410,7 @@ public class MainMenu : MonoBehaviour
             return;
         }
 
-        MenuScreen currScreenOption = _screenTitle;
+        MenuScreen currScreenOption = null;
 
         FreeRoamCameraTarget target = null;
 

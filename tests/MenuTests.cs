@@ -113,6 +113,20 @@ public class MenuTests : EngineTest
         Assert.False(menu._screenMap.gameObject.activeInHierarchy);
     }
 
+    // Leaving the location (the LocationExit state, back to play) shows no menu screen, not the title.
+    [Fact]
+    public void LeavingTheLocationShowsNoMenuScreen()
+    {
+        MainMenu menu = MainMenu.Instance();
+        Object.FindObjectOfType<MapLocation>().OnPressedButton();
+        EngineLoop.Frames(30);
+        menu.LeaveLocation();
+        EngineLoop.Frames(30);
+        Assert.Equal(MainMenu.State.LocationExit, menu.GetCurrentState());
+        Assert.False(menu._screenTitle.gameObject.activeInHierarchy);
+        Assert.False(menu._screenMap.gameObject.activeInHierarchy);
+    }
+
     // A level button shows its level's name and number; its click (MenuButtonLevel.DoPlayLevel) plays that level.
     [Fact]
     public void ALevelButtonOnTheLevelSelectPlaysItsLevel()
