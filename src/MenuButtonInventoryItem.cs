@@ -87,7 +87,7 @@ public class MenuButtonInventoryItem : MenuButtonLockable
         _sidequestNameText.text = _sidequestData.levelDisplayName;
         _sidequestDifficultyCounter.sprite = FrameworkUtil.GetSidequestDifficultySprite(_sidequestData.difficultyRating);
 
-        AudioController.instance.PlaySFX(FrameworkUtil.GetSidequestDifficultyJingle(1));
+        AudioController.instance.PlaySFX(FrameworkUtil.GetSidequestDifficultyJingle(_sidequestData.difficultyRating));
 
         switch (mode)
         {
