@@ -202,6 +202,7 @@ public class EnemyJumper : Enemy
 		{
 			EnemyAttackState.rotatingTurret = false;
 			ReloadState state = new ReloadState(HealthState.Healthy, null, null);
+			SetState(State.Reloading);
 		}
 	}
 

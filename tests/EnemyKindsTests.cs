@@ -338,6 +338,32 @@ public class EnemyKindsTests : EngineTest
         Assert.Equal(nodes[1], jumper.currentWaypoint);
     }
 
+    // A jumper with the ship within its jump radius finds no node for the aggro jump and reloads instead (until the
+    // next step: it sets no reload time).
+    [Fact]
+    public void AJumperWithNoNodeToJumpToReloads()
+    {
+        EnemyJumper jumper = null;
+        Level(new Vector3(0, 0, 3), () =>
+        {
+            var node = new GameObject("Node").AddComponent<EnemyWaypoint>();
+            jumper = Kind<EnemyJumper>(Vector3.zero);
+            jumper.gameObject.AddComponent<Rigidbody>();
+            jumper.SetNodeNetwork(new[] { node });
+            jumper.canJump = true;
+            jumper.jumpTime = 0.5f;
+            jumper.jumpRadius = 5;
+        });
+        Spawned(jumper);
+        Enemy.State? afterJump = null;
+        System.Action step = () => { if (!jumper.canJump && afterJump == null) afterJump = jumper.currentState; };
+        EngineLoop.AfterFixedStep += step;
+        Random.InitState(1);
+        EngineLoop.RunUntil(() => afterJump != null, 60);
+        EngineLoop.AfterFixedStep -= step;
+        Assert.Equal(Enemy.State.Reloading, afterJump);
+    }
+
     // A hit knocks a demon ball away from where it struck (10 along that line); idle, the ball's body
     // slows by a tenth each physics step.
     [Fact]
