@@ -477,8 +477,6 @@ public class MenuButtonHolder : MonoBehaviour
         if (force)
         {
             ClearButtonAnimRoutine(true);
-
-            ClearButtonAnimRoutine(true);
             if (delay == 0f)
             {
                 if (animatorRef)
