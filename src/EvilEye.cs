@@ -128,7 +128,10 @@ public class EvilEye : MonoBehaviour
             UnlockText ut = m_unlockObjects[i];
             ut.Update();
             if (ut.m_easeInTime >= 1)
+            {
+                GameObject.Destroy(ut.text.gameObject);
                 m_unlockObjects.RemoveAt(i--);
+            }
         }
 
         // A state's first frame runs with m_stateInit false; it is set once a frame ends in the same state.

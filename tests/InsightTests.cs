@@ -164,6 +164,13 @@ public class InsightTests : EngineTest
         Assert.Equal(40, eye.xpBar.GetCurrentXpValue());
         Assert.False(eye.gameObject.activeSelf);
         Assert.Equal(2, eye.transform.childCount - 2);
+        // Shown twice more, the unlock text ends its ease and is freed, instead of piling up among the eye's children.
+        for (int shown = 0; shown < 2; shown++)
+        {
+            eye.Activate(0, 50);
+            EngineLoop.Frames(70);
+        }
+        Assert.Equal(1, eye.transform.childCount - 2);
     }
 
     [Fact]
