@@ -343,7 +343,7 @@ public partial class MenuDialogueStage : MonoBehaviour
                         int startTruncate = command.IndexOf(MenuScreenDialogue.commandCheckDelay);
                         if (startTruncate > -1)
                         {
-                            string actualText = dialogueText.Substring(startTruncate, command.Length - startTruncate);
+                            string actualText = command.Substring(startTruncate, command.Length - startTruncate);
                             dialogueText = dialogueText.Replace(actualText, "");
                         }
                     }
