@@ -234,8 +234,6 @@ public partial class MenuDialogueStage : MonoBehaviour
 
         StateMachine.settingVoicedLine = new SettingVoicedLine(true, voicedTextTime);
 
-        dialogueText = ProcessVariables(dialogueText);
-
         while (true)
         {
             int lineVisualEffectStart = dialogueText.IndexOf("<");
@@ -426,6 +424,8 @@ public partial class MenuDialogueStage : MonoBehaviour
 
             break;
         }
+
+        dialogueText = ProcessVariables(dialogueText);
 
         HideEffect();
         dialogueEffects.ClearActiveEffect();
